@@ -1,0 +1,12 @@
+using System.Collections;
+
+namespace ValteRen
+{
+    /// <summary>
+    /// Container whose only member is an untyped list of statements.
+    /// </summary>
+    public class clsCondition
+    {
+        public ArrayList arraylistStatements;
+    }
+}

@@ -1,0 +1,7 @@
+namespace ValteRen
+{
+    public class clsReportList
+    {
+        public clsReport[] Report;
+    }
+}

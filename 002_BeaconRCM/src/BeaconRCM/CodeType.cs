@@ -1,0 +1,10 @@
+namespace BeaconRCM
+{
+    public enum CodeType
+    {
+        PanelEquipment,
+        TagInstrumentLetter,
+        LoopMeasureVariable,
+        LoopFunctionIdentifier
+    }
+}

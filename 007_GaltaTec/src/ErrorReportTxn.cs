@@ -1,0 +1,9 @@
+namespace GaltaTec
+{
+	/// <summary>
+	/// Summary description for ErrorReportTxn.
+	/// </summary>
+	public class ErrorReportTxn
+    {
+	}
+}

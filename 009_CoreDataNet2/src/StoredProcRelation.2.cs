@@ -1,0 +1,114 @@
+using System;
+
+namespace CoreData.Net2
+{
+	public class ProcRelationInsert : StoredProcRelation
+	{
+		public ProcRelationInsert()
+		{
+		}
+	
+		public override void execute (ObjectUser obj, ObjectList objList, DatabaseState state)
+		{
+			System.Data.SqlClient.SqlCommand command = null;
+			System.Data.SqlClient.SqlConnection connection = obj.ObjectContext.ContextTypeLibrary.TypeLibraryDatabaseConnection;
+			try
+			{ string commandString = "[" + DatabaseOwner + "].[" + 'x';
+				commandString += 'i' + obj.GetType().Name + objList.objectName + "]";
+				command = new System.Data.SqlClient.SqlCommand(commandString, connection);
+				command.CommandType = System.Data.CommandType.StoredProcedure;
+				System.Data.SqlClient.SqlParameter sqlparameter;
+				sqlparameter = command.Parameters.Add ("@pk", System.Data.SqlDbType.Int);
+				sqlparameter.Value = obj.pk;
+				sqlparameter = command.Parameters.Add ("@fk", System.Data.SqlDbType.Int);
+				sqlparameter.Value = fk;
+
+				command.ExecuteNonQuery();
+			}
+			catch (System.Data.SqlClient.SqlException e)
+			{ Post(this.GetType().FullName + " database error: " + e.Message + CommandData(command));
+				// On the first SQL error the relation table and procedure are created and the call
+				// is retried once. createdProcedure stops a second failure from looping.
+				if (!state.createdProcedure)
+				{ state.createdProcedure = true;
+					createRelationTable(obj, objList);
+					create(obj, objList);
+					execute(obj, objList, state);
+				}
+			}
+			catch (System.Exception e)
+			{	Post(this.GetType().FullName + " database error: " + e.Message + CommandData(command));
+			}
+			finally
+			{ if (connection != null) {	connection.Close(); }
+			}
+		}
+		
+		public override void create(ObjectUser obj, ObjectList objList)
+		{ string commandString = "create procedure [" + DatabaseOwner + "].[" + 'x';
+			commandString += 'i' + obj.GetType().Name + objList.objectName + "] \n" +
+								"@pk int, \n@fk int \n";
+			commandString += "as \n" +
+								"begin \n" +
+								"insert into [" + DatabaseOwner + "].[" + obj.GetType().Name + objList.objectName + "] \n" +
+								"(pk, fk) \n" +
+								"values (@pk, @fk) \n" +
+								"end";
+			createDatabaseObject(obj.ObjectContext, commandString);
+		}
+	}
+	
+	public class ProcRelationDeleteAll : StoredProcRelation
+	{
+		public ProcRelationDeleteAll()
+		{
+		}
+	
+		public override void execute (ObjectUser obj, ObjectList objList, DatabaseState state)
+		{
+			System.Data.SqlClient.SqlCommand command = null;
+			System.Data.SqlClient.SqlConnection connection = obj.ObjectContext.ContextTypeLibrary.TypeLibraryDatabaseConnection;
+			try
+			{ string commandString = "[" + DatabaseOwner + "].[" + 'x';
+				commandString += 'x' + obj.GetType().Name + objList.objectName + "]";
+				command = new System.Data.SqlClient.SqlCommand(commandString, connection);
+				command.CommandType = System.Data.CommandType.StoredProcedure;
+				System.Data.SqlClient.SqlParameter sqlparameter;
+				sqlparameter = command.Parameters.Add ("@pk", System.Data.SqlDbType.Int);
+				sqlparameter.Value = obj.pk;
+
+				command.ExecuteNonQuery();
+			}
+			catch (System.Data.SqlClient.SqlException e)
+			{
+				Post(this.GetType().FullName + " database error: " + e.Message + CommandData(command));
+				// The retry follows the same rule as the insert: the table and procedure are
+				// created once, then the call runs again.
+				if (!state.createdProcedure)
+				{ state.createdProcedure = true;
+					createRelationTable(obj, objList);
+					create(obj, objList);
+					execute(obj, objList, state);
+				}
+			}
+			catch (System.Exception e)
+			{	Post(this.GetType().FullName + " database error: " + e.Message + CommandData(command));
+			}
+			finally
+			{ if (connection != null) {	connection.Close();	}
+			}
+		}
+		
+		public override void create(ObjectUser obj, ObjectList objList)
+		{ string commandString = "create procedure [" + DatabaseOwner + "].[" + 'x';
+			commandString += 'x' + obj.GetType().Name + objList.objectName + "] \n" +
+								"@pk int \n";
+			commandString += "as \n" +
+								"begin \n" +
+								"delete from [" + DatabaseOwner + "].[" + obj.GetType().Name + objList.objectName + "] \n" +
+							"where pk = @pk \n" +
+								"end";
+			createDatabaseObject(obj.ObjectContext, commandString);
+		}
+	}
+}

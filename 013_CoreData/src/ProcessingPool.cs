@@ -1,0 +1,12 @@
+namespace CoreData
+{
+    /// <summary>
+    /// Has no members beyond its constructor.
+    /// </summary>
+    public class ProcessingPool
+    {
+        public ProcessingPool()
+        {
+        }
+    }
+}
