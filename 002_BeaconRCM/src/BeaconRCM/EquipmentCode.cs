@@ -1,4 +1,3 @@
-using BeaconLib;
 
 namespace BeaconRCM
 {

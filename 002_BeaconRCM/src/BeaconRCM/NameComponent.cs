@@ -62,7 +62,8 @@ namespace BeaconRCM
             UnitName,
             UnitNumber,
             Unknown,
-            ApprovalStatus
+            ApprovalStatus,
+            MELRADEX_SUPPLIER_CODE
         }
 
         public enum NameType

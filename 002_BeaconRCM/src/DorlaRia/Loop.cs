@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections;
-namespace DorlaRia
+namespace BeaconRCM
 {
     /// <summary>
     /// Summary description for Loop.

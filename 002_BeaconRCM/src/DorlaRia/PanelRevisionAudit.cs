@@ -2,7 +2,7 @@ using System;
 using System.Data.SqlClient;
 using System.Collections;
 
-namespace DorlaRia
+namespace BeaconRCM
 {
 	/// <summary>
 	/// Summary description for PanelRevisionAudit.

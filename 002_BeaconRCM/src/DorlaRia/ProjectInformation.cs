@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 
 
-namespace DorlaRia
+namespace BeaconRCM
 {
 	/// <summary>
 	/// Summary description for ProjectInformation.

@@ -1,6 +1,6 @@
 using System;
 
-namespace DorlaRia
+namespace BeaconRCM
 {
 	/// <summary>
 	/// Summary description for StripRevision.

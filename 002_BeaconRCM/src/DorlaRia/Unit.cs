@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-namespace DorlaRia
+namespace BeaconRCM
 {
 	/// <summary>
 	/// Summary description for Unit.

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Data.OracleClient;
 
-using BeaconObjects;
 
 namespace BeaconRCM
 {
@@ -218,9 +217,9 @@ namespace BeaconRCM
             sql = "select loop_name, loop_id from loop where loop_id in " +
                 "(select asbuilt_item_id1 from scope_item_relation where table_id = " + loopTableID + ")";
 
-            string startQuery;
-            string endQuery;
-            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", out startQuery, out endQuery);
+            string startQuery = "";
+            string endQuery = "";
+            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", ref startQuery, ref endQuery);
 
             if (startQuery.Length > 0) sql += " and " + startQuery;
             if (endQuery.Length > 0) sql += " and " + endQuery;
@@ -259,7 +258,7 @@ namespace BeaconRCM
             // Wildcard loops, whose suffix contains "@", and loops that are not active never
             // receive recommendations.
             if (loop.LoopSuffix.Contains("@")) return;
-            if (loop.DeletedState != (int)DatabaseUtilityConstant.DeletedState.ActiveState) return;
+            if (loop.DeletedState != (int)DatabaseUtilityConstant.DeletedState.NotDeleted) return;
 
             // The config key for the recommended action is the enum name. The stored error key is
             // the enum's numeric value, which is also the bit tested in IgnoreAudit.
@@ -336,7 +335,7 @@ namespace BeaconRCM
             string auditMessage = ConfigurationUtility.ConfigAttributes.Audit_Message.ToString();
 
             // Inactive panels are never reported, whatever skipIgnore is set to.
-            if (panel.DeletedState != (int)DatabaseUtilityConstant.DeletedState.ActiveState)
+            if (panel.DeletedState != (int)DatabaseUtilityConstant.DeletedState.NotDeleted)
                 return;
 
             // When skipIgnore is false the ignore bits are disregarded and the recommendation is
@@ -359,7 +358,7 @@ namespace BeaconRCM
         {
             string auditMessage = ConfigurationUtility.ConfigAttributes.Audit_Message.ToString();
 
-            if (strip.DeletedState != (int)DatabaseUtilityConstant.DeletedState.ActiveState)
+            if (strip.DeletedState != (int)DatabaseUtilityConstant.DeletedState.NotDeleted)
                 return;
 
             if (!IsAuditIgnored(strip.IgnoreAudit, (int)msg) || !skipIgnore) 
@@ -557,7 +556,7 @@ namespace BeaconRCM
 
             string startDateFilter = "";
             string endDateFilter = "";
-            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", out startDateFilter, out endDateFilter);
+            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", ref startDateFilter, ref endDateFilter);
 
             reader = DatabaseUtility.ExecuteQuery(sql, DatabaseUtility.ConnectToMELRADEX());
 
@@ -624,7 +623,7 @@ namespace BeaconRCM
                         Loop rcmLoop = (Loop)item;
                         // Only active RCM loops count as a match. A loop that exists only in
                         // deleted form is treated as missing.
-                        if (rcmLoop.DeletedState == (int)DatabaseUtilityConstant.DeletedState.ActiveState)
+                        if (rcmLoop.DeletedState == (int)DatabaseUtilityConstant.DeletedState.NotDeleted)
                         {
                             found = true;
                         }
@@ -681,7 +680,7 @@ namespace BeaconRCM
             string sql = "select * from loop where ";
             string startDateFilter = "";
             string endDateFilter = "";
-            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "forecasted_impl", out startDateFilter, out endDateFilter);
+            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "forecasted_impl", ref startDateFilter, ref endDateFilter);
 
             // Both filters are joined with AND and no guard. The query is well formed only when
             // both filter strings are non-empty.
@@ -708,7 +707,7 @@ namespace BeaconRCM
                 loop = DatabaseUtility.GetLoop(expiredLoopID);
                 // Clearing every ignore bit on each run means an expired loop is flagged again on
                 // every audit, even after a user ignored it.
-                loop.IgnoreAudit = (int)DatabaseUtilityConstant.LoopIgnoreAuditType.Ignore_None;
+                loop.IgnoreAudit = 0;
                 DatabaseUtility.UpdateLoop(loop);
             }
         }
@@ -719,7 +718,7 @@ namespace BeaconRCM
             string sql = "select * from tag where ";
             string startDateFilter = "";
             string endDateFilter = "";
-            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "forecasted_impl", out startDateFilter, out endDateFilter);
+            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "forecasted_impl", ref startDateFilter, ref endDateFilter);
 
             sql += startDateFilter + " and " + endDateFilter;
 
@@ -831,7 +830,7 @@ namespace BeaconRCM
 
             string startDateFilter = "";
             string endDateFilter = "";
-            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", out startDateFilter, out endDateFilter);
+            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", ref startDateFilter, ref endDateFilter);
 
             OracleDataReader reader = null;
 
@@ -962,7 +961,7 @@ namespace BeaconRCM
             foreach (Loop singleLoop in DatabaseUtility.SearchResult)
             {
                 // ignore wild card loops and deleted loops
-                if ((singleLoop.DeletedState == (int)DatabaseUtilityConstant.DeletedState.ActiveState) &&
+                if ((singleLoop.DeletedState == (int)DatabaseUtilityConstant.DeletedState.NotDeleted) &&
                     (!singleLoop.LoopNumber.Contains("@")))
                 {
                     rcmLoops.Add(singleLoop);
@@ -1004,7 +1003,7 @@ namespace BeaconRCM
                     AddLoopRevisionRecommendation(
                         rcmLoopRev, ConfigurationUtility.LoopRevisionAuditErrorMessageKeys.Loop_revision_IFC_date_has_passed);
 
-                    rcmLoopRev.IgnoreAudit = (int)DatabaseUtilityConstant.LoopRevisionIgnoreAuditType.Ignore_None;
+                    rcmLoopRev.IgnoreAudit = 0;
                     DatabaseUtility.UpdateLoopRevision(rcmLoopRev);
                     //The IgnoreAudit was to ensure we raise the IFC date flag every time and not make it so we aren't
                     //continuously flagging the same tag IgnoreAudit is set back to None after the error case has been raised
@@ -1025,7 +1024,7 @@ namespace BeaconRCM
                         TagCheckerTool.BeaconLogger.post("rcmLoopRev.Project:" + rcmLoopRev.Project);
                         TagCheckerTool.BeaconLogger.post("rcmLoopRev.ProjectID:" + rcmLoopRev.ProjectID);
                         TagCheckerTool.BeaconLogger.post("------------------------------------------");
-                        rcmLoopRev.IgnoreAudit = (int)DatabaseUtilityConstant.LoopRevisionIgnoreAuditType.Ignore_None;
+                        rcmLoopRev.IgnoreAudit = 0;
                         DatabaseUtility.UpdateLoopRevision(rcmLoopRev);
                         //The IgnoreAudit was to ensure we raise the IFC date flag every time and not make it so we aren't
                         //continuously flagging the same tag IgnoreAudit is set back to None after the error case has been raised
@@ -1085,7 +1084,7 @@ namespace BeaconRCM
 
             string startDateSql = "";
             string endDateSql = "";
-            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", out startDateSql, out endDateSql);
+            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", ref startDateSql, ref endDateSql);
 
             if (startDateSql.Length > 0)
             {
@@ -1329,7 +1328,7 @@ namespace BeaconRCM
             string startDateSql = "";
             string endDateSql = "";
             auditProgressMessage = "Counting MELRADEX Tags...";
-            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", out startDateSql, out endDateSql);
+            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", ref startDateSql, ref endDateSql);
 
             if (startDateSql.Length > 0)
             {
@@ -2500,44 +2499,42 @@ namespace BeaconRCM
 
         public static void UnsetIgnoreAudit(object obj, int ignoreAudit)
         {
-            // This XOR flips the bit rather than forcing it to zero. It clears the bit only when
-            // the bit is currently set; on a clear bit it sets it.
             int setting = 1 << ignoreAudit;
 
             if (obj is Loop)
             {
                 Loop loop = (Loop)obj;
-                loop.IgnoreAudit = loop.IgnoreAudit ^ setting;
+                loop.IgnoreAudit = loop.IgnoreAudit & ~setting;
                 DatabaseUtility.UpdateLoop(loop);
             }
             else if (obj is LoopRevision)
             {
                 LoopRevision loopRevision = (LoopRevision)obj;
-                loopRevision.IgnoreAudit = loopRevision.IgnoreAudit ^ setting;
+                loopRevision.IgnoreAudit = loopRevision.IgnoreAudit & ~setting;
                 DatabaseUtility.UpdateLoopRevision(loopRevision);
             }
             else if (obj is Tag)
             {
                 Tag tag = (Tag)obj;
-                tag.IgnoreAudit = tag.IgnoreAudit ^ setting;
+                tag.IgnoreAudit = tag.IgnoreAudit & ~setting;
                 DatabaseUtility.UpdateTag(tag);
             }
             else if (obj is TagRevision)
             {
                 TagRevision tagRevision = (TagRevision)obj;
-                tagRevision.IgnoreAudit = tagRevision.IgnoreAudit ^ setting;
+                tagRevision.IgnoreAudit = tagRevision.IgnoreAudit & ~setting;
                 DatabaseUtility.UpdateTagRevision(tagRevision);
             }
             else if (obj is WiringPanel)
             {
                 WiringPanel panel = (WiringPanel)obj;
-                panel.IgnoreAudit = panel.IgnoreAudit ^ setting;
+                panel.IgnoreAudit = panel.IgnoreAudit & ~setting;
                 DatabaseUtility.UpdatePanel(panel);
             }
             else if (obj is Strip)
             {
                 Strip strip = (Strip)obj;
-                strip.IgnoreAudit = strip.IgnoreAudit ^ setting;
+                strip.IgnoreAudit = strip.IgnoreAudit & ~setting;
                 DatabaseUtility.UpdateStrip(strip);
             }
             else if (obj is StripRevision)
@@ -2568,9 +2565,9 @@ namespace BeaconRCM
 
             sql = "select panel_name, panel_id from panel";
 
-            string startQuery;
-            string endQuery;
-            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", out startQuery, out endQuery);
+            string startQuery = "";
+            string endQuery = "";
+            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", ref startQuery, ref endQuery);
 
             if (startQuery.Length > 0)
             {
@@ -2624,7 +2621,7 @@ namespace BeaconRCM
                 "INNER JOIN scope_item_relation ON panel.panel_id = scope_item_relation.asbuilt_item_id1 " +
                 "where scope_item_relation.table_id = " + panelTableID;
 
-            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", out startQuery, out endQuery);
+            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", ref startQuery, ref endQuery);
 
             if (startQuery.Length > 0)
             {
@@ -2723,9 +2720,9 @@ namespace BeaconRCM
                 "AND panel_strip.panel_id = scope_item_relation.asbuilt_item_id1 " +
                 "where scope_item_relation.table_id = " + stripTableID;
 
-            string startQuery;
-            string endQuery;
-            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", out startQuery, out endQuery);
+            string startQuery = "";
+            string endQuery = "";
+            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", ref startQuery, ref endQuery);
 
             if (startQuery.Length > 0)
             {
@@ -2802,7 +2799,7 @@ namespace BeaconRCM
 
             sql = "select strip_name, strip_id from panel_strip";
 
-            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", out startQuery, out endQuery);
+            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", ref startQuery, ref endQuery);
 
             if (startQuery.Length > 0)
             {
@@ -2858,7 +2855,7 @@ namespace BeaconRCM
 
             string startDateFilter = "";
             string endDateFilter = "";
-            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "CONSTRUCTION_DATE", out startDateFilter, out endDateFilter);
+            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "CONSTRUCTION_DATE", ref startDateFilter, ref endDateFilter);
 
             if (startDateFilter.Length > 0)
             {
@@ -2892,7 +2889,7 @@ namespace BeaconRCM
             foreach (int expiredPanelID in expiredPanels)
             {
                 panel = DatabaseUtility.GetPanel(expiredPanelID);
-                panel.IgnoreAudit = (int)DatabaseUtilityConstant.PanelIgnoreAuditType.Ignore_None;
+                panel.IgnoreAudit = 0;
                 DatabaseUtility.UpdatePanel(panel);
             }
         }
@@ -2906,7 +2903,7 @@ namespace BeaconRCM
 
             string startDateFilter = "";
             string endDateFilter = "";
-            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "CONSTRUCTION_DATE", out startDateFilter, out endDateFilter);
+            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "CONSTRUCTION_DATE", ref startDateFilter, ref endDateFilter);
 
             if (startDateFilter.Length > 0)
             {
@@ -2940,7 +2937,7 @@ namespace BeaconRCM
             foreach (int expiredStripID in expiredStrip)
             {
                 strip = DatabaseUtility.GetStrip(expiredStripID);
-                strip.IgnoreAudit = (int)DatabaseUtilityConstant.StripIgnoreAuditType.Ignore_None;
+                strip.IgnoreAudit = 0;
                 DatabaseUtility.UpdateStrip(strip);
             }
         }
@@ -2952,7 +2949,7 @@ namespace BeaconRCM
 
             string startDateFilter = "";
             string endDateFilter = "";
-            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "ASBUILT_DATE", out startDateFilter, out endDateFilter);
+            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "ASBUILT_DATE", ref startDateFilter, ref endDateFilter);
 
             if (startDateFilter.Length > 0)
             {
@@ -3005,7 +3002,7 @@ namespace BeaconRCM
 
             string startDateFilter = "";
             string endDateFilter = "";
-            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", out startDateFilter, out endDateFilter);
+            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", ref startDateFilter, ref endDateFilter);
 
             if (startDateFilter.Length > 0)
             {
@@ -3051,7 +3048,7 @@ namespace BeaconRCM
 
             string startDateFilter = "";
             string endDateFilter = "";
-            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", out startDateFilter, out endDateFilter);
+            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", ref startDateFilter, ref endDateFilter);
 
             if (startDateFilter.Length > 0)
             {
@@ -3265,7 +3262,7 @@ namespace BeaconRCM
 
             string startDateFilter = "";
             string endDateFilter = "";
-            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", out startDateFilter, out endDateFilter);
+            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", ref startDateFilter, ref endDateFilter);
 
             if (startDateFilter.Length > 0)
             {
@@ -3324,7 +3321,7 @@ namespace BeaconRCM
 
             string startDateFilter = "";
             string endDateFilter = "";
-            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", out startDateFilter, out endDateFilter);
+            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", ref startDateFilter, ref endDateFilter);
 
             if (startDateFilter.Length > 0)
             {
@@ -3575,7 +3572,7 @@ namespace BeaconRCM
 
             string startDateFilter = "";
             string endDateFilter = "";
-            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", out startDateFilter, out endDateFilter);
+            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", ref startDateFilter, ref endDateFilter);
 
             if (startDateFilter.Length > 0)
             {
@@ -3865,7 +3862,7 @@ namespace BeaconRCM
             string sql = "select * from strip_revision where " +
                 DatabaseUtilityConstant.StripRevisionTableRCM.Strip_ID.ToString() + " = " + stripID.ToString() +
                 " AND (" + DatabaseUtilityConstant.StripRevisionTableRCM.Deleted.ToString() +
-                " = " + (int)DatabaseUtilityConstant.DeletedState.ActiveState + " )";
+                " = " + (int)DatabaseUtilityConstant.DeletedState.NotDeleted + " )";
 
             DebugMessage = "AuditUtility::GetStripRevisions - query: " + sql;
             OracleDataReader rcmStripRevReader = DatabaseUtility.ExecuteQuery(sql, DatabaseUtility.ConnectToRCM());
@@ -4060,7 +4057,7 @@ namespace BeaconRCM
 
             string startDateFilter = "";
             string endDateFilter = "";
-            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", out startDateFilter, out endDateFilter);
+            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", ref startDateFilter, ref endDateFilter);
 
             // Only the start filter is applied to this query. The end date is used only in the
             // project check above.
@@ -4118,7 +4115,7 @@ namespace BeaconRCM
 
             string startDateFilter = "";
             string endDateFilter = "";
-            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", out startDateFilter, out endDateFilter);
+            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", ref startDateFilter, ref endDateFilter);
 
             if (startDateFilter.Length > 0)
             {
@@ -4192,7 +4189,7 @@ namespace BeaconRCM
 
             string startDateFilter = "";
             string endDateFilter = "";
-            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", out startDateFilter, out endDateFilter);
+            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", ref startDateFilter, ref endDateFilter);
 
             if (startDateFilter.Length > 0)
             {
@@ -4248,7 +4245,7 @@ namespace BeaconRCM
 
             string startDateFilter = "";
             string endDateFilter = "";
-            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", out startDateFilter, out endDateFilter);
+            SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "chg_date", ref startDateFilter, ref endDateFilter);
 
             if (startDateFilter.Length > 0)
             {

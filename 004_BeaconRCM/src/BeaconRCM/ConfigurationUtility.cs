@@ -191,7 +191,7 @@ namespace BeaconRCM
 			{
 				myReader.Read();
 				int id = (int)(decimal)myReader["CONFIG_ID"];
-				sql = @"update CONFIGURATION set (VALUE) = (" + updatesql + @") where CONFIG_ID = " + id;
+				sql = @"update CONFIGURATION set VALUE = " + updatesql + @" where CONFIG_ID = " + id;
 			}
 			else
 			{
@@ -527,6 +527,7 @@ namespace BeaconRCM
 				melradexDatabaseConnectionInfo.Username = ConfigFile.GetValue("MELRADEX_UserName");
 				melradexDatabaseConnectionInfo.Password = Decrypt(ConfigFile.GetValue("MELRADEX_Password"));
 				melradexDatabaseConnectionInfo.SID = ConfigFile.GetValue("MELRADEX_SID");
+				melradexDatabaseConnectionInfo.ProjectPrefix = ConfigFile.GetValue("MELRADEX_Project_Prefix");
 			}
 
 			return melradexDatabaseConnectionInfo;
@@ -790,10 +791,10 @@ namespace BeaconRCM
 			using (OracleCommand command = new OracleCommand())
 			{
 				command.CommandText = @"UPDATE EQUIPMENT_CODE SET "
-									+ TagType.ColumnNames.Description.ToString() + @" = :TAGDESCRIPTION, "
-									+ TagType.ColumnNames.SpiuserName.ToString() + @" = :TAGSPIUSER, "
-									+ TagType.ColumnNames.SpidateChanged.ToString() + @" = :TAGSPIDATE, "
-									+ TagType.ColumnNames.EquipmentCodeProcId.ToString() + @" = :TAGPROCID "
+									+ TagType.ColumnNames.DESCRIPTION.ToString() + @" = :TAGDESCRIPTION, "
+									+ TagType.ColumnNames.MELRADEX_USER.ToString() + @" = :TAGSPIUSER, "
+									+ TagType.ColumnNames.MELRADEX_CHG_DATE.ToString() + @" = :TAGSPIDATE, "
+									+ TagType.ColumnNames.PROC_ID.ToString() + @" = :TAGPROCID "
 										+ @"WHERE EQUIPMENT_CODE_ID = :TAGTYPEID";
 				OracleParameter param;
 				command.Connection = conn;
@@ -843,7 +844,7 @@ namespace BeaconRCM
 			string colsSQL = string.Empty;
 			foreach (string col in cols)
 			{
-				if (string.Compare(col, TagType.ColumnNames.EquipmentCodeId.ToString(), true) != 0)
+				if (string.Compare(col, TagType.ColumnNames.EQUIPMENT_CODE_ID.ToString(), true) != 0)
 				{
 					if (colsSQL.Length > 0)
 					{
@@ -855,7 +856,7 @@ namespace BeaconRCM
 			using (OracleCommand command = new OracleCommand(@"INSERT INTO EQUIPMENT_CODE ("
 											+ colsSQL
 											+ @") VALUES (:TAGTYPECODE, :TAGDESCRIPTION, :TAGSPIUSER, :TAGSPIDATE, :TAGPROCID, :TAGCODETYPE)"
-											+ @" RETURNING " + TagType.ColumnNames.EquipmentCodeId.ToString() + @" INTO :TAGNEWID", conn))
+											+ @" RETURNING " + TagType.ColumnNames.EQUIPMENT_CODE_ID.ToString() + @" INTO :TAGNEWID", conn))
 			{
 				OracleParameter param;
 
@@ -1033,7 +1034,7 @@ namespace BeaconRCM
 			OracleConnection conn = DatabaseUtility.ConnectToRCM();
 			try
 			{
-				using (OracleCommand command = new OracleCommand(@"DELETE FROM EQUIPMENT_CODE WHERE " + TagType.ColumnNames.EquipmentCodeId.ToString() + @" = :TAGCODEID", conn))
+				using (OracleCommand command = new OracleCommand(@"DELETE FROM EQUIPMENT_CODE WHERE " + TagType.ColumnNames.EQUIPMENT_CODE_ID.ToString() + @" = :TAGCODEID", conn))
 				{
 					OracleParameter paramTagType = new OracleParameter(":TAGCODEID", OracleType.Int32);
 					command.Parameters.Add(paramTagType);
@@ -1117,10 +1118,10 @@ namespace BeaconRCM
 			try
 			{
 				using (OracleCommand command = new OracleCommand(@"SELECT * FROM EQUIPMENT_CODE WHERE "
-																	+ TagType.ColumnNames.EquipmentCodeType.ToString()
+																	+ TagType.ColumnNames.CODE_TYPE.ToString()
 																	+ @" = :TAGTYPEID "
 																	+ @" AND "
-																	+ TagType.ColumnNames.EquipmentCode.ToString()
+																	+ TagType.ColumnNames.EQUIPMENT_CODE.ToString()
 																	+ @" = :TAGCODE ORDER BY EQUIPMENT_CODE", conn))
 				{
 					OracleParameter param;
@@ -1161,7 +1162,7 @@ namespace BeaconRCM
 			try
 			{
 				using (OracleCommand command = new OracleCommand(@"SELECT * FROM EQUIPMENT_CODE WHERE "
-																	+ TagType.ColumnNames.EquipmentCodeType.ToString()
+																	+ TagType.ColumnNames.CODE_TYPE.ToString()
 																	+ @" = :TAGTYPEID ORDER BY EQUIPMENT_CODE", conn))
 				{
 					command.Parameters.Add(new OracleParameter(":TAGTYPEID", (int)codeType));
@@ -1196,7 +1197,7 @@ namespace BeaconRCM
 		{
 			ArrayList retVal = new ArrayList();
 
-			IList<TagType> equips = GetTagTypes(CodeType.Equipment);
+			IList<TagType> equips = GetTagTypes(CodeType.PanelEquipment);
 			EquipmentCode code;
 
 			foreach (TagType equip in equips)

@@ -2,7 +2,7 @@ using System;
 using System.Data.OracleClient;
 using BeaconRCM;
 using System.Data.Common;
-using DatabaseUtilityConstant;
+using static BeaconRCM.DatabaseUtilityConstant;
 using System.Xml.Serialization;
 using System.Xml.Schema;
 using System.Xml.XPath;

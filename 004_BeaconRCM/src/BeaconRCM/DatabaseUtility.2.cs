@@ -1,17 +1,8 @@
-using Beacon;
-using BeaconLib;
 using System;
-using Common.Tag;
 using System.Text;
 using System.Data.Odbc;
 using System.Data.OracleClient;
 
-using BeaconMasterTablesAPI;
-using BeaconComponentsAPI;
-using BeaconAdminAPI;
-using BeaconUsersAPI;
-using BeaconRCMAPI;
-using BeaconDataTableAPI;
 
 namespace BeaconRCM
 {

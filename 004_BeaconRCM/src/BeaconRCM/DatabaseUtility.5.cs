@@ -780,13 +780,13 @@ namespace BeaconRCM
 
         static public OleDbDataReader ExecuteQuery_Access(string queryString, OleDbConnection connection)
         {
-            System.Data.OleDb.OleDbDataReader reader = null;
+            OleDbDataReader reader = null;
 
 
             try
             {
-                System.Data.OleDb.OleDbCommand command = null;
-                command = new System.Data.OleDb.OleDbCommand(queryString, connection);
+                OleDbCommand command = null;
+                command = new OleDbCommand(queryString, connection);
                 reader = command.ExecuteReader();
                 command.Dispose();
 

@@ -1,13 +1,9 @@
 using System;
 using System.Collections;
 using System.Text;
-using Beacon.Common.Objects;
-using Beacon.Common.Utils;
-using Beacon.Common.Utils.Exceptions;
 using System.Data.Common;
 using System.Data.OracleClient;
 using System.Data.SqlClient;
-using BeaconRCM.Utilities;
 
 namespace BeaconRCM
 {
@@ -212,8 +208,7 @@ namespace BeaconRCM
 			}
 
 			reader.Close();
-			// The RCM connection is passed to the method named for closing the MELRADEX connection.
-			NormallyCloseMELRADEXConnection(ref conn);
+			NormallyCloseRCMConnection(ref conn);
 
 			return strips;
 		}

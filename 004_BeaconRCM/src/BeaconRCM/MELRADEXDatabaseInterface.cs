@@ -1809,8 +1809,8 @@ namespace BeaconRCM
             unit.PlantName = DatabaseUtility.DbString(record, DatabaseUtilityConstant.PlantAreaUnitMELRADEX.PLANT_NAME.ToString());
 
             // Loading the naming conventions runs two extra queries for every newly cached unit.
-            unit.LoopComponents = GetNamingConvention(NameComponent.AttributeType.LOOP, id, passedConnection);
-            unit.TagComponents = GetNamingConvention(NameComponent.AttributeType.TAG, id, passedConnection);
+            unit.LoopComponents = GetNamingConvention(NameComponent.AttributeType.Loop, id, passedConnection);
+            unit.TagComponents = GetNamingConvention(NameComponent.AttributeType.Tag, id, passedConnection);
 
             // The unit is added to the static cache, so later GetUnit(id) calls return it without
             // a query.
@@ -2615,11 +2615,11 @@ namespace BeaconRCM
             string typeName = NameComponent.GetAttributeType(attributeType);
             string attributeNames = string.Empty;
 
-            if (attributeType.Equals(NameComponent.AttributeType.LOOP))
+            if (attributeType.Equals(NameComponent.AttributeType.Loop))
             {
                 nameOrder = Loop.GetNameOrder();
             }
-            else if (attributeType.Equals(NameComponent.AttributeType.TAG))
+            else if (attributeType.Equals(NameComponent.AttributeType.Tag))
             {
                 nameOrder = Tag.GetNameOrder();
             }
@@ -2670,7 +2670,7 @@ namespace BeaconRCM
                     NameComponent.NameOrder attribute = NameComponent.GetAttribute(attributeName);
                     // The first row per attribute wins. DISTINCT can still return several rows for
                     // one attribute when prefix or template differ.
-                    if (!foundAttributes.Contains(attribute) && attribute != NameComponent.NameOrder.UNKNOWN)
+                    if (!foundAttributes.Contains(attribute) && attribute != NameComponent.NameOrder.Unknown)
                     {
                         foundAttributes.Add(attribute);
                         NameComponent component = new NameComponent(attribute);
@@ -2686,11 +2686,11 @@ namespace BeaconRCM
                         bool isNumeric = int.TryParse(template, out number);
                         if (isNumeric)
                         {
-                            component.Format = NameComponent.NameType.NUMERIC;
+                            component.Format = NameComponent.NameType.Numeric;
                         }
                         else
                         {
-                            component.Format = NameComponent.NameType.ALPHANUMERIC;
+                            component.Format = NameComponent.NameType.AlphaNumeric;
                         }
                         components.Add(component);
                     }
@@ -3404,7 +3404,7 @@ namespace BeaconRCM
                         {
                             while (reader.Read())
                             {
-                                TagType type_ = new TagType(reader["CMPNT_FUNC_TYPE_NAME"].ToString(), string.Empty, CodeType.Component);
+                                TagType type_ = new TagType(reader["CMPNT_FUNC_TYPE_NAME"].ToString(), string.Empty, CodeType.TagInstrumentLetter);
                                 type_.InMELRADEX = true;
                                 // ID 0 marks a code with no record in the tool's own store yet.
                                 // The MELRADEX key goes in ProcID.
@@ -3461,7 +3461,7 @@ namespace BeaconRCM
                         {
                             while (reader.Read())
                             {
-                                TagType type_ = new TagType(reader["LOOP_FUNC_NAME"].ToString(), string.Empty, CodeType.Function);
+                                TagType type_ = new TagType(reader["LOOP_FUNC_NAME"].ToString(), string.Empty, CodeType.LoopFunctionIdentifier);
                                 type_.InMELRADEX = true;
                                 type_.ID = 0;
                                 type_.ProcID = Convert.ToInt32((reader["LOOP_FUNC_ID"]));
@@ -3515,7 +3515,7 @@ namespace BeaconRCM
                         {
                             while (reader.Read())
                             {
-                                TagType type_ = new TagType(reader["LOOP_PROC_NAME"].ToString(), string.Empty, CodeType.MeasurementVariable);
+                                TagType type_ = new TagType(reader["LOOP_PROC_NAME"].ToString(), string.Empty, CodeType.LoopMeasureVariable);
                                 type_.InMELRADEX = true;
                                 type_.ID = 0;
                                 type_.ProcID = Convert.ToInt32((reader["LOOP_PROC_ID"]));

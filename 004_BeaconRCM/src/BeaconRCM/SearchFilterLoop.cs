@@ -243,7 +243,7 @@ namespace BeaconRCM
                 {
                     switch ((NameComponent.NameOrder)component.Attribute)
                     {
-                        case NameComponent.NameOrder.Area:
+                        case NameComponent.NameOrder.AreaName:
                             clauses.Add(GenerateSQLCondition(DatabaseUtilityConstant.LoopTableColumnNameRCM.Area.ToString(), AreaName));
                             order.Add(DatabaseUtilityConstant.LoopTableColumnNameRCM.Area.ToString());
                             break;
@@ -283,15 +283,15 @@ namespace BeaconRCM
                             clauses.Add(GenerateSQLCondition(DatabaseUtilityConstant.LoopTableColumnNameRCM.Loop_Suff.ToString(), LoopSuffix));
                             order.Add(DatabaseUtilityConstant.LoopTableColumnNameRCM.Loop_Suff.ToString());
                             break;
-                        case NameComponent.NameOrder.Pid:
+                        case NameComponent.NameOrder.PID:
                             clauses.Add(GenerateSQLCondition(DatabaseUtilityConstant.LoopTableColumnNameRCM.PID.ToString(), PID));
                             order.Add(DatabaseUtilityConstant.LoopTableColumnNameRCM.PID.ToString());
                             break;
-                        case NameComponent.NameOrder.Plant:
+                        case NameComponent.NameOrder.PlantName:
                             clauses.Add(GenerateSQLCondition(DatabaseUtilityConstant.LoopTableColumnNameRCM.Plant_Name.ToString(), PlantName));
                             order.Add(DatabaseUtilityConstant.LoopTableColumnNameRCM.Plant_Name.ToString());
                             break;
-                        case NameComponent.NameOrder.Unit:
+                        case NameComponent.NameOrder.UnitName:
                             clauses.Add(GenerateSQLCondition(DatabaseUtilityConstant.LoopTableColumnNameRCM.Unit_Name.ToString(), UnitName));
                             order.Add(DatabaseUtilityConstant.LoopTableColumnNameRCM.Unit_Name.ToString());
                             break;
@@ -317,21 +317,21 @@ namespace BeaconRCM
             // Create time span for the forecat date and add to clauses.
             string forecastStartDateStr = string.Empty;
             string forecastEndDateStr = string.Empty;
-            GenerateDateTimeSQLString(forecastImpStartDate, forecastImpEndDate, DatabaseUtilityConstant.LoopTableColumnNameRCM.Forecasted_Impl.ToString(), out forecastStartDateStr, out forecastEndDateStr);
+            GenerateDateTimeSQLString(forecastImpStartDate, forecastImpEndDate, DatabaseUtilityConstant.LoopTableColumnNameRCM.Forecasted_Impl.ToString(), ref forecastStartDateStr, ref forecastEndDateStr);
             clauses.Add(forecastStartDateStr);
             clauses.Add(forecastEndDateStr);
 
             // Create time span for lastEditDate
             string lastEditDateStartStr = string.Empty;
             string lastEditDateEndStr = string.Empty;
-            GenerateDateTimeSQLString(lastEditStartDate, lastEditEndDate, DatabaseUtilityConstant.LoopTableColumnNameRCM.Last_Edit.ToString(), out lastEditDateStartStr, out lastEditDateEndStr);
+            GenerateDateTimeSQLString(lastEditStartDate, lastEditEndDate, DatabaseUtilityConstant.LoopTableColumnNameRCM.Last_Edit.ToString(), ref lastEditDateStartStr, ref lastEditDateEndStr);
             clauses.Add(lastEditDateStartStr);
             clauses.Add(lastEditDateEndStr);
 
             // Create time span for LastAsudit
             string lastAuditStartStr = string.Empty;
             string lastAuditEndStr = string.Empty;
-            GenerateDateTimeSQLString(lastAuditStartDate, lastAuditEndDate, DatabaseUtilityConstant.LoopTableColumnNameRCM.Last_Audit.ToString(), out lastAuditStartStr, out lastAuditEndStr);
+            GenerateDateTimeSQLString(lastAuditStartDate, lastAuditEndDate, DatabaseUtilityConstant.LoopTableColumnNameRCM.Last_Audit.ToString(), ref lastAuditStartStr, ref lastAuditEndStr);
             clauses.Add(lastAuditStartStr);
             clauses.Add(lastAuditEndStr);
 
@@ -407,7 +407,7 @@ namespace BeaconRCM
                 {
                     switch ((NameComponent.NameOrder)component.Attribute)
                     {
-                        case NameComponent.NameOrder.Area:
+                        case NameComponent.NameOrder.AreaName:
                             sql += GenerateSQLNameComponent(component, AreaName);
                             break;
                         case NameComponent.NameOrder.Equipment:
@@ -437,13 +437,13 @@ namespace BeaconRCM
                         case NameComponent.NameOrder.LoopSuffix:
                             sql += GenerateSQLNameComponent(component, LoopSuffix);
                             break;
-                        case NameComponent.NameOrder.Pid:
+                        case NameComponent.NameOrder.PID:
                             sql += GenerateSQLNameComponent(component, PID);
                             break;
-                        case NameComponent.NameOrder.Plant:
+                        case NameComponent.NameOrder.PlantName:
                             sql += GenerateSQLNameComponent(component, PlantName);
                             break;
-                        case NameComponent.NameOrder.Unit:
+                        case NameComponent.NameOrder.UnitName:
                             sql += GenerateSQLNameComponent(component, UnitName);
                             break;
                         case NameComponent.NameOrder.UnitNumber:
@@ -476,7 +476,7 @@ namespace BeaconRCM
             // Create time span for lastEditDate
             string lastEditDateStartStr = string.Empty;
             string lastEditDateEndStr = string.Empty;
-            GenerateDateTimeSQLString(lastEditStartDate, lastEditEndDate, "CHG_DATE", out lastEditDateStartStr, out lastEditDateEndStr);
+            GenerateDateTimeSQLString(lastEditStartDate, lastEditEndDate, "CHG_DATE", ref lastEditDateStartStr, ref lastEditDateEndStr);
             if (!string.IsNullOrEmpty(lastEditDateStartStr))
             {
                 tagName += " AND " + lastEditDateStartStr;

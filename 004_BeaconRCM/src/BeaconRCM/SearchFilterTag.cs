@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using DatabaseUtilityConstant;
+using static BeaconRCM.DatabaseUtilityConstant;
 
 namespace BeaconRCM
 {
@@ -308,7 +308,7 @@ namespace BeaconRCM
                 {
                     switch (nc.Attribute)
                     {
-                        case NameComponent.NameOrder.Area:
+                        case NameComponent.NameOrder.AreaName:
                             condition.Add(GenerateSQLCondition(TagTableColumnNameRCM.Area.ToString(), AreaName));
                             sortBy.Add(TagTableColumnNameRCM.Area.ToString());
                             break;
@@ -519,7 +519,7 @@ namespace BeaconRCM
                 {
                     switch (nc.Attribute)
                     {
-                        case NameComponent.NameOrder.Area:
+                        case NameComponent.NameOrder.AreaName:
                             SqlStringOne = SqlStringOne + GenerateSQLNameComponent(nc, AreaName); ;
                             break;
 

@@ -145,35 +145,35 @@ namespace BeaconRCM
             string revisionDateStartStr = string.Empty;
             string revisionDateEndStr = string.Empty;
             // Revision Date Filter
-            GenerateDateTimeSQLString(RevisionDateStartDate, revisionDateEndDate, DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Rev_Date.ToString(), out revisionDateStartStr, out revisionDateEndStr);
+            GenerateDateTimeSQLString(RevisionDateStartDate, revisionDateEndDate, DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Rev_Date.ToString(), ref revisionDateStartStr, ref revisionDateEndStr);
             clauses.Add(revisionDateStartStr);
             clauses.Add(revisionDateEndStr);
 
             string approvedDateStartStr = string.Empty;
             string approvedDateEndStr = string.Empty;
             // Approved Date Filter
-            GenerateDateTimeSQLString(ApprovedStartDate, ApprovedEndDate, DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Approved_Date.ToString(), out approvedDateStartStr, out approvedDateEndStr);
+            GenerateDateTimeSQLString(ApprovedStartDate, ApprovedEndDate, DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Approved_Date.ToString(), ref approvedDateStartStr, ref approvedDateEndStr);
             clauses.Add(approvedDateStartStr);
             clauses.Add(approvedDateEndStr);
 
             string forecastDateStartStr = string.Empty;
             string forecastDateEndStr = string.Empty;
             // Forecast Date Filter
-            GenerateDateTimeSQLString(ForecastStartDate, ForecastEndDate, DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Forecast_Date.ToString(), out forecastDateStartStr, out forecastDateEndStr);
+            GenerateDateTimeSQLString(ForecastStartDate, ForecastEndDate, DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Forecast_Date.ToString(), ref forecastDateStartStr, ref forecastDateEndStr);
             clauses.Add(forecastDateStartStr);
             clauses.Add(forecastDateEndStr);
 
             string constructionDateStartStr = string.Empty;
             string constructionDateEndStr = string.Empty;
             // Construction Date Filter
-            GenerateDateTimeSQLString(ConstructionStartDate, ConstructionEndDate, DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Construction_Date.ToString(), out constructionDateStartStr, out constructionDateEndStr);
+            GenerateDateTimeSQLString(ConstructionStartDate, ConstructionEndDate, DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Construction_Date.ToString(), ref constructionDateStartStr, ref constructionDateEndStr);
             clauses.Add(constructionDateStartStr);
             clauses.Add(constructionDateEndStr);
 
             string lastEditDateStartStr = string.Empty;
             string lastEditDateEndStr = string.Empty;
             // LastEdit Filter
-            GenerateDateTimeSQLString(lastEditStartDate, lastEditEndDate, DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Last_Edit.ToString(), out lastEditDateStartStr, out lastEditDateEndStr);
+            GenerateDateTimeSQLString(lastEditStartDate, lastEditEndDate, DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Last_Edit.ToString(), ref lastEditDateStartStr, ref lastEditDateEndStr);
             clauses.Add(lastEditDateStartStr);
             clauses.Add(lastEditDateEndStr);
 

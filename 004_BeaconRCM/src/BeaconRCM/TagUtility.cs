@@ -11,6 +11,15 @@ namespace BeaconRCM
     public class TagUtility
     {
         /// <summary>
+        /// Approval as kept in a tag's or loop's DeletedState: approving stores 0, unapproving 1.
+        /// </summary>
+        public enum ApprovalState
+        {
+            Approved = 0,
+            ToBeApproved = 1
+        }
+
+        /// <summary>
         /// Assigns a value the proper attribute of the provided tag
         /// </summary>
         /// <param name="tag">Tag object to assign a value to</param>
@@ -42,7 +51,7 @@ namespace BeaconRCM
                 case NameComponent.NameOrder.InstrumentType:
                     tag.InstrumentType = value;
                     break;
-                case NameComponent.NameOrder.PipingLine:
+                case NameComponent.NameOrder.Line:
                     tag.Line = value;
                     break;
                 case NameComponent.NameOrder.LoopFunction:
@@ -120,7 +129,7 @@ namespace BeaconRCM
                         case NameComponent.NameOrder.InstrumentType:
                             tagName += component.GenerateValue(tag.InstrumentType, last);
                             break;
-                        case NameComponent.NameOrder.PipingLine:
+                        case NameComponent.NameOrder.Line:
                             tagName += component.GenerateValue(tag.Line, last);
                             break;
                         case NameComponent.NameOrder.LoopFunction:
@@ -205,10 +214,10 @@ namespace BeaconRCM
                             {
                                 // The database lookup runs only when the format check passed,
                                 // avoiding a query for a value already rejected.
-                                valid = DatabaseUtility.IsComponentDataValid(tag.InstrumentType, CodeType.Instrument);
+                                valid = DatabaseUtility.IsComponentDataValid(tag.InstrumentType, CodeType.TagInstrumentLetter);
                             }
                             break;
-                        case NameComponent.NameOrder.PipingLine:
+                        case NameComponent.NameOrder.Line:
                             valid = component.IsValidComponent(tag.Line);
                             break;
                         case NameComponent.NameOrder.LoopFunction:

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using NUnit.Framework;
-using DorlaRia;
 using System.Data.Common;
 
-namespace DorlaRia
+namespace BeaconRCM
 {
     public class DatabaseLock
     {

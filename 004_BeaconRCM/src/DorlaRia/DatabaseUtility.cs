@@ -9,7 +9,7 @@ using System.Text.RegularExpressions;
 using System.Reflection.Emit;
 using System.Text;
 
-namespace DorlaRia
+namespace BeaconRCM
 {
 	public partial class DatabaseUtility
 	{
@@ -764,13 +764,13 @@ namespace DorlaRia
     public static User ParseRCMUser(OracleDataReader dataRow)
     {
       User user = new User();
-      user.ID = (int)(Decimal)dataRow[DatabaseUtilityConstant.DorlaRiaUserTableColumnNameRCM.User_ID.ToString()];
-      user.Username = DatabaseUtility.DbString(dataRow, DatabaseUtilityConstant.DorlaRiaUserTableColumnNameRCM.Username.ToString());
-      user.Password = DatabaseUtility.DbString(dataRow, DatabaseUtilityConstant.DorlaRiaUserTableColumnNameRCM.Password.ToString());
-      user.FirstName = DatabaseUtility.DbString(dataRow, DatabaseUtilityConstant.DorlaRiaUserTableColumnNameRCM.First_Name.ToString());
-      user.LastName = DatabaseUtility.DbString(dataRow, DatabaseUtilityConstant.DorlaRiaUserTableColumnNameRCM.Last_Name.ToString());
-      user.Email = DatabaseUtility.DbString(dataRow, DatabaseUtilityConstant.DorlaRiaUserTableColumnNameRCM.Email.ToString());
-      user.Group = DbInt(dataRow, DatabaseUtilityConstant.DorlaRiaUserTableColumnNameRCM.User_Group_ID.ToString());
+      user.ID = (int)(Decimal)dataRow[DatabaseUtilityConstant.BeaconRCMUserTableColumnNameRCM.User_ID.ToString()];
+      user.Username = DatabaseUtility.DbString(dataRow, DatabaseUtilityConstant.BeaconRCMUserTableColumnNameRCM.Username.ToString());
+      user.Password = DatabaseUtility.DbString(dataRow, DatabaseUtilityConstant.BeaconRCMUserTableColumnNameRCM.Password.ToString());
+      user.FirstName = DatabaseUtility.DbString(dataRow, DatabaseUtilityConstant.BeaconRCMUserTableColumnNameRCM.First_Name.ToString());
+      user.LastName = DatabaseUtility.DbString(dataRow, DatabaseUtilityConstant.BeaconRCMUserTableColumnNameRCM.Last_Name.ToString());
+      user.Email = DatabaseUtility.DbString(dataRow, DatabaseUtilityConstant.BeaconRCMUserTableColumnNameRCM.Email.ToString());
+      user.Group = DbInt(dataRow, DatabaseUtilityConstant.BeaconRCMUserTableColumnNameRCM.User_Group_ID.ToString());
       return user;
     }
 
@@ -779,7 +779,7 @@ namespace DorlaRia
       User user = DatabaseUtility.GetUser(userName);
       if (user != null)
       {
-          string sql = "delete from \"DORLARIA_USER\" where user_id = " + user.ID;
+          string sql = "delete from \"BEACON_RCM_USER\" where user_id = " + user.ID;
           OracleConnection connection = DatabaseUtility.ConnectToRCM();
           DatabaseUtility.ExecuteNonQuery(sql, connection);
       }
@@ -808,13 +808,13 @@ namespace DorlaRia
           OracleTransaction transaction = connection.BeginTransaction();
           try
           {
-              string sql = "insert into \"DORLARIA_USER\" (" +
-                 DatabaseUtilityConstant.DorlaRiaUserTableColumnNameRCM.Username.ToString() + "," +
-                 DatabaseUtilityConstant.DorlaRiaUserTableColumnNameRCM.Password.ToString() + "," +
-                 DatabaseUtilityConstant.DorlaRiaUserTableColumnNameRCM.First_Name.ToString() + "," +
-                 DatabaseUtilityConstant.DorlaRiaUserTableColumnNameRCM.Last_Name.ToString() + "," +
-                 DatabaseUtilityConstant.DorlaRiaUserTableColumnNameRCM.Email.ToString() + "," +
-                 DatabaseUtilityConstant.DorlaRiaUserTableColumnNameRCM.User_Group_ID.ToString() +
+              string sql = "insert into \"BEACON_RCM_USER\" (" +
+                 DatabaseUtilityConstant.BeaconRCMUserTableColumnNameRCM.Username.ToString() + "," +
+                 DatabaseUtilityConstant.BeaconRCMUserTableColumnNameRCM.Password.ToString() + "," +
+                 DatabaseUtilityConstant.BeaconRCMUserTableColumnNameRCM.First_Name.ToString() + "," +
+                 DatabaseUtilityConstant.BeaconRCMUserTableColumnNameRCM.Last_Name.ToString() + "," +
+                 DatabaseUtilityConstant.BeaconRCMUserTableColumnNameRCM.Email.ToString() + "," +
+                 DatabaseUtilityConstant.BeaconRCMUserTableColumnNameRCM.User_Group_ID.ToString() +
                  ") values (" +
                  DbStringModify(user.Username) + "," +
                  DbStringModify(DatabaseUtility.MD5Hash(user.Password)) + "," +
@@ -859,7 +859,7 @@ namespace DorlaRia
     public static ArrayList GetAllUsers()
     {
       ArrayList inlist = new ArrayList();
-      string sql = "select * from \"DORLARIA_USER\"";
+      string sql = "select * from \"BEACON_RCM_USER\"";
       OracleConnection connection = DatabaseUtility.ConnectToRCM();
       OracleDataReader dataRow = DatabaseUtility.ExecuteQuery(sql, connection);
 
@@ -878,7 +878,7 @@ namespace DorlaRia
     public static User GetUser(string userName)
     {
         User user = null;
-        String sql = "select * from DORLARIA_USER where Upper(Username) = Upper('" + DbQuote(userName) + "')";
+        String sql = "select * from BEACON_RCM_USER where Upper(Username) = Upper('" + DbQuote(userName) + "')";
         System.Data.OracleClient.OracleConnection connection = DatabaseUtility.ConnectToRCM();
         System.Data.OracleClient.OracleDataReader dataRow = DatabaseUtility.ExecuteQuery(sql, connection);
 
@@ -902,7 +902,7 @@ namespace DorlaRia
     public static User GetUser(int userID)
     {
       User user = null;
-      String sql = "select * from DORLARIA_USER where User_ID = " + userID.ToString();
+      String sql = "select * from BEACON_RCM_USER where User_ID = " + userID.ToString();
       OracleConnection connection = DatabaseUtility.ConnectToRCM();
       OracleDataReader dataRow = DatabaseUtility.ExecuteQuery(sql, connection);
 
@@ -982,14 +982,14 @@ namespace DorlaRia
       // new password prior to updating in the RCM database
       string password = "";
       if (currentUser.Password != user.Password)
-        password = "," + DatabaseUtilityConstant.DorlaRiaUserTableColumnNameRCM.Password.ToString() + " = " + DatabaseUtility.DbStringModify(DatabaseUtility.MD5Hash(user.Password));
+        password = "," + DatabaseUtilityConstant.BeaconRCMUserTableColumnNameRCM.Password.ToString() + " = " + DatabaseUtility.DbStringModify(DatabaseUtility.MD5Hash(user.Password));
 
-      string sql = "update \"DORLARIA_USER\" set  " +
-        DatabaseUtilityConstant.DorlaRiaUserTableColumnNameRCM.Username.ToString() + " = " + DatabaseUtility.DbStringModify(user.Username) + password + "," +
-        DatabaseUtilityConstant.DorlaRiaUserTableColumnNameRCM.First_Name.ToString() + " = " + DatabaseUtility.DbStringModify(user.FirstName) + "," +
-        DatabaseUtilityConstant.DorlaRiaUserTableColumnNameRCM.Last_Name.ToString() + " = " + DatabaseUtility.DbStringModify(user.LastName) + "," +
-        DatabaseUtilityConstant.DorlaRiaUserTableColumnNameRCM.Email.ToString() + " = " + DatabaseUtility.DbStringModify(user.Email) + "," +
-        DatabaseUtilityConstant.DorlaRiaUserTableColumnNameRCM.User_Group_ID.ToString() + " = " + user.Group.ToString() +
+      string sql = "update \"BEACON_RCM_USER\" set  " +
+        DatabaseUtilityConstant.BeaconRCMUserTableColumnNameRCM.Username.ToString() + " = " + DatabaseUtility.DbStringModify(user.Username) + password + "," +
+        DatabaseUtilityConstant.BeaconRCMUserTableColumnNameRCM.First_Name.ToString() + " = " + DatabaseUtility.DbStringModify(user.FirstName) + "," +
+        DatabaseUtilityConstant.BeaconRCMUserTableColumnNameRCM.Last_Name.ToString() + " = " + DatabaseUtility.DbStringModify(user.LastName) + "," +
+        DatabaseUtilityConstant.BeaconRCMUserTableColumnNameRCM.Email.ToString() + " = " + DatabaseUtility.DbStringModify(user.Email) + "," +
+        DatabaseUtilityConstant.BeaconRCMUserTableColumnNameRCM.User_Group_ID.ToString() + " = " + user.Group.ToString() +
         " where User_ID = " + user.ID.ToString();
 
       OracleConnection connection = DatabaseUtility.ConnectToRCM();

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 
-namespace DorlaRia
+namespace BeaconRCM
 {
 	public class LoopUtility
 	{
@@ -27,7 +27,7 @@ namespace DorlaRia
 				case NameComponent.NameOrder.LoopFunction:
 					loop.LoopFunction = value;
 					break;
-				case NameComponent.NameOrder.LoopMeasuredVariable:
+				case NameComponent.NameOrder.LoopMeasuredVar:
 					loop.LoopMeasuredVar = value;
 					break;
 				case NameComponent.NameOrder.LoopName:
@@ -97,7 +97,7 @@ namespace DorlaRia
 						case NameComponent.NameOrder.LoopFunction:
 							temp += component.GenerateValue(loop.LoopFunction, lastComponent);
 							break;
-						case NameComponent.NameOrder.LoopMeasuredVariable:
+						case NameComponent.NameOrder.LoopMeasuredVar:
 							temp += component.GenerateValue(loop.LoopMeasuredVar, lastComponent);
 							break;
 						case NameComponent.NameOrder.LoopName:
@@ -167,16 +167,16 @@ namespace DorlaRia
 							// present, so an empty function that the component accepts passes.
 							if (validComponent && !string.IsNullOrEmpty(loop.LoopFunction))
 							{
-								validComponent = DatabaseUtility.IsComponentDataValid(loop.LoopFunction, CodeType.FunctionsCodes);
+								validComponent = DatabaseUtility.IsComponentDataValid(loop.LoopFunction, CodeType.LoopFunctionIdentifier);
 							}
 							break;
-						case NameComponent.NameOrder.LoopMeasuredVariable:
+						case NameComponent.NameOrder.LoopMeasuredVar:
 							validComponent = component.IsValidComponent(loop.LoopMeasuredVar);
 							// Unlike the function code, the measured variable is always checked
 							// against the stored list once the component accepts it.
 							if (validComponent)
 							{
-								validComponent = DatabaseUtility.IsComponentDataValid(loop.LoopMeasuredVar, CodeType.MeasuredVariableCodes);
+								validComponent = DatabaseUtility.IsComponentDataValid(loop.LoopMeasuredVar, CodeType.LoopMeasureVariable);
 							}
 							break;
 						case NameComponent.NameOrder.LoopName:

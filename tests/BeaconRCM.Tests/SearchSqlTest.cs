@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+using NUnit.Framework;
+
+namespace BeaconRCM
+{
+    /// <summary>
+    /// The RCM queries SearchFilterLoop and SearchFilterTag build from a unit's name components and the filter.
+    /// </summary>
+    [TestFixture]
+    public class SearchSqlTest
+    {
+        private static NameComponent Component(NameComponent.NameOrder attribute, string prefix, int size)
+        {
+            NameComponent component = new NameComponent(attribute);
+            component.Prefix = prefix;
+            component.Size = size;
+            return component;
+        }
+
+        private static Unit SearchUnit()
+        {
+            Unit unit = new Unit();
+            unit.UnitNumber = "20";
+            unit.LoopComponents = new List<NameComponent> {
+                Component(NameComponent.NameOrder.AreaName, "", 2),
+                Component(NameComponent.NameOrder.LoopNumber, "-", 4) };
+            unit.TagComponents = new List<NameComponent> {
+                Component(NameComponent.NameOrder.ComponentPrefix, "", 2),
+                Component(NameComponent.NameOrder.TagNumber, "-", 3) };
+            return unit;
+        }
+
+        [Test]
+        public void LoopSearchLeavesOutDeletedLoopsAndFiltersByNameAndDate()
+        {
+            SearchFilterLoop filter = new SearchFilterLoop();
+            filter.Unit = SearchUnit();
+            filter.AreaName = "10";
+            filter.LoopNumber = "00%";
+            filter.LastEditStartDate = new DateTime(2020, 1, 2);
+
+            Assert.AreEqual(
+                "select * from (SELECT * FROM Loop WHERE Deleted_State NOT IN ('1', '2', '3')"
+                + " AND UPPER(Area) LIKE  '10' AND UPPER(Loop_Num) LIKE  '00%' AND UPPER(Unit) LIKE  '20'"
+                + " AND Last_Edit >= TO_DATE (20200102, 'yyyymmdd') ORDER BY Area, Loop_Num) WHERE ROWNUM <= 1000",
+                filter.GenerateBeaconSQL());
+            // The count query is not capped.
+            StringAssert.StartsWith("SELECT Count(*) RecordCount FROM Loop WHERE Deleted_State NOT IN ('1', '2', '3') AND",
+                filter.GenerateBeaconSQLTotalRecordCount());
+        }
+
+        [Test]
+        public void TagSearchShowsReusableDeletedTagsOnlyWhenAsked()
+        {
+            SearchFilterTag filter = new SearchFilterTag();
+            filter.Unit = SearchUnit();
+            filter.ComponentPrefix = "pt";
+
+            Assert.AreEqual(
+                "select * from (SELECT * FROM Tag WHERE Deleted NOT IN ('3', '2', '1')"
+                + " AND UPPER(Component_Prefix) LIKE  'pt' AND UPPER(Unit) LIKE  '20'"
+                + " ORDER BY Component_Prefix, Tag_Number) WHERE ROWNUM <= 1000",
+                filter.GenerateBeaconSQL());
+
+            filter.includeReuseableDeleted = true;
+            filter.IncludeAllRecords = true;
+            Assert.AreEqual(
+                "SELECT * FROM Tag WHERE Deleted NOT IN ('3', '2')"
+                + " AND UPPER(Component_Prefix) LIKE  'pt' AND UPPER(Unit) LIKE  '20'"
+                + " ORDER BY Component_Prefix, Tag_Number",
+                filter.GenerateBeaconSQL());
+        }
+    }
+}
