@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using CoreData.TestNet2;
+using CoreData.Net2;
 
 namespace CoreData.Net2
 {

@@ -81,10 +81,10 @@ namespace CoreData.Net2
 		public static string validPath(string path)
 		{
 			string realPath = path;
-			// Appends a backslash only when missing, so ".\" stays ".\" and "C:\logs" becomes
-			// "C:\logs\"; an empty path throws here.
-			if (realPath.Substring(realPath.Length-1) != "\\")
-				realPath = realPath +"\\";
+			// Appends the directory separator only when missing, so "C:\logs" becomes "C:\logs\"
+			// (and "/var/log" "/var/log/"); an empty path throws here.
+			if (realPath.Substring(realPath.Length-1) != Path.DirectorySeparatorChar.ToString())
+				realPath = realPath + Path.DirectorySeparatorChar;
 
 			return realPath;
 		}

@@ -145,7 +145,7 @@ namespace CoreData.Net2
 
 				// Combo box values hold pks of combo entries, and those are remapped too, one
 				// entry at a time.
-				if ( column.displayType.value == (int) DynamicColumnDisplayType.ComboBox )
+				if ( column.displayType.value == (int) DynamicColumn.DisplayType.ComboBox )
 				{
 					DynamicComboBoxInfo info = data.GetComboBoxInfo();
 

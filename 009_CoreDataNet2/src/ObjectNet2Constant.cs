@@ -1,4 +1,4 @@
-using CoreData.Net2.Logger;
+using static CoreData.Net2.Logger;
 
 namespace CoreData.Net2
 {

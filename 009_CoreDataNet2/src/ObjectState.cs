@@ -13,6 +13,13 @@ namespace CoreData.Net2
 		StateClean = 2,
 		StateDirty = 3,
 		StateTemporary = 4,
-		StateInvalid = 5
+		StateInvalid = 5,
+		/// <summary>
+		/// Transaction states; the number travels in a transaction's TxnState attribute.
+		/// </summary>
+		Empty = 6,
+		Unkown = 7,
+		Valid = 8,
+		Error = 9
 	}
 }

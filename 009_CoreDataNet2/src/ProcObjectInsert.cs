@@ -36,7 +36,7 @@ namespace CoreData.Net2
 				// construct sql command string with the correct procedure
 				//
 				sqlCommand = new SqlCommand( "[" + DatabaseOwner + "].[" + 
-					(char) StoredProc.INSERT + obj.GetType().Name + "]", con );
+					(char) StoredProc.CDProcedureType.ProcedureInsert + obj.GetType().Name + "]", con );
 
 				sqlCommand.CommandType = CommandType.StoredProcedure;
 
@@ -163,7 +163,7 @@ namespace CoreData.Net2
 			string commandString;
 
 			commandString = "create procedure [" + DatabaseOwner
-			+ "].[" + (char)StoredProc.INSERT + obj.GetType().Name + "] \n@pk int output, \n";
+			+ "].[" + (char)StoredProc.CDProcedureType.ProcedureInsert + obj.GetType().Name + "] \n@pk int output, \n";
 								
 			bool first = true;
 			ArrayList list = obj.list;
@@ -249,7 +249,7 @@ namespace CoreData.Net2
 		public override void drop( ObjectUser obj )
 		{
 			string commandString = "drop procedure [" + DatabaseOwner
-			+ "].[" + (char)StoredProc.INSERT + obj.GetType().Name + "] \n";					
+			+ "].[" + (char)StoredProc.CDProcedureType.ProcedureInsert + obj.GetType().Name + "] \n";					
 
 			createDatabaseObject( obj.ObjectContext, commandString );
 		}

@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using CoreData.Net2.Logger;
+using static CoreData.Net2.Logger;
 
 namespace CoreData.Net2
 {

@@ -1,7 +1,7 @@
 namespace CoreData.Net2 {
 	using System;
 	using System.Data;
-	using System.Data.SqlClient;
+	using SqlClient;
 	using System.Collections;
     using System.Reflection;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Data.SqlClient;
 using System.Data;
-using CoreData.Net2.Logger;
+using static CoreData.Net2.Logger;
 
 namespace CoreData.Net2
 {

@@ -32,6 +32,11 @@ namespace CoreData.Net2
 			ProcedureMaxId = (int) 'm',
 			}
 
+		/// <summary>
+		/// Prefix of the search procedures (ObjectDynamicList's match procedure).
+		/// </summary>
+		public const int SEARCH = (int) 's';
+
 		private string _databaseOwner;
 		public StoredProc()
 		{
@@ -97,5 +102,11 @@ namespace CoreData.Net2
 		}
 	}
 
-	
+	/// <summary>
+	/// Kinds of search procedure; follows StoredProc.SEARCH in a procedure name.
+	/// </summary>
+	public enum StoredProcSearch : int
+	{
+		MATCH = (int) 'm',
+	}
 }

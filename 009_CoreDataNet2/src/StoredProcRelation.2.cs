@@ -10,14 +10,14 @@ namespace CoreData.Net2
 	
 		public override void execute (ObjectUser obj, ObjectList objList, DatabaseState state)
 		{
-			System.Data.SqlClient.SqlCommand command = null;
-			System.Data.SqlClient.SqlConnection connection = obj.ObjectContext.ContextTypeLibrary.TypeLibraryDatabaseConnection;
+			SqlCommand command = null;
+			SqlConnection connection = obj.ObjectContext.ContextTypeLibrary.TypeLibraryDatabaseConnection;
 			try
 			{ string commandString = "[" + DatabaseOwner + "].[" + 'x';
 				commandString += 'i' + obj.GetType().Name + objList.objectName + "]";
-				command = new System.Data.SqlClient.SqlCommand(commandString, connection);
+				command = new SqlCommand(commandString, connection);
 				command.CommandType = System.Data.CommandType.StoredProcedure;
-				System.Data.SqlClient.SqlParameter sqlparameter;
+				SqlParameter sqlparameter;
 				sqlparameter = command.Parameters.Add ("@pk", System.Data.SqlDbType.Int);
 				sqlparameter.Value = obj.pk;
 				sqlparameter = command.Parameters.Add ("@fk", System.Data.SqlDbType.Int);
@@ -25,8 +25,8 @@ namespace CoreData.Net2
 
 				command.ExecuteNonQuery();
 			}
-			catch (System.Data.SqlClient.SqlException e)
-			{ Post(this.GetType().FullName + " database error: " + e.Message + CommandData(command));
+			catch (SqlException e)
+			{ CDObject.Post(this.GetType().FullName + " database error: " + e.Message + CommandData(command));
 				// On the first SQL error the relation table and procedure are created and the call
 				// is retried once. createdProcedure stops a second failure from looping.
 				if (!state.createdProcedure)
@@ -37,7 +37,7 @@ namespace CoreData.Net2
 				}
 			}
 			catch (System.Exception e)
-			{	Post(this.GetType().FullName + " database error: " + e.Message + CommandData(command));
+			{	CDObject.Post(this.GetType().FullName + " database error: " + e.Message + CommandData(command));
 			}
 			finally
 			{ if (connection != null) {	connection.Close(); }
@@ -66,22 +66,22 @@ namespace CoreData.Net2
 	
 		public override void execute (ObjectUser obj, ObjectList objList, DatabaseState state)
 		{
-			System.Data.SqlClient.SqlCommand command = null;
-			System.Data.SqlClient.SqlConnection connection = obj.ObjectContext.ContextTypeLibrary.TypeLibraryDatabaseConnection;
+			SqlCommand command = null;
+			SqlConnection connection = obj.ObjectContext.ContextTypeLibrary.TypeLibraryDatabaseConnection;
 			try
 			{ string commandString = "[" + DatabaseOwner + "].[" + 'x';
 				commandString += 'x' + obj.GetType().Name + objList.objectName + "]";
-				command = new System.Data.SqlClient.SqlCommand(commandString, connection);
+				command = new SqlCommand(commandString, connection);
 				command.CommandType = System.Data.CommandType.StoredProcedure;
-				System.Data.SqlClient.SqlParameter sqlparameter;
+				SqlParameter sqlparameter;
 				sqlparameter = command.Parameters.Add ("@pk", System.Data.SqlDbType.Int);
 				sqlparameter.Value = obj.pk;
 
 				command.ExecuteNonQuery();
 			}
-			catch (System.Data.SqlClient.SqlException e)
+			catch (SqlException e)
 			{
-				Post(this.GetType().FullName + " database error: " + e.Message + CommandData(command));
+				CDObject.Post(this.GetType().FullName + " database error: " + e.Message + CommandData(command));
 				// The retry follows the same rule as the insert: the table and procedure are
 				// created once, then the call runs again.
 				if (!state.createdProcedure)
@@ -92,7 +92,7 @@ namespace CoreData.Net2
 				}
 			}
 			catch (System.Exception e)
-			{	Post(this.GetType().FullName + " database error: " + e.Message + CommandData(command));
+			{	CDObject.Post(this.GetType().FullName + " database error: " + e.Message + CommandData(command));
 			}
 			finally
 			{ if (connection != null) {	connection.Close();	}

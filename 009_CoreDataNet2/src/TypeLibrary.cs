@@ -2,7 +2,7 @@ namespace CoreData.Net2 {
     using System;
     using System.Collections;
     using System.Reflection;
-    using System.Data.SqlClient;
+    using SqlClient;
     
     /// <summary>
     /// Holds the database settings and builds the connection that every generated procedure call

@@ -208,6 +208,9 @@ namespace PrettyPrinter {
 							if(needsMoreTokenization(token)) {
 								// Recursive call to tokenize() if the brackets are large
 								innerQueryTokenList = tokenize(token.Substring(1, token.Length - 2));
+								if(innerQueryTokenList == null) {
+									return null;
+								}
 
 								// Contract the inner tokens and add outer brackets as tokens
 								tokenList.RemoveAt(tokenList.Count - 1);
@@ -341,6 +344,9 @@ namespace PrettyPrinter {
 				if(needsMoreTokenization(token)) {
 					// Recursive call to tokenize() if the brackets are large
 					innerQueryTokenList = tokenize(token.Substring(1, token.Length - 2));
+					if(innerQueryTokenList == null) {
+						return null;
+					}
 									
 					// Contract the inner tokens and add outer brackets as tokens
 					tokenList.RemoveAt(tokenList.Count - 1);

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using CoreData.Net2;
 
 using System.IO;
-using CoreTransaction;
 
 namespace GaltaTec
 {

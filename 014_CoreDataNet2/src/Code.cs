@@ -11,6 +11,8 @@ namespace CoreData.Net2
 		public const int KEY3 = 3;
 		public const int KEY4 = 4;
 		public const int KEY5 = 5;
+		public const int CODE_ALPHAUPPER_V0 = KEY3;
+		public const int CODE_ALPHAUPPER_V1 = KEY4;
 
 		/**
 		 * Contructor

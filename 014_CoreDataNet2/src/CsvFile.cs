@@ -76,6 +76,8 @@ namespace CoreData.Net2
                 FileMode.Create,
                 FileAccess.Write);
             StreamWriter    streamWriter = new StreamWriter(fileStream);
+            // Rows end with CRLF, the line end ReadLine looks for.
+            streamWriter.NewLine = "\r\n";
 
             for (int i = 0, n = _row.Count; i < n; ++i)
             {

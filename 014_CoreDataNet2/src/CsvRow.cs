@@ -20,16 +20,13 @@ namespace CoreData.Net2
 			//
 			if (line.Length > 0)
 			{
-                if (line.Substring(line.Length - 1) != ",")
-                {
-                    line = line + ",";
-                }
+                line = line + ",";
 			}
 			// Parse line
 			//
 			// find ',' pairs unless it is a quoted value
 			//
-			for (int i = 0; i+1 < line.Length; )
+			for (int i = 0; i < line.Length; )
 			{
 				if (line[i] == ',')
 				{

@@ -22,7 +22,7 @@ namespace CoreData.Net2
 
     #region appending new element
 
-    public static ErrorSupport _errorSupport = new ErrorSupport(typeof(CDXml).FullName, ErrorBase.Xml);
+    public static ErrorSupport _errorSupport = new ErrorSupport(typeof(CDXml).FullName, ErrorBase.BaseXml);
 
     static Error ErrorParentNull = new Error(_errorSupport, "{0} () parent element parameter is null.");
 

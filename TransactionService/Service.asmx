@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" Class="CoreData.Net2.TransactionService.Service" %>

@@ -1,0 +1,23 @@
+using NUnit.Framework;
+
+namespace CoreData.Net2.Tests
+{
+    [TestFixture]
+    public class ErrorLibraryTests
+    {
+        /// <summary>
+        /// 005's own self-test on 012's harness.
+        /// </summary>
+        [Test]
+        public void ErrorLibrarySelfTestPasses()
+        {
+            TestSupport support = new TestErrorLibrary().test();
+
+            string failed = string.Empty;
+            for (int i = 0; i < support.count; i++)
+                if (!support[i].result)
+                    failed += support[i].name + ": expected {" + support[i].expected + "} got {" + support[i].actual + "}\n";
+            Assert.IsTrue(support.allPass(), failed);
+        }
+    }
+}
