@@ -1277,13 +1277,14 @@ namespace ValteRen
         }
 
         /// <summary>
-        /// Orders join objects by leftString so a sorted list groups joins by their left side. A
-        /// non-join argument compares as equal.
+        /// Orders join objects by leftString, then rightString, so a sorted list groups joins by
+        /// their left side in a fixed order. A non-join argument compares as equal.
         /// </summary>
         public int CompareTo(object y){
             if (!(y is clsQueryJoinObject)) { return 0; }
 
-            return this.leftString.CompareTo(((clsQueryJoinObject)y).leftString);
+            int compared = this.leftString.CompareTo(((clsQueryJoinObject)y).leftString);
+            return compared != 0 ? compared : this.rightString.CompareTo(((clsQueryJoinObject)y).rightString);
         }
     }
 

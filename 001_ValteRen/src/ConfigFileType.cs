@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using ValteRen;
-using ValteRen.beaconBQSTableAdapters;
 
 namespace ValteRen
 {

@@ -13,7 +13,6 @@ using System.IO;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using BeaconRCM;
-using XPPanels;
 
 namespace ValteRen
 {

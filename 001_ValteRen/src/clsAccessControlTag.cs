@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using DatabaseUtility;
 
 namespace ValteRen {
     [XmlRoot("AccessControlTag")]

@@ -355,11 +355,11 @@ namespace ValteRen
 					}
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
 					queryString = "select panel_name,panel_id from panel where def_flg = 'Y' and panel_sub_category = " + sqlValue(panelSubCategory) + " order by panel_name";
 
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 					string panelName = string.Empty;
 					string panelID = string.Empty;
@@ -443,11 +443,11 @@ namespace ValteRen
 					}
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
 					queryString = "select panel_strip.strip_name,panel_strip.strip_id from panel,panel_strip where panel_strip.def_flg = 'Y' and panel.panel_id = panel_strip.panel_id and panel.panel_id = "+sqlValue(panelId)+" order by panel_strip.strip_name";
 
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 					string stripName = string.Empty;
 					string stripID = string.Empty;
@@ -547,11 +547,11 @@ namespace ValteRen
 					}
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
 					queryString = "select panel_strip_term.term_num,panel_strip_term.term_id,panel_strip_term.term_seq from panel_strip,panel_strip_term where panel_strip_term.def_flg = 'Y' and panel_strip.strip_id = panel_strip_term.strip_id and panel_strip.strip_id = "+sqlValue(stripId)+" order by panel_strip_term.term_num";
 
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 					string dataName = string.Empty;
 					string dataID = string.Empty;
@@ -639,9 +639,9 @@ namespace ValteRen
 					}
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 					string dataName = string.Empty;
 					string dataID = string.Empty;
@@ -724,9 +724,9 @@ namespace ValteRen
 					}
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 					string dataName = string.Empty;
 					string dataID = string.Empty;
@@ -809,9 +809,9 @@ namespace ValteRen
 					}
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 					string dataName = string.Empty;
 					string dataID = string.Empty;
@@ -894,9 +894,9 @@ namespace ValteRen
 					}
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 					string dataName = string.Empty;
 					string dataID = string.Empty;
@@ -991,11 +991,11 @@ namespace ValteRen
 					}
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
 					queryString = "select cable_set_id,cable_set_name,cable_set_seq from cable_set where def_flg = 'Y' and cable_ID = "+sqlValue(cableID)+" order by cable_set_name";
 
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 					string dataName = string.Empty;
 					string dataID = string.Empty;
@@ -1095,11 +1095,11 @@ namespace ValteRen
 					}
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
 					queryString = "select set_level,wire_id,wire_tag from wire where def_flg = 'Y' and cable_id = "+sqlValue(cableID)+" and cable_set_id = "+sqlValue(cableSetID)+" order by wire_tag";
 
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 					string dataName = string.Empty;
 					string dataID = string.Empty;
@@ -1187,9 +1187,9 @@ namespace ValteRen
 					}
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 					string dataName = string.Empty;
 					string dataID = string.Empty;
@@ -1272,9 +1272,9 @@ namespace ValteRen
 					}
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 					string dataName = string.Empty;
 					string dataID = string.Empty;
@@ -1370,9 +1370,9 @@ namespace ValteRen
 
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 					if (OleDbDataReader.HasRows)
 					{
@@ -1384,7 +1384,7 @@ namespace ValteRen
 					queryString = "SELECT strip_config_id "
 						+ "FROM strip_config WHERE strip_config.proj_id = "+proj_ID+" and strip_config.site_id = "+site_ID;
 
-					OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 					if (OleDbDataReader.HasRows)
 					{
@@ -1446,9 +1446,9 @@ namespace ValteRen
 
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 					if (OleDbDataReader.HasRows)
 					{
@@ -1507,9 +1507,9 @@ namespace ValteRen
 
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 					if(OleDbDataReader.HasRows)
 					{
@@ -1570,9 +1570,9 @@ namespace ValteRen
 
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 					if (OleDbDataReader.HasRows)
 					{
@@ -1665,9 +1665,9 @@ namespace ValteRen
 
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 					if (OleDbDataReader.HasRows)
 					{
@@ -1679,7 +1679,7 @@ namespace ValteRen
 					queryString = "SELECT strip_id "
 						+ "FROM panel_strip WHERE panel_strip.proj_id = "+proj_ID+" and panel_strip.site_id = "+site_ID+" and panel_strip.strip_id = "+strip_id;
 
-					OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 					if (OleDbDataReader.HasRows)
 					{
@@ -1740,9 +1740,9 @@ namespace ValteRen
 
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 					if (OleDbDataReader.HasRows)
 					{
@@ -1801,9 +1801,9 @@ namespace ValteRen
 
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 					if(OleDbDataReader.HasRows)
 					{
@@ -1897,9 +1897,9 @@ namespace ValteRen
 
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 					if (OleDbDataReader.HasRows)
 					{
@@ -1911,7 +1911,7 @@ namespace ValteRen
 					queryString = "SELECT cable_id "
 						+ "FROM cable WHERE cable.proj_id = "+proj_ID+" and cable.site_id = "+site_ID+" and cable_id = "+cable_id;
 
-					OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 					if (OleDbDataReader.HasRows)
 					{
@@ -1972,9 +1972,9 @@ namespace ValteRen
 
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 					if (OleDbDataReader.HasRows)
 					{
@@ -2033,9 +2033,9 @@ namespace ValteRen
 
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 					if(OleDbDataReader.HasRows)
 					{
@@ -2129,9 +2129,9 @@ namespace ValteRen
 
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 					if (OleDbDataReader.HasRows)
 					{
@@ -2143,7 +2143,7 @@ namespace ValteRen
 					queryString = "SELECT appar_id "
 						+ "FROM apparatus WHERE apparatus.proj_id = "+proj_ID+" and apparatus.site_id = "+site_ID+" and apparatus.appar_id = "+appar_id;
 
-					OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 					if (OleDbDataReader.HasRows)
 					{
@@ -2204,9 +2204,9 @@ namespace ValteRen
 
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 					if (OleDbDataReader.HasRows)
 					{
@@ -2265,9 +2265,9 @@ namespace ValteRen
 
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 					if(OleDbDataReader.HasRows)
 					{
@@ -2374,9 +2374,9 @@ namespace ValteRen
 
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(sbQueryStr,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(sbQueryStr,(OleDbConnection)connection);
 
 					if (OleDbDataReader.HasRows)
 					{
@@ -2482,9 +2482,9 @@ namespace ValteRen
 
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(sbQueryStr,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(sbQueryStr,(OleDbConnection)connection);
 
 					if (OleDbDataReader.HasRows)
 					{
@@ -2583,9 +2583,9 @@ namespace ValteRen
 
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(sbQueryStr,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(sbQueryStr,(OleDbConnection)connection);
 
 					if (OleDbDataReader.HasRows)
 					{
@@ -2662,9 +2662,9 @@ namespace ValteRen
 
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(sbQueryStr,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(sbQueryStr,(OleDbConnection)connection);
 
 					if (OleDbDataReader.HasRows)
 					{
@@ -2774,9 +2774,9 @@ namespace ValteRen
 
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 					if (OleDbDataReader.HasRows)
 					{
@@ -2862,9 +2862,9 @@ namespace ValteRen
 
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 					if (OleDbDataReader.HasRows)
 					{
@@ -2950,9 +2950,9 @@ namespace ValteRen
 
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 					if (OleDbDataReader.HasRows)
 					{
@@ -3085,9 +3085,9 @@ namespace ValteRen
 
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(sbQueryStr,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(sbQueryStr,(OleDbConnection)connection);
 
 					if (OleDbDataReader.HasRows)
 					{
@@ -3178,9 +3178,9 @@ namespace ValteRen
 
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(sbQueryStr,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(sbQueryStr,(OleDbConnection)connection);
 
 					if (OleDbDataReader.HasRows)
 					{
@@ -3254,9 +3254,9 @@ namespace ValteRen
 
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(sbQueryStr,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(sbQueryStr,(OleDbConnection)connection);
 
 					if (OleDbDataReader.HasRows)
 					{
@@ -3384,9 +3384,9 @@ namespace ValteRen
 
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(sbQueryStr,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(sbQueryStr,(OleDbConnection)connection);
 
 					if (OleDbDataReader.HasRows)
 					{
@@ -3483,9 +3483,9 @@ namespace ValteRen
 
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(sbQueryStr,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(sbQueryStr,(OleDbConnection)connection);
 
 					if (OleDbDataReader.HasRows)
 					{
@@ -3559,9 +3559,9 @@ namespace ValteRen
 
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(sbQueryStr,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(sbQueryStr,(OleDbConnection)connection);
 
 					if (OleDbDataReader.HasRows)
 					{
@@ -3635,9 +3635,9 @@ namespace ValteRen
 
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(sbQueryStr,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(sbQueryStr,(OleDbConnection)connection);
 
 					if (OleDbDataReader.HasRows)
 					{
@@ -3759,9 +3759,9 @@ namespace ValteRen
 
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(sbQueryStr,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(sbQueryStr,(OleDbConnection)connection);
 
 					if (OleDbDataReader.HasRows)
 					{
@@ -3882,9 +3882,9 @@ namespace ValteRen
 
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(sbQueryStr,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(sbQueryStr,(OleDbConnection)connection);
 
 					if (OleDbDataReader.HasRows)
 					{
@@ -4006,9 +4006,9 @@ namespace ValteRen
 
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(sbQueryStr,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(sbQueryStr,(OleDbConnection)connection);
 
 					if (OleDbDataReader.HasRows)
 					{
@@ -4094,11 +4094,11 @@ namespace ValteRen
 
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
 					queryString = "SELECT proj_name, proj_id, site_id FROM project WHERE  proj_log_name = '"+escapeSqlLiteral(userName)+"' ";
 
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 					if (OleDbDataReader.HasRows)
 					{
@@ -4167,11 +4167,11 @@ namespace ValteRen
 
 					SqlServerDataReader.Close();
 				}
-				else if (connection is System.Data.OleDb.OleDbConnection)
+				else if (connection is OleDbConnection)
 				{
 					queryString = "SELECT proj_name, proj_id, site_id FROM project WHERE  proj_log_name = '"+escapeSqlLiteral(userName)+"' ";
 
-					System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+					OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 					if (OleDbDataReader.HasRows)
 					{
@@ -4234,9 +4234,9 @@ namespace ValteRen
 						}
 						SqlServerDataReader.Close();
 					}
-					else if (connection is System.Data.OleDb.OleDbConnection)
+					else if (connection is OleDbConnection)
 					{
-						System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+						OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 						if(OleDbDataReader.HasRows)
 						{
@@ -4299,9 +4299,9 @@ namespace ValteRen
 
 						SqlServerDataReader.Close();
 					}
-					else if (connection is System.Data.OleDb.OleDbConnection)
+					else if (connection is OleDbConnection)
 					{
-						System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+						OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 						string projName = string.Empty;
 						string siteId = string.Empty;
@@ -4369,9 +4369,9 @@ namespace ValteRen
 
 						SqlServerDataReader.Close();
 					}
-					else if (connection is System.Data.OleDb.OleDbConnection)
+					else if (connection is OleDbConnection)
 					{
-						System.Data.OleDb.OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(System.Data.OleDb.OleDbConnection)connection);
+						OleDbDataReader OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 
 						string projName = string.Empty;
 						string siteId = string.Empty;

@@ -4,7 +4,7 @@ using System.Collections;
 namespace ValteRen
 {
     [NUnit.Framework.TestFixture]
-    class clsBeaconStockTest
+    public class clsBeaconStockTest
     {
          /// <summary>
          /// Builds two key columns of three values each and expects one condition per row index,

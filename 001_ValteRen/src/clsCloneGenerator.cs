@@ -516,7 +516,7 @@ namespace ValteRen
         private static ArrayList allTablesNamesContainingUnitID = new ArrayList();
         #endregion
 
-        public static BeaconRCM.clsMasterSequencer masterSequencer;
+        public static clsMasterSequencer masterSequencer;
         public static DbConnection sourceConnection;
         public static ArrayList whereClauseConditions;
         public static ArrayList tablesContainingDEF_FLG;
@@ -992,7 +992,7 @@ namespace ValteRen
             generateJoin(tableSubset, column, value, values, localTableExtraConditionsOnSelect, hardJoin, masterSequencer);
         }
 
-        public static void generateJoin(ArrayList tableSubset, string column, string value, string values, Hashtable localTableExtraConditionsOnSelect, bool hardJoin, BeaconRCM.clsMasterSequencer masterSequencer)
+        public static void generateJoin(ArrayList tableSubset, string column, string value, string values, Hashtable localTableExtraConditionsOnSelect, bool hardJoin, clsMasterSequencer masterSequencer)
         {
             try
             {
@@ -1160,7 +1160,7 @@ namespace ValteRen
             columnAlternateHeaders.Add(DatabaseMasterColumns.CMPNT_ID.ToString(), alternateColumnList);
         }
 
-        private static void addMissingJoinTables(string columnName, string value, string values, bool hardJoinOverride, BeaconRCM.clsMasterSequencer masterSequencer)
+        private static void addMissingJoinTables(string columnName, string value, string values, bool hardJoinOverride, clsMasterSequencer masterSequencer)
         {           
             if ((value == null && values == null) || processedJoinColumnNames.Contains(columnName)) {
                 return;

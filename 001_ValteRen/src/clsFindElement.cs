@@ -2,8 +2,6 @@ using System;
 using System.Xml.Serialization;
 using System.Xml;
 using System.Data.OleDb;
-using BeaconObjects;
-using DatabaseUtility;
 
 namespace ValteRen
 {

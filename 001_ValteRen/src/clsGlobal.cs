@@ -502,7 +502,7 @@ namespace ValteRen
 
         public static string PrependFolder(string folder, string file)
         {
-            if (!string.IsNullOrEmpty(folder) && !string.IsNullOrEmpty(file) && !file.Contains("\\")) return folder + (string.Compare(Right(folder, 1), "\\") == 0 ? "" : "\\") + file;
+            if (!string.IsNullOrEmpty(folder) && !string.IsNullOrEmpty(file) && !file.Contains(Path.DirectorySeparatorChar.ToString())) return folder + (string.Compare(Right(folder, 1), Path.DirectorySeparatorChar.ToString()) == 0 ? "" : Path.DirectorySeparatorChar.ToString()) + file;
             return file;
         }
 

@@ -3,7 +3,6 @@ using System.Data.Common;
 using System.Xml.Serialization;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using BeaconRegistry;
 
 namespace ValteRen
 {

@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Xml.Serialization;
 using System.Windows.Forms;
 using System.Data.OleDb;
-using XPPanel;
 
 namespace ValteRen
 {

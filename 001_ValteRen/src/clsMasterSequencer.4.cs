@@ -11,13 +11,9 @@ using System.Data.OracleClient;
 using System.Data.Common;
 using System.Data.Odbc;
 using System.Xml.XPath;
-using Extensions;
-using XPTable.Models;
 using TagCheckerTool;
-using FileRevert;
 using System.IO.Compression;
 using System.Text.RegularExpressions;
-using System.Web.Services.Protocols;
 
 namespace ValteRen
 {
@@ -1403,7 +1399,7 @@ namespace ValteRen
                                         clsField f = new clsField();
                                         f.sName = onef.sName;
                                         f.sTable = t.sTable;
-                                        f.sAlias = clsGlobal.GetUniqueString(ref ht, onef.sName); // if real name is already in use, create an alias for the field that is unique
+                                        f.sAlias = clsGlobal.GetUniqueString(ref ht, onef.sName, f); // if real name is already in use, create an alias for the field that is unique
                                         aliases.Add(f);
                                         query += "\"" + t.sTable + "\".\"" + onef.sName + "\" \"" + f.sAlias + "\"";
                                     }
@@ -1423,7 +1419,7 @@ namespace ValteRen
                                             clsField f = new clsField();
                                             f.sName = onef.sName;
                                             f.sTable = tablesearch.join.JoinTo;
-                                            f.sAlias = clsGlobal.GetUniqueString(ref ht, onef.sName); // if real name is already in use, create an alias for the field that is unique
+                                            f.sAlias = clsGlobal.GetUniqueString(ref ht, onef.sName, f); // if real name is already in use, create an alias for the field that is unique
                                             aliases.Add(f);
                                             query += "\"" + tablesearch.join.JoinTo + "\".\"" + onef.sName + "\" \"" + f.sAlias + "\"";
                                         }
@@ -1447,11 +1443,11 @@ namespace ValteRen
                                             throw new Exception("Error clsMasterSequencer::MasterSequencer while processing TableSearchSelect - construction of join condition - missing condition for joining to table " + tablesearch.join.JoinTo);
                                         }
                                         System.Collections.Generic.List<clsParameter> jparameters = new System.Collections.Generic.List<clsParameter>();
-                                        clsParameter.AddParameter(ref jparameters, sParameterThisTable, tablesearch.table);
+                                        clsParameter.AddParameter(ref jparameters, sParameterThisTable, tablesearch.table, null);
                                         if ((con is OracleConnection) && (tablesearch.join.JoinType.Equals(sJoinLeft, StringComparison.OrdinalIgnoreCase) || tablesearch.join.JoinType.Equals(sJoinRight, StringComparison.OrdinalIgnoreCase)))
                                         {
-                                            clsParameter.AddParameter(ref jparameters, sParameterOracle, "1");
-                                            clsParameter.AddParameter(ref jparameters, sParameterJoin, tablesearch.join.JoinType);
+                                            clsParameter.AddParameter(ref jparameters, sParameterOracle, "1", null);
+                                            clsParameter.AddParameter(ref jparameters, sParameterJoin, tablesearch.join.JoinType, null);
                                         }
                                         joinclause = tablesearch.join.Condition.Expression(jparameters, aliases);
                                         if (con is OracleConnection)
@@ -2152,7 +2148,7 @@ namespace ValteRen
                                         p.Value = clsGlobal.variables.GetStringValue(sParameterThisTable);
                                         parameters.Add(p);
                                     }
-                                    me.QueryBuilder.SetName(parameters);
+                                    me.QueryBuilder.SetName(parameters, null);
                                     me.QueryBuilder.SimpleBuild(parameters);
                                     if (String.IsNullOrEmpty(me.QueryBuilder.Status))
                                     {

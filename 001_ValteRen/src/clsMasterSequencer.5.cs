@@ -47,6 +47,9 @@ namespace ValteRen
         public delegate void UpdateAnalysisListViewRowHandler(clsMasterElement element);
         public delegate void UpdateStatusDisplayHandler();
 
+        private ProgressAllPercentageHandler af;
+        private ProgressCurrentPercentageHandler ag;
+
         //add december 16
         public event ProgressAllPercentageHandler ProgressAllPercentage
         {

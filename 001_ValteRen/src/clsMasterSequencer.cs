@@ -1,4 +1,3 @@
-using BeaconLib;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -308,10 +307,6 @@ namespace ValteRen
 
         #region Event handlers
         /// <summary>
-        /// Signature for <c>UpdateAllAnalysisListViewStatuses</c>.
-        /// </summary>
-        public delegate void UpdateAllAnalysisListViewStatusesHandler();
-        /// <summary>
         /// Invokes a response method when the analysis statuses needed to be refreshed, as
         /// when all statuses were updated.
         /// </summary>
@@ -333,10 +328,6 @@ namespace ValteRen
         }
 
         /// <summary>
-        /// Signature for <c>InitializeProgressAll</c>.
-        /// </summary>
-        public delegate void InitializeProgressAllHandler();
-        /// <summary>
         /// Invokes a response method when the progress bar for all elements should be
         /// set back to zero.
         /// </summary>
@@ -357,10 +348,6 @@ namespace ValteRen
         }
 
         /// <summary>
-        /// Signature for <c>StatusRefresh</c>.
-        /// </summary>
-        public delegate void StatusRefreshHandler(string message);
-        /// <summary>
         /// Invokes a response method when a message should be updated for a specific event.
         /// </summary>
         /// <remarks>
@@ -380,10 +367,6 @@ namespace ValteRen
             }
         }
 
-        /// <summary>
-        /// Signature for <c>Status</c>.
-        /// </summary>
-        public delegate void StatusHandler(string message);
         /// <summary>
         /// Invokes a response method when a message should be updated for a specific event.
         /// </summary>
@@ -416,10 +399,6 @@ namespace ValteRen
         }
 
         /// <summary>
-        /// Signature for <c>ShowQueryRunning</c>.
-        /// </summary>
-        public delegate void ShowQueryRunningHandler(string message);
-        /// <summary>
         /// Invokes a response method when a message should be updated for collective eventsinitialized statuses.
         /// </summary>
         /// <remarks>
@@ -439,10 +418,6 @@ namespace ValteRen
             }
         }
 
-        /// <summary>
-        /// Signature for <c>AnalysisLights</c>.
-        /// </summary>
-        public delegate void AnalysisLightsHandler(string message, bool b);
         /// <summary>
         /// Invokes a response method when the analysis lights for eventsinitialized queries should be updated.
         /// </summary>
@@ -467,10 +442,6 @@ namespace ValteRen
         }
 
         /// <summary>
-        /// Signature for <c>UpdateAnalysisListViewRow</c>.
-        /// </summary>
-        public delegate void UpdateAnalysisListViewRowHandler(clsMasterElement element);
-        /// <summary>
         /// Invokes a response method when the analysis listview row for eventsinitialized queries should be updated.
         /// </summary>
         /// <remarks>
@@ -493,10 +464,6 @@ namespace ValteRen
         }
 
         /// <summary>
-        /// Signature for <c>ShowReportRunning</c>.
-        /// </summary>
-        public delegate void ShowReportRunningHandler(string message);
-        /// <summary>
         /// Invokes a response method when a message should be updated for report element.
         /// </summary>
         /// <remarks>
@@ -516,10 +483,6 @@ namespace ValteRen
             }
         }
 
-        /// <summary>
-        /// Signature for <c>ReportLights</c>.
-        /// </summary>
-        public delegate void ReportLightsHandler(string message, bool b);
         /// <summary>
         /// Invokes a response method when the analysis lights for report queries should be updated.
         /// </summary>
@@ -542,10 +505,6 @@ namespace ValteRen
         }
 
         /// <summary>
-        /// Signature for <c>OutputLights</c>.
-        /// </summary>
-        public delegate void OutputLightsHandler(string message, bool b);
-        /// <summary>
         /// Invokes a response method when the analysis lights for output queries should be updated.
         /// </summary>
         /// <remarks>
@@ -567,10 +526,6 @@ namespace ValteRen
         }
 
         /// <summary>
-        /// Signature for <c>AdjustAnalysisColumns</c>.
-        /// </summary>
-        public delegate void AdjustAnalysisColumnsHandler();
-        /// <summary>
         /// Invokes a response method when the columns of the analysis listview should be adjusted.
         /// </summary>
         /// <remarks>
@@ -589,10 +544,6 @@ namespace ValteRen
             }
         }
 
-        /// <summary>
-        /// Signature for <c>StopProgress</c>.
-        /// </summary>
-        public delegate void StopProgressHandler();
         /// <summary>
         /// Invokes a response method when the progress bars must be stopped.
         /// </summary>
@@ -613,10 +564,6 @@ namespace ValteRen
         }
 
         /// <summary>
-        /// Signature for <c>UpdateStatusDisplayHandler</c>.
-        /// </summary>
-        public delegate void UpdateStatusDisplayHandler();
-        /// <summary>
         /// Invokes a response method when the master sequence run started and ended
         /// so that the main form's label can be updated with elapsed time.
         /// </summary>
@@ -635,22 +582,10 @@ namespace ValteRen
             }
         }
 
-        /// <summary>
-        /// Signature for <c>ProgressAllPercentageHandler</c>.
-        /// </summary>
-        public delegate void ProgressAllPercentageHandler(double percentage);
 
-        /// <summary>
-        /// Signature for <c>ProgressCurrentHandler</c>.
-        /// </summary>
-        public delegate void ProgressCurrentPercentageHandler(double percentage);
         
         #endregion Event handlers
         
-        /// <summary>
-        /// Query has begun or completed.
-        /// </summary>
-        public delegate void OnQueryHandler();
 
         public OnQueryHandler OnQuery = null;
 

@@ -1,12 +1,11 @@
 using System;
 using NUnit.Framework;
 using ValteRen;
-using DatabaseUtility;
 
 namespace ValteRen
 {
     [TestFixture]
-    internal class clsMasterSequencerTest
+    public class clsMasterSequencerTest
     {
         private const string MASTER_ELEMENT_TYPE_QUERY_STATUS = "query status";
 

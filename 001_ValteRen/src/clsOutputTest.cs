@@ -1,13 +1,12 @@
 using System;
 using NUnit.Framework;
 using ValteRen;
-using DatabaseUtility;
 using System.Collections;
 
 namespace ValteRen
 {
     [TestFixture]
-    internal class clsOutputTest
+    public class clsOutputTest
     {
         [Test]
         public void TestValueOfExcelColumn()

@@ -25,7 +25,7 @@ namespace ValteRen
       string expectedOut = "SELECT\r\n\"COMPONENT\".\"EQUIP_ID\"\r\nFROM\r\n\"COMPONENT\"";
 
        string actual = clsQueryParserNew.ParseQuery(input);
-       Assert.AreEqual(expectedOut, actual);
+       Assert.AreEqual(expectedOut.Replace("\r\n", System.Environment.NewLine), actual);
     }
 
 
@@ -41,7 +41,7 @@ namespace ValteRen
       string expectedOut = "SELECT DISTINCT\r\n\"DRAWING\".\"DWG_NAME\", \"PLANT\".\"PLANT_NAME\"\r\nFROM\r\ndrawing LEFT OUTER JOIN plant ON drawing.plant_id = plant.plant_id";
       
       string actual = clsQueryParserNew.ParseQuery(input);
-      Assert.AreEqual(expectedOut, actual);
+      Assert.AreEqual(expectedOut.Replace("\r\n", System.Environment.NewLine), actual);
     }
 
 
@@ -59,7 +59,7 @@ namespace ValteRen
       
 
       string actual = clsQueryParserNew.ParseQuery(input);
-      Assert.AreEqual(expectedOut, actual);
+      Assert.AreEqual(expectedOut.Replace("\r\n", System.Environment.NewLine), actual);
     }
 
     [Test]
@@ -75,7 +75,7 @@ namespace ValteRen
       string expectedOut = "SELECT DISTINCT\r\nENGINEERING_PROJECT.ENGINEER_NAME, PLANT.PLANT_NAME, PLANT_AREA.AREA_NAME, PLANT_AREA_UNIT.UNIT_NAME, PLANT_AREA_UNIT.UNIT_ID, DRAWING.DWG_NAME, DRAWING.DWG_DESC, DRAWING.CHG_DATE, DRAWING.USER_NAME, DRAWING.DWG_ID, DRAWING.DWG_TYPE_ID\r\nFROM\r\ndrawing LEFT OUTER JOIN engineering_project ON drawing.eng_proj_id = engineering_project.eng_proj_id LEFT OUTER JOIN plant_area_unit ON drawing.unit_id = plant_area_unit.unit_id LEFT OUTER JOIN plant_area ON drawing.area_id = plant_area.area_id LEFT OUTER JOIN plant ON drawing.plant_id = plant.plant_id\r\nWHERE\r\nDRAWING.DWG_TYPE_ID = 1 AND DRAWING.DWG_ID IN (SELECT\r\nCOMPONENT.DWG_ID\r\nFROM\r\nCOMPONENT INNER JOIN DRAWING ON COMPONENT.DWG_ID = DRAWING.DWG_ID) OR DRAWING.DWG_ID IN (SELECT\r\nLOOP.DWG_ID\r\nFROM\r\nLOOP INNER JOIN DRAWING ON LOOP.DWG_ID = DRAWING.DWG_ID)\r\nORDER BY\r\nENGINEERING_PROJECT.ENGINEER_NAME ASC, PLANT.PLANT_NAME ASC, PLANT_AREA.AREA_NAME ASC, PLANT_AREA_UNIT.UNIT_NAME ASC, DRAWING.DWG_NAME ASC";
 
       string actual = clsQueryParserNew.ParseQuery(input);
-      Assert.AreEqual(expectedOut, actual);
+      Assert.AreEqual(expectedOut.Replace("\r\n", System.Environment.NewLine), actual);
     }
 
     [Test]
@@ -88,7 +88,7 @@ namespace ValteRen
       string expectedOut = "SELECT DISTINCT\r\nENGINEERING_PROJECT.ENGINEER_NAME, PLANT.PLANT_NAME, PLANT_AREA.AREA_NAME, PLANT_AREA_UNIT.UNIT_NAME, PLANT_AREA_UNIT.UNIT_ID, DRAWING.DWG_NAME, DRAWING.DWG_DESC, DRAWING.CHG_DATE, DRAWING.USER_NAME, LOOP.LOOP_NAME, COMPONENT.CMPNT_NAME, DRAWING.DWG_ID, DRAWING.DWG_TYPE_ID, COMPONENT.CMPNT_ID, LOOP.LOOP_ID\r\nFROM\r\ndrawing LEFT OUTER JOIN component ON drawing.dwg_id = component.dwg_id LEFT OUTER JOIN plant_area_unit ON drawing.unit_id = plant_area_unit.unit_id LEFT OUTER JOIN plant_area ON drawing.area_id = plant_area.area_id LEFT OUTER JOIN plant ON drawing.plant_id = plant.plant_id LEFT OUTER JOIN loop ON drawing.dwg_id = loop.dwg_id LEFT OUTER JOIN engineering_project ON drawing.eng_proj_id = engineering_project.eng_proj_id\r\nWHERE\r\nDRAWING.DWG_TYPE_ID = 1 AND DRAWING.DWG_ID NOT IN (SELECT\r\nDRAWING.DWG_ID\r\nFROM\r\nCOMPONENT INNER JOIN DRAWING ON COMPONENT.DWG_ID = DRAWING.DWG_ID) AND DRAWING.DWG_ID NOT IN (SELECT\r\nDRAWING.DWG_ID\r\nFROM\r\nLOOP INNER JOIN DRAWING ON LOOP.DWG_ID = DRAWING.DWG_ID)\r\nORDER BY\r\nENGINEERING_PROJECT.ENGINEER_NAME ASC, PLANT.PLANT_NAME ASC, PLANT_AREA.AREA_NAME ASC, PLANT_AREA_UNIT.UNIT_NAME ASC, DRAWING.DWG_NAME ASC";
 
       string actual = clsQueryParserNew.ParseQuery(input);
-      Assert.AreEqual(expectedOut, actual);
+      Assert.AreEqual(expectedOut.Replace("\r\n", System.Environment.NewLine), actual);
     }
 
     [Test]
@@ -101,7 +101,7 @@ namespace ValteRen
       string expectedOut = "SELECT DISTINCT\r\nENGINEERING_PROJECT.ENGINEER_NAME, PLANT.PLANT_NAME, PLANT_AREA.AREA_NAME, PLANT_AREA_UNIT.UNIT_ID, PLANT_AREA_UNIT.UNIT_NAME, PLANT_AREA_UNIT.UNIT_NUM, EQUIPMENT_TYPE.EQUIP_TYPE_DESC, EQUIPMENT_TYPE.EQUIP_TYPE_NAME, EQUIPMENT.EQUIP_NAME, EQUIPMENT.EQUIP_DESC, EQUIPMENT.CHG_DATE, EQUIPMENT.USER_NAME, EQUIPMENT_TYPE.EQUIP_TYPE_ID, EQUIPMENT.EQUIP_ID\r\nFROM\r\nequipment LEFT OUTER JOIN engineering_project ON equipment.eng_proj_id = engineering_project.eng_proj_id LEFT OUTER JOIN plant_area_unit ON equipment.unit_id = plant_area_unit.unit_id LEFT OUTER JOIN plant_area ON equipment.area_id = plant_area.area_id LEFT OUTER JOIN plant ON equipment.plant_id = plant.plant_id LEFT OUTER JOIN EQUIPMENT_TYPE ON EQUIPMENT.EQUIP_TYPE_ID = EQUIPMENT_TYPE.EQUIP_TYPE_ID\r\nWHERE\r\nEQUIPMENT.EQUIP_ID > 0\r\nORDER BY\r\nENGINEERING_PROJECT.ENGINEER_NAME ASC, PLANT.PLANT_NAME ASC, PLANT_AREA.AREA_NAME ASC, PLANT_AREA_UNIT.UNIT_NAME ASC, EQUIPMENT_TYPE.EQUIP_TYPE_DESC ASC, EQUIPMENT.EQUIP_NAME ASC";
 
       string actual = clsQueryParserNew.ParseQuery(input);
-      Assert.AreEqual(expectedOut, actual);
+      Assert.AreEqual(expectedOut.Replace("\r\n", System.Environment.NewLine), actual);
     }
 
     [Test]
@@ -115,7 +115,7 @@ namespace ValteRen
       string expectedOut = "SELECT DISTINCT\r\nENGINEERING_PROJECT.ENGINEER_NAME, PLANT.PLANT_NAME, PLANT_AREA.AREA_NAME, PLANT_AREA_UNIT.UNIT_NAME, PLANT_AREA_UNIT.UNIT_ID, PLANT_AREA_UNIT.UNIT_NUM, EQUIPMENT.EQUIP_NAME, EQUIPMENT.EQUIP_DESC, EQUIPMENT.EQUIP_ID\r\nFROM\r\nequipment LEFT OUTER JOIN engineering_project ON equipment.eng_proj_id = engineering_project.eng_proj_id LEFT OUTER JOIN plant_area_unit ON equipment.unit_id = plant_area_unit.unit_id LEFT OUTER JOIN plant_area ON equipment.area_id = plant_area.area_id LEFT OUTER JOIN plant ON equipment.plant_id = plant.plant_id\r\nWHERE\r\nEQUIPMENT.EQUIP_ID > 0 AND (EQUIPMENT.EQUIP_ID IN (SELECT\r\nCOMPONENT.EQUIP_ID\r\nFROM\r\nCOMPONENT) OR EQUIPMENT.EQUIP_ID IN (SELECT\r\nLOOP.LOOP_EQUIP_ID\r\nFROM\r\nLOOP))\r\nORDER BY\r\nENGINEERING_PROJECT.ENGINEER_NAME ASC, PLANT.PLANT_NAME ASC, PLANT_AREA.AREA_NAME ASC, PLANT_AREA_UNIT.UNIT_NAME ASC, EQUIPMENT.EQUIP_NAME ASC";
 
       string actual = clsQueryParserNew.ParseQuery(input);
-      Assert.AreEqual(expectedOut, actual);
+      Assert.AreEqual(expectedOut.Replace("\r\n", System.Environment.NewLine), actual);
     }
 
     [Test]
@@ -132,7 +132,7 @@ namespace ValteRen
 
 
       string actual = clsQueryParserNew.ParseQuery(input);
-      Assert.AreEqual(expectedOut, actual);
+      Assert.AreEqual(expectedOut.Replace("\r\n", System.Environment.NewLine), actual);
     }
 
     [Test]
@@ -159,7 +159,7 @@ namespace ValteRen
       string expectedOut = "SELECT ENGINEERING_PROJECT.ENGINEER_NAME, PLANT.PLANT_NAME, PLANT_AREA.AREA_NAME, PLANT_AREA_UNIT.UNIT_ID, PLANT_AREA_UNIT.UNIT_NAME, PLANT_AREA_UNIT.UNIT_NUM, LINE_TYPE.LINE_TYPE_DESC, LINE_TYPE.LINE_TYPE_NAME, LINE.LINE_NUM, PIPE_CLASS.PIPE_CLASS_NAME, PIPE_CLASS.PIPE_CLASS_DESC, LINE.STREAM_NUM, LINE.ANSI_DIN, LINE.LINE_SIZE, LINE.LINE_UOM, PIPE_STANDARD.NORMAL_SIZE, LINE.LINE_SCHED, PIPE_STANDARD.PIPE_SCHEDULE, PIPE_MATERIAL.PIPE_MAT_NAME, DRAWING.DWG_NAME as P&&ID, LINE.CHG_DATE, LINE.USER_NAME, LINE.LINE_ID, LINE_TYPE.LINE_TYPE_ID, PIPE_CLASS.PIPE_CLASS_ID, PIPE_MATERIAL.PIPE_ORIF_MAT_ID, PIPE_STANDARD.PIPE_STD_ID FROM LINE LEFT OUTER JOIN PIPE_MATERIAL ON line.pipe_orif_mat_id = pipe_material.pipe_orif_mat_id LEFT OUTER JOIN PIPE_CLASS ON line.pipe_class_id = pipe_class.pipe_class_id LEFT OUTER JOIN DRAWING ON line.dwg_id = drawing.dwg_id LEFT OUTER JOIN PIPE_STANDARD ON line.pipe_std_id = pipe_standard.pipe_std_id LEFT OUTER JOIN LINE_TYPE ON line.line_type_id = line_type.line_type_id LEFT OUTER JOIN PLANT ON line.plant_id = plant.plant_id LEFT OUTER JOIN ENGINEERING_PROJECT ON line.eng_proj_id = engineering_project.eng_proj_id LEFT OUTER JOIN PLANT_AREA_UNIT ON line.unit_id = plant_area_unit.unit_id LEFT OUTER JOIN PLANT_AREA ON line.area_id = plant_area.area_id WHERE LINE.LINE_ID > 0 ORDER BY ENGINEERING_PROJECT.ENGINEER_NAME ASC, PLANT.PLANT_NAME ASC, PLANT_AREA.AREA_NAME ASC, PLANT_AREA_UNIT.UNIT_NAME ASC, LINE_TYPE.LINE_TYPE_NAME ASC, LINE.LINE_NUM ASC";
 
       string actual = clsQueryParserNew.ParseQuery(input);
-      Assert.AreEqual(expectedOut, actual);
+      Assert.AreEqual(expectedOut.Replace("\r\n", System.Environment.NewLine), actual);
     }
 
     [Test]
@@ -175,7 +175,7 @@ namespace ValteRen
       string expectedOut = "SELECT PLANT.PLANT_NAME, COMPONENT_FUNCTION_TYPE.CMPNT_FUNC_TYPE_NAME, COMPONENT_FUNCTION_TYPE.CMPNT_FUNC_TYPE_DESC, PROCESS_FUNCTION.PROC_FUNC_NAME, COMPONENT_FUNCTION_TYPE.USER_NAME, COMPONENT_FUNCTION_TYPE.CHG_DATE, COMPONENT_FUNCTION_TYPE.CMPNT_FUNC_TYPE_ID, PROCESS_FUNCTION.PROC_FUNC_ID, PLANT.PLANT_ID, COMPONENT.CMPNT_ID, COMPONENT.CMPNT_NAME FROM COMPONENT_FUNCTION_TYPE LEFT OUTER JOIN PROCESS_FUNCTION ON component_function_type.proc_func_id = process_function.proc_func_id LEFT OUTER JOIN PLANT ON component_function_type.plant_id = plant.plant_id ,COMPONENT WHERE component_function_type.cmpnt_func_type_id = component.cmpnt_func_type_id";
 
       string actual = clsQueryParserNew.ParseQuery(input);
-      Assert.AreEqual(expectedOut, actual);
+      Assert.AreEqual(expectedOut.Replace("\r\n", System.Environment.NewLine), actual);
     }
 
     [Test]
@@ -186,7 +186,7 @@ namespace ValteRen
 
       string expectedOut = "SELECT PLANT.PLANT_NAME, COMPONENT_FUNCTION_TYPE.CMPNT_FUNC_TYPE_NAME, COMPONENT_FUNCTION_TYPE.CMPNT_FUNC_TYPE_DESC, PROCESS_FUNCTION.PROC_FUNC_NAME, COMPONENT_FUNCTION_TYPE.USER_NAME, COMPONENT_FUNCTION_TYPE.CHG_DATE, COMPONENT_FUNCTION_TYPE.CMPNT_FUNC_TYPE_ID, PROCESS_FUNCTION.PROC_FUNC_ID, PLANT.PLANT_ID, cast (component_counter.component_count as char) as component_count FROM (select component_function_type.cmpnt_func_type_id ,plant.plant_id ,process_function.proc_func_id ,count(*) as component_count FROM component_function_type LEFT OUTER JOIN component ON component_function_type.cmpnt_func_type_id = component.cmpnt_func_type_id LEFT OUTER JOIN process_function ON component_function_type.proc_func_id = process_function.proc_func_id LEFT OUTER JOIN plant ON component_function_type.plant_id = plant.plant_id GROUP BY component_function_type.cmpnt_func_type_id ,plant.plant_id ,process_function.proc_func_id) component_counter LEFT OUTER JOIN PROCESS_FUNCTION ON component_counter.proc_func_id = process_function.proc_func_id LEFT OUTER JOIN PLANT ON component_counter.plant_id = plant.plant_id ,COMPONENT_FUNCTION_TYPE WHERE component_function_type.cmpnt_func_type_id = component_counter.cmpnt_func_type_id and component_function_type.plant_id = component_counter.plant_id and component_function_type.proc_func_id = component_counter.proc_func_id";
       string actual = clsQueryParserNew.ParseQuery(input);
-      Assert.AreEqual(expectedOut, actual);
+      Assert.AreEqual(expectedOut.Replace("\r\n", System.Environment.NewLine), actual);
     }
 
     [Test]
@@ -202,7 +202,7 @@ namespace ValteRen
       string expectedOut = "SELECT DISTINCT ENGINEERING_PROJECT.ENGINEER_NAME, PLANT.PLANT_NAME, PLANT_AREA.AREA_NAME, PLANT_AREA_UNIT.UNIT_NAME, PLANT_AREA_UNIT.UNIT_ID, PLANT_AREA_UNIT.UNIT_NUM, COMPONENT.CMPNT_NAME, COMPONENT_FUNCTION_TYPE.CMPNT_FUNC_TYPE_NAME, COMPONENT_FUNCTION_TYPE.CMPNT_FUNC_TYPE_DESC, PROCESS_FUNCTION_A.PROC_FUNC_NAME, PROCESS_FUNCTION_A.PROC_FUNC_ID, SPEC_FORM.SPEC_FORM_CNUM, SPEC_FORM.SPEC_NAME, PROCESS_FUNCTION_B.PROC_FUNC_NAME, PROCESS_FUNCTION_B.PROC_FUNC_ID, COMPONENT.CMPNT_ID FROM COMPONENT LEFT OUTER JOIN PLANT_AREA_UNIT ON component.unit_id = plant_area_unit.unit_id LEFT OUTER JOIN SPEC_SHEET_DATA ON component.cmpnt_id = spec_sheet_data.cmpnt_id LEFT OUTER JOIN PLANT_AREA ON component.area_id = plant_area.area_id LEFT OUTER JOIN ENGINEERING_PROJECT ON component.eng_proj_id = engineering_project.eng_proj_id LEFT OUTER JOIN PLANT ON component.plant_id = plant.plant_id ,COMPONENT_FUNCTION_TYPE,PROCESS_FUNCTION PROCESS_FUNCTION_A,SPEC_FORM,PROCESS_FUNCTION PROCESS_FUNCTION_B WHERE COMPONENT_FUNCTION_TYPE.CMPNT_FUNC_TYPE_ID = COMPONENT.CMPNT_FUNC_TYPE_ID and PROCESS_FUNCTION_A.PROC_FUNC_ID = COMPONENT_FUNCTION_TYPE.PROC_FUNC_ID and SPEC_FORM.SPEC_FORM_ID = SPEC_SHEET_DATA.SPEC_FORM_ID and SPEC_FORM.PROC_FUNC_ID = PROCESS_FUNCTION_B.PROC_FUNC_ID and SPEC_SHEET_DATA.SPEC_FORM_ID > 0 and COMPONENT_FUNCTION_TYPE.PROC_FUNC_ID <> SPEC_FORM.PROC_FUNC_ID ORDER BY ENGINEERING_PROJECT.ENGINEER_NAME ASC, PLANT.PLANT_NAME ASC, PLANT_AREA.AREA_NAME ASC, PLANT_AREA_UNIT.UNIT_NAME ASC, COMPONENT.CMPNT_NAME ASC";
 
       string actual = clsQueryParserNew.ParseQuery(input);
-      Assert.AreEqual(expectedOut, actual);
+      Assert.AreEqual(expectedOut.Replace("\r\n", System.Environment.NewLine), actual);
     }
 
     [Test]
@@ -224,7 +224,7 @@ namespace ValteRen
       string expectedOut = @"";
 
       string actual = clsQueryParserNew.ParseQuery(input);
-      Assert.AreEqual(expectedOut, actual);
+      Assert.AreEqual(expectedOut.Replace("\r\n", System.Environment.NewLine), actual);
     }
 
     [Test]
@@ -239,7 +239,7 @@ namespace ValteRen
       string expectedOut = @"SELECT ENGINEERING_PROJECT.ENGINEER_NAME, PLANT.PLANT_NAME, PLANT_AREA.AREA_NAME, PLANT_AREA_UNIT.UNIT_NAME, PLANT_AREA_UNIT.UNIT_NUM, COMPONENT.CMPNT_NAME, CMPNT_FUNC_TYPE_NAME, CMPNT_FUNC_TYPE_DESC, PROCESS_CONDITION.CASE_NAME, PROCESS_CONDITION.CASE_DESC, PROCESS_CONDITION.CASE_ID, SPEC_SHEET_DATA.SPEC_FORM_ID, SPEC_FORM.SPEC_NAME, SPEC_FORM.SPEC_DESC, SPEC_FORM.SPEC_FORM_CNUM, DRAWING.DWG_NAME, SPEC_SHEET_DATA.DWG_ID, COMPONENT.CMPNT_ID, COMPONENT.CMPNT_FUNC_TYPE_ID FROM COMPONENT LEFT OUTER JOIN PLANT_AREA ON component.area_id = plant_area.area_id LEFT OUTER JOIN PLANT_AREA_UNIT ON component.unit_id = plant_area_unit.unit_id LEFT OUTER JOIN ENGINEERING_PROJECT ON component.eng_proj_id = engineering_project.eng_proj_id LEFT OUTER JOIN PLANT ON component.plant_id = plant.plant_id ,COMPONENT_FUNCTION_TYPE,SPEC_SHEET_DATA,SPEC_FORM,DRAWING,PROCESS_CONDITION WHERE COMPONENT.DWG_ID = DRAWING.DWG_ID and COMPONENT.CMPNT_FUNC_TYPE_ID = COMPONENT_FUNCTION_TYPE.CMPNT_FUNC_TYPE_ID and COMPONENT.CMPNT_ID = SPEC_SHEET_DATA.CMPNT_ID and SPEC_SHEET_DATA.SPEC_FORM_ID = SPEC_FORM.SPEC_FORM_ID and SPEC_SHEET_DATA.CASE_ID = PROCESS_CONDITION.CASE_ID and COMPONENT.CMPNT_ID IN (select distinct component.cmpnt_id FROM component,spec_sheet_data WHERE component.cmpnt_id = spec_sheet_data.cmpnt_id) ORDER BY ENGINEERING_PROJECT.ENGINEER_NAME ASC, PLANT.PLANT_NAME ASC, PLANT_AREA.AREA_NAME ASC, PLANT_AREA_UNIT.UNIT_NAME ASC, COMPONENT.CMPNT_NAME ASC, SPEC_SHEET_DATA.SPEC_FORM_ID DESC, COMPONENT.CMPNT_ID ASC";
 
       string actual = clsQueryParserNew.ParseQuery(input);
-      Assert.AreEqual(expectedOut, actual);
+      Assert.AreEqual(expectedOut.Replace("\r\n", System.Environment.NewLine), actual);
     }
 
     [Test]
@@ -255,7 +255,7 @@ namespace ValteRen
       string expectedOut = "SELECT DISTINCT ENGINEERING_PROJECT.ENGINEER_NAME, PLANT.PLANT_NAME, PLANT_AREA.AREA_NAME, PLANT_AREA_UNIT.UNIT_NAME, COMPONENT.CMPNT_NAME, COMPONENT_HANDLE.CMPNT_HANDLE_NAME, COMPONENT_LOCATION.CMPNT_LOC_NAME, COMPONENT_SYS_IO_TYPE.CMPNT_SYS_IO_TYPE_NAME, COMPONENT_FUNCTION_TYPE.CMPNT_FUNC_TYPE_DESC, SPEC_FORM.SPEC_FORM_CNUM, SPEC_FORM.SPEC_NAME, REVISION.REV_ID, REVISION.REV_NO, REVISION.REV_DATE, REVISION.REV_DESC, SPEC_REVISION_STORE.DWG_NAME, DRAWING_B.DWG_NAME, COMPONENT_MFR.CMPNT_MFR_NAME, COMPONENT_MOD.CMPNT_MOD_NAME, COMPONENT.REQ_NO, COMPONENT.SPEC_CMPNT_PO_NO, UDF_COMPONENT.UDF_C01, UDF_COMPONENT.UDF_C02, UDF_COMPONENT.UDF_C19, UDF_COMPONENT.UDF_C30, UDF_COMPONENT.UDF_C101, UDF_COMPONENT.UDF_C102, COMPONENT.CMPNT_SERV, LOOP.LOOP_SERV, LOOP.LOOP_NAME, COMPONENT_FUNCTION_TYPE.CMPNT_FUNC_TYPE_NAME, LINE.LINE_NUM, EQUIPMENT.EQUIP_NAME, SPEC_REVISION_STORE.REV_NO, SPEC_REVISION_STORE.SPEC_FILE_MAIN, REVISION.REV_UDF_C01, REVISION.REV_UDF_C02, DRAWING_A.DWG_ID, UDF_DRAWING.DWG_UDF_C01, UDF_DRAWING.DWG_UDF_C02, UDF_DRAWING.DWG_UDF_C03, UDF_DRAWING.DWG_UDF_C04, UDF_DRAWING.DWG_UDF_C05, ENGINEERING_PROJECT.ENG_PROJ_ID, LOOP.LOOP_ID, COMPONENT.CMPNT_ID FROM COMPONENT LEFT OUTER JOIN UDF_COMPONENT ON component.cmpnt_id = udf_component.cmpnt_id LEFT OUTER JOIN EQUIPMENT ON component.equip_id = equipment.equip_id LEFT OUTER JOIN COMPONENT_SYS_IO_TYPE ON component.cmpnt_sys_io_type_id = component_sys_io_type.cmpnt_sys_io_type_id LEFT OUTER JOIN DRAWING DRAWING_B ON component.dwg_id = drawing_b.dwg_id LEFT OUTER JOIN LOOP ON component.loop_id = loop.loop_id LEFT OUTER JOIN SPEC_SHEET_DATA ON component.cmpnt_id = spec_sheet_data.cmpnt_id LEFT OUTER JOIN LINE ON component.line_id = line.line_id LEFT OUTER JOIN COMPONENT_FUNCTION_TYPE ON component.cmpnt_func_type_id = component_function_type.cmpnt_func_type_id LEFT OUTER JOIN PLANT_AREA ON component.area_id = plant_area.area_id LEFT OUTER JOIN PLANT_AREA_UNIT ON component.unit_id = plant_area_unit.unit_id LEFT OUTER JOIN ENGINEERING_PROJECT ON component.eng_proj_id = engineering_project.eng_proj_id LEFT OUTER JOIN PLANT ON component.plant_id = plant.plant_id LEFT OUTER JOIN COMPONENT_LOCATION ON component.cmpnt_loc_id = component_location.cmpnt_loc_id LEFT OUTER JOIN COMPONENT_HANDLE ON component.cmpnt_handle_id = component_handle.cmpnt_handle_id LEFT OUTER JOIN COMPONENT_MFR ON component.cmpnt_mfr_id = component_mfr.cmpnt_mfr_id LEFT OUTER JOIN COMPONENT_MOD ON component.cmpnt_mod_id = component_mod.cmpnt_mod_id ,DRAWING DRAWING_A LEFT OUTER JOIN REVISION ON drawing_a.dwg_id = revision.dwg_id LEFT OUTER JOIN UDF_DRAWING ON drawing_a.dwg_id = udf_drawing.dwg_id ,REVISION REVISION__1 LEFT OUTER JOIN SPEC_REVISION_STORE ON revision__1.rev_id = spec_revision_store.rev_id LEFT OUTER JOIN SPEC_REVISION_STORE SPEC_REVISION_STORE__1 ON revision__1.dwg_id = spec_revision_store__1.dwg_id ,SPEC_FORM WHERE spec_sheet_data.spec_form_id = spec_form.spec_form_id and spec_sheet_data.dwg_id = drawing_a.dwg_id and COMPONENT_LOCATION.CMPNT_LOC_ID IN (select component_location.cmpnt_loc_id FROM component_location WHERE component_location.cmpnt_loc_name like '%bms%' or component_location.cmpnt_loc_name like '%cems%' or component_location.cmpnt_loc_name like '%control panel%' or component_location.cmpnt_loc_name like '%dcs%' or component_location.cmpnt_loc_name like '%dsc%' or component_location.cmpnt_loc_name like '%fire%' or component_location.cmpnt_loc_name like '%mcc%' or component_location.cmpnt_loc_name like '%mms%' or component_location.cmpnt_loc_name like '%plc%' or component_location.cmpnt_loc_name like '%sis%') OR COMPONENT_HANDLE.CMPNT_HANDLE_ID IN (select component_handle.cmpnt_handle_id FROM component_handle WHERE component_handle.cmpnt_handle_name like '%del%') OR COMPONENT_SYS_IO_TYPE.CMPNT_SYS_IO_TYPE_ID IN (select component_sys_io_type.cmpnt_sys_io_type_id FROM component_sys_io_type WHERE component_sys_io_type.cmpnt_sys_io_type_name like '%soft%') and DRAWING_A.REV_ID = REVISION.REV_ID and REVISION.REV_ID >= 0 and SPEC_SHEET_DATA.DWG_ID > 0 ORDER BY ENGINEERING_PROJECT.ENGINEER_NAME ASC, PLANT.PLANT_NAME ASC, PLANT_AREA.AREA_NAME ASC, PLANT_AREA_UNIT.UNIT_NAME ASC, COMPONENT_HANDLE.CMPNT_HANDLE_NAME ASC, COMPONENT_LOCATION.CMPNT_LOC_NAME ASC, COMPONENT.CMPNT_NAME ASC, REVISION.REV_ID DESC";
 
       string actual = clsQueryParserNew.ParseQuery(input);
-      Assert.AreEqual(expectedOut, actual);
+      Assert.AreEqual(expectedOut.Replace("\r\n", System.Environment.NewLine), actual);
     }
 
     [Test]
@@ -270,7 +270,7 @@ namespace ValteRen
       string expectedOut = "SELECT ENGINEERING_PROJECT.ENGINEER_NAME, PLANT.PLANT_NAME, PLANT_AREA.AREA_NAME, PLANT_AREA_UNIT.UNIT_NAME, PANEL.PANEL_SUB_CATEGORY, PANEL.PANEL_NAME, PANEL_STRIP.STRIP_NAME, DRAWING.REPORT_TYPE_ID, DRAWING_TYPE_A.DWG_TYPE_NAME, PANEL.PANEL_ID, PANEL_STRIP.STRIP_ID FROM drawing LEFT OUTER JOIN REVISION ON drawing.dwg_id = revision.dwg_id LEFT OUTER JOIN UDF_DRAWING ON drawing.dwg_id = udf_drawing.dwg_id LEFT OUTER JOIN DRAWING_TYPE DRAWING_TYPE_A ON drawing.eng_proj_id = drawing_type_a.eng_proj_id LEFT OUTER JOIN DRAWING_TYPE DRAWING_TYPE_A__1 ON drawing.report_type_id = drawing_type_a__1.dwg_type_id LEFT OUTER JOIN REVISION REVISION__1 ON drawing.rev_id = revision__1.rev_id ,ENGINEERING_PROJECT LEFT OUTER JOIN PANEL ON engineering_project.eng_proj_id = panel.eng_proj_id ,PANEL PANEL__1 LEFT OUTER JOIN PANEL_MFR_MOD ON panel__1.panel_mod_id = panel_mfr_mod.panel_mod_id LEFT OUTER JOIN PANEL_LOCATION ON panel__1.panel_loc_id = panel_location.panel_loc_id LEFT OUTER JOIN PANEL_TYPE ON panel__1.panel_type_id = panel_type.panel_type_id ,panel_strip LEFT OUTER JOIN drawing drawing__1 ON panel_strip.panel_id = drawing__1.dwg_key1_id LEFT OUTER JOIN drawing drawing__2 ON panel_strip.strip_id = drawing__2.dwg_key2_id LEFT OUTER JOIN STRIP_TYPE ON panel_strip.strip_type_id = strip_type.strip_type_id LEFT OUTER JOIN STRIP_MFR_MOD ON panel_strip.strip_mod_id = strip_mfr_mod.strip_mod_id LEFT OUTER JOIN STRIP_MFR ON panel_strip.strip_mfr_id = strip_mfr.strip_mfr_id ,REVISION REVISION__2 LEFT OUTER JOIN SAVE_REVISION_STORE ON revision__2.rev_id = save_revision_store.rev_id LEFT OUTER JOIN SAVE_REVISION_STORE SAVE_REVISION_STORE__1 ON revision__2.dwg_id = save_revision_store__1.dwg_id ,SAVE_REVISION_STORE SAVE_REVISION_STORE__2 LEFT OUTER JOIN DRAWING_TYPE DRAWING_TYPE_B ON save_revision_store__2.report_type_id = drawing_type_b.dwg_type_id ,PLANT_AREA,PLANT_AREA_UNIT,PLANT,PANEL_MFR WHERE PANEL.PANEL_ID = PANEL_STRIP.PANEL_ID and PLANT.PLANT_ID = PANEL.PLANT_ID and PLANT_AREA_UNIT.UNIT_ID = PANEL.UNIT_ID and PLANT_AREA.AREA_ID = PANEL.AREA_ID and PANEL.PANEL_MFR_ID = PANEL_MFR.PANEL_MFR_ID and DRAWING_TYPE_A.DWG_TYPE_ID is null and PANEL.PANEL_SUB_CATEGORY <> 410 and PANEL.DEF_FLG = 'N' ORDER BY ENGINEERING_PROJECT.ENGINEER_NAME ASC, PLANT.PLANT_NAME ASC, PLANT_AREA.AREA_NAME ASC, PLANT_AREA_UNIT.UNIT_NAME ASC, PANEL.PANEL_NAME ASC, PANEL_STRIP.STRIP_NAME ASC";
 
       string actual = clsQueryParserNew.ParseQuery(input);
-      Assert.AreEqual(expectedOut, actual);
+      Assert.AreEqual(expectedOut.Replace("\r\n", System.Environment.NewLine), actual);
     }
 
     [Test]
@@ -282,7 +282,7 @@ namespace ValteRen
       string expectedOut = @"";
 
       string actual = clsQueryParserNew.ParseQuery(input);
-      Assert.AreEqual(expectedOut, actual);
+      Assert.AreEqual(expectedOut.Replace("\r\n", System.Environment.NewLine), actual);
     }
 
     [Test]
@@ -300,7 +300,7 @@ namespace ValteRen
       // Since nothing else is left in WHERE, the WHERE clause is dropped entirely.
       string expectedOut = "SELECT TOP 999\r\npanel.panel_id\r\nFROM\r\npanel";
       string actual = clsQueryParserNew.ParseQuery(input);
-      Assert.AreEqual(expectedOut, actual);
+      Assert.AreEqual(expectedOut.Replace("\r\n", System.Environment.NewLine), actual);
     }
 
 
@@ -328,7 +328,7 @@ namespace ValteRen
       string expectedOut = @"";
 
       string actual = clsQueryParserNew.ParseQuery(input);
-      Assert.AreEqual(expectedOut, actual);
+      Assert.AreEqual(expectedOut.Replace("\r\n", System.Environment.NewLine), actual);
     }
 
 

@@ -1,13 +1,12 @@
 using System;
 using System.Collections;
 using NUnit.Framework;
-using BeaconLib;
 using System.Windows.Forms;
 
 namespace ValteRen
 {
     [TestFixture]
-    class clsQueryParserTest
+    public class clsQueryParserTest
     {
         [Test]
         public void TestFunction1()

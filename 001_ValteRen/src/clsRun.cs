@@ -3,7 +3,6 @@ namespace ValteRen
     using System;
     using System.Collections;
     using System.Data;
-    using System.Data.OleDb;
     using System.Data.SqlClient;
     using System.Data.OracleClient;
     using System.Data.Common;
@@ -1274,7 +1273,7 @@ namespace ValteRen
             {
                 statusDisplay.Add("size before compact (" + accessdatabase + "): " + fs.Length);
             }
-            object jro = Activator.CreateInstance(Type.GetTypeFromProgID("JRO.JetEngine"));
+            object jro = Activator.CreateInstance(Type.GetType("JRO.JetEngine, Jet"));
             object[] args = new object[] {   
                 clsAuditQueries.sConnectionStringAccess + sPath,  
                 clsAuditQueries.sConnectionStringAccess + tempPath   
@@ -1292,7 +1291,7 @@ namespace ValteRen
                 statusDisplay.Add("size after compact (" + accessdatabase + "): " + fs.Length);
             }
 
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(jro);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(jro)) System.Runtime.InteropServices.Marshal.ReleaseComObject(jro);
             jro = null;
         }
 

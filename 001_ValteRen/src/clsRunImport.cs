@@ -364,7 +364,7 @@ namespace ValteRen
 			if( !connect.ToLower().Contains(";") && connect.ToLower().EndsWith(".mdb") )
 			{
 				// Technically, this breaks when using MRS. You really need to load from MRS.
-                return clsAuditQueries.sConnectionStringAccess + clsUtility.getFileOutputLocation() + connect;
+                return clsAuditQueries.sConnectionStringAccess + clsGlobal.PrependFolder(clsUtility.getFileOutputLocation(), connect);
 			}
 			else if( !connect.ToLower().Contains("provider=") && !connect.ToLower().Contains("provider =") )
 			{

@@ -1,7 +1,5 @@
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using BeaconQueryLib;
-using BeaconLib;
 
 namespace ValteRen
 {

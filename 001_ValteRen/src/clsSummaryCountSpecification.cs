@@ -1,6 +1,4 @@
 using System.Windows.Forms;
-using BeaconObjects;
-using DatabaseUtility;
 using System.Xml;
 using System.Xml.Serialization;
 using System.Data.OleDb;

@@ -56,7 +56,7 @@ namespace ValteRen
                 if (configFile == null)
                 {
                     configFile = new AppConfig();
-                    configFile.ConfigType = AppConfig.AppConfigType.PERSISTENT;
+                    configFile.ConfigType = AppConfig.LocalOrRemote.Local;
                 }
                 return configFile;
             }
@@ -480,17 +480,17 @@ namespace ValteRen
             {
                 // The Access file path is resolved relative to the output folder by
                 // PrependOutputFolder before it is appended to the base connection string.
-                System.Data.OleDb.OleDbConnection accessoutputconnection = new System.Data.OleDb.OleDbConnection(clsAuditQueries.sConnectionStringAccess + clsGlobal.PrependOutputFolder(accessdatabase));
+                OleDbConnection accessoutputconnection = new OleDbConnection(clsAuditQueries.sConnectionStringAccess + clsGlobal.PrependOutputFolder(accessdatabase));
                 clsAccess.OpenWithLog(accessoutputconnection,"clsUtility::DropOutputTable", false);
                 // create a transaction and object
-                System.Data.OleDb.OleDbTransaction transaction = accessoutputconnection.BeginTransaction();
+                OleDbTransaction transaction = accessoutputconnection.BeginTransaction();
                 try
                 {
                     // The table name is wrapped in brackets and any "]" is doubled, so a name
                     // containing a bracket stays one identifier. A null name becomes "[]", which
                     // fails and is swallowed below.
                     string sql = "drop table [" + (table ?? string.Empty).Replace("]", "]]") + "]";
-                    System.Data.OleDb.OleDbCommand dataTransferCommand = new System.Data.OleDb.OleDbCommand(sql, accessoutputconnection, transaction);
+                    OleDbCommand dataTransferCommand = new OleDbCommand(sql, accessoutputconnection, transaction);
                     dataTransferCommand.ExecuteNonQuery();
 
                     // finally commit our transaction
@@ -684,7 +684,7 @@ namespace ValteRen
         /// </summary>
         public static void csvOutputToTemplate(DatabaseUtilityConstant.MCA_Output_Type outputType, String outputPath, clsMasterSequencer mainMasterSequencer)
         {
-            if (!outputType.Equals(DatabaseUtilityConstant.MCA_Output_Type.XLTX))
+            if (!outputType.Equals(DatabaseUtilityConstant.MCA_Output_Type.EXCEL))
             {
                 return;
             }

@@ -6,7 +6,7 @@ namespace ValteRen
     /// Runs against local files, so it needs that folder and master element files to exist.
     /// </summary>
     [TestFixture]
-    internal class clsUtilityTest
+    public class clsUtilityTest
     {
         [Test]
         public void TestCombineMasterElements()

@@ -9,11 +9,12 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
-using DorlaRia;
+using BeaconRCM;
+using ValteRen;
 
 namespace TagCheckerTool
 {
-    public class ArchivesUserControl : ZenraVan.TalleVex
+    public class ArchivesUserControl : TalleVex
     {
         #region " Enumerations "
 
@@ -663,7 +664,7 @@ namespace TagCheckerTool
             string projectName = string.Empty;
             // With no Oracle connection, rows with a null engineer_name are labelled "AsBuilt".
             if (this.dbConnection != null && this.dbConnection is OracleConnection)
-            { projectName = DorlaRia.MELRADEXDatabaseInterface.GetProjectName(0, (OracleConnection)this.dbConnection); }
+            { projectName = MELRADEXDatabaseInterface.GetProjectName(0, (OracleConnection)this.dbConnection); }
             else
             { projectName = "AsBuilt"; }
             return projectName;
@@ -752,9 +753,9 @@ namespace TagCheckerTool
             }
 
             int step = 0;
-            if ((DorlaRia.Program.main != null))
+            if ((Program.main != null))
             {
-                DorlaRia.Program.main.Status("RUN:   Retrieving unit names.....");
+                Program.main.Status("RUN:   Retrieving unit names.....");
             }
 
             // record all unit names and IDs
@@ -779,9 +780,9 @@ namespace TagCheckerTool
                 step = 0;
 
                 cboUnit.Enabled = true;
-                if ((DorlaRia.Program.main != null))
+                if ((Program.main != null))
                 {
-                    DorlaRia.Program.main.Append("retrieved " + recordset.RecordCount() + " units.");
+                    Program.main.Append("retrieved " + recordset.RecordCount() + " units.");
                 }
 
                 cboUnit.Items.Clear();
@@ -816,26 +817,26 @@ namespace TagCheckerTool
             {
                 if (step == 1)
                 {
-                    if ((DorlaRia.Program.main != null))
+                    if ((Program.main != null))
                     {
                         string errorDescription = Information.Err().Description;
                         if (!string.IsNullOrEmpty(errorDescription))
                         {
                             // The last character of the error text is dropped before it is
                             // appended to the message.
-                            DorlaRia.Program.main.Append("failed to retrieve unit names.  Oracle reports " + errorDescription.Substring(0, errorDescription.Length - 1));
+                            Program.main.Append("failed to retrieve unit names.  Oracle reports " + errorDescription.Substring(0, errorDescription.Length - 1));
                         }
                         else
                         {
-                            DorlaRia.Program.main.Append("failed to retrieve unit names.");
+                            Program.main.Append("failed to retrieve unit names.");
                         }
                     }
                 }
                 else
                 {
-                    if ((DorlaRia.Program.main != null))
+                    if ((Program.main != null))
                     {
-                        DorlaRia.Program.main.Status("Retrieve unit names - error: " + e.Message);
+                        Program.main.Status("Retrieve unit names - error: " + e.Message);
                     }
                 }
             }
@@ -854,7 +855,7 @@ namespace TagCheckerTool
             }
 
             //  let's find out where the results are going
-            this.archiveOutputFilePath = DorlaRia.ConfigurationUtility.GetArchiveOutputFilePath();
+            this.archiveOutputFilePath = ConfigurationUtility.GetArchiveOutputFilePath();
 
             if (optTags.Checked)        //  REPORT on the Tags
             {
@@ -938,10 +939,10 @@ namespace TagCheckerTool
                     if (ConnectUserControl.con == null)
                     {
                         //  get connection to the database
-                        ConnectUserControl.con = DorlaRia.DatabaseUtility.ConnectToMELRADEX();
+                        ConnectUserControl.con = DatabaseUtility.ConnectToMELRADEX();
 
                         //  get connection to the SID
-                        DorlaRia.DatabaseConnectionInformation connInfo = DorlaRia.ConfigurationUtility.GetRCMDatabaseConnectionInfo();
+                        DatabaseConnectionInformation connInfo = ConfigurationUtility.GetRCMDatabaseConnectionInfo();
 
                         ConnectUserControl.strDatabaseName = connInfo.SID;
                         this.dbConnection = ConnectUserControl.con;
@@ -966,9 +967,9 @@ namespace TagCheckerTool
 
         private void ConfigurationAuditMessagesPanel_Leave(object sender, EventArgs e)
         {
-            if ((DorlaRia.Program.main != null))
+            if ((Program.main != null))
             {
-                DorlaRia.Program.main.Status("Archives module closes.");
+                Program.main.Status("Archives module closes.");
             }
         }
 
@@ -988,7 +989,7 @@ namespace TagCheckerTool
             string fieldsErrorMessage;
             DateTime d;
             string projectServer = "";
-            DorlaRia.Tag headerTag;
+            Tag headerTag;
             string s1;
             string s2;
             string revisionNumberString;
@@ -1025,9 +1026,9 @@ namespace TagCheckerTool
 
                     recordset.MoveFirst();
                     lngHighlightRow = 0;
-                    if ((DorlaRia.Program.main != null))
+                    if ((Program.main != null))
                     {
-                        DorlaRia.Program.main.Status("CHKT:  Checking archive links for tag " + strPreviousTagName);
+                        Program.main.Status("CHKT:  Checking archive links for tag " + strPreviousTagName);
                     }
                     
                     do
@@ -1160,11 +1161,11 @@ namespace TagCheckerTool
                         }
                         else
                         {
-                            if (cls.clsGlobal.Left(recordset.Field("spec_file_multi", ref fieldsIsBad, ref fieldsErrorMessage).ToString(), 3).ToLower() == "zip")
+                            if (clsGlobal.Left(recordset.Field("spec_file_multi", ref fieldsIsBad, ref fieldsErrorMessage).ToString(), 3).ToLower() == "zip")
                             {
                                 strExtension = "ZIP";
                             }
-                            else if (cls.clsGlobal.Left(recordset.Field("spec_file_multi", ref fieldsIsBad, ref fieldsErrorMessage).ToString(), 5).ToLower() == "list-")
+                            else if (clsGlobal.Left(recordset.Field("spec_file_multi", ref fieldsIsBad, ref fieldsErrorMessage).ToString(), 5).ToLower() == "list-")
                             {
                                 strExtension = "PSR";
                             }
@@ -1195,7 +1196,7 @@ namespace TagCheckerTool
                         QueryResults[lngRowPointer, 16] = strArchiveDateTime;
                         // Format "u" begins with yyyy-MM-dd, so the first 10 characters are the
                         // date alone.
-                        QueryResults[lngRowPointer, 18] = cls.clsGlobal.Left(Strings.Format(DateTime.Now, "u"), 10);
+                        QueryResults[lngRowPointer, 18] = clsGlobal.Left(Strings.Format(DateTime.Now, "u"), 10);
 
 
                         if (recordset.Field("spec_file_main", ref fieldsIsBad, ref fieldsErrorMessage) != null)
@@ -1203,11 +1204,11 @@ namespace TagCheckerTool
                             projectServer = frmMain.strSpecsheetArchiveFilePath;
 
                             headerTag = null;
-                            headerTag = DorlaRia.MELRADEXDatabaseInterface.GetTag(strTagName, strProjectName);
+                            headerTag = MELRADEXDatabaseInterface.GetTag(strTagName, strProjectName);
 
                             if (headerTag != null)
                             {
-                                projectServer = DorlaRia.MELRADEXDatabaseInterface.getSpecsheetArchiveFilePath(headerTag, strRevNo, true);
+                                projectServer = MELRADEXDatabaseInterface.getSpecsheetArchiveFilePath(headerTag, strRevNo, true);
                             }
 
                             if (strExtension == "ZIP")
@@ -1340,9 +1341,9 @@ namespace TagCheckerTool
                                 // The next group starts writing at row 0. Rows are not cleared, so
                                 // stale entries past lngNumberOfRows are ignored.
                                 lngRowPointer = 0;
-                                if (DorlaRia.Program.main != null)
+                                if (Program.main != null)
                                 {
-                                    DorlaRia.Program.main.Status("CHKT:  Checking archive links for tag " + strPreviousTagName);
+                                    Program.main.Status("CHKT:  Checking archive links for tag " + strPreviousTagName);
                                 }
                             }
                             else
@@ -1359,10 +1360,10 @@ namespace TagCheckerTool
                                 //  format the list item string and display it
 
                                 s1 = "00000" + recordset.Field("cmpnt_id", ref fieldsIsBad, ref fieldsErrorMessage).ToString();
-                                s1 = cls.clsGlobal.Right(s1, 8);
+                                s1 = clsGlobal.Right(s1, 8);
 
                                 s2 = recordset.Field("cmpnt_name", ref fieldsIsBad, ref fieldsErrorMessage).ToString() + "                      ";
-                                s2 = cls.clsGlobal.Left(s2, 24);
+                                s2 = clsGlobal.Left(s2, 24);
 
                                 strListItem = s1 + "     " + s2;
 
@@ -1371,10 +1372,10 @@ namespace TagCheckerTool
                                 else
                                 {
                                     revisionNumberString = "      " + recordset.Field("rev_no", ref fieldsIsBad, ref fieldsErrorMessage).ToString();
-                                    revisionNumberString = cls.clsGlobal.Right(revisionNumberString, 5);
+                                    revisionNumberString = clsGlobal.Right(revisionNumberString, 5);
                                     strListItem = strListItem + revisionNumberString;
                                 }
-                                strListItem = strListItem + "     " + cls.clsGlobal.Left(strProjectName + "                 ", 20);
+                                strListItem = strListItem + "     " + clsGlobal.Left(strProjectName + "                 ", 20);
 
                                 if (recordset.Field("spec_file_main", ref fieldsIsBad, ref fieldsErrorMessage) != null)
                                 {
@@ -1438,9 +1439,9 @@ namespace TagCheckerTool
                             cmdStop.Enabled = false;
                             cmdReport.Enabled = true;
                             cboUnit.Enabled = true;
-                            if ((DorlaRia.Program.main != null))
+                            if ((Program.main != null))
                             {
-                                DorlaRia.Program.main.Cursor = Cursors.Default;
+                                Program.main.Cursor = Cursors.Default;
                             }
                             lblProgress.Text = "### Report stopped ###";
 
@@ -1457,9 +1458,9 @@ namespace TagCheckerTool
                                 lngMinutes = 0;
                                 lngSeconds = Convert.ToInt32((dateEndTime - dateStartTime).TotalSeconds);
                             }
-                            if ((DorlaRia.Program.main != null))
+                            if ((Program.main != null))
                             {
-                                DorlaRia.Program.main.Status("REPT:  Report stopped by the user after " + lngMinutes + "m " + lngSeconds + "s");
+                                Program.main.Status("REPT:  Report stopped by the user after " + lngMinutes + "m " + lngSeconds + "s");
                             }
 
                             // Stopping closes the CSV file part-way through. Rows from groups
@@ -1472,9 +1473,9 @@ namespace TagCheckerTool
                     } while (!(recordset.EOF()));       //  end of loop on recordset
 
 
-                    if ((DorlaRia.Program.main != null))
+                    if ((Program.main != null))
                     {
-                        DorlaRia.Program.main.Cursor = Cursors.Default;
+                        Program.main.Cursor = Cursors.Default;
                     }
                     cmdStop.Enabled = false;
                     cmdReport.Enabled = true;
@@ -1491,9 +1492,9 @@ namespace TagCheckerTool
                         lngSeconds = Convert.ToInt32((dateEndTime - dateStartTime).TotalSeconds);
                     }
 
-                    if ((DorlaRia.Program.main != null))
+                    if ((Program.main != null))
                     {
-                        DorlaRia.Program.main.Status("CHKT:  Checked archives for " + recordset.RecordCount() + " revisions in " + lngMinutes + "m " + lngSeconds + "s");
+                        Program.main.Status("CHKT:  Checked archives for " + recordset.RecordCount() + " revisions in " + lngMinutes + "m " + lngSeconds + "s");
                     }
                     FileSystem.FileClose(new int[] { 1 });
 
@@ -1505,9 +1506,9 @@ namespace TagCheckerTool
                     cmdStop.Enabled = false;
                     cboUnit.Enabled = true;
                     MessageBox.Show("There are no tag archives in that unit.");
-                    if ((DorlaRia.Program.main != null))
+                    if ((Program.main != null))
                     {
-                        DorlaRia.Program.main.Cursor = Cursors.Default;
+                        Program.main.Cursor = Cursors.Default;
                     }
                 }
 
@@ -1520,35 +1521,35 @@ namespace TagCheckerTool
                 {
                     cmdReport.Enabled = true;
                     cmdStop.Enabled = false;
-                    if ((DorlaRia.Program.main != null))
+                    if ((Program.main != null))
                     {
-                        DorlaRia.Program.main.Cursor = Cursors.Default;
-                        DorlaRia.Program.main.Status("ARCT:  Can't open output file: " + Information.Err().Description);
-                        DorlaRia.Program.main.StatusLabel("Status: ");
+                        Program.main.Cursor = Cursors.Default;
+                        Program.main.Status("ARCT:  Can't open output file: " + Information.Err().Description);
+                        Program.main.StatusLabel("Status: ");
                     }
                     MessageBox.Show("Can't open the output file.", "Output", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
                 else if (step == 4)
                 {
-                    if ((DorlaRia.Program.main != null))
+                    if ((Program.main != null))
                     {
-                        DorlaRia.Program.main.Cursor = Cursors.Default;
-                        DorlaRia.Program.main.Status("ARCT:  Can't open archive file folder: " + Information.Err().Description);
-                        DorlaRia.Program.main.StatusLabel("Status: ");
+                        Program.main.Cursor = Cursors.Default;
+                        Program.main.Status("ARCT:  Can't open archive file folder: " + Information.Err().Description);
+                        Program.main.StatusLabel("Status: ");
                     }
-                    if ((DorlaRia.Program.main != null))
+                    if ((Program.main != null))
                     {
                         projectServer = frmMain.strSpecsheetArchiveFilePath;
 
                         headerTag = null;
-                        headerTag = DorlaRia.MELRADEXDatabaseInterface.GetTag(strTagName, strProjectName);
+                        headerTag = MELRADEXDatabaseInterface.GetTag(strTagName, strProjectName);
 
                         if (headerTag != null)
                         {
                             // This rebuilds the folder path only for the message. It calls the
                             // two-argument overload, not the three-argument one used in the
                             // lookup.
-                            projectServer = DorlaRia.MELRADEXDatabaseInterface.getSpecsheetArchiveFilePath(headerTag, strRevNo);
+                            projectServer = MELRADEXDatabaseInterface.getSpecsheetArchiveFilePath(headerTag, strRevNo);
                         }
                         MessageBox.Show("Network error: can't open the folder " + projectServer + " containing the archive files.", "Network Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     }
@@ -1556,9 +1557,9 @@ namespace TagCheckerTool
                 }
                 else
                 {
-                    if ((DorlaRia.Program.main != null))
+                    if ((Program.main != null))
                     {
-                        DorlaRia.Program.main.Status("Check tags - error: " + ex.Message);
+                        Program.main.Status("Check tags - error: " + ex.Message);
                     }
                 }
             }
@@ -1590,12 +1591,12 @@ namespace TagCheckerTool
                     tempFile1 = QueryResults[loopCounter1, 14];
 
                     // look to see if this 1 record has BeginRevision.Zip - Rev, if SUPERSEDED
-                    if (cls.clsGlobal.Left(cls.clsGlobal.Right(tempFile1, 6), 1) == " ")        //  the character 6 from the right is a space, i.e., there's going to be an _ then a space.  
+                    if (clsGlobal.Left(clsGlobal.Right(tempFile1, 6), 1) == " ")        //  the character 6 from the right is a space, i.e., there's going to be an _ then a space.  
                     {
                         // This drops the 6-character tail and keeps only the 4-character
                         // extension. For example, "X-3 R.zip" becomes "X-3" + ".zip" = "X-3.zip",
                         // which is the name the current file would have.
-                        tempFile2 = cls.clsGlobal.Left(tempFile1, tempFile1.Length - 6) + cls.clsGlobal.Right(tempFile1, 4);      //  recreate the url minus Rev and replace with a space and the revision
+                        tempFile2 = clsGlobal.Left(tempFile1, tempFile1.Length - 6) + clsGlobal.Right(tempFile1, 4);      //  recreate the url minus Rev and replace with a space and the revision
 
                         // In this case this one file is superseded - Rev, so look through the list
                         // to see if there is a good link for this revision
@@ -1604,9 +1605,9 @@ namespace TagCheckerTool
                         {
                             if (this.QueryResults[loopCounter2, 14] == tempFile2)
                             {
-                                if ((DorlaRia.Program.main != null))
+                                if ((Program.main != null))
                                 {
-                                    DorlaRia.Program.main.Status("CHKT:  Found superseded archive file for tag " + this.strPreviousTagName);
+                                    Program.main.Status("CHKT:  Found superseded archive file for tag " + this.strPreviousTagName);
                                 }
                                 // Rows added by CheckForUnlinkedTagArchives have an empty project
                                 // name. That is how an unlinked file is told apart from a revision
@@ -1732,9 +1733,9 @@ namespace TagCheckerTool
                             }
 
                             //  tell them what has happened
-                            if ((DorlaRia.Program.main != null))
+                            if ((Program.main != null))
                             {
-                                DorlaRia.Program.main.Status("CHKT:  Found a GOOD archive link for tag " + this.strPreviousTagName + " in project " + this.QueryResults[loopCounter2, 1]);
+                                Program.main.Status("CHKT:  Found a GOOD archive link for tag " + this.strPreviousTagName + " in project " + this.QueryResults[loopCounter2, 1]);
                             }
                         }
                     }
@@ -1760,30 +1761,30 @@ namespace TagCheckerTool
             lngNumberOfFilesFound = 0;
 
             //  split the tag name into its plant, train, instrument type, loop number and suffix
-            strPlant = cls.clsGlobal.Left(strTagName, 3);
+            strPlant = clsGlobal.Left(strTagName, 3);
             // The tag name is cut at fixed positions: 3 characters for plant, then 3 from position
             // 5, 5 from position 9, 4 from position 15, and 4 from position 20. Tag names that do
             // not follow this fixed layout produce search patterns that match nothing.
-            strTrain = cls.clsGlobal.Mid(strTagName, 5, 3);
-            strInstType = cls.clsGlobal.Mid(strTagName, 9, 5);
-            strLoopNumber = cls.clsGlobal.Mid(strTagName, 15, 4);
+            strTrain = clsGlobal.Mid(strTagName, 5, 3);
+            strInstType = clsGlobal.Mid(strTagName, 9, 5);
+            strLoopNumber = clsGlobal.Mid(strTagName, 15, 4);
             // Only the suffix is trimmed. The other parts keep their padding, and so does the
             // pattern built from them, except for the loop number, which is trimmed where it is
             // used.
-            strSuffix = cls.clsGlobal.Mid(strTagName, 20, 4).Trim();
+            strSuffix = clsGlobal.Mid(strTagName, 20, 4).Trim();
 
             // This is the fallback folder, used when GetTag finds no header tag for this tag and
             // project.
             string archivePath = frmMain.strSpecsheetArchiveFilePath;
 
             // look for the specsheet archives in the archive folder of the tag's revision
-            DorlaRia.Tag headerTag = null;
+            Tag headerTag = null;
 
-            headerTag = DorlaRia.MELRADEXDatabaseInterface.GetTag(this.strTagName, this.strProjectName);
+            headerTag = MELRADEXDatabaseInterface.GetTag(this.strTagName, this.strProjectName);
 
             if (headerTag != null)
             {
-                archivePath = DorlaRia.MELRADEXDatabaseInterface.getSpecsheetArchiveFilePath(headerTag, this.strRevNo, true);
+                archivePath = MELRADEXDatabaseInterface.getSpecsheetArchiveFilePath(headerTag, this.strRevNo, true);
             }
 
 
@@ -1949,7 +1950,7 @@ namespace TagCheckerTool
                     this.QueryResults[lngRowPointer, 15] = "";                      //  archived by
                     this.QueryResults[lngRowPointer, 16] = "";                      //  archive date Time
                     this.QueryResults[lngRowPointer, 17] = "Un-linked archive file.";      //  message
-                    this.QueryResults[lngRowPointer, 18] = cls.clsGlobal.Left(Strings.Format(DateTime.Now, "u"), 10);      //  date of query
+                    this.QueryResults[lngRowPointer, 18] = clsGlobal.Left(Strings.Format(DateTime.Now, "u"), 10);      //  date of query
                 }
             }
         }
@@ -2002,9 +2003,9 @@ namespace TagCheckerTool
                     FileSystem.PrintLine(1, "Sort,ProjectName,ProjID,UnitName,UnitID,PanelName,PanelID,StripName,StripID,RevNo,RevID,RevDate,RevDesc,RevBy,JobNumber,ArchiveLink,File,ArchiveBy,ArchiveDateTime,Message,DateOfQuery");
                     recordset.MoveFirst();
                     lngHighlightRow = 0;
-                    if ((DorlaRia.Program.main != null))
+                    if ((Program.main != null))
                     {
-                        DorlaRia.Program.main.Status("CHKS:  Checking archive links for panel " + strPreviousPanelName + " strip " + strPreviousStripName);
+                        Program.main.Status("CHKS:  Checking archive links for panel " + strPreviousPanelName + " strip " + strPreviousStripName);
                     }
 
                     //  process each record.  One is a strip name, strip id, overview if it exists, the datagraphics if there are any
@@ -2136,7 +2137,7 @@ namespace TagCheckerTool
                         QueryResults[lngRowPointer, 15] = strArchiveLink;      //  holds path_file_name
                         QueryResults[lngRowPointer, 17] = strUserName;
                         QueryResults[lngRowPointer, 18] = strArchiveDateTime;
-                        QueryResults[lngRowPointer, 20] = cls.clsGlobal.Left(Strings.Format(DateTime.Now, "u"), 10);
+                        QueryResults[lngRowPointer, 20] = clsGlobal.Left(Strings.Format(DateTime.Now, "u"), 10);
 
 
                         //  get archive file name
@@ -2191,9 +2192,9 @@ namespace TagCheckerTool
 
                                 PrintPanelStripQueryResults();
                                 lngRowPointer = 0;
-                                if ((DorlaRia.Program.main != null))
+                                if ((Program.main != null))
                                 {
-                                    DorlaRia.Program.main.Status("CHKS:  Checking archive links for panel " + strPreviousPanelName + " strip " + strPreviousStripName);
+                                    Program.main.Status("CHKS:  Checking archive links for panel " + strPreviousPanelName + " strip " + strPreviousStripName);
                                 }
                             }
                             else
@@ -2209,18 +2210,18 @@ namespace TagCheckerTool
 
 
                                 string tempPanelID = "000" + recordset.Field("panel_id", ref fieldsIsBad, ref fieldsErrorMessage).ToString();
-                                tempPanelID = cls.clsGlobal.Right(tempPanelID, 6);
+                                tempPanelID = clsGlobal.Right(tempPanelID, 6);
 
                                 string tempPanelName = recordset.Field("panel_name", ref fieldsIsBad, ref fieldsErrorMessage).ToString() + "                      ";
-                                tempPanelName = cls.clsGlobal.Left(tempPanelName, 24);
+                                tempPanelName = clsGlobal.Left(tempPanelName, 24);
 
                                 strListItem = tempPanelID + "   " + tempPanelName;
 
                                 string tempStripID = "000" + recordset.Field("strip_id", ref fieldsIsBad, ref fieldsErrorMessage).ToString();
-                                tempStripID = cls.clsGlobal.Right(tempStripID, 6);
+                                tempStripID = clsGlobal.Right(tempStripID, 6);
 
                                 string tempStripName = recordset.Field("strip_name", ref fieldsIsBad, ref fieldsErrorMessage).ToString() + "                      ";
-                                tempStripName = cls.clsGlobal.Left(tempStripName, 24);
+                                tempStripName = clsGlobal.Left(tempStripName, 24);
 
                                 strListItem = tempStripID + "   " + tempStripName;
 
@@ -2228,9 +2229,9 @@ namespace TagCheckerTool
                                     strListItem = strListItem + "    ";
                                 else
                                 {
-                                    strListItem = cls.clsGlobal.Right("    " + recordset.Field("rev_no", ref fieldsIsBad, ref fieldsErrorMessage).ToString(), 4);
+                                    strListItem = clsGlobal.Right("    " + recordset.Field("rev_no", ref fieldsIsBad, ref fieldsErrorMessage).ToString(), 4);
                                 }
-                                strListItem = strListItem + "    " + cls.clsGlobal.Left(recordset.Field("engineer_name", ref fieldsIsBad, ref fieldsErrorMessage).ToString() + "                 ", 20);
+                                strListItem = strListItem + "    " + clsGlobal.Left(recordset.Field("engineer_name", ref fieldsIsBad, ref fieldsErrorMessage).ToString() + "                 ", 20);
                                 strListItem = strListItem + "   " + recordset.Field("path_file_name", ref fieldsIsBad, ref fieldsErrorMessage).ToString();
 
                                     int counter = this.entitiesDataGridView.Rows.Add();
@@ -2258,9 +2259,9 @@ namespace TagCheckerTool
                             cmdStop.Enabled = false;
                             cmdReport.Enabled = true;
                             cboUnit.Enabled = true;
-                            if ((DorlaRia.Program.main != null))
+                            if ((Program.main != null))
                             {
-                                DorlaRia.Program.main.Cursor = Cursors.Default;
+                                Program.main.Cursor = Cursors.Default;
                             }
                             lblProgress.Text = "### Report stopped ###";
 
@@ -2275,9 +2276,9 @@ namespace TagCheckerTool
                                 lngMinutes = 0;
                                 lngSeconds = Convert.ToInt32((dateEndTime - dateStartTime).TotalSeconds);
                             }
-                            if ((DorlaRia.Program.main != null))
+                            if ((Program.main != null))
                             {
-                                DorlaRia.Program.main.Status("REPT:  Report stopped by the user after " + lngMinutes + "m " + lngSeconds + "s");
+                                Program.main.Status("REPT:  Report stopped by the user after " + lngMinutes + "m " + lngSeconds + "s");
                             }
 
                             FileSystem.FileClose(new int[] { 1 });
@@ -2287,9 +2288,9 @@ namespace TagCheckerTool
                         }
                     } while (!(recordset.EOF()));       //  end of loop on recordset
 
-                    if ((DorlaRia.Program.main != null))
+                    if ((Program.main != null))
                     {
-                        DorlaRia.Program.main.Cursor = Cursors.Default;
+                        Program.main.Cursor = Cursors.Default;
                     }
                     cmdStop.Enabled = false;
                     cmdReport.Enabled = true;
@@ -2305,9 +2306,9 @@ namespace TagCheckerTool
                         lngMinutes = 0;
                         lngSeconds = Convert.ToInt32((dateEndTime - dateStartTime).TotalSeconds);
                     }
-                    if ((DorlaRia.Program.main != null))
+                    if ((Program.main != null))
                     {
-                        DorlaRia.Program.main.Status("CHKS:  Checked archives for " + recordset.RecordCount().ToString() + " revisions in " + lngMinutes + "m " + lngSeconds + "s");
+                        Program.main.Status("CHKS:  Checked archives for " + recordset.RecordCount().ToString() + " revisions in " + lngMinutes + "m " + lngSeconds + "s");
                     }
                     FileSystem.FileClose(new int[] { 1 });
 
@@ -2319,9 +2320,9 @@ namespace TagCheckerTool
                     cmdStop.Enabled = false;
                     cboUnit.Enabled = true;
                     MessageBox.Show("There are no strip archives in that unit.");
-                    if ((DorlaRia.Program.main != null))
+                    if ((Program.main != null))
                     {
-                        DorlaRia.Program.main.Cursor = Cursors.Default;
+                        Program.main.Cursor = Cursors.Default;
                     }
                 }
 
@@ -2332,11 +2333,11 @@ namespace TagCheckerTool
                 {
                     cmdReport.Enabled = true;
                     cmdStop.Enabled = false;
-                    if ((DorlaRia.Program.main != null))
+                    if ((Program.main != null))
                     {
-                        DorlaRia.Program.main.Cursor = Cursors.Default;
-                        DorlaRia.Program.main.Status("ARCS:  Can't open output file: " + Information.Err().Description);
-                        DorlaRia.Program.main.StatusLabel("Status: ");
+                        Program.main.Cursor = Cursors.Default;
+                        Program.main.Status("ARCS:  Can't open output file: " + Information.Err().Description);
+                        Program.main.StatusLabel("Status: ");
                     }
                     MessageBox.Show("Can't open the output file.", "Output", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
@@ -2344,20 +2345,20 @@ namespace TagCheckerTool
                 {
                     fieldsIsBad = false;
                     fieldsErrorMessage = "";
-                    if ((DorlaRia.Program.main != null))
+                    if ((Program.main != null))
                     {
-                        DorlaRia.Program.main.Cursor = Cursors.Default;
-                        DorlaRia.Program.main.Status("ARCT:  Can't open archive file folder: " + Information.Err().Description);
-                        DorlaRia.Program.main.StatusLabel("Status: ");
+                        Program.main.Cursor = Cursors.Default;
+                        Program.main.Status("ARCT:  Can't open archive file folder: " + Information.Err().Description);
+                        Program.main.StatusLabel("Status: ");
                     }
                     MessageBox.Show("Network error: can't open the folder for " + recordset.Field("path_file_name", ref fieldsIsBad, ref fieldsErrorMessage).ToString());
                     FileSystem.FileClose(new int[] { 1 });
                 }
                 else
                 {
-                    if ((DorlaRia.Program.main != null))
+                    if ((Program.main != null))
                     {
-                        DorlaRia.Program.main.Status("Check strips - error: " + ex.Message);
+                        Program.main.Status("Check strips - error: " + ex.Message);
                     }
                 }
             }
@@ -2402,9 +2403,9 @@ namespace TagCheckerTool
                             }
 
                             //  tell them what has happened
-                            if ((DorlaRia.Program.main != null))
+                            if ((Program.main != null))
                             {
-                                DorlaRia.Program.main.Status("CHKS:  Found a GOOD archive link for strip " + this.strPreviousStripName + " in project " + this.QueryResults[loopCounter2, 1]);
+                                Program.main.Status("CHKS:  Found a GOOD archive link for strip " + this.strPreviousStripName + " in project " + this.QueryResults[loopCounter2, 1]);
                             }
                         }
                     }
@@ -2461,9 +2462,9 @@ namespace TagCheckerTool
 
                     recordset.MoveFirst();
                     lngHighlightRow = 0;
-                    if ((DorlaRia.Program.main != null))
+                    if ((Program.main != null))
                     {
-                        DorlaRia.Program.main.Status("CHKL:  Checking archive links for loop " + strPreviousLoopName);
+                        Program.main.Status("CHKL:  Checking archive links for loop " + strPreviousLoopName);
                     }
 
                     //  process each record.  
@@ -2585,7 +2586,7 @@ namespace TagCheckerTool
                         QueryResults[lngRowPointer, 13] = strArchiveLink;
                         QueryResults[lngRowPointer, 15] = strUserName;
                         QueryResults[lngRowPointer, 16] = strArchiveDateTime;
-                        QueryResults[lngRowPointer, 18] = cls.clsGlobal.Left(Strings.Format(DateTime.Now, "u"), 10);
+                        QueryResults[lngRowPointer, 18] = clsGlobal.Left(Strings.Format(DateTime.Now, "u"), 10);
 
 
                         //  get archive file name
@@ -2634,9 +2635,9 @@ namespace TagCheckerTool
 
                                 PrintLoopQueryResults();
                                 lngRowPointer = 0;
-                                if ((DorlaRia.Program.main != null))
+                                if ((Program.main != null))
                                 {
-                                    DorlaRia.Program.main.Status("CHKL:  Checking archive links for loop " + strPreviousLoopName);
+                                    Program.main.Status("CHKL:  Checking archive links for loop " + strPreviousLoopName);
                                 }
                             }
                             else
@@ -2649,14 +2650,14 @@ namespace TagCheckerTool
                             if ((lngHighlightRow > entitiesDataGridView.Rows.Count - 1))
                             {
                                 //  format the list item string and display it
-                                strListItem = cls.clsGlobal.Right("000" + recordset.Field("loop_id", ref fieldsIsBad, ref fieldsErrorMessage).ToString(), 7) + "       " + cls.clsGlobal.Left(recordset.Field("loop_name", ref fieldsIsBad, ref fieldsErrorMessage).ToString() + "                      ", 24);
+                                strListItem = clsGlobal.Right("000" + recordset.Field("loop_id", ref fieldsIsBad, ref fieldsErrorMessage).ToString(), 7) + "       " + clsGlobal.Left(recordset.Field("loop_name", ref fieldsIsBad, ref fieldsErrorMessage).ToString() + "                      ", 24);
                                 if (recordset.Field("rev_no", ref fieldsIsBad, ref fieldsErrorMessage) == null)
                                     strListItem = strListItem + "    ";
                                 else
                                 {
-                                    strListItem = strListItem + cls.clsGlobal.Right("    " + recordset.Field("rev_no", ref fieldsIsBad, ref fieldsErrorMessage).ToString(), 5);
+                                    strListItem = strListItem + clsGlobal.Right("    " + recordset.Field("rev_no", ref fieldsIsBad, ref fieldsErrorMessage).ToString(), 5);
                                 }
-                                strListItem = strListItem + cls.clsGlobal.Left(recordset.Field("engineer_name", ref fieldsIsBad, ref fieldsErrorMessage).ToString() + "                 ", 20);
+                                strListItem = strListItem + clsGlobal.Left(recordset.Field("engineer_name", ref fieldsIsBad, ref fieldsErrorMessage).ToString() + "                 ", 20);
                                 strListItem = strListItem + "         " + recordset.Field("path_file_name", ref fieldsIsBad, ref fieldsErrorMessage).ToString();
 
                                     int counter = this.entitiesDataGridView.Rows.Add();
@@ -2684,9 +2685,9 @@ namespace TagCheckerTool
                             cmdStop.Enabled = false;
                             cmdReport.Enabled = true;
                             cboUnit.Enabled = true;
-                            if ((DorlaRia.Program.main != null))
+                            if ((Program.main != null))
                             {
-                                DorlaRia.Program.main.Cursor = Cursors.Default;
+                                Program.main.Cursor = Cursors.Default;
                             }
                             lblProgress.Text = "### Report stopped ###";
 
@@ -2701,9 +2702,9 @@ namespace TagCheckerTool
                                 lngMinutes = 0;
                                 lngSeconds = Convert.ToInt32((dateEndTime - dateStartTime).TotalSeconds);
                             }
-                            if ((DorlaRia.Program.main != null))
+                            if ((Program.main != null))
                             {
-                                DorlaRia.Program.main.Status("REPT:  Report stopped by the user after " + lngMinutes.ToString() + "m " + lngSeconds + "s");
+                                Program.main.Status("REPT:  Report stopped by the user after " + lngMinutes.ToString() + "m " + lngSeconds + "s");
                             }
 
                             FileSystem.FileClose(new int[] { 1 });
@@ -2713,9 +2714,9 @@ namespace TagCheckerTool
                         }
                     } while (!(recordset.EOF()));       //  end of loop on recordset
 
-                    if ((DorlaRia.Program.main != null))
+                    if ((Program.main != null))
                     {
-                        DorlaRia.Program.main.Cursor = Cursors.Default;
+                        Program.main.Cursor = Cursors.Default;
                     }
                     cmdStop.Enabled = false;
                     cmdReport.Enabled = true;
@@ -2731,9 +2732,9 @@ namespace TagCheckerTool
                         lngMinutes = 0;
                         lngSeconds = Convert.ToInt32((dateEndTime - dateStartTime).TotalSeconds);
                     }
-                    if ((DorlaRia.Program.main != null))
+                    if ((Program.main != null))
                     {
-                        DorlaRia.Program.main.Status("CHKL:  Checked archives for " + recordset.RecordCount().ToString() + " revisions in " + lngMinutes.ToString() + "m " + lngSeconds.ToString() + "s");
+                        Program.main.Status("CHKL:  Checked archives for " + recordset.RecordCount().ToString() + " revisions in " + lngMinutes.ToString() + "m " + lngSeconds.ToString() + "s");
                     }
                     FileSystem.FileClose(new int[] { 1 });
 
@@ -2744,9 +2745,9 @@ namespace TagCheckerTool
                     cmdStop.Enabled = false;
                     cboUnit.Enabled = true;
                     MessageBox.Show("There are no loop archives in that unit.");
-                    if ((DorlaRia.Program.main != null))
+                    if ((Program.main != null))
                     {
-                        DorlaRia.Program.main.Cursor = Cursors.Default;
+                        Program.main.Cursor = Cursors.Default;
                     }
                 }
 
@@ -2757,11 +2758,11 @@ namespace TagCheckerTool
                 {
                     cmdReport.Enabled = true;
                     cmdStop.Enabled = false;
-                    if ((DorlaRia.Program.main != null))
+                    if ((Program.main != null))
                     {
-                        DorlaRia.Program.main.Cursor = Cursors.Default;
-                        DorlaRia.Program.main.Status("ARCL:  Can't open output file: " + Information.Err().Description);
-                        DorlaRia.Program.main.StatusLabel("Status: ");
+                        Program.main.Cursor = Cursors.Default;
+                        Program.main.Status("ARCL:  Can't open output file: " + Information.Err().Description);
+                        Program.main.StatusLabel("Status: ");
                     }
                     MessageBox.Show("Can't open the output file.", "Output", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
@@ -2769,20 +2770,20 @@ namespace TagCheckerTool
                 {
                     fieldsIsBad = false;
                     fieldsErrorMessage = "";
-                    if ((DorlaRia.Program.main != null))
+                    if ((Program.main != null))
                     {
-                        DorlaRia.Program.main.Cursor = Cursors.Default;
-                        DorlaRia.Program.main.Status("ARCT:  Can't open archive file folder: " + Information.Err().Description);
-                        DorlaRia.Program.main.StatusLabel("Status: ");
+                        Program.main.Cursor = Cursors.Default;
+                        Program.main.Status("ARCT:  Can't open archive file folder: " + Information.Err().Description);
+                        Program.main.StatusLabel("Status: ");
                     }
                     MessageBox.Show("Network error: can't open the folder for " + recordset.Field("path_file_name", ref fieldsIsBad, ref fieldsErrorMessage).ToString() + ".", "Network Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     FileSystem.FileClose(new int[] { 1 });
                 }
                 else
                 {
-                    if ((DorlaRia.Program.main != null))
+                    if ((Program.main != null))
                     {
-                        DorlaRia.Program.main.Status("Check loops - error: " + ex.Message);
+                        Program.main.Status("Check loops - error: " + ex.Message);
                     }
                 }
             }
@@ -2825,9 +2826,9 @@ namespace TagCheckerTool
                             }
 
                             //  tell them what has happened
-                            if ((DorlaRia.Program.main != null))
+                            if ((Program.main != null))
                             {
-                                DorlaRia.Program.main.Status("CHKL:  Found a GOOD archive link for loop " + this.strPreviousLoopName + " in project " + this.QueryResults[loopCounter2, 1]);
+                                Program.main.Status("CHKL:  Found a GOOD archive link for loop " + this.strPreviousLoopName + " in project " + this.QueryResults[loopCounter2, 1]);
                             }
                         }
                     }
@@ -2892,10 +2893,10 @@ namespace TagCheckerTool
             cmdReport.Enabled = false;
             string showMessage = "Retrieving panel strips and archive links for unit " + strUnitName + "....";
 
-            if ((DorlaRia.Program.main != null))
+            if ((Program.main != null))
             {
-                DorlaRia.Program.main.Status(showMessage);
-                DorlaRia.Program.main.Cursor = System.Windows.Forms.Cursors.WaitCursor;
+                Program.main.Status(showMessage);
+                Program.main.Cursor = System.Windows.Forms.Cursors.WaitCursor;
             }
 
             // "(+)" is Oracle's outer-join marker. Strips without a drawing, revision or stored
@@ -2942,9 +2943,9 @@ namespace TagCheckerTool
                 recordset.Open(strConnString, this.dbConnection, ref fieldsIsBad, ref fieldsErrorMessage);      //  Retrieve panel strips with their archives
                 step = 0;
 
-                if ((DorlaRia.Program.main != null))
+                if ((Program.main != null))
                 {
-                    DorlaRia.Program.main.Append("retrieved " + recordset.RecordCount() + " revisions.");
+                    Program.main.Append("retrieved " + recordset.RecordCount() + " revisions.");
                 }
                 lblProgress.Text = "0% of " + recordset.RecordCount() + " revisions.";
 
@@ -2982,9 +2983,9 @@ namespace TagCheckerTool
                 }
                 lbl12.Visible = true;
                 lbl18.Visible = false;
-                if ((DorlaRia.Program.main != null))
+                if ((Program.main != null))
                 {
-                    DorlaRia.Program.main.Cursor = System.Windows.Forms.Cursors.Default;
+                    Program.main.Cursor = System.Windows.Forms.Cursors.Default;
                 }
                 cmdReport.Enabled = true;
 
@@ -2994,25 +2995,25 @@ namespace TagCheckerTool
             {
                 if (step == 1)
                 {
-                    if ((DorlaRia.Program.main != null))
+                    if ((Program.main != null))
                     {
-                        DorlaRia.Program.main.Cursor = System.Windows.Forms.Cursors.Default;
+                        Program.main.Cursor = System.Windows.Forms.Cursors.Default;
                         string errorDescription = Information.Err().Description;
                         if (!string.IsNullOrEmpty(errorDescription))
                         {
-                            DorlaRia.Program.main.Append("failed to retrieve revision info.  Oracle reports " + errorDescription.Substring(0, errorDescription.Length - 1));
+                            Program.main.Append("failed to retrieve revision info.  Oracle reports " + errorDescription.Substring(0, errorDescription.Length - 1));
                         }
                         else
                         {
-                            DorlaRia.Program.main.Append("failed to retrieve revision info.");
+                            Program.main.Append("failed to retrieve revision info.");
                         }
                     }
                 }
                 else
                 {
-                    if ((DorlaRia.Program.main != null))
+                    if ((Program.main != null))
                     {
-                        DorlaRia.Program.main.Status("Get strips - error: " + ex.Message);
+                        Program.main.Status("Get strips - error: " + ex.Message);
                     }
                 }
             }
@@ -3063,10 +3064,10 @@ namespace TagCheckerTool
             }
 
             cmdReport.Enabled = false;
-            if ((DorlaRia.Program.main != null))
+            if ((Program.main != null))
             {
-                DorlaRia.Program.main.Status("Retrieving tags and archive links for unit " + strUnitName + "....");
-                DorlaRia.Program.main.Cursor = System.Windows.Forms.Cursors.WaitCursor;
+                Program.main.Status("Retrieving tags and archive links for unit " + strUnitName + "....");
+                Program.main.Cursor = System.Windows.Forms.Cursors.WaitCursor;
             }
 
             strConnString = "SELECT component.cmpnt_id, component.cmpnt_name, revision.rev_no, revision.rev_id, revision.rev_desc," +
@@ -3105,9 +3106,9 @@ namespace TagCheckerTool
                 recordset.Open(strConnString, this.dbConnection, ref fieldsIsBad, ref fieldsErrorMessage);      //  Retrieve tags with their archives
                 step = 0;
 
-                if ((DorlaRia.Program.main != null))
+                if ((Program.main != null))
                 {
-                    DorlaRia.Program.main.Append("retrieved " + recordset.RecordCount() + " revisions.");
+                    Program.main.Append("retrieved " + recordset.RecordCount() + " revisions.");
                 }
                 this.lblProgress.Text = "0% of " + recordset.RecordCount().ToString() + " revisions.";
 
@@ -3135,13 +3136,13 @@ namespace TagCheckerTool
                             // The displayed location is the archive folder plus spec_file_multi
                             // with the type tag appended, "   ZIP", "   PSR" or "   ???", decided
                             // by the same prefix rule CheckTags uses.
-                            string tempFileLocation = DorlaRia.MELRADEXDatabaseInterface.getArchiveLocation(recordset.Field("eng_proj_id", ref fieldsIsBad, ref fieldsErrorMessage).ToString(), recordset.Field("dwg_id", ref fieldsIsBad, ref fieldsErrorMessage).ToString());
+                            string tempFileLocation = MELRADEXDatabaseInterface.getArchiveLocation(recordset.Field("eng_proj_id", ref fieldsIsBad, ref fieldsErrorMessage).ToString(), recordset.Field("dwg_id", ref fieldsIsBad, ref fieldsErrorMessage).ToString());
                             tempFileLocation = tempFileLocation + recordset.Field("spec_file_multi", ref fieldsIsBad, ref fieldsErrorMessage).ToString();
-                            if (cls.clsGlobal.Left(recordset.Field("spec_file_multi", ref fieldsIsBad, ref fieldsErrorMessage).ToString(), 3).ToLower() == "zip")
+                            if (clsGlobal.Left(recordset.Field("spec_file_multi", ref fieldsIsBad, ref fieldsErrorMessage).ToString(), 3).ToLower() == "zip")
                             {
                                 tempFileLocation = tempFileLocation + "   ZIP";
                             }
-                            else if (cls.clsGlobal.Left(recordset.Field("spec_file_multi", ref fieldsIsBad, ref fieldsErrorMessage).ToString(), 5).ToLower() == "list-")
+                            else if (clsGlobal.Left(recordset.Field("spec_file_multi", ref fieldsIsBad, ref fieldsErrorMessage).ToString(), 5).ToLower() == "list-")
                             {
                                 tempFileLocation = tempFileLocation + "   PSR";
                             }
@@ -3169,9 +3170,9 @@ namespace TagCheckerTool
                 }
                 lbl12.Visible = false;
                 lbl18.Visible = true;
-                if ((DorlaRia.Program.main != null))
+                if ((Program.main != null))
                 {
-                    DorlaRia.Program.main.Cursor = System.Windows.Forms.Cursors.Default;
+                    Program.main.Cursor = System.Windows.Forms.Cursors.Default;
                 }
                 cmdReport.Enabled = true;
 
@@ -3181,9 +3182,9 @@ namespace TagCheckerTool
             {
                 if (step == 1)
                 {
-                    if ((DorlaRia.Program.main != null))
+                    if ((Program.main != null))
                     {
-                        DorlaRia.Program.main.Cursor = System.Windows.Forms.Cursors.Default;
+                        Program.main.Cursor = System.Windows.Forms.Cursors.Default;
                     }
                     string errorDescription = Information.Err().Description;
                     string message;
@@ -3195,16 +3196,16 @@ namespace TagCheckerTool
                     {
                         message = "failed to retrieve revision info.";
                     }
-                    if ((DorlaRia.Program.main != null))
+                    if ((Program.main != null))
                     {
-                        DorlaRia.Program.main.Append(message);
+                        Program.main.Append(message);
                     }
                 }
                 else
                 {
-                    if ((DorlaRia.Program.main != null))
+                    if ((Program.main != null))
                     {
-                        DorlaRia.Program.main.Status("Get tags - error: " + ex.Message);
+                        Program.main.Status("Get tags - error: " + ex.Message);
                     }
                 }
             }
@@ -3255,10 +3256,10 @@ namespace TagCheckerTool
             }
 
             cmdReport.Enabled = false;
-            if ((DorlaRia.Program.main != null))
+            if ((Program.main != null))
             {
-                DorlaRia.Program.main.Status("Retrieving loops and archive links for unit " + strUnitName + "....");
-                DorlaRia.Program.main.Cursor = System.Windows.Forms.Cursors.WaitCursor;
+                Program.main.Status("Retrieving loops and archive links for unit " + strUnitName + "....");
+                Program.main.Cursor = System.Windows.Forms.Cursors.WaitCursor;
             }
 
             strConnString = "SELECT loop.loop_id, loop.loop_name, revision.rev_no, revision.rev_id, revision.rev_udf_c01, save_revision_store.path_file_name," +
@@ -3294,9 +3295,9 @@ namespace TagCheckerTool
                 recordset.Open(strConnString, this.dbConnection, ref fieldsIsBad, ref fieldsErrorMessage);      //  Retrieve loops with their archives
                 step = 0;
 
-                if ((DorlaRia.Program.main != null))
+                if ((Program.main != null))
                 {
-                    DorlaRia.Program.main.Append("retrieved " + recordset.RecordCount() + " revisions.");
+                    Program.main.Append("retrieved " + recordset.RecordCount() + " revisions.");
                 }
                 this.lblProgress.Text = "0% of " + recordset.RecordCount().ToString() + " revisions.";
 
@@ -3331,9 +3332,9 @@ namespace TagCheckerTool
                 }
                 lbl12.Visible = false;
                 lbl18.Visible = false;
-                if ((DorlaRia.Program.main != null))
+                if ((Program.main != null))
                 {
-                    DorlaRia.Program.main.Cursor = System.Windows.Forms.Cursors.Default;
+                    Program.main.Cursor = System.Windows.Forms.Cursors.Default;
                 }
                 cmdReport.Enabled = true;
                 chkReportFilesWithoutLinks.Enabled = false;
@@ -3343,25 +3344,25 @@ namespace TagCheckerTool
             {
                 if (step == 1)
                 {
-                    if ((DorlaRia.Program.main != null))
+                    if ((Program.main != null))
                     {
-                        DorlaRia.Program.main.Cursor = System.Windows.Forms.Cursors.Default;
+                        Program.main.Cursor = System.Windows.Forms.Cursors.Default;
                         string errorDescription = Information.Err().Description;
                         if (!string.IsNullOrEmpty(errorDescription))
                         {
-                            DorlaRia.Program.main.Append("failed to retrieve revision info.  Oracle reports " + errorDescription.Substring(0, errorDescription.Length - 1));
+                            Program.main.Append("failed to retrieve revision info.  Oracle reports " + errorDescription.Substring(0, errorDescription.Length - 1));
                         }
                         else
                         {
-                            DorlaRia.Program.main.Append("failed to retrieve revision info.");
+                            Program.main.Append("failed to retrieve revision info.");
                         }
                     }
                 }
                 else
                 {
-                    if ((DorlaRia.Program.main != null))
+                    if ((Program.main != null))
                     {
-                        DorlaRia.Program.main.Status("Get loops - error: " + ex.Message);
+                        Program.main.Status("Get loops - error: " + ex.Message);
                     }
                 }
             }
@@ -3484,7 +3485,7 @@ namespace TagCheckerTool
 
             try
             {
-                this.archiveOutputFilePath = DorlaRia.ConfigurationUtility.GetArchiveOutputFilePath();
+                this.archiveOutputFilePath = ConfigurationUtility.GetArchiveOutputFilePath();
                 folderBrowserDialog1.SelectedPath = this.archiveOutputFilePath;
             }
             catch (Exception)
@@ -3500,7 +3501,7 @@ namespace TagCheckerTool
                 // setting therefore has no trailing separator, while the field does.
                 archiveOutputFilePath = folderBrowserDialog1.SelectedPath;
 
-                DorlaRia.ConfigurationUtility.SetArchiveOutputFilePath(this.archiveOutputFilePath);
+                ConfigurationUtility.SetArchiveOutputFilePath(this.archiveOutputFilePath);
 
                 // check it's not null
                 if (!string.IsNullOrEmpty(archiveOutputFilePath))
@@ -3517,11 +3518,11 @@ namespace TagCheckerTool
 
         private void resultsFolderButton_Click(object sender, EventArgs e)
         {
-            if (!string.IsNullOrEmpty(DorlaRia.ConfigurationUtility.GetArchiveOutputFilePath()))
+            if (!string.IsNullOrEmpty(ConfigurationUtility.GetArchiveOutputFilePath()))
             {
                 // GetDirectoryName drops the last path segment unless the path ends with a
                 // separator, so the folder that opens may be the parent of the configured one.
-                string path = System.IO.Path.GetDirectoryName(DorlaRia.ConfigurationUtility.GetArchiveOutputFilePath());
+                string path = System.IO.Path.GetDirectoryName(ConfigurationUtility.GetArchiveOutputFilePath());
                 if (!System.IO.Directory.Exists(path))
                 {
                     // When the folder does not exist, explorer is started with an empty quoted
@@ -3531,7 +3532,7 @@ namespace TagCheckerTool
 
                 try
                 {
-                    cls.clsGlobal.RunCommandAsynchronous("explorer \"" + path + "\"");
+                    clsGlobal.RunCommandAsynchronous("explorer \"" + path + "\"");
                 }
                 catch (Exception ex)
                 {

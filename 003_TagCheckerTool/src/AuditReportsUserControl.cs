@@ -7,7 +7,6 @@ using System.IO;
 using System.Windows.Forms;
 using System.Threading;
 using BeaconRCM;
-using VBBaseUtilities;
 
 
 namespace TagCheckerTool
@@ -94,7 +93,7 @@ namespace TagCheckerTool
             if (this.AuditTypeLoop.Checked == true)
             {
                 BeaconRCM.AuditUtility.AuditTypes type = new BeaconRCM.AuditUtility.AuditTypes();
-                type = BeaconRCM.AuditUtility.AuditTypes.LoopAudit;
+                type = BeaconRCM.AuditUtility.AuditTypes.Loop;
 
                 auditList.Add(type);
             }
@@ -102,7 +101,7 @@ namespace TagCheckerTool
             if (this.AuditTypeLoopRevision.Checked == true)
             {
                 BeaconRCM.AuditUtility.AuditTypes type = new BeaconRCM.AuditUtility.AuditTypes();
-                type = BeaconRCM.AuditUtility.AuditTypes.LoopRevisionAudit;
+                type = BeaconRCM.AuditUtility.AuditTypes.LoopRevision;
 
                 auditList.Add(type);
             }
@@ -110,7 +109,7 @@ namespace TagCheckerTool
             if (this.AuditTypeTag.Checked == true)
             {
                 BeaconRCM.AuditUtility.AuditTypes type = new BeaconRCM.AuditUtility.AuditTypes();
-                type = BeaconRCM.AuditUtility.AuditTypes.TagAudit;
+                type = BeaconRCM.AuditUtility.AuditTypes.Tag;
 
                 auditList.Add(type);
             }
@@ -118,7 +117,7 @@ namespace TagCheckerTool
             if (this.AuditTypeTagRevision.Checked == true)
             {
                 BeaconRCM.AuditUtility.AuditTypes type = new BeaconRCM.AuditUtility.AuditTypes();
-                type = BeaconRCM.AuditUtility.AuditTypes.TagRevisionAudit;
+                type = BeaconRCM.AuditUtility.AuditTypes.TagRevision;
 
                 auditList.Add(type);
             }
@@ -126,7 +125,7 @@ namespace TagCheckerTool
             if (this.AuditTypePanel.Checked == true)
             {
                 BeaconRCM.AuditUtility.AuditTypes type = new BeaconRCM.AuditUtility.AuditTypes();
-                type = BeaconRCM.AuditUtility.AuditTypes.PanelAudit;
+                type = BeaconRCM.AuditUtility.AuditTypes.Panel;
 
                 auditList.Add(type);
             }
@@ -134,7 +133,7 @@ namespace TagCheckerTool
             if (this.AuditTypeStrip.Checked == true)
             {
                 BeaconRCM.AuditUtility.AuditTypes type = new BeaconRCM.AuditUtility.AuditTypes();
-                type = BeaconRCM.AuditUtility.AuditTypes.StripAudit;
+                type = BeaconRCM.AuditUtility.AuditTypes.Strip;
 
                 auditList.Add(type);
             }
@@ -142,7 +141,7 @@ namespace TagCheckerTool
             if (this.AuditTypePanelStripRevision.Checked == true)
             {
                 BeaconRCM.AuditUtility.AuditTypes type = new BeaconRCM.AuditUtility.AuditTypes();
-                type = BeaconRCM.AuditUtility.AuditTypes.PanelStripRevisionAudit;
+                type = BeaconRCM.AuditUtility.AuditTypes.PanelStripRevision;
 
                 auditList.Add(type);
             }
@@ -206,41 +205,41 @@ namespace TagCheckerTool
                 {
                     switch (type)
                     {
-                        case AuditUtility.AuditTypes.LoopAudit:
+                        case AuditUtility.AuditTypes.Loop:
                             //Do the loop audit
                             currentAudit = "Loops";
                             BeaconRCM.AuditUtility.AuditLoops(auditStartDate, auditEndDate);
                             break;
-                        case AuditUtility.AuditTypes.LoopRevisionAudit:
+                        case AuditUtility.AuditTypes.LoopRevision:
                             //Do the loop Rev audit
                             currentAudit = "Loop Revisions";
                             BeaconRCM.AuditUtility.AuditLoopRevisionsEN(auditStartDate, auditEndDate);
                             break;
-                        case AuditUtility.AuditTypes.TagAudit:
+                        case AuditUtility.AuditTypes.Tag:
                             //Do the tag audit
                             currentAudit = "Tags";
                             BeaconRCM.AuditUtility.AuditTags(auditStartDate, auditEndDate);
                             break;
-                        case AuditUtility.AuditTypes.TagRevisionAudit:
+                        case AuditUtility.AuditTypes.TagRevision:
                             //Do the tag Rev audit
                             currentAudit = "Tag Revisions";
                             BeaconRCM.AuditUtility.AuditTagRevisionsEN(auditStartDate, auditEndDate);
                             break;
-                        case AuditUtility.AuditTypes.PanelAudit:
+                        case AuditUtility.AuditTypes.Panel:
                             //Do the panel audit
                             currentAudit = "Panel";
                             BeaconRCM.AuditUtility.AuditPanel(auditStartDate,
                                 auditEndDate,
                                 !AuditSettingsDoNotSkipIgnoredPanelsCheckBox.Checked);
                             break;
-                        case AuditUtility.AuditTypes.StripAudit:
+                        case AuditUtility.AuditTypes.Strip:
                             //Do the strip audit
                             currentAudit = "Strip";
                             BeaconRCM.AuditUtility.AuditStrip(auditStartDate,
                                 auditEndDate,
                                 !AuditSettingsDoNotSkipIgnoredStripsCheckBox.Checked);
                             break;
-                        case AuditUtility.AuditTypes.PanelStripRevisionAudit:
+                        case AuditUtility.AuditTypes.PanelStripRevision:
                             //Do the panel/strip revision audit
                             currentAudit = "Panel/Strip Revisions";
                             BeaconRCM.AuditUtility.AuditPanelStripRevisions(auditStartDate,

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Configuration;
 
 using BeaconRCM;
-using BeaconREM;
 
 namespace TagCheckerTool
 {
@@ -414,7 +413,7 @@ namespace TagCheckerTool
 			{
 				// The as-built offset in days comes from configuration. An empty value becomes
 				// "0", so the label and the as-built date never start from an empty box.
-				AdditionalDaysTextBox.Text = BeaconRCM.ConfigurationUtility.GetConfigValue(BeaconRCM.ConfigurationUtility.ConfigAttributes.AsBuiltOffset.ToString(), BeaconRCM.ConfigurationUtility.CompanyProfileDataKeys.AsBuiltOffset.ToString());
+				AdditionalDaysTextBox.Text = BeaconRCM.ConfigurationUtility.GetConfigValue(BeaconRCM.ConfigurationUtility.ConfigAttributes.Company_Profile.ToString(), BeaconRCM.ConfigurationUtility.CompanyProfileDataKeys.As_Built_Date_Addition.ToString());
 				if (AdditionalDaysTextBox.Text.Length == 0)
 				{
 					AdditionalDaysTextBox.Text = "0";
@@ -424,7 +423,7 @@ namespace TagCheckerTool
 			{
 				// Any failure while reading the offset ends construction of the control with this
 				// message.
-				throw new Exception("Configuration value " + BeaconRCM.ConfigurationUtility.ConfigAttributes.AsBuiltOffset.ToString() + " not found.");
+				throw new Exception("Configuration value " + BeaconRCM.ConfigurationUtility.ConfigAttributes.Company_Profile.ToString() + " not found.");
 			}
 
 			// The offset is assigned before PopulateControl, so the TextChanged handler has
@@ -857,7 +856,7 @@ namespace TagCheckerTool
 
 			UpdateAsBuiltDate();
 
-			BeaconRCM.ConfigurationUtility.SetConfigValue(BeaconRCM.ConfigurationUtility.ConfigAttributes.AsBuiltOffset.ToString(), BeaconRCM.ConfigurationUtility.CompanyProfileDataKeys.AsBuiltOffset.ToString(), AdditionalDaysTextBox.Text);
+			BeaconRCM.ConfigurationUtility.SetConfigValue(BeaconRCM.ConfigurationUtility.ConfigAttributes.Company_Profile.ToString(), BeaconRCM.ConfigurationUtility.CompanyProfileDataKeys.As_Built_Date_Addition.ToString(), AdditionalDaysTextBox.Text);
 		}
 	}
 }

@@ -61,7 +61,7 @@ namespace TagCheckerTool
         {
             foreach (DataGridViewRow row in grid.Rows)
             {
-                GUIUtility.SetDataGridImageFlag(row, GUIConstant.ValidationFlag.GREEN);
+                GUIUtility.SetDataGridImageFlag(row, GUIConstant.ValidationFlag.Valid);
             }
         }
 

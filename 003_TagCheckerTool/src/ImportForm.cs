@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 
 using BeaconRCM;
-using BeaconLib;
 using System.Data.OleDb;
 
 

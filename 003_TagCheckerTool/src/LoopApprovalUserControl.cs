@@ -49,7 +49,7 @@ namespace TagCheckerTool
            
             loopSearchControl = new SearchFilterUserControl();
             loopSearchControl.FromLoopApproval = true;
-            loopSearchControl.AttributeType = NameComponent.AttributeType.ISSUE;
+            loopSearchControl.AttributeType = NameComponent.AttributeType.Loop;
             loopSearchControl.Anchor = ((AnchorStyles)(((AnchorStyles.Top | AnchorStyles.Left)              
                             | AnchorStyles.Right)));
             loopSearchControl.Location = new System.Drawing.Point(6, 16);
@@ -233,13 +233,13 @@ namespace TagCheckerTool
 
                         // Inactive is only the starting value; every shown row ends up Valid or
                         // NotValid.
-                        int imageFlag = (int) GUIUtility.ValidationType.Inactive;
+                        int imageFlag = (int) GUIConstant.ValidationFlag.Default;
 
                         bool isValid = LoopUtility.NameIsValid(tempLoop);
                         if (isValid) {
-                            imageFlag = (int) GUIUtility.ValidationType.Valid;
+                            imageFlag = (int) GUIConstant.ValidationFlag.Valid;
                         } else {
-                            imageFlag = (int)GUIUtility.ValidationType.NotValid;
+                            imageFlag = (int)GUIConstant.ValidationFlag.Error;
                         }
 
                         // The order must match the column order given to AddRange in
@@ -328,7 +328,7 @@ namespace TagCheckerTool
                         // the grid being cleared first and no row being sorted in during the loop.
                         if (loopDataGridView.Rows[count].Cells[LoopTableColumns.imageFlag.ToString()].Value != null) {
                             loopDataGridView.Rows[count].Cells[LoopTableColumns.LoopName.ToString()].Style.BackColor = System.Drawing.Color.White;
-                            if ((int)loopDataGridView.Rows[count].Cells[LoopTableColumns.imageFlag.ToString()].Value == (int)GUIUtility.ValidationType.NotValid) {
+                            if ((int)loopDataGridView.Rows[count].Cells[LoopTableColumns.imageFlag.ToString()].Value == (int)GUIConstant.ValidationFlag.Error) {
                                 loopDataGridView.Rows[count].Cells[LoopTableColumns.LoopName.ToString()].Style.ForeColor = System.Drawing.Color.Red;
                             }
                         }                        
@@ -678,7 +678,7 @@ namespace TagCheckerTool
 
             Graphics g = e.Graphics;
             int value = (int)loopDataGridView.Rows[e.RowIndex].Cells[LoopTableColumns.imageFlag.ToString()].Value;
-            if (value == (int)GUIUtility.ValidationType.Inactive)
+            if (value == (int)GUIConstant.ValidationFlag.Default)
                 return;
 
             int iconWidth = 14;
@@ -696,7 +696,7 @@ namespace TagCheckerTool
         private void SetCellBorderColor(DataGridViewRow row) {
 
             if (row.Cells[LoopTableColumns.imageFlag.ToString()].Value != null) {
-                if ((int)row.Cells[LoopTableColumns.imageFlag.ToString()].Value == (int) GUIUtility.ValidationType.Valid) {
+                if ((int)row.Cells[LoopTableColumns.imageFlag.ToString()].Value == (int) GUIConstant.ValidationFlag.Valid) {
 
                     int colIndex = row.Cells[LoopTableColumns.LoopName.ToString()].ColumnIndex;
                     int rowIndex = row.Index;

@@ -432,7 +432,7 @@ namespace TagCheckerTool
             DialogResult choice = MessageBox.Show("Are you sure you want to delete the loop?", "Warning", MessageBoxButtons.YesNo);
             if (choice == DialogResult.Yes)
             {
-                DatabaseUtility.SetLoopDeletedState(originalLoop.LoopID, DatabaseUtilityConstant.DeletedState.DELETED);
+                DatabaseUtility.SetLoopDeletedState(originalLoop.LoopID, DatabaseUtilityConstant.DeletedState.DeletedFreeForUse);
                 BeaconLogger.post("Loop Details window closed and loop deleted");
                 this.Close();
                 this._parentControl.RunSearchAgainOnFocusedRow();
@@ -454,7 +454,7 @@ namespace TagCheckerTool
                     if (item != null)
                     {
                         Tag tag = item.Value;
-                        DatabaseUtility.SetTagDeletedState(tag.TagID, DatabaseUtilityConstant.DeletedState.DELETED);
+                        DatabaseUtility.SetTagDeletedState(tag.TagID, DatabaseUtilityConstant.DeletedState.DeletedFreeForUse);
                         AllApprovedTagsList.Remove(tag);
                         reloadLists();
                     }

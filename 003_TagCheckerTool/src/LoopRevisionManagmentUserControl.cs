@@ -199,7 +199,7 @@ namespace TagCheckerTool
         private void SetupSearchFilter()
         {
             searchControl = new SearchFilterUserControl();
-            searchControl.AttributeType = NameComponent.AttributeType.Plant;
+            searchControl.AttributeType = NameComponent.AttributeType.Loop;
             searchControl.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             searchControl.Location = new System.Drawing.Point(6, 16);
             searchControl.Reset();
@@ -321,7 +321,7 @@ namespace TagCheckerTool
                     {
                         LoopRevisionStatusTextBox.Text += "Loop row " + row + " (" + loopName + " rev " + loopRev.RevisionNumber + ") in project "
                             + loopRev.Project + " is available.\r\n";
-                        GUIUtility.SetDataGridImageFlag(dr, GUIConstant.ValidationFlag.OK);
+                        GUIUtility.SetDataGridImageFlag(dr, GUIConstant.ValidationFlag.Valid);
                         addable = true;
                     }
                 }
@@ -360,7 +360,7 @@ namespace TagCheckerTool
                 if (RowIsEmpty(dr))
                     continue;
 
-                if (((int)dr.Cells[LoopRevisionReservationTableColumns.imageFlag.ToString()].Value == (int) GUIConstant.ValidationFlag.OK)||
+                if (((int)dr.Cells[LoopRevisionReservationTableColumns.imageFlag.ToString()].Value == (int) GUIConstant.ValidationFlag.Valid)||
                     ((int)dr.Cells[LoopRevisionReservationTableColumns.imageFlag.ToString()].Value == (int) GUIConstant.ValidationFlag.Warning && ignoreWarningsCheckbox.Checked))
                 {
                     row++;
@@ -535,7 +535,7 @@ namespace TagCheckerTool
                 row.Cells[LoopRevisionReservationTableColumns.RevNum.ToString()].Value = rev;
 
             // NotVerified rows draw no icon, and Submit ignores them until validation runs.
-            GUIUtility.SetDataGridImageFlag(row, GUIConstant.ValidationFlag.NotVerified);
+            GUIUtility.SetDataGridImageFlag(row, GUIConstant.ValidationFlag.Default);
 
             row.Selected = true;
 
@@ -1795,7 +1795,7 @@ namespace TagCheckerTool
             System.Drawing.Graphics graph = e.Graphics;
             int flag = (int)LoopRevisionDataGridView.Rows[e.RowIndex].Cells[LoopRevisionReservationTableColumns.imageFlag.ToString()].Value;
 
-            if (flag == (int)GUIConstant.ValidationFlag.NotVerified)
+            if (flag == (int)GUIConstant.ValidationFlag.Default)
                 return;
 
             int iconWidth = 14, iconHeight = 14;
@@ -2219,7 +2219,7 @@ namespace TagCheckerTool
             this.DeleteRevisionBUttons.FillWeight = 5F;
             this.DeleteRevisionBUttons.HeaderText = "";
             this.DeleteRevisionBUttons.MinimumWidth = 55;
-            this.DeleteRevisionBUttons.Name = "DeleteRevisionBUttons";
+            this.DeleteRevisionBUttons.Name = "DeleteRevisionButtons";
             this.DeleteRevisionBUttons.Width = 55;
             // 
             // SoftButtons

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
-using BeaconObjects;
 using BeaconRCM;
 
 namespace TagCheckerTool

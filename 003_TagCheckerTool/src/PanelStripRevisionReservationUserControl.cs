@@ -774,7 +774,7 @@ namespace TagCheckerTool
             SetStatusOfSubmitButton();
             // New rows start as UnChecked, so RowPostPaint draws no icon until a submit flags
             // them.
-            GUIUtility.SetDataGridImageFlag(row, GUIConstant.ValidationFlag.UnChecked);
+            GUIUtility.SetDataGridImageFlag(row, GUIConstant.ValidationFlag.Default);
             this.PanelStripRevReqDataGridView.AutoResizeColumns();
             return row;
         }
@@ -1752,7 +1752,7 @@ namespace TagCheckerTool
             Graphics grr = e.Graphics;
             int imageFlag = (int)PanelStripRevReqDataGridView.Rows[e.RowIndex].Cells[PanelStripRevisionReservationTableColumns.imageFlag.ToString()].Value;
 
-            if (imageFlag == (int)GUIConstant.ValidationFlag.UnChecked)
+            if (imageFlag == (int)GUIConstant.ValidationFlag.Default)
             {
                 return;
             }

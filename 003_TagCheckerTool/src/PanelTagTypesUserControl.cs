@@ -72,7 +72,7 @@ namespace TagCheckerTool
                 // even if a query throws.
                 listTagCodes.BeginUpdate();
                 listTagCodes.Items.Clear();
-                rcmTagTypes = ConfigurationUtility.GetTagTypes(CodeType.TagLetter);
+                rcmTagTypes = ConfigurationUtility.GetTagTypes(CodeType.TagInstrumentLetter);
                 melradexTagTypes = MELRADEXDatabaseInterface.GetInstrumentCodes();
                 allTagTypes = this.CombineSPIRCMTagTypes(rcmTagTypes, melradexTagTypes);
                 ListViewItem item;
@@ -130,7 +130,7 @@ namespace TagCheckerTool
             {
                 listLoopFunctionID.BeginUpdate();
                 listLoopFunctionID.Items.Clear();
-                rcmTagTypes = ConfigurationUtility.GetTagTypes(CodeType.LoopFunction);
+                rcmTagTypes = ConfigurationUtility.GetTagTypes(CodeType.LoopFunctionIdentifier);
                 melradexTagTypes = MELRADEXDatabaseInterface.GetLoopFunctionIDCodes();
                 allTagTypes = this.CombineSPIRCMTagTypes(rcmTagTypes, melradexTagTypes);
                 ListViewItem item;
@@ -187,7 +187,7 @@ namespace TagCheckerTool
             {
                 listLoopMeasureVariable.BeginUpdate();
                 listLoopMeasureVariable.Items.Clear();
-                rcmTagTypes = ConfigurationUtility.GetTagTypes(CodeType.LoopMeasuredValue);
+                rcmTagTypes = ConfigurationUtility.GetTagTypes(CodeType.LoopMeasureVariable);
                 melradexTagTypes = MELRADEXDatabaseInterface.GetLoopMeasuredVariableCodes();
                 allTagTypes = this.CombineSPIRCMTagTypes(rcmTagTypes, melradexTagTypes);
                 ListViewItem item;
@@ -241,7 +241,7 @@ namespace TagCheckerTool
             {
                 listPanelEquipmentCodes.BeginUpdate();
                 listPanelEquipmentCodes.Items.Clear();
-                tagTypes = ConfigurationUtility.GetTagTypes(CodeType.Module);
+                tagTypes = ConfigurationUtility.GetTagTypes(CodeType.PanelEquipment);
                 foreach (TagType tagType in tagTypes)
                 {
                     listPanelEquipmentCodes.Items.Add(this.CreateItem(tagType));
@@ -426,7 +426,7 @@ namespace TagCheckerTool
         {
             try
             {
-                TagType tagType = new TagType(textNewCode.Text, textDescription.Text, CodeType.Module);
+                TagType tagType = new TagType(textNewCode.Text, textDescription.Text, CodeType.PanelEquipment);
                 // ItemChecked is detached here and re-attached in the finally block, so the
                 // handler is added back exactly once on every path.
                 listPanelEquipmentCodes.ItemChecked -= new System.Windows.Forms.ItemCheckedEventHandler(this.listPanelEquipmentCodes_ItemChecked);
@@ -511,7 +511,7 @@ namespace TagCheckerTool
                 // Import
                 if (dialogImportEquipmentCodes.ShowDialog() == DialogResult.OK)
                 {
-                    IList<TagType> tagTypes = ConfigurationUtility.ImportTagTypes(dialogImportEquipmentCodes.FileName, CodeType.Module);
+                    IList<TagType> tagTypes = ConfigurationUtility.ImportTagTypes(dialogImportEquipmentCodes.FileName, CodeType.PanelEquipment);
                     foreach (TagType tagType in tagTypes)
                     {
                         // An imported code that is already listed, regardless of case, replaces

@@ -95,9 +95,9 @@ namespace TagCheckerTool
     {
       // Sets static database settings once at startup; Main calls this before the login form is
       // created.
-      DatabaseUtility.RCM_Make = DatabaseUtilityConstant.DatabaseMake.MAKE_RAC;
+      DatabaseUtility.RCM_Make = DatabaseUtilityConstant.DatabaseMake.Oracle;
       DatabaseUtility.MELRADEXDatabaseLocation = "zaldavioTraining"; //Training only
-      DatabaseUtility.MELRADEX_Make = DatabaseUtilityConstant.DatabaseMake.MAKE_RAC;
+      DatabaseUtility.MELRADEX_Make = DatabaseUtilityConstant.DatabaseMake.Oracle;
     }
   }
 }

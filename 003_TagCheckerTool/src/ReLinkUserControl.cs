@@ -12,12 +12,13 @@ using System.Drawing;
 using System.Data.SqlClient;
 using Microsoft.Win32;
 using Microsoft.VisualBasic;
-using DorlaRia;
+using BeaconRCM;
+using ValteRen;
 using System.Collections;
 
 namespace TagCheckerTool
 {
-   public class ReLinkUserControl : DorlaRia.TalleVex
+   public class ReLinkUserControl : TalleVex
     {
 
         #region VariableList
@@ -2840,7 +2841,7 @@ namespace TagCheckerTool
                 {
                     if (ConnectUserControl.con == null)
                     {
-                        ConnectUserControl.con = DorlaRia.DatabaseUtility.ConnectToMELRADEX();
+                        ConnectUserControl.con = DatabaseUtility.ConnectToMELRADEX();
                         DatabaseConnectionInformation dbInfo = ConfigurationUtility.GetRCMDatabaseConnectionInfo();
                         ConnectUserControl.strDatabaseName = dbInfo.SID; 
 

@@ -200,25 +200,25 @@ namespace TagCheckerTool
                 {
                     case ReportType.Loop:
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.LoopTableColumnNameRCM.LOOP_NAME.ToString());
+                            DatabaseUtilityConstant.LoopTableColumnNameRCM.Loop_Name.ToString());
                         primaryColumnNames.Add(
-                        DatabaseUtilityConstant.LoopTableColumnNameRCM.REVISION_NO.ToString());
+                        DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.Rev_No.ToString());
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.LoopTableColumnNameRCM.RECEIVED_DATE.ToString());
+                            DatabaseUtilityConstant.LoopTableColumnNameRCM.Approved_Date.ToString());
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.LoopTableColumnNameRCM.INSTALLED_DATE.ToString());
+                            DatabaseUtilityConstant.LoopTableColumnNameRCM.As_Built_Date.ToString());
                         // "Name" is prepended, so allColumnNames has one more entry than
                         // primaryColumnNames. Both lists must keep the remaining columns in the
                         // same order.
                         allColumnNames.Add("Name");
                         allColumnNames.Add(
-                            DatabaseUtilityConstant.LoopTableColumnNameRCM.LOOP_NAME.ToString());
+                            DatabaseUtilityConstant.LoopTableColumnNameRCM.Loop_Name.ToString());
                         allColumnNames.Add(
-                            DatabaseUtilityConstant.LoopTableColumnNameRCM.REVISION_NO.ToString());
+                            DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.Rev_No.ToString());
                         allColumnNames.Add(
-                            DatabaseUtilityConstant.LoopTableColumnNameRCM.RECEIVED_DATE.ToString());
+                            DatabaseUtilityConstant.LoopTableColumnNameRCM.Approved_Date.ToString());
                         allColumnNames.Add(
-                            DatabaseUtilityConstant.LoopTableColumnNameRCM.INSTALLED_DATE.ToString());
+                            DatabaseUtilityConstant.LoopTableColumnNameRCM.As_Built_Date.ToString());
                         // The picker values carry the time of day as well as the date; both are
                         // passed through unchanged.
                         csvFormat = 
@@ -233,18 +233,18 @@ namespace TagCheckerTool
                         // Spec reports use the tag table columns and have no installed date,
                         // unlike the loop report.
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.TagTableColumnNameRCM.SPEC_NAME.ToString());
+                            DatabaseUtilityConstant.TagTableColumnNameRCM.Tag_Number.ToString());
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.TagTableColumnNameRCM.REVISION_NO.ToString());
+                            DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Rev_No.ToString());
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.TagTableColumnNameRCM.RECEIVED_DATE.ToString());
+                            DatabaseUtilityConstant.TagTableColumnNameRCM.Approved_Date.ToString());
                         allColumnNames.Add("Name");
                         allColumnNames.Add(
-                            DatabaseUtilityConstant.TagTableColumnNameRCM.SPEC_NAME.ToString());
+                            DatabaseUtilityConstant.TagTableColumnNameRCM.Tag_Number.ToString());
                         allColumnNames.Add(
-                            DatabaseUtilityConstant.TagTableColumnNameRCM.REVISION_NO.ToString());
+                            DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Rev_No.ToString());
                         allColumnNames.Add(
-                            DatabaseUtilityConstant.TagTableColumnNameRCM.RECEIVED_DATE.ToString());
+                            DatabaseUtilityConstant.TagTableColumnNameRCM.Approved_Date.ToString());
                         csvFormat =
                         BeaconRCM.DatabaseUtility.ConvertDatabaseQueryToCSVFormat(
                             new Tag(), StartDateTimePicker.Value, EndDateTimePicker.Value,
@@ -258,35 +258,35 @@ namespace TagCheckerTool
                     // received and installed dates.
                     case ReportType.Loop_Revision:
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.NAME_OLD.ToString());
+                            DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.Rev_Desc.ToString());
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.NAME_NEW.ToString());
+                            DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.Comment.ToString());
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.REVISION_NO_OLD.ToString());
+                            DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.Rev_No.ToString());
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.REVISION_NO_NEW.ToString());
+                            DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.Job_Number.ToString());
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.ISSUED_FOR_REVIEW_DATE.ToString());
+                            DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.Forecast_Date.ToString());
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.RECEIVED_DATE.ToString());
+                            DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.Approved_Date.ToString());
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.INSTALLED_DATE.ToString());
+                            DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.Construction_Date.ToString());
 
                         allColumnNames.Add("Name");
                         allColumnNames.Add(
-                            DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.NAME_OLD.ToString());
+                            DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.Rev_Desc.ToString());
                         allColumnNames.Add(
-                            DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.NAME_NEW.ToString());
+                            DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.Comment.ToString());
                         allColumnNames.Add(
-                            DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.REVISION_NO_OLD.ToString());
+                            DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.Rev_No.ToString());
                         allColumnNames.Add(
-                            DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.REVISION_NO_NEW.ToString());
+                            DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.Job_Number.ToString());
                         allColumnNames.Add(
-                            DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.ISSUED_FOR_REVIEW_DATE.ToString());
+                            DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.Forecast_Date.ToString());
                         allColumnNames.Add(
-                            DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.RECEIVED_DATE.ToString());
+                            DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.Approved_Date.ToString());
                         allColumnNames.Add(
-                            DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.INSTALLED_DATE.ToString());
+                            DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.Construction_Date.ToString());
 
                         
                         csvFormat =
@@ -300,35 +300,35 @@ namespace TagCheckerTool
 
                     case ReportType.Spec_Revision:
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.NAME_OLD.ToString());
+                            DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Rev_Desc.ToString());
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.NAME_NEW.ToString());
+                            DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Comment.ToString());
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.REVISION_NO_OLD.ToString());
+                            DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Rev_No.ToString());
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.REVISION_NO_NEW.ToString());
+                            DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Job_Number.ToString());
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.ISSUED_FOR_REVIEW_DATE.ToString());
+                            DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Forecast_Date.ToString());
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.RECEIVED_DATE.ToString());
+                            DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Approved_Date.ToString());
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.INSTALLED_DATE.ToString());
+                            DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Construction_Date.ToString());
 
                         allColumnNames.Add("Name");
                         allColumnNames.Add(
-                            DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.NAME_OLD.ToString());
+                            DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Rev_Desc.ToString());
                         allColumnNames.Add(
-                            DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.NAME_NEW.ToString());
+                            DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Comment.ToString());
                         allColumnNames.Add(
-                            DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.REVISION_NO_OLD.ToString());
+                            DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Rev_No.ToString());
                         allColumnNames.Add(
-                            DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.REVISION_NO_NEW.ToString());
+                            DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Job_Number.ToString());
                         allColumnNames.Add(
-                            DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.ISSUED_FOR_REVIEW_DATE.ToString());
+                            DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Forecast_Date.ToString());
                         allColumnNames.Add(
-                            DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.RECEIVED_DATE.ToString());
+                            DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Approved_Date.ToString());
                         allColumnNames.Add(
-                            DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.INSTALLED_DATE.ToString());
+                            DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Construction_Date.ToString());
 
 
                         csvFormat =
@@ -344,27 +344,27 @@ namespace TagCheckerTool
                     // tables. Their order here is the order handed to the query.
                     case ReportType.Panel_Strip_Revision:
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.PanelTableColumnNameMELRADEX.NAME.ToString());
+                            DatabaseUtilityConstant.PanelTableColumnNameMELRADEX.PANEL_NAME.ToString());
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.StripTableColumnNameMELRADEX.DOCUMENT_NO.ToString());
+                            DatabaseUtilityConstant.StripTableColumnNameMELRADEX.STRIP_NAME.ToString());
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.StripRevisionTableRCM.REVISION_NO_OLD.ToString());
+                            DatabaseUtilityConstant.StripRevisionTableRCM.Rev_Number.ToString());
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.StripRevisionTableRCM.REVISION_NO_NEW.ToString());
+                            DatabaseUtilityConstant.StripRevisionTableRCM.CATEGORY.ToString());
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.StripRevisionTableRCM.ISSUED_FOR_REVIEW_DATE.ToString());
+                            DatabaseUtilityConstant.StripRevisionTableRCM.IFC_Date.ToString());
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.StripRevisionTableRCM.RECEIVED_DATE.ToString());
+                            DatabaseUtilityConstant.StripRevisionTableRCM.Construction_Date.ToString());
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.StripRevisionTableRCM.INSTALLED_DATE.ToString());
+                            DatabaseUtilityConstant.StripRevisionTableRCM.AsBuilt_Date.ToString());
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.StripRevisionTableRCM.REMARKS.ToString());
+                            DatabaseUtilityConstant.StripRevisionTableRCM.COMMENT.ToString());
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.StripRevisionTableRCM.MODIFIED_BY.ToString());
+                            DatabaseUtilityConstant.StripRevisionTableRCM.Job_Number.ToString());
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.MELRADEXUserTableColumnNameRCM.FULL_NAME.ToString());
+                            DatabaseUtilityConstant.MELRADEXUserTableColumnNameRCM.In_User_Name.ToString());
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.StripRevisionTableRCM.MODIFIED_DATE.ToString());
+                            DatabaseUtilityConstant.StripRevisionTableRCM.ENG_PROJ_ID.ToString());
                         
 
 

@@ -730,7 +730,7 @@ namespace TagCheckerTool
         private void SetupSearchFilter()
         {
             searchControl = new SearchFilterUserControl();
-            searchControl.AttributeType = NameComponent.AttributeType.LOOP;
+            searchControl.AttributeType = NameComponent.AttributeType.Tag;
 
             searchControl.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             searchControl.Location = new System.Drawing.Point(6, 16);
@@ -786,7 +786,7 @@ namespace TagCheckerTool
                     if (!TagUtility.NameIsValid(tag))
                     {
                         TagRevisionStatusTextBox.Text += "Error in tag row " + requestCount + ".\r\n    The tag cannot be added due to an invalid tag name of " + tagName + ".\r\n\r\n";
-                        GUIUtility.SetDataGridImageFlag(row, GUIConstant.ValidationFlag.Invalid);
+                        GUIUtility.SetDataGridImageFlag(row, GUIConstant.ValidationFlag.Error);
                         failed = true;
                     }
                     // tagName is assigned on both branches, so the final "is available" message
@@ -795,7 +795,7 @@ namespace TagCheckerTool
                     if (!DatabaseUtility.RevisionIsValid(tagRevision.RevisionNumber))
                     {
                         TagRevisionStatusTextBox.Text += "Error in tag row " + requestCount + " " + tagInfo + ".\r\n    Invalid tag revision: " + tagRevision.RevisionNumber + "\r\n\r\n"; 
-                        GUIUtility.SetDataGridImageFlag(row, GUIConstant.ValidationFlag.Invalid);
+                        GUIUtility.SetDataGridImageFlag(row, GUIConstant.ValidationFlag.Error);
                         failed = true;
                     }
                 }
@@ -808,20 +808,20 @@ namespace TagCheckerTool
                     if (!DatabaseUtility.RevisionIsValid(tagRevision.RevisionNumber))
                     {
                         TagRevisionStatusTextBox.Text += "Error in tag row " + requestCount + " " + tagInfo + ".\r\n    Invalid tag revision: " + tagRevision.RevisionNumber + "\r\n\r\n";
-                        GUIUtility.SetDataGridImageFlag(row, GUIConstant.ValidationFlag.Invalid);
+                        GUIUtility.SetDataGridImageFlag(row, GUIConstant.ValidationFlag.Error);
                         failed = true;
                     }
                     if (!DatabaseUtility.TagRevisionIsAvailable(tagRevision.RevisionNumber, tagRevision.TagID))
                     {
                         TagRevisionStatusTextBox.Text += "Error in tag row " + requestCount + " " + tagInfo + ".\r\n    Duplicate tag revision: " + tagRevision.RevisionNumber + "\r\n\r\n";
-                        GUIUtility.SetDataGridImageFlag(row, GUIConstant.ValidationFlag.Invalid);
+                        GUIUtility.SetDataGridImageFlag(row, GUIConstant.ValidationFlag.Error);
                         failed = true;
                     }
                     // Checks for missing required fields
                     if (string.IsNullOrEmpty(InformationUtility.GetCellString(row, TagRevisionReservationTableColumns.RequestorCol)))
                     {
                         TagRevisionStatusTextBox.Text += "Error in tag row " + requestCount + ".\r\n    Missing required field : Requestor\r\n\r\n";
-                        GUIUtility.SetDataGridImageFlag(row, GUIConstant.ValidationFlag.Invalid);
+                        GUIUtility.SetDataGridImageFlag(row, GUIConstant.ValidationFlag.Error);
                         failed = true;
                     }
                 }
@@ -832,7 +832,7 @@ namespace TagCheckerTool
                 {
                     // Tag row is available
                     TagRevisionStatusTextBox.Text += "Tag row " + requestCount + " (" + tagName + " rev " + tagRevision.RevisionNumber + ") in project " + tagRevision.Project + " is available.\r\n\r\n";
-                    GUIUtility.SetDataGridImageFlag(row, GUIConstant.ValidationFlag.OK);
+                    GUIUtility.SetDataGridImageFlag(row, GUIConstant.ValidationFlag.Valid);
                     successfulCheck = true;
                 }
             }
@@ -864,7 +864,7 @@ namespace TagCheckerTool
                 {
                     // This direct cast throws if the flag cell is null. Every row added through
                     // AddRevision sets the flag, so the cast works for those rows.
-                    if ((int)workingRow.Cells[TagRevisionReservationTableColumns.imageFlag.ToString()].Value == (int)GUIConstant.ValidationFlag.OK)
+                    if ((int)workingRow.Cells[TagRevisionReservationTableColumns.imageFlag.ToString()].Value == (int)GUIConstant.ValidationFlag.Valid)
                     {
                         requestCount ++;
                         TagRevision tagRevision = GetTagRevision(workingRow);
@@ -1063,7 +1063,7 @@ namespace TagCheckerTool
             }
             // A hard revision has no IFC or construction date, and its as-built date is set to
             // today.
-            if (revType == (int)BeaconRCM.GUIConstant.RequestType.TAG_HARD)
+            if (revType == 1) // hard revision
             {
                 row.Cells[TagRevisionReservationTableColumns.IFCDate.ToString()].Value = string.Empty;
                 row.Cells[TagRevisionReservationTableColumns.IFCDate.ToString()].ReadOnly = true;
@@ -1082,7 +1082,7 @@ namespace TagCheckerTool
                 row.Cells[TagRevisionReservationTableColumns.RevNum.ToString()].Value = rev;
             }
 
-            GUIUtility.SetDataGridImageFlag(row, GUIConstant.ValidationFlag.Unchecked);
+            GUIUtility.SetDataGridImageFlag(row, GUIConstant.ValidationFlag.Default);
             row.Selected = true;
             TagRevisionDataGridView.AutoResizeColumns();
         }
@@ -2251,7 +2251,7 @@ namespace TagCheckerTool
             int imageToUse = (int)TagRevisionDataGridView.Rows[e.RowIndex].Cells[TagRevisionReservationTableColumns.imageFlag.ToString()].Value;
 
             // Don't draw the image...
-            if (imageToUse == (int)GUIConstant.ValidationFlag.Unchecked)
+            if (imageToUse == (int)GUIConstant.ValidationFlag.Default)
             {
                 return;
             }

@@ -14,8 +14,8 @@ using System.Data.OracleClient;
 using Microsoft.VisualBasic;
 
 using BeaconRCM;
-using clsRecordset = BeaconRCM.clsRecordset;
-using HelperClasses;
+using ValteRen;
+using clsRecordset = TagCheckerTool.clsRecordset;
 using System.Data.Common;
 
 #endregion;
@@ -769,6 +769,13 @@ namespace TagCheckerTool
                 cboTargetProject.Enabled = true;
 
                 cmdReport.Enabled = false;
+            }
+
+            // The Analyze button. Its routine is missing from the first commit; until it is written
+            // (issue 13) the button says so instead of doing nothing.
+            private void cmdReport_Click(object sender, System.EventArgs e)
+            {
+                MessageBox.Show("Merge Claim Analysis is not available in this build.", "Merge Claim Analysis", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
 
             private void cmdStop_Click(object sender, System.EventArgs e)

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Data;
 using System.Data.Common;
 using System.Data.OracleClient;
+using ValteRen;
 
 namespace TagCheckerTool
 {
@@ -150,7 +151,7 @@ namespace TagCheckerTool
                         for (int i = 0; i < cnt; i++)
                         {
 
-                            clsField f = new clsField();
+                            ValteRen.clsField f = new ValteRen.clsField();
 
                             // Assumes the schema lists columns in the same order and number as the
                             // data reader.

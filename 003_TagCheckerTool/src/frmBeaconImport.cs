@@ -1,6 +1,5 @@
 namespace TagCheckerTool
 {
-	using BeaconLib;
 	using BeaconRCM;
 	using System;
 	using System.Collections;

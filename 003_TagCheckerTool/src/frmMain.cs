@@ -132,6 +132,9 @@ namespace TagCheckerTool
                 // Thread.Abort stops the splash thread by raising ThreadAbortException in its
                 // modal loop. If an exception is thrown earlier in this block, this line is
                 // skipped and the splash thread is left running.
+                // Mono keeps an aborted thread's windows open, so the splash is closed on its own thread first.
+                SplashForm splash = SplashForm.getSplashForm();
+                if (splash.IsHandleCreated) splash.Invoke(new MethodInvoker(splash.Close));
                 splashThread.Abort();
 
 

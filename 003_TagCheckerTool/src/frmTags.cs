@@ -1,4 +1,5 @@
-using DorlaRia;
+using BeaconRCM;
+using ValteRen;
 using Microsoft.VisualBasic;
 using System;
 using System.Collections;
@@ -646,6 +647,13 @@ namespace TagCheckerTool
             cmdReport.Enabled = false;
         }
 
+        // The Analyze button. Its routine is missing from the first commit; until it is written
+        // (issue 13) the button says so instead of doing nothing.
+        private void cmdReport_Click(object sender, EventArgs e)
+        {
+            MessageBox.Show("Merge Claim Analysis is not available in this build.", "Merge Claim Analysis", MessageBoxButtons.OK, MessageBoxIcon.Information);
+        }
+
         private void cmdStop_Click(object sender, EventArgs e)
         {
             bolStopTheReport = true;
@@ -660,7 +668,7 @@ namespace TagCheckerTool
                 ePos = 1;
                 if (frmConnect.con == null)
                 {
-                    frmConnect.con = DorlaRia.DatabaseUtility.ConnectToMELRADEX();
+                    frmConnect.con = DatabaseUtility.ConnectToMELRADEX();
 
                     DatabaseConnectionInformation databaseInfo = ConfigurationUtility.GetRCMDatabaseConnectionInfo();
                     frmConnect.strDatabaseName = databaseInfo.SID;

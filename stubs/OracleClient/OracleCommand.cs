@@ -153,7 +153,7 @@ namespace System.Data.OracleClient
                     {
                         run("SET sql_mode = @p0", new object[] { saved.GetString(1) });
                         run(Regex.Replace(saved.GetString(2), @"\bDEFINER\s*=\s*\S+\s+", string.Empty, RegexOptions.IgnoreCase), new object[0]);
-                        run("SET sql_mode = ORACLE", new object[0]);
+                        run("SET sql_mode = '" + OracleConnection.SessionMode + "'", new object[0]);
                         run("DELETE FROM ORA_DISABLED_TRIGGERS WHERE TRIGGER_NAME = @p0", new object[] { saved.GetString(0) });
                     }
                 }

@@ -1,5 +1,5 @@
 // Stand-in for System.Data.OracleClient.OracleConnection (Oracle's client is not on this machine).
-// It opens a MariaDB session through MySqlConnector and switches it to sql_mode=ORACLE.
+// It opens a MariaDB session through MySqlConnector and switches it to Oracle's SQL mode (see SessionMode).
 // Mapping: Host/Port of "Data Source=(DESCRIPTION=...(Host=)(Port=)...)" (or "host:port/sid") name the MariaDB
 // server, User ID/Password its account, and the schema is the user's own database (as Oracle resolves
 // unqualified names); the SID itself is not needed.
@@ -11,6 +11,12 @@ namespace System.Data.OracleClient
 {
     public sealed class OracleConnection : DbConnection, ICloneable
     {
+        /// <summary>
+        /// The session's SQL mode: Oracle's syntax, '' stored as NULL, and a backslash in a text literal taken
+        /// as it stands, as Oracle does.
+        /// </summary>
+        internal const string SessionMode = "ORACLE,EMPTY_STRING_IS_NULL,NO_BACKSLASH_ESCAPES";
+
         private string connectionString = string.Empty;
         private string dataSource = string.Empty;
         private MySqlConnectionStringBuilder builder;
@@ -79,6 +85,7 @@ namespace System.Data.OracleClient
             b.AllowUserVariables = false;
             b.UseAffectedRows = false;
             b.IgnoreCommandTransaction = true;
+            b.NoBackslashEscapes = true;
             return b;
         }
 
@@ -97,7 +104,7 @@ namespace System.Data.OracleClient
             try
             {
                 Inner.Open();
-                using (var set = new MySqlCommand("SET sql_mode=ORACLE", Inner)) set.ExecuteNonQuery();
+                using (var set = new MySqlCommand("SET sql_mode='" + SessionMode + "'", Inner)) set.ExecuteNonQuery();
             }
             catch (MySqlException e)
             {

@@ -1,7 +1,7 @@
 // Part of the stand-in for System.Data.OracleClient (Oracle's client is not on this machine): rewrites the
 // Oracle SQL that MariaDB's sql_mode=ORACLE does not take: ":name" binds, Oracle's "(+)" outer joins, words
 // MariaDB reserves but Oracle does not (LOOP, KEY) where they stand as names, names with '#',
-// CAST(.. AS NUMBER) and "RETURNING .. INTO :p".
+// CAST(.. AS NUMBER), INSTR with more than two arguments and "RETURNING .. INTO :p".
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -175,6 +175,17 @@ namespace System.Data.OracleClient
                          && !(prev != null && (prev.Is("PRIMARY") || prev.Is("FOREIGN") || prev.Is("UNIQUE") || prev.Is("END"))))
                 {
                     k.Text = "\"" + k.Text + "\"";
+                }
+                else if (k.Is("INSTR") && next != null && next.Kind == Kind.Open)
+                {
+                    // Oracle's INSTR(text, sub, position[, occurrence]): setup.sql's ORA_INSTR.
+                    int close = Match(t, i + 1);
+                    int commas = Split(t.GetRange(i + 2, close - i - 2), (l, j) => l[j].Kind == Kind.Comma).Count - 1;
+                    if (commas >= 2)
+                    {
+                        k.Text = "ORA_INSTR";
+                        if (commas == 2) t.Insert(close, new Token { Kind = Kind.Symbol, Text = ", 1" });
+                    }
                 }
                 else if (k.Is("NUMBER") && prev != null && prev.Is("AS") && next != null && (next.Kind == Kind.Close || next.Kind == Kind.Open))
                 {

@@ -1,6 +1,7 @@
 -- Part of the stand-in for Oracle (stubs/OracleClient): what a database needs beyond MariaDB's
 -- sql_mode=ORACLE for the project's SQL. Loaded into each database (rcm, melradex) by
--- stubs/setup-databases.sh. Gives Oracle's TO_DATE and the data-dictionary views the code reads
+-- stubs/setup-databases.sh. Gives Oracle's TO_DATE, TRANSLATE, REGEXP_LIKE, INSTR with a position and an
+-- occurrence (as ORA_INSTR, which the stand-in calls for it) and the data-dictionary views the code reads
 -- (USER_OBJECTS, USER_TABLES, ALL_TABLES, ALL_VIEWS, ALL_TAB_COLUMNS, ALL_CONSTRAINTS, ALL_CONS_COLUMNS,
 -- ALL_TAB_PRIVS, DBA_OBJECTS and the v$ views used), built over information_schema. Names are upper case
 -- as Oracle stores unquoted names; OWNER is the upper-cased database name. The views run with the
@@ -46,6 +47,57 @@ BEGIN
     SIGNAL SQLSTATE '22007' SET MESSAGE_TEXT = 'ORA-01861: literal does not match format string';
   END IF;
   RETURN result;
+END//
+
+-- TRANSLATE(text, from, to): each character of "from" becomes the one at the same place in "to", or is
+-- dropped when "to" is shorter.
+CREATE OR REPLACE FUNCTION TRANSLATE(val TEXT CHARACTER SET utf8mb4, src TEXT CHARACTER SET utf8mb4, dst TEXT CHARACTER SET utf8mb4)
+  RETURNS TEXT CHARACTER SET utf8mb4 DETERMINISTIC
+BEGIN
+  DECLARE result TEXT CHARACTER SET utf8mb4 DEFAULT '';
+  DECLARE i INT DEFAULT 1;
+  DECLARE k INT;
+  DECLARE c VARCHAR(1) CHARACTER SET utf8mb4;
+  IF val IS NULL OR src IS NULL OR dst IS NULL THEN RETURN NULL; END IF;
+  WHILE i <= CHAR_LENGTH(val) DO
+    SET c = SUBSTRING(val, i, 1);
+    SET k = LOCATE(c COLLATE utf8mb4_bin, src COLLATE utf8mb4_bin);
+    IF k = 0 THEN SET result = CONCAT(result, c);
+    ELSEIF k <= CHAR_LENGTH(dst) THEN SET result = CONCAT(result, SUBSTRING(dst, k, 1));
+    END IF;
+    SET i = i + 1;
+  END WHILE;
+  RETURN NULLIF(result, '');
+END//
+
+-- REGEXP_LIKE(text, pattern): case-sensitive, as in Oracle.
+CREATE OR REPLACE FUNCTION REGEXP_LIKE(val TEXT CHARACTER SET utf8mb4, pattern TEXT CHARACTER SET utf8mb4) RETURNS INT DETERMINISTIC
+BEGIN
+  RETURN val COLLATE utf8mb4_bin REGEXP pattern;
+END//
+
+-- INSTR with a start position and an occurrence (MariaDB's own INSTR takes two arguments; the stand-in
+-- calls this one for three or four).
+CREATE OR REPLACE FUNCTION ORA_INSTR(val TEXT CHARACTER SET utf8mb4, sub TEXT CHARACTER SET utf8mb4, pos INT, occurrence INT) RETURNS INT DETERMINISTIC
+BEGIN
+  DECLARE found INT DEFAULT 0;
+  DECLARE n INT DEFAULT 0;
+  IF val IS NULL OR sub IS NULL OR pos IS NULL OR occurrence IS NULL THEN RETURN NULL; END IF;
+  IF pos < 0 THEN
+    SET pos = CHAR_LENGTH(val) + pos + 1;
+    WHILE pos >= 1 AND n < occurrence DO
+      IF SUBSTRING(val, pos, CHAR_LENGTH(sub)) COLLATE utf8mb4_bin = sub COLLATE utf8mb4_bin THEN SET n = n + 1; SET found = pos; END IF;
+      SET pos = pos - 1;
+    END WHILE;
+  ELSE
+    WHILE n < occurrence DO
+      SET found = LOCATE(sub COLLATE utf8mb4_bin, val COLLATE utf8mb4_bin, pos);
+      IF found = 0 THEN RETURN 0; END IF;
+      SET n = n + 1;
+      SET pos = found + 1;
+    END WHILE;
+  END IF;
+  RETURN IF(n = occurrence, found, 0);
 END//
 
 DELIMITER ;

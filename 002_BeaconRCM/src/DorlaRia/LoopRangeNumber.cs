@@ -35,11 +35,11 @@ namespace BeaconRCM
 		#region Methods
 
 		/// <summary>
-		/// Every instance compares equal; the order after a sort is not defined by the values.
+		/// Orders by loop number, as the free-number finder's sorts expect.
 		/// </summary>
 		public int CompareTo(object obj)
 		{
-			int returnValue = 0;
+			int returnValue = loopNumber.CompareTo(((LoopRangeNumber)obj).loopNumber);
 			
 			return returnValue;
 		}

@@ -889,9 +889,9 @@ namespace BeaconRCM
             ArrayList activeTags = new ArrayList();
             foreach (Tag rcmTag in rcmTags)
             {
-                // Keeps only tags whose DeletedState is 14 and whose component number is not a
+                // Keeps only tags whose DeletedState is NotDeleted (0) and whose component number is not a
                 // wildcard containing "@".
-                if (rcmTag.DeletedState == 14 && !rcmTag.ComponentNumber.Contains("@"))
+                if (rcmTag.DeletedState == (int)DatabaseUtilityConstant.DeletedState.NotDeleted && !rcmTag.ComponentNumber.Contains("@"))
                 {
                     activeTags.Add(rcmTag);
                 }
@@ -996,9 +996,9 @@ namespace BeaconRCM
             
             foreach (LoopRevision rcmLoopRev in loopRevisionsInDBForRCMLoops)
             {
-                // Both comparisons apply to the forecast date, and the ignore bits are cleared
+                // The forecast date must lie within the audit range, and the ignore bits are cleared
                 // after each flag so it reappears on the next run.
-                if (rcmLoopRev.ForecastDate > endDate && rcmLoopRev.ForecastDate > startDate)
+                if (rcmLoopRev.ForecastDate < endDate && rcmLoopRev.ForecastDate > startDate)
                 {
                     AddLoopRevisionRecommendation(
                         rcmLoopRev, ConfigurationUtility.LoopRevisionAuditErrorMessageKeys.Loop_revision_IFC_date_has_passed);
@@ -1124,7 +1124,7 @@ namespace BeaconRCM
                 auditProgressMessage = "Checking MELRADEX Loop (" + LoopUtility.GetName(melradexLoop) + ": " + melradexLoop.Project + ")";
 
                 // get the loop revisions
-                System.Collections.ArrayList melradexLoopRevisions = MELRADEXDatabaseInterface.GetLoopRevisions(melradexLoop.LoopID);
+                System.Collections.ArrayList melradexLoopRevisions = MELRADEXDatabaseInterface.GetLoopRevisions(melradexLoop.MELRADEXLoopID);
 
                 auditProgressMessage = "Got revisions for MELRADEX loop. There are " + melradexLoopRevisions.Count + " of them.";
 
@@ -1265,9 +1265,9 @@ namespace BeaconRCM
             foreach (Tag rcmTag in rcmTags)
             {
                 auditProgressMessage = "Checking revisions for RCM Tag: " + TagUtility.GetName(rcmTag);
-                // Only tags whose DeletedState is 14 are examined, and wildcard component numbers
+                // Only tags whose DeletedState is NotDeleted (0) are examined, and wildcard component numbers
                 // containing "@" are skipped.
-                if (rcmTag.DeletedState == 14)
+                if (rcmTag.DeletedState == (int)DatabaseUtilityConstant.DeletedState.NotDeleted)
                 {
                     if (!rcmTag.ComponentNumber.Contains("@"))
                     {
@@ -1604,8 +1604,8 @@ namespace BeaconRCM
             SearchFilterTagRevision filter = new SearchFilterTagRevision();
             // Searching for past AsBuilt dates is a special case
             // We need to know when the tag issuance has passed the construction date regardless if its IssuedForConstruction
-            filter.RevisionDateStartDate = startDate;
-            filter.RevisionDateEndDate = endDate;
+            filter.ConstructionStartDate = startDate;
+            filter.ConstructionEndDate = endDate;
             //We have to set our filter to return all records possible!
             filter.MaxCount = MAX_LARGE_AUDIT_COUNT;
             DatabaseUtility.SearchRCM(filter);
@@ -1763,7 +1763,7 @@ namespace BeaconRCM
             // collect the latest revision of each active tag
             foreach (Tag tag in rcmTags)
             {
-                if (tag.DeletedState == 14)
+                if (tag.DeletedState == (int)DatabaseUtilityConstant.DeletedState.NotDeleted)
                 {
                     if (!tag.ComponentNumber.Contains("@"))
                     {

@@ -718,12 +718,11 @@ namespace BeaconRCM
                 {
                     instCodes = new ArrayList();
                 }
-				// input is overwritten with the text after the unit, so a later unit in the outer
-				// loop is compared against this shortened text, not the original name.
-				input = tempName; 
+				// The text after the unit; input keeps the whole name for the next unit.
+				string afterUnit = tempName; 
                 foreach (EquipmentCode ic in instCodes)
                 {
-                    tempName = input;
+                    tempName = afterUnit;
                     // hasWiringTag is not cleared between codes, so once one code matched, a later
                     // code that does not match still reaches the digit check with the unmodified
                     // text.

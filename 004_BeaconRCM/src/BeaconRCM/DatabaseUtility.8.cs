@@ -49,23 +49,23 @@ namespace BeaconRCM
 			}
 			else if (queryObject is TagRevision)
 			{
-				query = "SELECT TR.Tag_ID,TR.Rev_No,TR.Rev_Desc,TO_CHAR(TR.Construction_Date, 'MM/DD/YYYY') AS Construction_Date,TO_CHAR(TR.Forecast_Date, 'MM/DD/YYYY') AS Forecast_Date,TR.Job_Number,TR.MELRADEX_User_Name,\"Comment\", PI.PROJECT_NAME, SU.IN_USER_NAME FROM TAG_REVISION TR, PROJECT_INFORMATION PI, MELRADEX_USER SU WHERE TR.ENG_PROJ_ID = PI.PROJECT_INFORMATION_ID AND TR.MELRADEX_USER_NAME = SU.MELRADEX_USER_ID AND TR." 
+				query = "SELECT TR.Tag_ID,TR.Rev_No,TR.Rev_Desc,TO_CHAR(TR.Construction_Date, 'MM/DD/YYYY') AS Construction_Date,TO_CHAR(TR.Forecast_Date, 'MM/DD/YYYY') AS Forecast_Date,TO_CHAR(TR.Approved_Date, 'MM/DD/YYYY') AS Approved_Date,TR.Job_Number,TR.MELRADEX_User_Name,TR.\"Comment\", PI.PROJECT_NAME, SU.IN_USER_NAME FROM TAG_REVISION TR, PROJECT_INFORMATION PI, MELRADEX_USER SU WHERE TR.ENG_PROJ_ID = PI.PROJECT_INFORMATION_ID AND TR.MELRADEX_USER_NAME = SU.MELRADEX_USER_ID AND TR." 
 					+ approvedStartStr + " AND TR." + approvedEndStr + "AND PI.PROJECT_NAME = '" + project + "'";
 			}
 			else if(queryObject is LoopRevision)
 			{
-				query = "SELECT LR.Loop_ID,LR.Rev_No,LR.Rev_Desc,TO_CHAR(LR.Construction_Date, 'MM/DD/YYYY') AS Construction_Date,LR.Job_Number,LR.MELRADEX_User_Name,\"Comment\",TO_CHAR(LR.FORECAST_DATE, 'MM/DD/YYYY') AS FORECAST_DATE, PI.PROJECT_NAME, SU.IN_USER_NAME FROM LOOP_REVISION LR, PROJECT_INFORMATION PI, MELRADEX_USER SU WHERE LR.ENG_PROJ_ID = PI.PROJECT_INFORMATION_ID AND LR.MELRADEX_USER_NAME = SU.MELRADEX_USER_ID AND LR." 
+				query = "SELECT LR.Loop_ID,LR.Rev_No,LR.Rev_Desc,TO_CHAR(LR.Construction_Date, 'MM/DD/YYYY') AS Construction_Date,LR.Job_Number,LR.MELRADEX_User_Name,LR.\"Comment\",TO_CHAR(LR.FORECAST_DATE, 'MM/DD/YYYY') AS FORECAST_DATE,TO_CHAR(LR.Approved_Date, 'MM/DD/YYYY') AS Approved_Date, PI.PROJECT_NAME, SU.IN_USER_NAME FROM LOOP_REVISION LR, PROJECT_INFORMATION PI, MELRADEX_USER SU WHERE LR.ENG_PROJ_ID = PI.PROJECT_INFORMATION_ID AND LR.MELRADEX_USER_NAME = SU.MELRADEX_USER_ID AND LR." 
 					+ approvedStartStr + " AND LR." + approvedEndStr + "AND PI.PROJECT_NAME = '" + project + "'";
 			}
 			else if (queryObject is Tag)
 			{
 				// This branch caps the export at 99 rows with ROWNUM<100, and it joins on
 				// PROJECT_NAME instead of the project ID.
-				query = "SELECT T.*, PI.PROJECT_NAME, SU.IN_USER_NAME FROM TAG T, PROJECT_INFORMATION PI, MELRADEX_USER SU WHERE T." + approvedStartStr + " AND T." + approvedEndStr + "AND T.MELRADEX_USER_NAME = SU.MELRADEX_USER_ID AND PI.PROJECT_NAME = '" + project + "'AND T.MELRADEX_PROJECT_ID = PI.PROJECT_NAME AND ROWNUM<100";
+				query = "SELECT T.*, (SELECT MAX(TR.Rev_No) FROM TAG_REVISION TR WHERE TR.Tag_ID = T.Tag_ID) AS Rev_No, PI.PROJECT_NAME, SU.IN_USER_NAME FROM TAG T, PROJECT_INFORMATION PI, MELRADEX_USER SU WHERE T." + approvedStartStr + " AND T." + approvedEndStr + "AND T.MELRADEX_USER_NAME = SU.MELRADEX_USER_ID AND PI.PROJECT_NAME = '" + project + "'AND T.MELRADEX_PROJECT_ID = PI.PROJECT_NAME AND ROWNUM<100";
 			}
 			else if (queryObject is Loop)
 			{
-				query = "SELECT L.Loop_ID,L.MELRADEX_Loop_ID,L.Job_Number,L.MELRADEX_User_Name,L.Loop_Comment,TO_CHAR(L.Forecasted_Impl, 'MM/DD/YYYY') AS Forecasted_Impl, PI.PROJECT_NAME, SU.IN_USER_NAME " +
+				query = "SELECT L.Loop_ID,L.MELRADEX_Loop_ID,L.Job_Number,L.MELRADEX_User_Name,L.Loop_Comment,TO_CHAR(L.Forecasted_Impl, 'MM/DD/YYYY') AS Forecasted_Impl, PI.PROJECT_NAME, SU.IN_USER_NAME, L.Loop_Name, (SELECT MAX(LR.Rev_No) FROM LOOP_REVISION LR WHERE LR.Loop_ID = L.Loop_ID) AS Rev_No, TO_CHAR(L.Approved_Date, 'MM/DD/YYYY') AS Approved_Date, TO_CHAR(L.As_Built_Date, 'MM/DD/YYYY') AS As_Built_Date " +
 					"FROM LOOP L, PROJECT_INFORMATION PI, MELRADEX_USER SU WHERE L.ENG_PROJ_ID = PI.PROJECT_INFORMATION_ID AND L." + approvedStartStr + 
 					" AND L." + approvedEndStr + "AND L.MELRADEX_USER_NAME = SU.MELRADEX_USER_ID AND PI.PROJECT_NAME = '" + project + "'";
 			}
@@ -626,10 +626,8 @@ namespace BeaconRCM
 					{
 						whereString += " AND ";
 					}
-					// The filter keeps only loop numbers greater than LastNumberUsedDB + 1.
-					// Example: with LastNumberUsedDB = 100, numbers from 102 up are kept and 101
-					// is excluded.
-					whereString += "CAST(loop_num AS NUMBER) > " + Convert.ToString(range.LastNumberUsedDB + 1);
+					// The filter keeps only loop numbers greater than LastNumberUsedDB.
+					whereString += "CAST(loop_num AS NUMBER) > " + Convert.ToString(range.LastNumberUsedDB);
 				}
 			}
 

@@ -1,0 +1,539 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using BeaconRCM;
+
+namespace TagCheckerTool
+{
+    /// <summary>
+    /// Modules -> Loop Reservation: search the loops of a unit, and reserve new loop names in
+    /// RCM. A reservation is first added to the grid (typed in the filter's name components, in
+    /// bulk, from a free number range or imported from .xls), checked for a valid and free name,
+    /// and written to RCM with Reserve.
+    /// </summary>
+    public class LoopReservationUserControl : TalleVex
+    {
+        private enum LoopReservationColumns { LoopID, LoopName, Status, Project, JobNumber, Comment, LastEdit }
+
+        public const string STATUS_RESERVED = "Reserved";
+        public const string STATUS_NEW = "New";
+        public const string STATUS_INVALID = "Invalid name";
+        public const string STATUS_TAKEN = "Name not available";
+
+        private GroupBox SearchFilterGroupBox;
+        private SearchFilterUserControl searchControl;
+        private Panel ButtonsPanel;
+        private Button SearchButton;
+        private Button AddReservationButton;
+        private Button BulkReserveButton;
+        private Button FindFreeNumbersButton;
+        private Button AddRangeButton;
+        private Label RangeLabel;
+        private TextBox RangeFromTextBox;
+        private TextBox RangeToTextBox;
+        private Button ImportButton;
+        private Button ReserveButton;
+        private Button DetailsButton;
+        private Button ClearButton;
+        private DataGridView loopDataGridView;
+        private OpenFileDialog importFileDialog;
+        private System.ComponentModel.IContainer components = null;
+
+        private LoopRange loopRangeFilter = null;
+        private LoopRangeNumber loopRangeSelected = null;
+        private SearchFilterLoop lastSearch = null;
+
+        public LoopReservationUserControl() : base()
+        {
+            InitializeComponent();
+            this.Dock = DockStyle.Fill;
+            searchControl.AttributeType = NameComponent.AttributeType.Loop;
+            searchControl.Reset();
+            addSettingsControl("loopDataGridView", loopDataGridView);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private Button NewButton(string name, string text, int left, int width, EventHandler handler)
+        {
+            Button button = new Button();
+            button.Name = name;
+            button.Text = text;
+            button.Location = new Point(left, 6);
+            button.Size = new Size(width, 23);
+            button.UseVisualStyleBackColor = true;
+            button.Click += handler;
+            return button;
+        }
+
+        private void InitializeComponent()
+        {
+            this.SearchFilterGroupBox = new System.Windows.Forms.GroupBox();
+            this.searchControl = new TagCheckerTool.SearchFilterUserControl();
+            this.ButtonsPanel = new System.Windows.Forms.Panel();
+            this.loopDataGridView = new System.Windows.Forms.DataGridView();
+            this.importFileDialog = new System.Windows.Forms.OpenFileDialog();
+            this.RangeLabel = new System.Windows.Forms.Label();
+            this.RangeFromTextBox = new System.Windows.Forms.TextBox();
+            this.RangeToTextBox = new System.Windows.Forms.TextBox();
+            this.SearchButton = NewButton("SearchButton", "Search", 6, 70, new System.EventHandler(this.SearchButton_Click));
+            this.AddReservationButton = NewButton("AddReservationButton", "Add Name", 80, 80, new System.EventHandler(this.AddReservationButton_Click));
+            this.BulkReserveButton = NewButton("BulkReserveButton", "Bulk Reserve...", 164, 100, new System.EventHandler(this.BulkReserveButton_Click));
+            this.FindFreeNumbersButton = NewButton("FindFreeNumbersButton", "Find Free Numbers...", 268, 125, new System.EventHandler(this.FindFreeNumbersButton_Click));
+            this.AddRangeButton = NewButton("AddRangeButton", "Add Range", 536, 75, new System.EventHandler(this.AddRangeButton_Click));
+            this.ImportButton = NewButton("ImportButton", "Import...", 615, 70, new System.EventHandler(this.ImportButton_Click));
+            this.ReserveButton = NewButton("ReserveButton", "Reserve", 689, 70, new System.EventHandler(this.ReserveButton_Click));
+            this.DetailsButton = NewButton("DetailsButton", "Details...", 763, 70, new System.EventHandler(this.DetailsButton_Click));
+            this.ClearButton = NewButton("ClearButton", "Clear", 837, 60, new System.EventHandler(this.ClearButton_Click));
+            this.SearchFilterGroupBox.SuspendLayout();
+            this.ButtonsPanel.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.loopDataGridView)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // SearchFilterGroupBox
+            // 
+            this.SearchFilterGroupBox.Controls.Add(this.searchControl);
+            this.SearchFilterGroupBox.Dock = System.Windows.Forms.DockStyle.Top;
+            this.SearchFilterGroupBox.Name = "SearchFilterGroupBox";
+            this.SearchFilterGroupBox.Size = new System.Drawing.Size(910, 130);
+            this.SearchFilterGroupBox.TabIndex = 0;
+            this.SearchFilterGroupBox.TabStop = false;
+            this.SearchFilterGroupBox.Text = "Search Filter";
+            // 
+            // searchControl
+            // 
+            this.searchControl.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                        | System.Windows.Forms.AnchorStyles.Right)));
+            this.searchControl.Location = new System.Drawing.Point(6, 16);
+            this.searchControl.Name = "searchControl";
+            this.searchControl.Size = new System.Drawing.Size(898, 108);
+            this.searchControl.TabIndex = 0;
+            // 
+            // RangeLabel
+            // 
+            this.RangeLabel.AutoSize = true;
+            this.RangeLabel.Location = new System.Drawing.Point(398, 10);
+            this.RangeLabel.Name = "RangeLabel";
+            this.RangeLabel.Text = "Numbers:";
+            // 
+            // RangeFromTextBox
+            // 
+            this.RangeFromTextBox.Location = new System.Drawing.Point(452, 7);
+            this.RangeFromTextBox.Name = "RangeFromTextBox";
+            this.RangeFromTextBox.Size = new System.Drawing.Size(38, 20);
+            // 
+            // RangeToTextBox
+            // 
+            this.RangeToTextBox.Location = new System.Drawing.Point(494, 7);
+            this.RangeToTextBox.Name = "RangeToTextBox";
+            this.RangeToTextBox.Size = new System.Drawing.Size(38, 20);
+            // 
+            // ButtonsPanel
+            // 
+            this.ButtonsPanel.Controls.Add(this.SearchButton);
+            this.ButtonsPanel.Controls.Add(this.AddReservationButton);
+            this.ButtonsPanel.Controls.Add(this.BulkReserveButton);
+            this.ButtonsPanel.Controls.Add(this.FindFreeNumbersButton);
+            this.ButtonsPanel.Controls.Add(this.RangeLabel);
+            this.ButtonsPanel.Controls.Add(this.RangeFromTextBox);
+            this.ButtonsPanel.Controls.Add(this.RangeToTextBox);
+            this.ButtonsPanel.Controls.Add(this.AddRangeButton);
+            this.ButtonsPanel.Controls.Add(this.ImportButton);
+            this.ButtonsPanel.Controls.Add(this.ReserveButton);
+            this.ButtonsPanel.Controls.Add(this.DetailsButton);
+            this.ButtonsPanel.Controls.Add(this.ClearButton);
+            this.ButtonsPanel.Dock = System.Windows.Forms.DockStyle.Top;
+            this.ButtonsPanel.Name = "ButtonsPanel";
+            this.ButtonsPanel.Size = new System.Drawing.Size(910, 36);
+            this.ButtonsPanel.TabIndex = 1;
+            // 
+            // loopDataGridView
+            // 
+            this.loopDataGridView.AllowUserToAddRows = false;
+            this.loopDataGridView.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+            this.loopDataGridView.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.loopDataGridView.Name = "loopDataGridView";
+            this.loopDataGridView.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
+            this.loopDataGridView.TabIndex = 2;
+            this.loopDataGridView.Columns.Add(LoopReservationColumns.LoopID.ToString(), "Loop ID");
+            this.loopDataGridView.Columns.Add(LoopReservationColumns.LoopName.ToString(), "Loop Name");
+            this.loopDataGridView.Columns.Add(LoopReservationColumns.Status.ToString(), "Status");
+            this.loopDataGridView.Columns.Add(LoopReservationColumns.Project.ToString(), "Project");
+            this.loopDataGridView.Columns.Add(LoopReservationColumns.JobNumber.ToString(), "Job Number");
+            this.loopDataGridView.Columns.Add(LoopReservationColumns.Comment.ToString(), "Comment");
+            this.loopDataGridView.Columns.Add(LoopReservationColumns.LastEdit.ToString(), "Last Edit");
+            this.loopDataGridView.Columns[LoopReservationColumns.LoopID.ToString()].Visible = false;
+            this.loopDataGridView.Columns[LoopReservationColumns.LoopName.ToString()].ReadOnly = true;
+            this.loopDataGridView.Columns[LoopReservationColumns.LoopName.ToString()].Width = 200;
+            this.loopDataGridView.Columns[LoopReservationColumns.Status.ToString()].ReadOnly = true;
+            this.loopDataGridView.Columns[LoopReservationColumns.Status.ToString()].Width = 130;
+            this.loopDataGridView.Columns[LoopReservationColumns.LastEdit.ToString()].ReadOnly = true;
+            this.loopDataGridView.Columns[LoopReservationColumns.Comment.ToString()].AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
+            this.loopDataGridView.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.loopDataGridView_CellDoubleClick);
+            // 
+            // importFileDialog
+            // 
+            this.importFileDialog.Filter = "Excel files (*.xls)|*.xls|All files (*.*)|*.*";
+            this.importFileDialog.Title = "Import Loop Reservations";
+            // 
+            // LoopReservationUserControl
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.Controls.Add(this.loopDataGridView);
+            this.Controls.Add(this.ButtonsPanel);
+            this.Controls.Add(this.SearchFilterGroupBox);
+            this.Name = "LoopReservationUserControl";
+            this.Size = new System.Drawing.Size(910, 560);
+            this.SearchFilterGroupBox.ResumeLayout(false);
+            this.ButtonsPanel.ResumeLayout(false);
+            this.ButtonsPanel.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.loopDataGridView)).EndInit();
+            this.ResumeLayout(false);
+        }
+
+        #region Properties
+        /// <summary>
+        /// The area, unit and measured variable the free number finder works on. Until a range is
+        /// set, it is taken from what the search filter holds.
+        /// </summary>
+        public LoopRange LoopRangeFilter
+        {
+            get
+            {
+                if (loopRangeFilter == null)
+                {
+                    LoopRange range = new LoopRange();
+                    range.Area = searchControl.GetComponentValue(NameComponent.NameOrder.AreaName);
+                    range.Unit = searchControl.Unit == null ? string.Empty : searchControl.Unit.UnitNumber;
+                    range.MeasuredVar = searchControl.GetComponentValue(NameComponent.NameOrder.LoopMeasuredVar);
+                    return range;
+                }
+                return loopRangeFilter;
+            }
+            set { loopRangeFilter = value; }
+        }
+
+        public LoopRangeNumber LoopRangeSelected
+        {
+            set { loopRangeSelected = value; }
+        }
+        #endregion
+
+        #region public methods
+        /// <summary>
+        /// Shows the range chosen in the free number finder in the number boxes.
+        /// </summary>
+        public void PopulateRangeNumberControls()
+        {
+            if (loopRangeSelected != null)
+            {
+                RangeFromTextBox.Text = loopRangeSelected.LoopNumberFromSelected.ToString();
+                RangeToTextBox.Text = loopRangeSelected.LoopNumberToSelected.ToString();
+            }
+        }
+
+        /// <summary>
+        /// Adds a loop name to reserve as a new row, marked with whether its name is valid and
+        /// still free. With quiet set (imports, bulk), no message is shown for a bad name.
+        /// </summary>
+        public void AddReservation(Loop loop, bool quiet)
+        {
+            string status = STATUS_NEW;
+            if (!LoopUtility.NameIsValid(loop))
+            {
+                status = STATUS_INVALID;
+            }
+            else if (!DatabaseUtility.LoopNameIsAvailable(loop) || PendingReservationExists(loop))
+            {
+                status = STATUS_TAKEN;
+            }
+            if (!quiet && status != STATUS_NEW)
+            {
+                MessageBox.Show("The loop name " + LoopUtility.GetName(loop) + ": " + status + ".", "Loop Reservation", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+            int index = loopDataGridView.Rows.Add(string.Empty, LoopUtility.GetName(loop), status, loop.Project, loop.JobNumber, loop.Comment, string.Empty);
+            loopDataGridView.Rows[index].Tag = loop;
+        }
+
+        /// <summary>
+        /// Runs the last search again (after a loop was changed or deleted in its details) and
+        /// keeps the focus on the same row where it still exists.
+        /// </summary>
+        public void RunSearchAgainOnFocusedRow()
+        {
+            int focusedRow = loopDataGridView.CurrentRow == null ? -1 : loopDataGridView.CurrentRow.Index;
+            if (lastSearch != null)
+            {
+                RunSearch(lastSearch);
+            }
+            if (focusedRow >= 0 && focusedRow < loopDataGridView.Rows.Count)
+            {
+                loopDataGridView.CurrentCell = loopDataGridView.Rows[focusedRow].Cells[LoopReservationColumns.LoopName.ToString()];
+            }
+        }
+        #endregion
+
+        #region private methods
+        private bool PendingReservationExists(Loop loop)
+        {
+            string name = LoopUtility.GetName(loop);
+            foreach (DataGridViewRow row in loopDataGridView.Rows)
+            {
+                if ((string)row.Cells[LoopReservationColumns.Status.ToString()].Value == STATUS_NEW
+                    && name.Equals(row.Cells[LoopReservationColumns.LoopName.ToString()].Value))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Lists the RCM loops the filter finds.
+        /// </summary>
+        private void RunSearch(SearchFilterLoop loopSearch)
+        {
+            loopSearch.SQLString = string.Empty;
+            DatabaseUtility.SearchRCM(loopSearch);
+            lastSearch = loopSearch;
+            loopDataGridView.Rows.Clear();
+            foreach (object result in DatabaseUtility.SearchResult)
+            {
+                Loop loop = result as Loop;
+                if (loop == null)
+                {
+                    continue;
+                }
+                int index = loopDataGridView.Rows.Add(loop.LoopID.ToString(), LoopUtility.GetName(loop), STATUS_RESERVED, loop.Project, loop.JobNumber, loop.Comment, GUIUtility.GetFormattedDate(loop.LastEdit));
+                loopDataGridView.Rows[index].Tag = loop;
+            }
+        }
+
+        /// <summary>
+        /// A loop of the filter's unit with the name components typed in the filter.
+        /// </summary>
+        private Loop NewLoopFromFilter()
+        {
+            Loop loop = new Loop();
+            Unit unit = searchControl.Unit;
+            loop.Unit = unit;
+            loop.PlantName = unit.PlantName;
+            loop.UnitName = unit.UnitName;
+            loop.UnitNumber = unit.UnitNumber;
+            loop.AreaName = searchControl.GetComponentValue(NameComponent.NameOrder.AreaName);
+            loop.Equipment = searchControl.GetComponentValue(NameComponent.NameOrder.Equipment);
+            loop.FreeSegment = searchControl.GetComponentValue(NameComponent.NameOrder.FreeSegment);
+            loop.Line = searchControl.GetComponentValue(NameComponent.NameOrder.Line);
+            loop.LoopFunction = searchControl.GetComponentValue(NameComponent.NameOrder.LoopFunction);
+            loop.LoopMeasuredVar = searchControl.GetComponentValue(NameComponent.NameOrder.LoopMeasuredVar);
+            loop.LoopName = searchControl.GetComponentValue(NameComponent.NameOrder.LoopName);
+            loop.LoopNumber = searchControl.GetComponentValue(NameComponent.NameOrder.LoopNumber);
+            loop.LoopPrefix = searchControl.GetComponentValue(NameComponent.NameOrder.LoopPrefix);
+            loop.LoopSuffix = searchControl.GetComponentValue(NameComponent.NameOrder.LoopSuffix);
+            loop.PID = searchControl.GetComponentValue(NameComponent.NameOrder.PID);
+            ProjectInformation project = searchControl.getProject();
+            if (project != null)
+            {
+                loop.Project = project.ProjectName;
+                loop.ProjectID = project.ID;
+            }
+            return loop;
+        }
+
+        /// <summary>
+        /// Adds one reservation per number from..to, padded to the width of from; the other name
+        /// components come from the filter.
+        /// </summary>
+        private void AddNumberRange(string from, string to, Loop template)
+        {
+            int first;
+            int last;
+            if (!int.TryParse(from, out first) || !int.TryParse(to, out last) || last < first)
+            {
+                MessageBox.Show("Please enter a valid number range.", "Loop Reservation", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
+            for (int number = first; number <= last; number++)
+            {
+                Loop loop = NewLoopFromFilter();
+                if (template != null)
+                {
+                    loop.AreaName = template.AreaName;
+                    loop.LoopMeasuredVar = template.LoopMeasuredVar;
+                    loop.LoopSuffix = template.LoopSuffix;
+                }
+                loop.LoopNumber = number.ToString().PadLeft(from.Trim().Length, '0');
+                AddReservation(loop, true);
+            }
+        }
+
+        private bool CheckUnit()
+        {
+            if (searchControl.Unit == null)
+            {
+                MessageBox.Show("Please enter a Unit first.", "Loop Reservation", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return false;
+            }
+            return true;
+        }
+        #endregion
+
+        #region Event Handlers
+        private void SearchButton_Click(object sender, EventArgs e)
+        {
+            if (!CheckUnit())
+            {
+                return;
+            }
+            RunSearch((SearchFilterLoop)searchControl.GetSearchFilter());
+        }
+
+        private void AddReservationButton_Click(object sender, EventArgs e)
+        {
+            if (!CheckUnit())
+            {
+                return;
+            }
+            AddReservation(NewLoopFromFilter(), false);
+        }
+
+        private void BulkReserveButton_Click(object sender, EventArgs e)
+        {
+            if (!CheckUnit())
+            {
+                return;
+            }
+            BulkReserveNameForm bulkForm = new BulkReserveNameForm();
+            bulkForm.ShowDialog(this);
+            if (bulkForm.RunBulkAdd)
+            {
+                Loop template = new Loop();
+                template.AreaName = bulkForm.Area.Trim().ToUpper();
+                template.LoopMeasuredVar = bulkForm.MeasuredVariable.Trim().ToUpper();
+                template.LoopSuffix = bulkForm.Suffix.Trim().ToUpper();
+                AddNumberRange(bulkForm.StartRange, bulkForm.EndRange, template);
+            }
+        }
+
+        private void FindFreeNumbersButton_Click(object sender, EventArgs e)
+        {
+            if (!CheckUnit())
+            {
+                return;
+            }
+            loopRangeFilter = null;
+            LoopReservationNumberGap gapForm = new LoopReservationNumberGap(this);
+            gapForm.ShowDialog(this);
+        }
+
+        private void AddRangeButton_Click(object sender, EventArgs e)
+        {
+            if (!CheckUnit())
+            {
+                return;
+            }
+            AddNumberRange(RangeFromTextBox.Text, RangeToTextBox.Text, null);
+        }
+
+        private void ImportButton_Click(object sender, EventArgs e)
+        {
+            if (importFileDialog.ShowDialog() == DialogResult.OK)
+            {
+                ImportForm importForm = new ImportForm();
+                importForm.importType = "Loop Reservation";
+                importForm.destination = this;
+                importForm.fileName = importFileDialog.FileName;
+                importForm.Show();
+            }
+        }
+
+        /// <summary>
+        /// Writes every new row with a valid, free name to RCM, the current user as its creator.
+        /// </summary>
+        private void ReserveButton_Click(object sender, EventArgs e)
+        {
+            int reserved = 0;
+            foreach (DataGridViewRow row in loopDataGridView.Rows)
+            {
+                if ((string)row.Cells[LoopReservationColumns.Status.ToString()].Value != STATUS_NEW)
+                {
+                    continue;
+                }
+                Loop loop = (Loop)row.Tag;
+                loop.JobNumber = Convert.ToString(row.Cells[LoopReservationColumns.JobNumber.ToString()].Value);
+                loop.Comment = Convert.ToString(row.Cells[LoopReservationColumns.Comment.ToString()].Value);
+                loop.Project = Convert.ToString(row.Cells[LoopReservationColumns.Project.ToString()].Value);
+                if (LoginForm.CurrentUser != null)
+                {
+                    loop.CreatorUserID = LoginForm.CurrentUser.ID;
+                    loop.LastEditUserID = LoginForm.CurrentUser.ID;
+                }
+                try
+                {
+                    DatabaseUtility.AddLoop(loop);
+                    row.Cells[LoopReservationColumns.Status.ToString()].Value = STATUS_RESERVED;
+                    reserved++;
+                }
+                catch (Exception ex)
+                {
+                    BeaconLogger.post("LoopReservationUserControl::Reserve " + ex.Message);
+                    row.Cells[LoopReservationColumns.Status.ToString()].Value = STATUS_TAKEN;
+                }
+            }
+            MessageBox.Show(reserved + " loop name(s) reserved.", "Loop Reservation", MessageBoxButtons.OK, MessageBoxIcon.Information);
+        }
+
+        private void DetailsButton_Click(object sender, EventArgs e)
+        {
+            if (loopDataGridView.CurrentRow != null)
+            {
+                OpenDetails(loopDataGridView.CurrentRow);
+            }
+        }
+
+        private void loopDataGridView_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex >= 0)
+            {
+                OpenDetails(loopDataGridView.Rows[e.RowIndex]);
+            }
+        }
+
+        /// <summary>
+        /// Opens the details of a loop that is in RCM; new rows have no details yet.
+        /// </summary>
+        private void OpenDetails(DataGridViewRow row)
+        {
+            Loop loop = row.Tag as Loop;
+            if (loop == null || (string)row.Cells[LoopReservationColumns.Status.ToString()].Value != STATUS_RESERVED || loop.LoopID <= 0)
+            {
+                return;
+            }
+            LoopDetailsForm detailsForm = new LoopDetailsForm(BeaconSystemVaribales.getBeaconSystemVaribales().AllApprovedTagsList);
+            detailsForm.SetParent(this);
+            detailsForm.Populate(loop.LoopID);
+            detailsForm.ShowDialog(this);
+        }
+
+        private void ClearButton_Click(object sender, EventArgs e)
+        {
+            loopDataGridView.Rows.Clear();
+            lastSearch = null;
+            loopRangeFilter = null;
+            loopRangeSelected = null;
+            RangeFromTextBox.Text = string.Empty;
+            RangeToTextBox.Text = string.Empty;
+        }
+        #endregion
+    }
+}
