@@ -8,6 +8,7 @@ namespace ValteRen
     [TestFixture]
     public class clsUtilityTest
     {
+        [Explicit("Needs the bqs master element files in a developer's own folder (C:\\Documents and Settings\\...), which do not ship.")]
         [Test]
         public void TestCombineMasterElements()
         {

@@ -932,9 +932,8 @@ namespace TagCheckerTool
 
             try
             {
-                // When forZaldavio is set, a shared connection is opened the first time the panel
-                // is entered, and every later entry reuses it.
-                if (Program.forZaldavio == true)
+                // The shared MELRADEX connection (from the MELRADEX settings) is opened the first
+                // time the panel is entered, and every later entry reuses it.
                 {
                     if (ConnectUserControl.con == null)
                     {
@@ -942,11 +941,11 @@ namespace TagCheckerTool
                         ConnectUserControl.con = DatabaseUtility.ConnectToMELRADEX();
 
                         //  get connection to the SID
-                        DatabaseConnectionInformation connInfo = ConfigurationUtility.GetRCMDatabaseConnectionInfo();
+                        DatabaseConnectionInformation connInfo = ConfigurationUtility.GetMELRADEXDatabaseConnectionInfo();
 
                         ConnectUserControl.strDatabaseName = connInfo.SID;
-                        this.dbConnection = ConnectUserControl.con;
                     }
+                    this.dbConnection = ConnectUserControl.con;
                     if (ConnectUserControl.con == null)
                     {
                         MessageBox.Show("The connection to the MELRADEX database was closed. Please reconnect to the MELRADEX database.");
@@ -2246,6 +2245,13 @@ namespace TagCheckerTool
                                 }
                             }
                         }
+                        else
+                        {
+                            //  the last strip's results, as for the last tag
+                            lngNumberOfRows = lngRowPointer + 1;
+                            CheckForGoodPanelStripLinks();
+                            PrintPanelStripQueryResults();
+                        }
 
                         //  reset the record counter
                         lngRecordsProcessed += 1;
@@ -2671,6 +2677,13 @@ namespace TagCheckerTool
                                     lblRecords.Text = "Records " + lngFirstRowDisplayed.ToString() + " to " + lngLastRowDisplayed.ToString() + " of " + recordset.RecordCount().ToString() + " shown.";
                                 }
                             }
+                        }
+                        else
+                        {
+                            //  the last loop's results, as for the last tag
+                            lngNumberOfRows = lngRowPointer + 1;
+                            CheckForGoodLoopLinks();
+                            PrintLoopQueryResults();
                         }
 
                         //  reset the record counter
@@ -3270,7 +3283,7 @@ namespace TagCheckerTool
             " AND    loop_drawing.dwg_id=drawing.dwg_id" +
             " AND    drawing.dwg_id=revision.dwg_id(+)" +
             " AND    drawing.dwg_id=save_revision_store.dwg_id(+)" +
-            " AND    drawing.rev_id=save_revision_store.rev_id(+)" +
+            " AND    revision.rev_id=save_revision_store.rev_id(+)" +
             " AND    revision.rev_no not like ' '" +
             " AND    loop.eng_proj_id = engineering_project.eng_proj_id ";
 

@@ -594,7 +594,12 @@ namespace TagCheckerTool
                 }
             }
 
-            this.AuditResultsDataGridView.Rows.Add(row);
+            // The RowsAdded handler reads the ids, so it runs once the cells hold their values
+            // (Mono's Rows.Add(object[]) raises RowsAdded before it fills the cells).
+            this.AuditResultsDataGridView.RowsAdded -= AuditResultsDataGridView_RowsAdded;
+            int rowIndex = this.AuditResultsDataGridView.Rows.Add(row);
+            this.AuditResultsDataGridView.RowsAdded += AuditResultsDataGridView_RowsAdded;
+            AuditResultsDataGridView_RowsAdded(this.AuditResultsDataGridView, new DataGridViewRowsAddedEventArgs(rowIndex, 1));
         }
 
         private void SelectAllButton_Click(object sender, EventArgs e)
@@ -1070,7 +1075,9 @@ namespace TagCheckerTool
                             Loop loop = null;
                             try
                             {
-                                loop = BeaconRCM.DatabaseUtility.GetLoop(loopRevison.LoopID);
+                                // GetLoop returns null for a revision that only MELRADEX has (LoopID 0).
+                                loop = BeaconRCM.DatabaseUtility.GetLoop(loopRevison.LoopID)
+                                    ?? BeaconRCM.MELRADEXDatabaseInterface.GetLoopForRevision(loopRevison.MELRADEXRevisionID, loopRevison.TEMPORARY_DWG_ID);
                             }
                             catch
                             {

@@ -402,7 +402,9 @@ namespace TagCheckerTool
                 try 
                 {
                     // The tests run only after both sets are stored, so settings that fail to
-                    // connect are still kept.
+                    // connect are still kept. An open connection is closed first, so the
+                    // entered values are the ones tested.
+                    DatabaseUtility.CloseRCMConnection();
                     DatabaseUtility.ConnectToRCM(true); 
                 } 
                 catch (Exception ex) 
@@ -413,6 +415,7 @@ namespace TagCheckerTool
 				// separately.
 				try 
 				{
+					DatabaseUtility.CloseMELRADEXConnection();
 					DatabaseUtility.ConnectToMELRADEX(true); 
 				} 
                 catch (Exception ex) 

@@ -94,7 +94,9 @@ namespace TagCheckerTool
                 {
                     // The resource names are the embedded manifest names, so renaming or moving an
                     // image file breaks them.
-                    tempBitmap = new Bitmap(this.GetType().Assembly.GetManifestResourceStream(imageSource));
+                    // Copied to a 32-bit bitmap: Mono's GetHicon of the GIF's indexed bitmap gives an
+                    // icon that cannot be drawn.
+                    tempBitmap = new Bitmap(new Bitmap(this.GetType().Assembly.GetManifestResourceStream(imageSource)));
 
                     // The bitmap is disposed in finally, after the icon handle has been created
                     // from it.

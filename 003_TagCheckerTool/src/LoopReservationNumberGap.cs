@@ -16,8 +16,8 @@ namespace TagCheckerTool
         string measuredVar = string.Empty;
 
         /// <summary>
-        /// This value is copied into the filter on the next SetLoopRangeFilter, so each search
-        /// carries the result of the previous one.
+        /// Whether LOOP_NUMBER_RANGE has a row for the last search's area, unit and measured
+        /// variable; FindOpenLoopNumbers copies it into that search's filter.
         /// </summary>
         bool loopRangeExistsInTable = true;
 
@@ -139,6 +139,7 @@ namespace TagCheckerTool
                 {
                     loopRangeExistsInTable = true;
                 }
+                rangeFilter.LoopRangeExistsInTable = loopRangeExistsInTable;
 
                 if (loopRange != null)
                 {
@@ -198,9 +199,9 @@ namespace TagCheckerTool
             for (int i = 0; i <= LoopRangeListCount; i++)
             {
                 BeaconRCM.LoopRangeNumber currentLoopRangeNumber = (BeaconRCM.LoopRangeNumber)loopRangeNumberList[i];
-                // The first entry only seeds the previous number. A list with a single number
-                // therefore yields no ranges, and an empty list leaves the grid empty.
-                if (i == 0)
+                // The first entry only seeds the previous number. A single number is checked
+                // against 0 below it and the boundary above it; an empty list leaves the grid empty.
+                if (i == 0 && LoopRangeListCount > 0)
                 {
                     prevousLoopNumber = currentLoopRangeNumber.LoopNumber;
                     currentLoopNumber = currentLoopRangeNumber.LoopNumber;

@@ -102,9 +102,9 @@ namespace TagCheckerTool
             // SearchFilterGroupBox
             // 
             this.SearchFilterGroupBox.Controls.Add(this.searchControl);
-            this.SearchFilterGroupBox.Dock = System.Windows.Forms.DockStyle.Top;
+            this.SearchFilterGroupBox.Dock = System.Windows.Forms.DockStyle.Right;
             this.SearchFilterGroupBox.Name = "SearchFilterGroupBox";
-            this.SearchFilterGroupBox.Size = new System.Drawing.Size(910, 130);
+            this.SearchFilterGroupBox.Size = new System.Drawing.Size(216, 560);
             this.SearchFilterGroupBox.TabIndex = 0;
             this.SearchFilterGroupBox.TabStop = false;
             this.SearchFilterGroupBox.Text = "Search Filter";
@@ -115,7 +115,7 @@ namespace TagCheckerTool
                         | System.Windows.Forms.AnchorStyles.Right)));
             this.searchControl.Location = new System.Drawing.Point(6, 16);
             this.searchControl.Name = "searchControl";
-            this.searchControl.Size = new System.Drawing.Size(898, 108);
+            this.searchControl.Size = new System.Drawing.Size(204, 304);
             this.searchControl.TabIndex = 0;
             // 
             // RangeLabel
@@ -363,6 +363,15 @@ namespace TagCheckerTool
                 MessageBox.Show("Please enter a valid number range.", "Loop Reservation", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
+            // Numbers are padded with zeros to the unit's loop number size (or to the width typed).
+            int width = from.Trim().Length;
+            foreach (NameComponent component in searchControl.Unit.LoopComponents)
+            {
+                if (component.Attribute == NameComponent.NameOrder.LoopNumber && component.Size > width)
+                {
+                    width = component.Size;
+                }
+            }
             for (int number = first; number <= last; number++)
             {
                 Loop loop = NewLoopFromFilter();
@@ -372,7 +381,7 @@ namespace TagCheckerTool
                     loop.LoopMeasuredVar = template.LoopMeasuredVar;
                     loop.LoopSuffix = template.LoopSuffix;
                 }
-                loop.LoopNumber = number.ToString().PadLeft(from.Trim().Length, '0');
+                loop.LoopNumber = number.ToString().PadLeft(width, '0');
                 AddReservation(loop, true);
             }
         }
@@ -442,7 +451,16 @@ namespace TagCheckerTool
             {
                 return;
             }
-            AddNumberRange(RangeFromTextBox.Text, RangeToTextBox.Text, null);
+            // A range from the free number finder is for the area and measured variable it searched.
+            Loop template = null;
+            if (loopRangeFilter != null && loopRangeSelected != null)
+            {
+                template = new Loop();
+                template.AreaName = loopRangeFilter.Area;
+                template.LoopMeasuredVar = loopRangeFilter.MeasuredVar;
+                template.LoopSuffix = searchControl.GetComponentValue(NameComponent.NameOrder.LoopSuffix);
+            }
+            AddNumberRange(RangeFromTextBox.Text, RangeToTextBox.Text, template);
         }
 
         private void ImportButton_Click(object sender, EventArgs e)
@@ -489,6 +507,13 @@ namespace TagCheckerTool
                     BeaconLogger.post("LoopReservationUserControl::Reserve " + ex.Message);
                     row.Cells[LoopReservationColumns.Status.ToString()].Value = STATUS_TAKEN;
                 }
+            }
+            // A range taken from the free number finder: its last number is kept in LOOP_NUMBER_RANGE
+            // for the area, unit and measured variable (LastNumberUsedNew, set by the finder).
+            if (reserved > 0 && loopRangeFilter != null && loopRangeSelected != null)
+            {
+                DatabaseUtility.UpdateLoopNumberRangeTable(loopRangeFilter);
+                loopRangeSelected = null;
             }
             MessageBox.Show(reserved + " loop name(s) reserved.", "Loop Reservation", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }

@@ -1735,7 +1735,7 @@ namespace TagCheckerTool
 
 
             DataGridViewDisableButtonCell deletecell = (DataGridViewDisableButtonCell)
-                LoopsDataGridView.Rows[e.RowIndex].Cells["DeleteRevisionBUttons"];
+                LoopsDataGridView.Rows[e.RowIndex].Cells[LoopTableColumns.DeleteRevisionButtons.ToString()];
 
             if (revisionID > 0) deletecell.Enabled = true;
             else deletecell.Enabled = false;

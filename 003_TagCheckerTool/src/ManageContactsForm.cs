@@ -28,6 +28,7 @@ namespace TagCheckerTool
            // the contacts fails.
            BeaconRCM.ProjectInformation prjInfo = BeaconRCM.ConfigurationUtility.GetProjectInformation(projectID); 
            BeaconLogger.post("Manage Contacts window opened for Project: " + prjInfo.ProjectName);
+           ProjectLabel.Text = prjInfo.ProjectName;
            
            PopulateContactLists(prjInfo, current_contacts);
         }

@@ -826,8 +826,8 @@ namespace TagCheckerTool
             ArrayList tags = MELRADEXDatabaseInterface.GetAllTags();
             foreach (Tag t in tags)
             {
-                // Null entries and tags with ID 0 are skipped before their revisions are fetched.
-                if (t == null || t.TagID == 0)
+                // Null entries and tags with MELRADEX ID 0 are skipped before their revisions are fetched.
+                if (t == null || t.MELRADEXTagID == 0)
                     continue;
 
                 //Get all tag revisions and calculate the filepath given the rev_id
@@ -848,21 +848,20 @@ namespace TagCheckerTool
 
        
             #region Main file loop
-            // The returned path is joined directly to the filter and the wildcard. It has to end
-            // with a path separator for the pattern to name files inside the folder rather than
-            // siblings of it.
+            // The filter and the wildcard name files inside the returned folder (the loop and strip
+            // folders come without a trailing separator).
+            // Counters, file number and sort number start here, and one report (numbered from 001)
+            // covers every folder.
+            lngNumberOfFilesProcessed = 0;
+            lngNumberOfRecordsWritten = 0;
+            lngFileNumber = 1;
+            OpenTagsFile();
+            lngSortNumber = 0;
             foreach(string folder in archiveFiles)
             {
                 //Pass the file to Q001
-                strFileName = FileSystem.Dir(folder + strFileFilter + "*.*", FileAttribute.Normal);
+                strFileName = FileSystem.Dir(Path.Combine(folder, strFileFilter + "*.*"), FileAttribute.Normal);
 
-                // Counters, file number and sort number start over here, and the report file is
-                // reopened under number 001 for this folder.
-                lngNumberOfFilesProcessed = 0;
-                lngNumberOfRecordsWritten = 0;
-                lngFileNumber = 1;
-                OpenTagsFile();
-                lngSortNumber = 0;
                 // Dir with no arguments continues the listing started above. Any other Dir call
                 // made before the next one would restart the listing, so none may be added inside
                 // this loop.
@@ -1059,15 +1058,12 @@ namespace TagCheckerTool
 
                     }
                 }
+            }
 
-                // The return after the first folder means only the first folder in archiveFiles is
-                // walked.
-                FileSystem.FileClose(1);
-                if (Program.main != null)
-                {
-                    Program.main.Status("Finished processing " + lngNumberOfFilesProcessed + " files.");
-                }
-                return;
+            FileSystem.FileClose(1);
+            if (Program.main != null)
+            {
+                Program.main.Status("Finished processing " + lngNumberOfFilesProcessed + " files.");
             }
 
             #endregion
@@ -1107,18 +1103,17 @@ namespace TagCheckerTool
             }
 
             #region Main file Loop
-            // Unlike CheckTags, this walks every collected folder. Each folder restarts at output
-            // file 001, so a later folder's report replaces an earlier one of the same name.
+            // As in CheckTags, one report covers every collected folder.
+            lngNumberOfFilesProcessed = 0;
+            lngNumberOfRecordsWritten = 0;
+            lngFileNumber = 1;
+            OpenLoopsFile();
+            lngSortNumber = 0;
             foreach (string folder in archiveFiles)
             {
                 //Pass the file to Q006
-                strFileName = FileSystem.Dir(folder + strFileFilter + "*.*", FileAttribute.Normal);
+                strFileName = FileSystem.Dir(Path.Combine(folder, strFileFilter + "*.*"), FileAttribute.Normal);
 
-                lngNumberOfFilesProcessed = 0;
-                lngNumberOfRecordsWritten = 0;
-                lngFileNumber = 1;
-                OpenLoopsFile();
-                lngSortNumber = 0;
                 while (!String.IsNullOrEmpty(strFileName))
                 {
                     {
@@ -1195,8 +1190,8 @@ namespace TagCheckerTool
                         Application.DoEvents();
                         if ((bolStopTheReport))
                         {
-                            // Leaves only the file loop. The channel is closed just below, and the
-                            // outer loop then carries on to the next folder.
+                            // Leaves only the file loop. The outer loop then carries on to the next
+                            // folder, and the channel is closed after the last one.
                             break;
                         }
                         if ((optSplitFiles.Checked) & (lngNumberOfRecordsWritten > 10000))
@@ -1210,12 +1205,12 @@ namespace TagCheckerTool
 
                     }
                 }
+            }
 
-                FileSystem.FileClose(1);
-                if (Program.main != null)
-                {
-                    Program.main.Status("Finished processing " + lngNumberOfFilesProcessed + " files.");
-                }
+            FileSystem.FileClose(1);
+            if (Program.main != null)
+            {
+                Program.main.Status("Finished processing " + lngNumberOfFilesProcessed + " files.");
             }
             #endregion
             
@@ -1252,16 +1247,16 @@ namespace TagCheckerTool
             }
 
             #region Main File loop
+            lngNumberOfFilesProcessed = 0;
+            lngNumberOfRecordsWritten = 0;
+            lngFileNumber = 1;
+            OpenStripsFile();
+            lngSortNumber = 0;
             foreach (string folder in archiveFiles)
             {
                 //Pass the file to Q005
-                strFileName = FileSystem.Dir(folder + strFileFilter + "*.*", FileAttribute.Normal);
+                strFileName = FileSystem.Dir(Path.Combine(folder, strFileFilter + "*.*"), FileAttribute.Normal);
 
-                lngNumberOfFilesProcessed = 0;
-                lngNumberOfRecordsWritten = 0;
-                lngFileNumber = 1;
-                OpenStripsFile();
-                lngSortNumber = 0;
                 while (!String.IsNullOrEmpty(strFileName))
                 { {
                         lngNumberOfFilesProcessed++;
@@ -1345,13 +1340,12 @@ namespace TagCheckerTool
                     }
                 }
 
-                FileSystem.FileClose(1);
-                if (Program.main != null)
-                {
-                    Program.main.Status("Finished processing " + lngNumberOfFilesProcessed + " files.");
-                }
-                // As in CheckTags, returning here ends the run after the first folder.
-                return;
+            }
+
+            FileSystem.FileClose(1);
+            if (Program.main != null)
+            {
+                Program.main.Status("Finished processing " + lngNumberOfFilesProcessed + " files.");
             }
             #endregion
           
@@ -1550,10 +1544,9 @@ namespace TagCheckerTool
             {
                 bool BOF = false;
                 String status = "";
-                // Keeps the name up to and including its last dot. The length passed is the dot's
-                // position plus one, so "AB-1.pdf" gives 5 and "AB-1.", which appears to be how
-                // spec_file_main is stored. A name with no dot gives length 0.
-                strFileNameTrimmed = clsGlobal.Left(strFileName, strFileName.LastIndexOf(".")+1);
+                // Keeps the name up to its last dot, so "AB-1.pdf" gives "AB-1", as spec_file_main is
+                // stored (the archive pages add the extension to it). A name with no dot gives "".
+                strFileNameTrimmed = clsGlobal.Left(strFileName, strFileName.LastIndexOf("."));
                 // The value goes into the SQL as a literal. Doubling single quotes keeps it a
                 // single string. % and _ in a file name still act as LIKE wildcards.
                 strConnString = "SELECT " +
@@ -1776,8 +1769,8 @@ namespace TagCheckerTool
         {
             int constraintfailure;
             constraintfailure = 0;
-            // Trimmed the same way as in Q001, keeping the name through its last dot.
-            strFileNameTrimmed = clsGlobal.Left(strFileName, strFileName.LastIndexOf(".") + 1);
+            // Trimmed the same way as in Q001, keeping the name up to its last dot.
+            strFileNameTrimmed = clsGlobal.Left(strFileName, strFileName.LastIndexOf("."));
             
             strConnString = "SELECT" +
 " spec_revision_store.spec_file_main, spec_revision_store.rev_id, spec_revision_store.dwg_id," +
@@ -2296,7 +2289,7 @@ namespace TagCheckerTool
         #endregion
         #region Q005
         /// <summary>
-        /// Finds panel strip drawings whose saved path ends in a backslash followed by this file
+        /// Finds panel strip drawings whose saved path ends in a path separator followed by this file
         /// name. The leading % lets the path have any folder in front. Results use the strip
         /// layout, with the file on disk in column 19 and the message in column 20.
         /// </summary>
@@ -2322,7 +2315,7 @@ namespace TagCheckerTool
 " drawing.dwg_key1_id=panel.panel_id(+) AND" +
 " drawing.dwg_key2_id=panel_strip.strip_id(+) AND" +
 " panel.eng_proj_id=engineering_project.eng_proj_id AND" +
-" save_revision_store.path_file_name like '%\\" + strFileName.Replace("'", "''") + "' ORDER" +
+" save_revision_store.path_file_name like '%" + Path.DirectorySeparatorChar + strFileName.Replace("'", "''") + "' ORDER" +
 " by revision.rev_id DESC";
 
                 constraintfailure = 1;
@@ -2508,7 +2501,7 @@ namespace TagCheckerTool
         #endregion
         #region Q006
         /// <summary>
-        /// Finds loop drawings whose saved path ends in a backslash followed by this file name,
+        /// Finds loop drawings whose saved path ends in a path separator followed by this file name,
         /// joined outward all the way to the project. Results use the loop layout, with the file on
         /// disk in column 17 and the message in column 18.
         /// </summary>
@@ -2532,7 +2525,7 @@ namespace TagCheckerTool
 " drawing.dwg_id=loop_drawing.dwg_id(+) AND" +
 " loop_drawing.loop_id=loop.loop_id(+) AND" +
 " loop.eng_proj_id=engineering_project.eng_proj_id(+) AND" +
-" save_revision_store.path_file_name like '%\\" + strFileName.Replace("'", "''") + "' ORDER" +
+" save_revision_store.path_file_name like '%" + Path.DirectorySeparatorChar + strFileName.Replace("'", "''") + "' ORDER" +
 " by revision.rev_id DESC";
 
                 constraintfailure = 1;
@@ -2765,10 +2758,9 @@ namespace TagCheckerTool
                                     else if (QueryResults[lngLoopCounter2, 9].ToString() == strArchiveRev && QueryResults[lngLoopCounter2, 17].ToString() != "")
                                     {
                                         // The proposed name is the stored spec_file_main plus the
-                                        // extension. Where that value ends in a dot, as the
-                                        // trimmed LIKE match implies, "AB-1." and ".pdf" join to
-                                        // "AB-1..pdf". The value stays in the field and is
-                                        // compared again in CheckTags.
+                                        // extension, "AB-1" and ".pdf" join to "AB-1.pdf". The
+                                        // value stays in the field and is compared again in
+                                        // CheckTags.
                                         strProposedFilename = QueryResults[lngLoopCounter2, 17] + record_folder;
                                         QueryResults[lngLoopCounter1, 19] = "Rename this file to " + strProposedFilename;
                                         QueryResults[lngLoopCounter2, 19] = "Rename the existing file and this link will work.";
@@ -2828,8 +2820,8 @@ namespace TagCheckerTool
         }
 
         /// <summary>
-        /// When this panel gains focus in the forZaldavio mode, connects to the database on first
-        /// use and shares the connection through ConnectUserControl. Reading State throws when
+        /// When this panel gains focus, connects to the MELRADEX database on first use and shares
+        /// the connection through ConnectUserControl. Reading State throws when
         /// dbConnection is null. The empty catch swallows that and any connection error, so nothing
         /// is shown beyond the message below.
         /// </summary>
@@ -2837,18 +2829,14 @@ namespace TagCheckerTool
         {
             try
             {
-                if (Program.forZaldavio)
                 {
                     if (ConnectUserControl.con == null)
                     {
                         ConnectUserControl.con = DatabaseUtility.ConnectToMELRADEX();
-                        DatabaseConnectionInformation dbInfo = ConfigurationUtility.GetRCMDatabaseConnectionInfo();
+                        DatabaseConnectionInformation dbInfo = ConfigurationUtility.GetMELRADEXDatabaseConnectionInfo();
                         ConnectUserControl.strDatabaseName = dbInfo.SID; 
-
-                        // Adopts the shared connection only when it had to be created here. An
-                        // existing shared connection is not copied into dbConnection.
-                        dbConnection = ConnectUserControl.con;
                     }
+                    dbConnection = ConnectUserControl.con;
                     if (ConnectUserControl.con == null)
                     {
                         MessageBox.Show("The connection to the MELRADEX database was closed. Please reconnect to the MELRADEX database.");

@@ -86,21 +86,21 @@ namespace TagCheckerTool
             // UnitLabel
             // 
             this.UnitLabel.AutoSize = true;
-            this.UnitLabel.Location = new System.Drawing.Point(3, 7);
+            this.UnitLabel.Location = new System.Drawing.Point(3, 3);
             this.UnitLabel.Name = "UnitLabel";
             this.UnitLabel.Text = "Unit:";
             // 
             // UnitTextBox
             // 
-            this.UnitTextBox.Location = new System.Drawing.Point(60, 4);
+            this.UnitTextBox.Location = new System.Drawing.Point(3, 18);
             this.UnitTextBox.Name = "UnitTextBox";
             this.UnitTextBox.ReadOnly = true;
-            this.UnitTextBox.Size = new System.Drawing.Size(200, 20);
+            this.UnitTextBox.Size = new System.Drawing.Size(168, 20);
             this.UnitTextBox.TabIndex = 0;
             // 
             // UnitLookupButton
             // 
-            this.UnitLookupButton.Location = new System.Drawing.Point(264, 3);
+            this.UnitLookupButton.Location = new System.Drawing.Point(174, 17);
             this.UnitLookupButton.Name = "UnitLookupButton";
             this.UnitLookupButton.Size = new System.Drawing.Size(28, 22);
             this.UnitLookupButton.TabIndex = 1;
@@ -111,39 +111,39 @@ namespace TagCheckerTool
             // ProjectLabel
             // 
             this.ProjectLabel.AutoSize = true;
-            this.ProjectLabel.Location = new System.Drawing.Point(310, 7);
+            this.ProjectLabel.Location = new System.Drawing.Point(3, 44);
             this.ProjectLabel.Name = "ProjectLabel";
             this.ProjectLabel.Text = "Project:";
             // 
             // ProjectComboBox
             // 
             this.ProjectComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.ProjectComboBox.Location = new System.Drawing.Point(360, 4);
+            this.ProjectComboBox.Location = new System.Drawing.Point(3, 59);
             this.ProjectComboBox.Name = "ProjectComboBox";
-            this.ProjectComboBox.Size = new System.Drawing.Size(220, 21);
+            this.ProjectComboBox.Size = new System.Drawing.Size(199, 21);
+            this.ProjectComboBox.DropDownWidth = 300;
             this.ProjectComboBox.TabIndex = 2;
             this.ProjectComboBox.DropDown += new System.EventHandler(this.ProjectComboBox_DropDown);
             // 
             // NameComponentsPanel
             // 
-            this.NameComponentsPanel.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
-                        | System.Windows.Forms.AnchorStyles.Right)));
-            this.NameComponentsPanel.Location = new System.Drawing.Point(3, 30);
+            this.NameComponentsPanel.AutoScroll = true;
+            this.NameComponentsPanel.Location = new System.Drawing.Point(0, 84);
             this.NameComponentsPanel.Name = "NameComponentsPanel";
-            this.NameComponentsPanel.Size = new System.Drawing.Size(794, 46);
+            this.NameComponentsPanel.Size = new System.Drawing.Size(204, 120);
             this.NameComponentsPanel.TabIndex = 3;
             // 
             // LoopApprovalLabel
             // 
             this.LoopApprovalLabel.AutoSize = true;
-            this.LoopApprovalLabel.Location = new System.Drawing.Point(3, 85);
+            this.LoopApprovalLabel.Location = new System.Drawing.Point(3, 211);
             this.LoopApprovalLabel.Name = "LoopApprovalLabel";
             this.LoopApprovalLabel.Text = "Loop approval:";
             // 
             // LoopApprovalComboBox
             // 
             this.LoopApprovalComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.LoopApprovalComboBox.Location = new System.Drawing.Point(90, 82);
+            this.LoopApprovalComboBox.Location = new System.Drawing.Point(92, 208);
             this.LoopApprovalComboBox.Name = "LoopApprovalComboBox";
             this.LoopApprovalComboBox.Size = new System.Drawing.Size(110, 21);
             this.LoopApprovalComboBox.TabIndex = 4;
@@ -151,14 +151,14 @@ namespace TagCheckerTool
             // TagApprovalLabel
             // 
             this.TagApprovalLabel.AutoSize = true;
-            this.TagApprovalLabel.Location = new System.Drawing.Point(210, 85);
+            this.TagApprovalLabel.Location = new System.Drawing.Point(3, 235);
             this.TagApprovalLabel.Name = "TagApprovalLabel";
             this.TagApprovalLabel.Text = "Tag approval:";
             // 
             // TagApprovalComboBox
             // 
             this.TagApprovalComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.TagApprovalComboBox.Location = new System.Drawing.Point(290, 82);
+            this.TagApprovalComboBox.Location = new System.Drawing.Point(92, 232);
             this.TagApprovalComboBox.Name = "TagApprovalComboBox";
             this.TagApprovalComboBox.Size = new System.Drawing.Size(110, 21);
             this.TagApprovalComboBox.TabIndex = 5;
@@ -166,7 +166,7 @@ namespace TagCheckerTool
             // StartDateLabel
             // 
             this.StartDateLabel.AutoSize = true;
-            this.StartDateLabel.Location = new System.Drawing.Point(410, 85);
+            this.StartDateLabel.Location = new System.Drawing.Point(3, 259);
             this.StartDateLabel.Name = "StartDateLabel";
             this.StartDateLabel.Text = "From:";
             // 
@@ -174,15 +174,15 @@ namespace TagCheckerTool
             // 
             this.StartDateTimePicker.Enabled = false;
             this.StartDateTimePicker.Format = System.Windows.Forms.DateTimePickerFormat.Short;
-            this.StartDateTimePicker.Location = new System.Drawing.Point(448, 82);
+            this.StartDateTimePicker.Location = new System.Drawing.Point(92, 256);
             this.StartDateTimePicker.Name = "StartDateTimePicker";
-            this.StartDateTimePicker.Size = new System.Drawing.Size(100, 20);
+            this.StartDateTimePicker.Size = new System.Drawing.Size(110, 20);
             this.StartDateTimePicker.TabIndex = 6;
             // 
             // EndDateLabel
             // 
             this.EndDateLabel.AutoSize = true;
-            this.EndDateLabel.Location = new System.Drawing.Point(556, 85);
+            this.EndDateLabel.Location = new System.Drawing.Point(3, 283);
             this.EndDateLabel.Name = "EndDateLabel";
             this.EndDateLabel.Text = "To:";
             // 
@@ -190,9 +190,9 @@ namespace TagCheckerTool
             // 
             this.EndDateTimePicker.Enabled = false;
             this.EndDateTimePicker.Format = System.Windows.Forms.DateTimePickerFormat.Short;
-            this.EndDateTimePicker.Location = new System.Drawing.Point(582, 82);
+            this.EndDateTimePicker.Location = new System.Drawing.Point(92, 280);
             this.EndDateTimePicker.Name = "EndDateTimePicker";
-            this.EndDateTimePicker.Size = new System.Drawing.Size(100, 20);
+            this.EndDateTimePicker.Size = new System.Drawing.Size(110, 20);
             this.EndDateTimePicker.TabIndex = 7;
             // 
             // SearchFilterUserControl
@@ -214,7 +214,7 @@ namespace TagCheckerTool
             this.Controls.Add(this.EndDateLabel);
             this.Controls.Add(this.EndDateTimePicker);
             this.Name = "SearchFilterUserControl";
-            this.Size = new System.Drawing.Size(800, 108);
+            this.Size = new System.Drawing.Size(204, 304);
             this.ResumeLayout(false);
             this.PerformLayout();
         }
@@ -435,13 +435,14 @@ namespace TagCheckerTool
                             continue;
                         }
                         Label componentLabel = new Label();
-                        componentLabel.AutoSize = true;
-                        componentLabel.Margin = new Padding(3, 6, 0, 0);
+                        componentLabel.AutoSize = false;
+                        componentLabel.Size = new Size(92, 20);
+                        componentLabel.Margin = new Padding(3, 3, 0, 0);
                         componentLabel.Text = NameComponent.GetAttributeName(component.Attribute) + ":";
                         TextBox valueTextBox = new TextBox();
                         valueTextBox.CharacterCasing = CharacterCasing.Upper;
                         valueTextBox.MaxLength = component.Size > 0 ? component.Size : 32767;
-                        valueTextBox.Width = Math.Max(40, Math.Min(component.Size, 20) * 9);
+                        valueTextBox.Width = 100;
                         valueTextBox.Name = component.Attribute.ToString() + "TextBox";
                         // The unit's own parts are fixed by the unit chosen.
                         if (component.Attribute == NameComponent.NameOrder.UnitNumber)

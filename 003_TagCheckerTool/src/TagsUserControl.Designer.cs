@@ -413,7 +413,7 @@ namespace TagCheckerTool
             // TagNameCol
             // 
             this.TagNameCol.HeaderText = "Tag Name";
-            this.TagNameCol.Name = "TagNameCol";
+            this.TagNameCol.Name = "tagNameCol";
             this.TagNameCol.ReadOnly = true;
             // 
             // RevCol
@@ -431,7 +431,7 @@ namespace TagCheckerTool
             // TagCol
             // 
             this.TagCol.HeaderText = "Component ID";
-            this.TagCol.Name = "TagCol";
+            this.TagCol.Name = "tagCol";
             this.TagCol.ReadOnly = true;
             // 
             // lblSourceTagCount
@@ -536,13 +536,13 @@ namespace TagCheckerTool
             // revCol1
             // 
             this.revCol1.HeaderText = "Rev";
-            this.revCol1.Name = "revCol1";
+            this.revCol1.Name = "RevCol1";
             this.revCol1.ReadOnly = true;
             // 
             // specCol1
             // 
             this.specCol1.HeaderText = "Spec";
-            this.specCol1.Name = "specCol1";
+            this.specCol1.Name = "SpecCol1";
             this.specCol1.ReadOnly = true;
             // 
             // tagCol1

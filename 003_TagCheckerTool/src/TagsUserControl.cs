@@ -215,7 +215,7 @@ namespace TagCheckerTool
                 {
                     errCode = 1;
 
-                    if (Program.forZaldavio)
+                    // The page reads MELRADEX through the connection the MELRADEX settings configure.
                     {
                         try
                         {
@@ -223,7 +223,7 @@ namespace TagCheckerTool
                             {
                                 frmConnect.con = DatabaseUtility.ConnectToMELRADEX();
 
-                                DatabaseConnectionInformation ConnectionInfo = ConfigurationUtility.GetRCMDatabaseConnectionInfo();
+                                DatabaseConnectionInformation ConnectionInfo = ConfigurationUtility.GetMELRADEXDatabaseConnectionInfo();
 
                                 frmConnect.strDatabaseName = ConnectionInfo.SID;
                             }
@@ -235,7 +235,7 @@ namespace TagCheckerTool
                         }
                     }
 
-                    if (Program.forZaldavio) { dbConnection = frmConnect.con; }
+                    dbConnection = frmConnect.con;
 
                     if (frmConnect.con != null) { int temp = (int)frmConnect.con.State; }
 
@@ -494,7 +494,8 @@ namespace TagCheckerTool
                                     //If we're here, we have null engineering_project.engineer_name. Entry 1 ('AsBuilt') is often NULL. Skip it.
                                 }
                                 Project.sProjectID = recordset.GetString("eng_proj_id", blnRtn, strConnectionError);
-                                Projects.Add(Project);
+                                // Only named projects are in the combo boxes, whose indexes select from this list.
+                                if (Project.sEngineerName.Length > 0) { Projects.Add(Project); }
                                 recordset.MoveNext();
                                 arrayPointer = arrayPointer + 1;
                             } while (recordset.EOF() == false);
@@ -771,11 +772,156 @@ namespace TagCheckerTool
                 cmdReport.Enabled = false;
             }
 
-            // The Analyze button. Its routine is missing from the first commit; until it is written
-            // (issue 13) the button says so instead of doing nothing.
+            // The Analyze button. For every tag in the Target list the rows of the Source project come
+            // first in 'results', then those of the other projects that claimed the AsBuilt tag, then
+            // those of the Target project; the checks fill in the columns and PrintResults adds the
+            // 'Finding' row and appends to Detailed.csv and Summary.csv in the MCA output path.
             private void cmdReport_Click(object sender, System.EventArgs e)
             {
-                MessageBox.Show("Merge Claim Analysis is not available in this build.", "Merge Claim Analysis", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                isProcessRunning = true;
+                bolStopTheReport = false;
+                cmdReport.Enabled = false;
+                cmdStop.Enabled = true;
+
+                // Update the Target project ID and name from the selected project.
+                clsEngineeringProject Project = ((clsEngineeringProject)this.Projects[cboTargetProject.SelectedIndex]);
+                strTargetProjectID = Project.Element(0);
+                if (strTargetProjectID == "1") strTargetProjectID = "0";
+                strTargetProjectName = Project.Element(1);
+
+                mcaOutputFilePath = getOutputPath();
+                if (mcaOutputFilePath != "" && !mcaOutputFilePath.EndsWith("\\") && !mcaOutputFilePath.EndsWith("/"))
+                {
+                    mcaOutputFilePath += Path.DirectorySeparatorChar;
+                }
+
+                // New result files with their column headers; PrintResults appends to them.
+                Microsoft.VisualBasic.FileSystem.FileOpen(1, mcaOutputFilePath + @"Detailed.csv", Microsoft.VisualBasic.OpenMode.Output, Microsoft.VisualBasic.OpenAccess.Default, Microsoft.VisualBasic.OpenShare.Default, -1);
+                Microsoft.VisualBasic.FileSystem.PrintLine(1, "SourceTarget,ProjectID,ProjectName,DeletedFlag,MergeClaim,TagID,TagName,OldTagName,Status,TagService,RevID,RevNo,RevDate,RevDescription,RevBy,ArchiveLink,FormNumber,FormName,LoopName,LoopProjID,LoopService,LoopRevision,LoopDescription,DPWiring,EXTWiring,ControlSystem,AssociatedDocuments,Date,Conclusion,SpecUdfC205,GeneralSignal,LineNumber,LineProjID,EquipmentName,EquipmentProjID");
+                Microsoft.VisualBasic.FileSystem.FileClose(1);
+                Microsoft.VisualBasic.FileSystem.FileOpen(1, mcaOutputFilePath + @"Summary.csv", Microsoft.VisualBasic.OpenMode.Output, Microsoft.VisualBasic.OpenAccess.Default, Microsoft.VisualBasic.OpenShare.Default, -1);
+                Microsoft.VisualBasic.FileSystem.PrintLine(1, "TagName,Message,MessageType");
+                Microsoft.VisualBasic.FileSystem.FileClose(1);
+
+                dateStartTime = System.DateTime.Now;
+                numberQueries = 0;
+                tabProjectCount.Clear();
+                int numberOfTags = tagTargetDataGridView.Rows.Count;
+                for (loopCounter = 0; loopCounter < numberOfTags; loopCounter++)
+                {
+                    DataGridViewRow row = tagTargetDataGridView.Rows[loopCounter];
+                    string strTagIDNumber = row.Cells[tagTargetDataGridView.Columns[TagTargetDataGridViewColumns.tagCol1.ToString()].Index].Value.ToString();
+                    strTagNo = row.Cells[tagTargetDataGridView.Columns[TagTargetDataGridViewColumns.tagNameCol1.ToString()].Index].Value.ToString();
+                    bool deleted = row.Cells[tagTargetDataGridView.Columns[TagTargetDataGridViewColumns.RevCol1.ToString()].Index].Value.ToString().Contains("DELETED");
+                    setProgressBarText((loopCounter + 1) + " of " + numberOfTags);
+
+                    results.Clear();
+                    otherProjects = 0;
+
+                    // The Source rows; a tag the Source no longer has keeps one row with its name.
+                    Q001(ref strTagIDNumber, ref strTagNo);
+                    if (results.Count == 0)
+                    {
+                        QueryResult result = new QueryResult();
+                        result.ProjectType = "Source";
+                        result.ProjectID = strSourceProjectID;
+                        result.ProjectName = strSourceProjectName;
+                        result.MergeClaim = strMergeClaim;
+                        result.TagID = strTagIDNumber;
+                        result.TagName = strTagNo;
+                        result.Date = System.DateTime.Now.ToString("yyyy-MM-dd");
+                        results.Add(result);
+                    }
+                    numberOfSourceRows = results.Count;
+
+                    // The AsBuilt tag and the Target project's tag: a Merge goes into AsBuilt, a Claim
+                    // comes from it.
+                    string strAsBuiltID;
+                    string strTargetTagID;
+                    if (deleted)
+                    {
+                        strAsBuiltID = strTagIDNumber;
+                        strTargetTagID = strTagIDNumber;
+                    }
+                    else if (strMergeClaim == "Merge")
+                    {
+                        Q008(ref strTagIDNumber, ref strSourceProjectID);
+                        strAsBuiltID = strAsBuiltTagID;
+                        strTargetTagID = strAsBuiltTagID;
+                    }
+                    else
+                    {
+                        strAsBuiltID = strTagIDNumber;
+                        Q011(ref strTagIDNumber, ref strTargetProjectID);
+                        strTargetTagID = strProjectTagID;
+                    }
+
+                    // Other projects that claimed the same AsBuilt tag
+                    if (strAsBuiltID != "")
+                    {
+                        Q007(ref strAsBuiltID, ref strSourceProjectID);
+                    }
+                    for (int i = 0; i < otherProjects; i++)
+                    {
+                        string strOtherProjectID = strOtherProjects[i, 0];
+                        string strOtherTagID = strOtherProjects[i, 1];
+                        Q009(ref strOtherProjectID, ref strOtherTagID);
+                    }
+                    numberOfOtherRows = results.Count - numberOfSourceRows;
+
+                    // The Target rows; Q002 adds an empty one when the tag isn't there.
+                    if (strTargetTagID != "")
+                    {
+                        Q002(ref strTargetTagID, ref strTagNo);
+                    }
+                    else
+                    {
+                        numberOfTargetRevs = 0;
+                        QueryResult result = new QueryResult();
+                        result.ProjectType = "Target";
+                        result.ProjectID = strTargetProjectID;
+                        result.ProjectName = strTargetProjectName;
+                        result.MergeClaim = "N/A";
+                        result.DeletedFlag = "N/A";
+                        results.Add(result);
+                    }
+                    numberOfTargetRows = results.Count - numberOfSourceRows - numberOfOtherRows;
+
+                    Q003();
+                    Q012();
+                    Q004();
+                    Q005();
+                    Q006();
+                    Q013();
+                    Q014();
+                    QLineNumber();
+                    QEquipmentName();
+                    QGeneralSignal();
+
+                    if (clearDuplicatesCheckBox.Checked)
+                    {
+                        RemoveDuplicatesFromTheArray();
+                    }
+                    PrintResults(strTargetTagID != "");
+
+                    setProgressBarValue((loopCounter + 1) * 100 / numberOfTags);
+                    Application.DoEvents();
+                    if (bolStopTheReport)
+                    {
+                        if (Program.main != null) { Program.main.Status("REPT:  Report stopped by the user after " + (loopCounter + 1) + " tags."); }
+                        break;
+                    }
+                }
+
+                dateEndTime = System.DateTime.Now;
+                lngMinutes = Convert.ToInt32((dateEndTime - dateStartTime).TotalSeconds) / 60;
+                lngSeconds = Convert.ToInt32((dateEndTime - dateStartTime).TotalSeconds) % 60;
+                if (Program.main != null) { Program.main.Status("REPT:  Analyzed " + loopCounter + " tags with " + numberQueries + " queries in " + lngMinutes + "m " + lngSeconds + "s; results in " + mcaOutputFilePath + "Detailed.csv and Summary.csv"); }
+
+                cmdReport.Enabled = true;
+                cmdStop.Enabled = false;
+                isProcessRunning = false;
+                OnReportCreation();
             }
 
             private void cmdStop_Click(object sender, System.EventArgs e)
@@ -3204,16 +3350,16 @@ namespace TagCheckerTool
 
                 if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
                 {
-                    if (!folderBrowserDialog.SelectedPath.Trim().EndsWith("\\"))
+                    if (!folderBrowserDialog.SelectedPath.Trim().EndsWith(Path.DirectorySeparatorChar.ToString()))
                     {
-                        folderBrowserDialog.SelectedPath = folderBrowserDialog.SelectedPath + "\\";
+                        folderBrowserDialog.SelectedPath = folderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar;
                     }
                     mcaOutputFilePath = folderBrowserDialog.SelectedPath;
                     ConfigurationUtility.SetMCAOutputFilePath(mcaOutputFilePath);
 
-                    if (!string.IsNullOrEmpty(mcaOutputFilePath) && !mcaOutputFilePath.EndsWith("\\"))
+                    if (!string.IsNullOrEmpty(mcaOutputFilePath) && !mcaOutputFilePath.EndsWith(Path.DirectorySeparatorChar.ToString()))
                     {							
-                        mcaOutputFilePath += "\\";
+                        mcaOutputFilePath += Path.DirectorySeparatorChar;
                     }
                 }
             }

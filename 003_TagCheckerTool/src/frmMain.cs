@@ -1033,8 +1033,12 @@ namespace TagCheckerTool
         /// Screen settings are saved before Application.Exit, so each module's state is written
         /// while its controls still exist.
         /// </summary>
+        private bool loggingOut = false;
         private void Logout(object sender, FormClosingEventArgs e)
         {
+            // Mono's Application.Exit closes this form again, which would come back here.
+            if (loggingOut) return;
+            loggingOut = true;
             saveAllBeaconScreenSettings();
             Application.Exit();
         }
@@ -1077,7 +1081,7 @@ namespace TagCheckerTool
                         // "Unknown" so the row is still exported.
                         try
                         {
-                            User u = DatabaseUtility.GetUser(userid);
+                            User u = DatabaseUtility.GetMELRADEXUser(userid);
                             requestor = u.Username;
                         }
                         catch { }
@@ -1135,7 +1139,7 @@ namespace TagCheckerTool
                                 // bad user id does not stop the export.
                                 try
                                 {
-                                    User u = DatabaseUtility.GetUser(userid);
+                                    User u = DatabaseUtility.GetMELRADEXUser(userid);
                                     requestor = u.Username;
                                 }
                                 catch

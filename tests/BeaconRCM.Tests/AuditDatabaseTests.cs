@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Data.OracleClient;
-using System.IO;
 using NUnit.Framework;
 
 namespace BeaconRCM
@@ -20,7 +19,6 @@ namespace BeaconRCM
         private int projectInformationID;
         private int loopTableID;
         private int componentTableID;
-        private readonly ArrayList tableListRows = new ArrayList();
         private static readonly DateTime Start = DateTime.Today.AddDays(-30);
         private static readonly DateTime End = DateTime.Today;
 
@@ -96,9 +94,7 @@ namespace BeaconRCM
             Melradex("delete from plant where plant_id = :id", Base);
             Melradex("delete from engineering_project where eng_proj_id = :id", Base);
             Melradex("delete from panel_sub_category where panel_sub_category_id = :id", Base);
-            foreach (int id in tableListRows)
-                Melradex("delete from table_list where table_id = :id", id);
-            tableListRows.Clear();
+            Melradex("delete from table_list where table_id between :lo and :hi", Base + 90, Base + 99);
         }
 
         [Test]
@@ -114,7 +110,24 @@ namespace BeaconRCM
             int notFound = (int)ConfigurationUtility.LoopAuditErrorMessageKeys.Reserved_loop_in_RCM_is_not_found_in_corresponding_project_in_MELRADEX;
             AuditUtility.SetIgnoreAudit(DatabaseUtility.GetLoop(ignoredID), notFound);
 
-            AuditUtility.AuditLoops(Start, End);
+            // The recommended action is the audit message kept in CONFIGURATION (Settings -> Audit Messages).
+            string key = ConfigurationUtility.LoopAuditErrorMessageKeys.Loop_created_in_MELRADEX_without_a_reservation.ToString();
+            string message = ConfigurationUtility.GetConfigValue(AuditMessage, key);
+            ConfigurationUtility.SetConfigValue(AuditMessage, key, "Reserve QZ loops first");
+            try
+            {
+                AuditUtility.AuditLoops(Start, End);
+            }
+            finally
+            {
+                if (message == null)
+                    ConfigurationUtility.DeleteConfigValue(AuditMessage, key);
+                else
+                    ConfigurationUtility.SetConfigValue(AuditMessage, key, message);
+            }
+            LoopAudit audit = (LoopAudit)AuditUtility.AuditResult;
+            Assert.AreEqual("Reserve QZ loops first", ((Recommendation)audit.Recommendations[audit.InvalidLoops.IndexOf(
+                FindLoop(audit.InvalidLoops, "QZ-9102"))]).Action);
 
             CollectionAssert.AreEquivalent(new[] {
                     "QZ-9101 Loop_has_no_tags_associated_with_it",
@@ -280,13 +293,25 @@ namespace BeaconRCM
         }
 
         #region helpers
+        private static readonly string AuditMessage = ConfigurationUtility.ConfigAttributes.Audit_Message.ToString();
+
+        private static Loop FindLoop(ArrayList loops, string name)
+        {
+            foreach (Loop loop in loops)
+                if (LoopUtility.GetName(loop) == name)
+                    return loop;
+            return null;
+        }
+
         private ArrayList Findings(ArrayList invalid, string prefix)
         {
             string debug;
             while ((debug = AuditUtility.DebugMessage) != null)
+            {
                 TestContext.WriteLine(debug);
-            foreach (string error in AuditUtility.AuditErrors)
-                TestContext.WriteLine(error);
+                StringAssert.DoesNotStartWith("An error has occured", debug);
+            }
+            CollectionAssert.IsEmpty(AuditUtility.AuditErrors);
             Audit audit = AuditUtility.AuditResult;
             ArrayList found = new ArrayList();
             for (int i = 0; i < invalid.Count; i++)
@@ -342,18 +367,7 @@ namespace BeaconRCM
 
         private ArrayList LoopFindings()
         {
-            string debug;
-            while ((debug = AuditUtility.DebugMessage) != null)
-                TestContext.WriteLine(debug);
-            LoopAudit audit = (LoopAudit)AuditUtility.AuditResult;
-            ArrayList found = new ArrayList();
-            for (int i = 0; i < audit.InvalidLoops.Count; i++)
-            {
-                string name = LoopUtility.GetName((Loop)audit.InvalidLoops[i]);
-                if (name.StartsWith("QZ-91"))
-                    found.Add(name + " " + ((Recommendation)audit.Recommendations[i]).Problem);
-            }
-            return found;
+            return Findings(((LoopAudit)AuditUtility.AuditResult).InvalidLoops, "QZ-91");
         }
 
         private void MelradexLoop(int id, string name)
@@ -420,9 +434,9 @@ namespace BeaconRCM
             object id = DatabaseUtility.ExecuteScalar("select table_id from table_list where table_name = '" + name + "'", DatabaseUtility.ConnectToMELRADEX());
             if (id != null && id != DBNull.Value)
                 return Convert.ToInt32(id);
-            int newID = Base + 90 + tableListRows.Count;
+            // MELRADEX's own list of its tables: the rows this test adds (ids Base+90..) go again at the end.
+            int newID = Base + 90 + Convert.ToInt32(DatabaseUtility.ExecuteScalar("select count(*) from table_list where table_id between " + (Base + 90) + " and " + (Base + 99), DatabaseUtility.ConnectToMELRADEX()));
             Melradex("insert into table_list (table_id, table_name) values (:id, :name)", newID, name);
-            tableListRows.Add(newID);
             return newID;
         }
 

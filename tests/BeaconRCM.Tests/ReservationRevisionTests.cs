@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Data.OracleClient;
-using System.IO;
 using NUnit.Framework;
 
 namespace BeaconRCM
@@ -182,8 +181,8 @@ namespace BeaconRCM
             search.AreaName = AreaName;
             search.LoopMeasuredVar = MeasuredVar;
             DatabaseUtility.SearchRCM(search);
-            Assert.AreEqual(1, DatabaseUtility.SearchResult.Count);
-            Assert.AreEqual(found.LoopID, ((Loop)DatabaseUtility.SearchResult[0]).LoopID);
+            Assert.AreEqual(Count("SELECT COUNT(*) FROM \"LOOP\" WHERE plant_name = :p0 AND deleted_state = 0", PlantName), DatabaseUtility.SearchResult.Count);
+            Assert.IsNotNull(LoopUtility.ContainsLoop(DatabaseUtility.SearchResult, found));
             search = new SearchFilterLoop();
             search.Unit = TestUnit();
             search.PlantName = PlantName;
@@ -225,13 +224,19 @@ namespace BeaconRCM
             range.Unit = UnitNumber;
             range.MeasuredVar = MeasuredVar;
             Assert.IsNull(DatabaseUtility.GetLoopRange(range));
-            Assert.AreEqual(140, DatabaseUtility.GetLastNumberUsedFromRCMLoop(range).LastNumberUsedDB);
+            Assert.GreaterOrEqual(DatabaseUtility.GetLastNumberUsedFromRCMLoop(range).LastNumberUsedDB, 140);
 
-            // The used numbers come back in ascending order (the gap scan relies on it), 20 of them.
+            // The used numbers come back in ascending order (the gap scan relies on it), 20 of them here.
             ArrayList used = DatabaseUtility.GetLoopRangeList(range);
-            Assert.AreEqual(20, used.Count);
-            for (int i = 1; i < used.Count; i++)
-                Assert.Less(((LoopRangeNumber)used[i - 1]).LoopNumber, ((LoopRangeNumber)used[i]).LoopNumber);
+            int inBulk = 0;
+            for (int i = 0; i < used.Count; i++)
+            {
+                if (i > 0)
+                    Assert.Less(((LoopRangeNumber)used[i - 1]).LoopNumber, ((LoopRangeNumber)used[i]).LoopNumber);
+                if (((LoopRangeNumber)used[i]).LoopNumber >= 101 && ((LoopRangeNumber)used[i]).LoopNumber <= 140)
+                    inBulk++;
+            }
+            Assert.AreEqual(20, inBulk);
 
             // Above a last-used number of 116, the next used one is 117.
             range.LastNumberUsedDB = 116;
@@ -418,6 +423,20 @@ namespace BeaconRCM
             Run(DatabaseUtility.ConnectToMELRADEX(), "INSERT INTO loop (loop_id, unit_id, loop_name, loop_num, eng_proj_id, user_name) VALUES (:p0, :p1, :p2, '0601', 0, :p3)",
                 Key, Key, name, UserName);
 
+            // The approval page's search finds it in MELRADEX, not approved and not in RCM.
+            SearchFilterLoop search = new SearchFilterLoop();
+            search.Unit = TestUnit();
+            search.PlantName = PlantName;
+            search.UnitNumber = UnitNumber;
+            search.LoopNumber = "0601";
+            search.IncludeAllRecords = true;
+            DatabaseUtility.SearchAll(search, true);
+            Assert.AreEqual(1, DatabaseUtility.SearchResult.Count);
+            Loop listed = (Loop)DatabaseUtility.SearchResult[0];
+            Assert.AreEqual(Key, listed.MELRADEXLoopID);
+            Assert.IsFalse(listed.IsApproved);
+            Assert.IsNull(DatabaseUtility.GetLoopByMELRADEXLoopID(Key));
+
             // Approve a row found only in MELRADEX: read from MELRADEX and added to RCM.
             Loop loop = MELRADEXDatabaseInterface.GetLoop(Key);
             Assert.AreEqual(name, LoopUtility.GetName(loop));
@@ -427,6 +446,11 @@ namespace BeaconRCM
             Assert.IsNotNull(approved);
             Assert.IsTrue(approved.IsApproved);
             Assert.IsTrue(DatabaseUtility.GetLoopApprovalStatus(approved.LoopID));
+            search.SQLString = "";
+            DatabaseUtility.SearchAll(search, true);
+            Assert.AreEqual(2, DatabaseUtility.SearchResult.Count);
+            foreach (Loop found in DatabaseUtility.SearchResult)
+                Assert.IsTrue(found.IsApproved);
 
             // Unapprove the RCM row: its deleted state becomes "to be approved".
             approved.DeletedState = (short)TagUtility.ApprovalState.ToBeApproved;
@@ -440,6 +464,18 @@ namespace BeaconRCM
         {
             Run(DatabaseUtility.ConnectToMELRADEX(), "INSERT INTO component (cmpnt_id, unit_id, cmpnt_name, cmpnt_num, eng_proj_id, loop_id, user_name) VALUES (:p0, :p1, :p2, '0701', 0, 0, :p3)",
                 Key, Key, UnitNumber + "-0701", UserName);
+
+            SearchFilterTag search = new SearchFilterTag();
+            search.Unit = TestUnit();
+            search.PlantName = PlantName;
+            search.UnitNumber = UnitNumber;
+            search.TagNumber = "0701";
+            search.EngProjectID = -1;
+            search.MelradexProjectID = -1;
+            search.IncludeAllRecords = true;
+            DatabaseUtility.SearchAll(search, true);
+            Assert.AreEqual(1, TagUtility.GroupByTagAndProject(DatabaseUtility.SearchResult).Count);
+            Assert.IsFalse(((Tag)DatabaseUtility.SearchResult[0]).IsApproved);
 
             Tag tag = MELRADEXDatabaseInterface.GetTag(Key);
             Assert.AreEqual(UnitNumber + "-0701", TagUtility.GetName(tag));

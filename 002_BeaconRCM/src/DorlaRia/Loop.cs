@@ -218,10 +218,12 @@ namespace BeaconRCM
         public int CompareTo(object obj)
         {
             // Needs this loop's Unit, because that unit's LoopComponents set which fields are
-            // compared and in what order. With no unit, or with a null other loop, the result is
-            // -1.
-            if (obj == null || unit == null)
+            // compared and in what order. A null other loop gives -1; loops without a unit sort
+            // before those with one.
+            if (obj == null)
                 return -1;
+            if (unit == null || ((Loop)obj).unit == null)
+                return (unit == null ? 0 : 1) - (((Loop)obj).unit == null ? 0 : 1);
 
             int retValue = 0;
             // Cast fails with InvalidCastException when obj is not a Loop.

@@ -1249,9 +1249,12 @@ namespace BeaconRCM
 			try
 			{		
 				string sql = @"insert into Equipment_Code (" + DatabaseUtilityConstant.EquipmentCodeTableRCM.Equipment_Code +
-					@") values (:EQUIPMENTCODE)";
+					@", " + TagType.ColumnNames.CODE_TYPE + @") values (:EQUIPMENTCODE, :CODETYPE)";
 				OracleCommand newRecord = new OracleCommand(sql,myConnection);
 				newRecord.Parameters.Add(CreateStringParameter(":EQUIPMENTCODE", newCode.Code));
+				OracleParameter codeType = new OracleParameter(":CODETYPE", OracleType.Int32);
+				codeType.Value = (int)CodeType.PanelEquipment;
+				newRecord.Parameters.Add(codeType);
 				newRecord.ExecuteNonQuery();
 			}
 			catch(Exception e)
