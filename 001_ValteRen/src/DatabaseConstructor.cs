@@ -1735,6 +1735,7 @@ namespace ValteRen
                 }
                 else if (DatabaseType.Oracle.Equals(dataBaseToGenerate))
                 {
+                    connection = new OracleConnection(updatedconnectionString);
                 }
 
             }

@@ -857,8 +857,9 @@ namespace ValteRen
 					//after we receive all standard matches, we will look for errant tokens and process them
 					else if(where_ArrayKeeper == parseObject.Where_ArrayList.Count)	{
 						if(onClause.Trim().StartsWith(SQL_ROWNUM)) {
-							RowNumObject _rowNum = parseRowNum(firstSelectColumn, onClause);
-							rowNumFollowup.Add(_rowNum.tableName);
+							RowNumObject _rowNum = parseRowNum(firstSelectColumn, onClause + myLx + " ");
+							rowNumFollowup.Add(_rowNum);
+							finialClausesToClear.Add(_rowNum.whereString);
 							onClause = "";
 						}
 						else
@@ -965,8 +966,11 @@ namespace ValteRen
 				parseObject.From_ArrayList.Remove(_mykl); 
 			}
 
-			foreach(string _mykl in rowNumFollowup) {
-				parseObject.From_ArrayList.Remove(_mykl); 
+			// The rownum table's FROM entry becomes its numbered subquery.
+			foreach(RowNumObject _rowNum in rowNumFollowup) {
+				int _at = parseObject.From_ArrayList.IndexOf(_rowNum.tableName);
+				if(_at >= 0)
+					parseObject.From_ArrayList[_at] = _rowNum.selectString;
 			}
 			
 			rowNumFollowup = new ArrayList();

@@ -368,7 +368,6 @@ namespace ValteRen
         }
 
 
-        [Ignore("Known fault: parseRowNum builds the Row_Number() subquery and WHERE text, but nothing writes them into the output, so the FROM clause comes out empty.")]
         [Test]
         public void TestFunction27()
         {

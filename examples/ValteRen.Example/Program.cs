@@ -54,7 +54,7 @@ namespace ValteRen.Example
                 if (element.Query != null)
                     Console.WriteLine("query  " + element.Query.Name + " -> table [" + element.Query.Name + "] in " + Path.GetFullPath(element.Query.DestinationDatabase));
                 else if (element.Import != null)
-                    Console.WriteLine("import " + element.Import.Name + " -> " + Path.Combine(outputFolder, element.Import.Database) + (element.Import.Error != null ? " (" + element.Import.Error + ")" : ""));
+                    Console.WriteLine("import " + element.Import.Name + " -> " + Path.Combine(outputFolder, element.Import.Database) + (!string.IsNullOrEmpty(element.Import.Error) ? " (" + element.Import.Error + ")" : ""));
                 else if (element.Report != null)
                     Console.WriteLine("report " + element.Report.Name + " -> table [" + element.Report.ReportTable + "] in " + Path.Combine(outputFolder, element.Report.Database));
                 else if (element.Output != null)
