@@ -933,9 +933,9 @@ namespace TagCheckerTool
             try
             {
                 // The shared MELRADEX connection (from the MELRADEX settings) is opened the first
-                // time the panel is entered, and every later entry reuses it.
+                // time the panel is entered, and every later entry reuses it while it is open.
                 {
-                    if (ConnectUserControl.con == null)
+                    if (ConnectUserControl.con == null || ConnectUserControl.con.State != ConnectionState.Open)
                     {
                         //  get connection to the database
                         ConnectUserControl.con = DatabaseUtility.ConnectToMELRADEX();
@@ -954,9 +954,13 @@ namespace TagCheckerTool
                 }
 
                 // Reading State throws when dbConnection is null. The catch below then returns
-                // quietly, and the unit list is not loaded.
+                // quietly, and the unit list is not loaded. As from the Archives menu, the unit
+                // names are loaded only while there are none, so a chosen unit is kept.
                 int c = (int)this.dbConnection.State;
-                RetrieveUnitNames();
+                if (getUnitCount() == 0)
+                {
+                    RetrieveUnitNames();
+                }
             }
             catch (Exception ex)
             {

@@ -2820,8 +2820,8 @@ namespace TagCheckerTool
         }
 
         /// <summary>
-        /// When this panel gains focus, connects to the MELRADEX database on first use and shares
-        /// the connection through ConnectUserControl. Reading State throws when
+        /// When this panel gains focus, connects to the MELRADEX database on first use (or when the
+        /// connection was closed) and shares the connection through ConnectUserControl. Reading State throws when
         /// dbConnection is null. The empty catch swallows that and any connection error, so nothing
         /// is shown beyond the message below.
         /// </summary>
@@ -2830,7 +2830,7 @@ namespace TagCheckerTool
             try
             {
                 {
-                    if (ConnectUserControl.con == null)
+                    if (ConnectUserControl.con == null || ConnectUserControl.con.State != ConnectionState.Open)
                     {
                         ConnectUserControl.con = DatabaseUtility.ConnectToMELRADEX();
                         DatabaseConnectionInformation dbInfo = ConfigurationUtility.GetMELRADEXDatabaseConnectionInfo();

@@ -219,7 +219,7 @@ namespace TagCheckerTool
                     {
                         try
                         {
-                            if (frmConnect.con == null)
+                            if (frmConnect.con == null || frmConnect.con.State != System.Data.ConnectionState.Open)
                             {
                                 frmConnect.con = DatabaseUtility.ConnectToMELRADEX();
 
