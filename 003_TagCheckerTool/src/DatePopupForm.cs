@@ -89,7 +89,12 @@ namespace TagCheckerTool
         #region public methods
         public void setSelectedDate(DateTime date)
         {
-            DateMonthCalendar.SetDate(date);
+            // Grids show a date never set as Jan 01, 0001, below the calendar's range; the calendar
+            // then stays on today.
+            if (date >= DateMonthCalendar.MinDate && date <= DateMonthCalendar.MaxDate)
+            {
+                DateMonthCalendar.SetDate(date);
+            }
         }
 
         public bool hasDateBeenSelected()

@@ -247,7 +247,9 @@ namespace TagCheckerTool
             newLabel.AutoSize = true;
             newLabel.Text = caption;
             newCombo.Name = name;
-            newCombo.Width = newLabel.Width;
+            newCombo.Width = newLabel.PreferredWidth;
+            // The import loops skip a selector set to this entry.
+            newCombo.Items.Add("Ignore This Column");
 
             // Indexing ColumnStyles does not add styles. column must already have a style or this
             // throws.
@@ -1038,6 +1040,12 @@ namespace TagCheckerTool
 
                 BeaconLogger.post("New loop name: " + LoopUtility.GetName(loop));
                 loop.Unit = MELRADEXDatabaseInterface.GetUnit(loop.PlantName, loop.AreaName, loop.UnitNumber);
+                if (loop.Unit != null)
+                {
+                    // The sheet has no plant column: plant and unit names come from the unit found.
+                    loop.PlantName = loop.Unit.PlantName;
+                    loop.UnitName = loop.Unit.UnitName;
+                }
                 dest.AddReservation(loop, true);
             }
         }

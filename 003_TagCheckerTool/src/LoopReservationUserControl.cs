@@ -113,6 +113,7 @@ namespace TagCheckerTool
             // 
             this.searchControl.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
                         | System.Windows.Forms.AnchorStyles.Right)));
+            this.searchControl.Dock = System.Windows.Forms.DockStyle.Fill;
             this.searchControl.Location = new System.Drawing.Point(6, 16);
             this.searchControl.Name = "searchControl";
             this.searchControl.Size = new System.Drawing.Size(204, 304);
@@ -190,8 +191,8 @@ namespace TagCheckerTool
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Controls.Add(this.loopDataGridView);
-            this.Controls.Add(this.ButtonsPanel);
             this.Controls.Add(this.SearchFilterGroupBox);
+            this.Controls.Add(this.ButtonsPanel);
             this.Name = "LoopReservationUserControl";
             this.Size = new System.Drawing.Size(910, 560);
             this.SearchFilterGroupBox.ResumeLayout(false);

@@ -457,6 +457,8 @@ namespace TagCheckerTool
                         }
                         NameComponentsPanel.Controls.Add(componentLabel);
                         NameComponentsPanel.Controls.Add(valueTextBox);
+                        // One component (label and box) per line.
+                        NameComponentsPanel.SetFlowBreak(valueTextBox, true);
                         componentTextBoxes[component.Attribute] = valueTextBox;
                     }
                 }

@@ -1,0 +1,342 @@
+using System;
+using System.Data.OracleClient;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using BeaconRCM;
+using NUnit.Framework;
+using TagCheckerTool;
+
+namespace TagCheckerTool.Tests
+{
+    /// <summary>
+    /// Modules -> Loop Reservation (LoopReservationUserControl), driven through its own calls and
+    /// click handlers: names typed in the search filter, the free number finder
+    /// (LoopReservationNumberGap) and the .xls import (ImportForm, data/LoopReservationImport.xls,
+    /// read through the Jet stand-in). Runs on a MELRADEX plant made up for the run: area 57, unit
+    /// 947 (the numbers the .xls names), removed afterwards. Needs the stand-in databases
+    /// (stubs/setup-databases.sh) and a display (xvfb-run).
+    /// </summary>
+    [TestFixture]
+    [NonParallelizable]
+    [Apartment(ApartmentState.STA)]
+    public class LoopReservationPageTests
+    {
+        private static readonly int Key = 500000 + new Random().Next(90000);
+        private static readonly string PlantName = "LRP" + Key;
+        private const string AreaName = "57";
+        private const string UnitNumber = "947";
+        private const string MeasuredVar = "WQ";
+        private const string ImportMeasuredVar = "WR";
+        private bool insertedMeasuredVar;
+        private bool insertedImportMeasuredVar;
+        private Form host;
+
+        #region made-up rows
+        private static void Run(OracleConnection connection, string sql, params object[] values)
+        {
+            using (OracleCommand command = new OracleCommand(sql, connection))
+            {
+                for (int i = 0; i < values.Length; i++)
+                    command.Parameters.AddWithValue("p" + i, values[i]);
+                command.ExecuteNonQuery();
+            }
+        }
+
+        private static int CountRcm(string sql, params object[] values)
+        {
+            using (OracleCommand command = new OracleCommand(sql, DatabaseUtility.ConnectToRCM()))
+            {
+                for (int i = 0; i < values.Length; i++)
+                    command.Parameters.AddWithValue("p" + i, values[i]);
+                return Convert.ToInt32(command.ExecuteScalar());
+            }
+        }
+
+        private static bool AddMeasuredVar(string code)
+        {
+            if (CountRcm("SELECT COUNT(*) FROM equipment_code WHERE equipment_code = :p0 AND code_type = :p1", code, (int)CodeType.LoopMeasureVariable) > 0)
+                return false;
+            Run(DatabaseUtility.ConnectToRCM(), "INSERT INTO equipment_code (equipment_code, description, code_type) VALUES (:p0, 'test measured variable', :p1)",
+                code, (int)CodeType.LoopMeasureVariable);
+            return true;
+        }
+
+        [OneTimeSetUp]
+        public void MakeUpUnit()
+        {
+            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")))
+            {
+                Assert.Ignore("needs a display: run under xvfb-run");
+            }
+            Environment.CurrentDirectory = TestContext.CurrentContext.TestDirectory;
+            Program.initializeBeacon();
+            typeof(LoginForm).GetField("currentUser", BindingFlags.NonPublic | BindingFlags.Static)
+                .SetValue(null, LoginForm.IdentifyUser(Environment.UserName));
+
+            OracleConnection melradex = DatabaseUtility.ConnectToMELRADEX();
+            Run(melradex, "INSERT INTO plant (plant_id, plant_name) VALUES (:p0, :p1)", Key, PlantName);
+            Run(melradex, "INSERT INTO plant_area (area_id, plant_id, area_name) VALUES (:p0, :p0, :p1)", Key, AreaName);
+            Run(melradex, "INSERT INTO plant_area_unit (unit_id, area_id, plant_id, unit_num, unit_name) VALUES (:p0, :p0, :p0, :p1, :p2)",
+                Key, UnitNumber, "Unit " + Key);
+            Run(melradex, "INSERT INTO tag_convention_type (tag_conv_type_id, tag_conv_type_name) VALUES (:p0, 'Loop')", Key);
+            // Loops: area (2 digits), "-" unit number (3), "-" measured variable (2 letters), "-" loop number (4 digits).
+            string[] attributes = { "AREA NAME", "UNIT NUMBER", "LOOP MEASURED VAR.", "LOOP NUMBER" };
+            string[] templates = { "0", "0", "A", "0" };
+            int[] sizes = { 2, 3, 2, 4 };
+            for (int seq = 0; seq < attributes.Length; seq++)
+            {
+                Run(melradex, "INSERT INTO tag_convention_attributes (tag_conv_attr_id, tag_conv_type_id, tag_conv_attr_name, tag_conv_template, attr_len_min) VALUES (:p0, :p1, :p2, :p3, 1)",
+                    Key * 10 + seq, Key, attributes[seq], templates[seq]);
+                Run(melradex, "INSERT INTO unit_tag_convention (unit_id, tag_conv_type_id, tag_conv_attr_id, seq_num, func_parm2, unit_preffix) VALUES (:p0, :p0, :p1, :p2, :p3, :p4)",
+                    Key, Key * 10 + seq, seq, sizes[seq], seq == 0 ? "" : "-");
+            }
+            insertedMeasuredVar = AddMeasuredVar(MeasuredVar);
+            insertedImportMeasuredVar = AddMeasuredVar(ImportMeasuredVar);
+
+            host = new Form();
+            host.Size = new System.Drawing.Size(1200, 800);
+            host.Show();
+        }
+
+        [OneTimeTearDown]
+        public void RemoveMadeUpRows()
+        {
+            if (host == null)
+            {
+                return;
+            }
+            host.Dispose();
+            OracleConnection rcm = DatabaseUtility.ConnectToRCM();
+            Run(rcm, "DELETE FROM loop_revision WHERE loop_id IN (SELECT loop_id FROM \"LOOP\" WHERE plant_name = :p0)", PlantName);
+            Run(rcm, "DELETE FROM \"LOOP\" WHERE plant_name = :p0", PlantName);
+            Run(rcm, "DELETE FROM loop_number_range WHERE area = :p0 AND unit = :p1 AND measured_variable IN (:p2, :p3)", AreaName, UnitNumber, MeasuredVar, ImportMeasuredVar);
+            if (insertedMeasuredVar)
+                Run(rcm, "DELETE FROM equipment_code WHERE equipment_code = :p0 AND code_type = :p1", MeasuredVar, (int)CodeType.LoopMeasureVariable);
+            if (insertedImportMeasuredVar)
+                Run(rcm, "DELETE FROM equipment_code WHERE equipment_code = :p0 AND code_type = :p1", ImportMeasuredVar, (int)CodeType.LoopMeasureVariable);
+
+            OracleConnection melradex = DatabaseUtility.ConnectToMELRADEX();
+            Run(melradex, "DELETE FROM unit_tag_convention WHERE unit_id = :p0", Key);
+            Run(melradex, "DELETE FROM tag_convention_attributes WHERE tag_conv_type_id = :p0", Key);
+            Run(melradex, "DELETE FROM tag_convention_type WHERE tag_conv_type_id = :p0", Key);
+            Run(melradex, "DELETE FROM plant_area_unit WHERE unit_id = :p0", Key);
+            Run(melradex, "DELETE FROM plant_area WHERE area_id = :p0", Key);
+            Run(melradex, "DELETE FROM plant WHERE plant_id = :p0", Key);
+        }
+        #endregion
+
+        #region driving the page
+        private LoopReservationUserControl NewPage()
+        {
+            LoopReservationUserControl page = new LoopReservationUserControl();
+            host.Controls.Clear();
+            host.Controls.Add(page);
+            Field<SearchFilterUserControl>(page, "searchControl").UpdateFilterUnit(
+                MELRADEXDatabaseInterface.GetUnit(PlantName, AreaName, UnitNumber));
+            Application.DoEvents();
+            return page;
+        }
+
+        /// <summary>Types a name component into the page's search filter.</summary>
+        private static void Type(LoopReservationUserControl page, NameComponent.NameOrder component, string text)
+        {
+            Field<SearchFilterUserControl>(page, "searchControl").Controls.Find(component + "TextBox", true)[0].Text = text;
+        }
+
+        private static object Call(object target, string method, params object[] args)
+        {
+            try
+            {
+                return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
+            }
+            catch (TargetInvocationException e)
+            {
+                throw e.InnerException;
+            }
+        }
+
+        private static void Click(object target, string handler)
+        {
+            Call(target, handler, null, EventArgs.Empty);
+        }
+
+        private static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+        }
+
+        /// <summary>Loop name and status of each row of the page's grid, as "name: status".</summary>
+        private static string[] Rows(LoopReservationUserControl page)
+        {
+            DataGridView grid = Field<DataGridView>(page, "loopDataGridView");
+            string[] rows = new string[grid.Rows.Count];
+            for (int i = 0; i < rows.Length; i++)
+                rows[i] = grid.Rows[i].Cells["LoopName"].Value + ": " + grid.Rows[i].Cells["Status"].Value;
+            return rows;
+        }
+
+        /// <summary>Presses OK on the message box the next handler shows (Reserve's count).</summary>
+        private static void AnswerNextMessageBox()
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms)
+                {
+                    if (form.GetType().Name.Contains("MessageBox"))
+                    {
+                        foreach (Control control in form.Controls)
+                        {
+                            if (control is Button && control.Text.Replace("&", "") == "OK")
+                            {
+                                timer.Stop();
+                                ((Button)control).PerformClick();
+                                return;
+                            }
+                        }
+                    }
+                }
+            };
+            timer.Start();
+        }
+
+        private static string Name(string measuredVar, string number)
+        {
+            return AreaName + "-" + UnitNumber + "-" + measuredVar + "-" + number;
+        }
+        #endregion
+
+        [Test]
+        [Timeout(120000)]
+        public void ReserveTypedNameAndAFreeRange_ThenSearchAndRefreshAfterDelete()
+        {
+            LoopReservationUserControl page = NewPage();
+            Type(page, NameComponent.NameOrder.AreaName, AreaName);
+            Type(page, NameComponent.NameOrder.LoopMeasuredVar, MeasuredVar);
+            Type(page, NameComponent.NameOrder.LoopNumber, "0101");
+            Click(page, "AddReservationButton_Click");
+
+            // The same name again (pending in the grid) and a name with letters in its number: the
+            // page says so in a message box and lists them unreserved.
+            AnswerNextMessageBox();
+            Click(page, "AddReservationButton_Click");
+            Type(page, NameComponent.NameOrder.LoopNumber, "01A1");
+            AnswerNextMessageBox();
+            Click(page, "AddReservationButton_Click");
+            CollectionAssert.AreEqual(new[] {
+                Name(MeasuredVar, "0101") + ": " + LoopReservationUserControl.STATUS_NEW,
+                Name(MeasuredVar, "0101") + ": " + LoopReservationUserControl.STATUS_TAKEN,
+                Name(MeasuredVar, "01A1") + ": " + LoopReservationUserControl.STATUS_INVALID }, Rows(page));
+
+            AnswerNextMessageBox();
+            Click(page, "ReserveButton_Click");
+            Assert.AreEqual(Name(MeasuredVar, "0101") + ": " + LoopReservationUserControl.STATUS_RESERVED, Rows(page)[0]);
+            Assert.AreEqual(1, CountRcm("SELECT COUNT(*) FROM \"LOOP\" WHERE plant_name = :p0 AND measured_variable = :p1 AND loop_num = '0101' AND user_id = :p2",
+                PlantName, MeasuredVar, LoginForm.CurrentUser.ID));
+
+            // Find Free Numbers: above 0101 the free range runs to 999; 3 names from 102 are reserved.
+            LoopReservationNumberGap gapForm = new LoopReservationNumberGap(page);
+            Click(gapForm, "findOpenLoopNumbersButton_Click");
+            DataGridView ranges = Field<DataGridView>(gapForm, "foundRangeGridView");
+            Assert.AreEqual(2, ranges.Rows.Count);
+            Assert.AreEqual(1, ranges.Rows[0].Cells["fromColumn"].Value);
+            Assert.AreEqual(100, ranges.Rows[0].Cells["toColumn"].Value);
+            Assert.AreEqual(102, ranges.Rows[1].Cells["fromColumn"].Value);
+            Assert.AreEqual(999, ranges.Rows[1].Cells["toColumn"].Value);
+            ranges.ClearSelection();
+            ranges.Rows[1].Selected = true;
+            Field<TextBox>(gapForm, "numberOfLoopNamesTextBox").Text = "3";
+            Click(gapForm, "useRangeButton_Click");
+            Assert.AreEqual("102", Field<TextBox>(page, "RangeFromTextBox").Text);
+            Assert.AreEqual("104", Field<TextBox>(page, "RangeToTextBox").Text);
+
+            Click(page, "AddRangeButton_Click");
+            AnswerNextMessageBox();
+            Click(page, "ReserveButton_Click");
+            CollectionAssert.AreEqual(new[] {
+                Name(MeasuredVar, "0102") + ": " + LoopReservationUserControl.STATUS_RESERVED,
+                Name(MeasuredVar, "0103") + ": " + LoopReservationUserControl.STATUS_RESERVED,
+                Name(MeasuredVar, "0104") + ": " + LoopReservationUserControl.STATUS_RESERVED }, new ArraySegment<string>(Rows(page), 3, 3));
+            Assert.AreEqual(1, CountRcm("SELECT COUNT(*) FROM loop_number_range WHERE area = :p0 AND unit = :p1 AND measured_variable = :p2 AND last_number_used = 104",
+                AreaName, UnitNumber, MeasuredVar));
+
+            // Search lists the four reserved loops; a loop deleted in its details leaves the list on refresh.
+            Type(page, NameComponent.NameOrder.LoopNumber, string.Empty);
+            Click(page, "SearchButton_Click");
+            Assert.AreEqual(4, Rows(page).Length);
+            Loop first = null;
+            foreach (DataGridViewRow row in Field<DataGridView>(page, "loopDataGridView").Rows)
+                if (((Loop)row.Tag).LoopNumber == "0101")
+                    first = (Loop)row.Tag;
+            Assert.Greater(first.LoopID, 0);
+            DatabaseUtility.SetLoopDeletedState(first.LoopID, DatabaseUtilityConstant.DeletedState.DeletedFreeForUse);
+            page.RunSearchAgainOnFocusedRow();
+            CollectionAssert.DoesNotContain(Rows(page), Name(MeasuredVar, "0101") + ": " + LoopReservationUserControl.STATUS_RESERVED);
+            Assert.AreEqual(3, Rows(page).Length);
+        }
+
+        [Test]
+        [Timeout(120000)]
+        public void ImportFromXls_TakesTheUnitFromTheSheetAndSkipsIgnoredColumns()
+        {
+            // 0302 is reserved already; the sheet also has a name with an unknown measured variable.
+            Unit unit = MELRADEXDatabaseInterface.GetUnit(PlantName, AreaName, UnitNumber);
+            Loop taken = new Loop();
+            taken.Unit = unit;
+            taken.PlantName = unit.PlantName;
+            taken.UnitName = unit.UnitName;
+            taken.UnitNumber = unit.UnitNumber;
+            taken.AreaName = AreaName;
+            taken.LoopMeasuredVar = ImportMeasuredVar;
+            taken.LoopNumber = "0302";
+            DatabaseUtility.AddLoop(taken);
+
+            LoopReservationUserControl page = NewPage();
+            ImportForm importForm = new ImportForm();
+            importForm.importType = "Loop Reservation";
+            importForm.destination = page;
+            importForm.fileName = Path.Combine(TestContext.CurrentContext.TestDirectory, "data", "LoopReservationImport.xls");
+            importForm.Show();
+            try
+            {
+                // Selectors matching a sheet header are set; the others are set to be ignored.
+                int ignored = 0;
+                foreach (Control control in Field<TableLayoutPanel>(importForm, "columnConfigPanel").Controls)
+                {
+                    ComboBox selector = control as ComboBox;
+                    if (selector == null)
+                        continue;
+                    if (selector.SelectedIndex < 0)
+                    {
+                        selector.SelectedItem = "Ignore This Column";
+                        ignored++;
+                    }
+                    else if (selector.Name == "Loop Measured Variable")
+                    {
+                        Assert.AreEqual("Measured Variable", selector.SelectedItem);
+                    }
+                }
+                Assert.AreEqual(5, ignored); // Loop Function, Free Segment, IFC Date, MELRADEX User, Project
+
+                Click(importForm, "importDataButton_Click");
+            }
+            finally
+            {
+                importForm.Dispose();
+            }
+            CollectionAssert.AreEqual(new[] {
+                Name(ImportMeasuredVar, "0301") + ": " + LoopReservationUserControl.STATUS_NEW,
+                Name(ImportMeasuredVar, "0302") + ": " + LoopReservationUserControl.STATUS_TAKEN,
+                "57-947-W1-0303: " + LoopReservationUserControl.STATUS_INVALID }, Rows(page));
+
+            AnswerNextMessageBox();
+            Click(page, "ReserveButton_Click");
+            Assert.AreEqual(1, CountRcm("SELECT COUNT(*) FROM \"LOOP\" WHERE plant_name = :p0 AND unit_name = :p1 AND loop_num = '0301' AND job_number = 'JLRP' AND wired = 'Y'",
+                PlantName, "Unit " + Key));
+            Assert.AreEqual(1, CountRcm("SELECT COUNT(*) FROM \"LOOP\" WHERE plant_name = :p0 AND loop_num = '0302'", PlantName));
+        }
+    }
+}
