@@ -82,6 +82,9 @@ namespace TagCheckerTool
             if (value && !started)
             {
                 started = true;
+                // Mono's message loop only runs Windows Forms timers once the main form's window
+                // has been shown, so it is shown and hidden again at once.
+                base.SetVisibleCore(true);
                 base.SetVisibleCore(false);
                 StartMain();
                 return;

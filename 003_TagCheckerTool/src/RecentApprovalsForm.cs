@@ -206,7 +206,7 @@ namespace TagCheckerTool
                         primaryColumnNames.Add(
                             DatabaseUtilityConstant.LoopTableColumnNameRCM.Approved_Date.ToString());
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.LoopTableColumnNameRCM.As_Built_Date.ToString());
+                            DatabaseUtilityConstant.LoopTableColumnNameRCM.Construction_Date.ToString());
                         // "Name" is prepended, so allColumnNames has one more entry than
                         // primaryColumnNames. Both lists must keep the remaining columns in the
                         // same order.
@@ -218,7 +218,7 @@ namespace TagCheckerTool
                         allColumnNames.Add(
                             DatabaseUtilityConstant.LoopTableColumnNameRCM.Approved_Date.ToString());
                         allColumnNames.Add(
-                            DatabaseUtilityConstant.LoopTableColumnNameRCM.As_Built_Date.ToString());
+                            DatabaseUtilityConstant.LoopTableColumnNameRCM.Construction_Date.ToString());
                         // The picker values carry the time of day as well as the date; both are
                         // passed through unchanged.
                         csvFormat = 
@@ -254,17 +254,14 @@ namespace TagCheckerTool
                         success = true;
                         break;
 
-                    // Revision reports list old and new name and revision number, plus the review,
-                    // received and installed dates.
+                    // Revision reports list the revision's description and number (RCM keeps no old
+                    // name or number), plus the review (IFC), received (approved) and installed
+                    // (construction) dates.
                     case ReportType.Loop_Revision:
                         primaryColumnNames.Add(
                             DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.Rev_Desc.ToString());
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.Comment.ToString());
-                        primaryColumnNames.Add(
                             DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.Rev_No.ToString());
-                        primaryColumnNames.Add(
-                            DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.Job_Number.ToString());
                         primaryColumnNames.Add(
                             DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.Forecast_Date.ToString());
                         primaryColumnNames.Add(
@@ -276,11 +273,7 @@ namespace TagCheckerTool
                         allColumnNames.Add(
                             DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.Rev_Desc.ToString());
                         allColumnNames.Add(
-                            DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.Comment.ToString());
-                        allColumnNames.Add(
                             DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.Rev_No.ToString());
-                        allColumnNames.Add(
-                            DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.Job_Number.ToString());
                         allColumnNames.Add(
                             DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.Forecast_Date.ToString());
                         allColumnNames.Add(
@@ -302,11 +295,7 @@ namespace TagCheckerTool
                         primaryColumnNames.Add(
                             DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Rev_Desc.ToString());
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Comment.ToString());
-                        primaryColumnNames.Add(
                             DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Rev_No.ToString());
-                        primaryColumnNames.Add(
-                            DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Job_Number.ToString());
                         primaryColumnNames.Add(
                             DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Forecast_Date.ToString());
                         primaryColumnNames.Add(
@@ -318,11 +307,7 @@ namespace TagCheckerTool
                         allColumnNames.Add(
                             DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Rev_Desc.ToString());
                         allColumnNames.Add(
-                            DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Comment.ToString());
-                        allColumnNames.Add(
                             DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Rev_No.ToString());
-                        allColumnNames.Add(
-                            DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Job_Number.ToString());
                         allColumnNames.Add(
                             DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.Forecast_Date.ToString());
                         allColumnNames.Add(
@@ -344,27 +329,25 @@ namespace TagCheckerTool
                     // tables. Their order here is the order handed to the query.
                     case ReportType.Panel_Strip_Revision:
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.PanelTableColumnNameMELRADEX.PANEL_NAME.ToString());
+                            DatabaseUtilityConstant.PanelTableRCM.Panel_Name.ToString());
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.StripTableColumnNameMELRADEX.STRIP_NAME.ToString());
+                            DatabaseUtilityConstant.StripTableRCM.Strip_Name.ToString());
                         primaryColumnNames.Add(
                             DatabaseUtilityConstant.StripRevisionTableRCM.Rev_Number.ToString());
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.StripRevisionTableRCM.CATEGORY.ToString());
-                        primaryColumnNames.Add(
                             DatabaseUtilityConstant.StripRevisionTableRCM.IFC_Date.ToString());
+                        primaryColumnNames.Add(
+                            DatabaseUtilityConstant.StripRevisionTableRCM.Approved_Date.ToString());
                         primaryColumnNames.Add(
                             DatabaseUtilityConstant.StripRevisionTableRCM.Construction_Date.ToString());
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.StripRevisionTableRCM.AsBuilt_Date.ToString());
-                        primaryColumnNames.Add(
                             DatabaseUtilityConstant.StripRevisionTableRCM.COMMENT.ToString());
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.StripRevisionTableRCM.Job_Number.ToString());
+                            DatabaseUtilityConstant.StripRevisionTableRCM.Last_Edit_ID.ToString());
                         primaryColumnNames.Add(
                             DatabaseUtilityConstant.MELRADEXUserTableColumnNameRCM.In_User_Name.ToString());
                         primaryColumnNames.Add(
-                            DatabaseUtilityConstant.StripRevisionTableRCM.ENG_PROJ_ID.ToString());
+                            DatabaseUtilityConstant.StripRevisionTableRCM.Last_Edit.ToString());
                         
 
 

@@ -279,16 +279,16 @@ namespace BeaconRCM
             Rcm("update loop_revision set approved_date = :approved, melradex_user_name = :usr where loop_id = :id and rev_no = '1'", DateTime.Today.AddDays(-60), userID, loopID);
 
             // The columns RecentApprovalsForm hands over for this type.
-            ArrayList primary = new ArrayList(new[] { "Rev_Desc", "Comment", "Rev_No", "Job_Number", "Forecast_Date", "Approved_Date", "Construction_Date" });
+            ArrayList primary = new ArrayList(new[] { "Rev_Desc", "Rev_No", "Forecast_Date", "Approved_Date", "Construction_Date" });
             ArrayList all = new ArrayList(primary);
             all.Insert(0, "Name");
             string csv = DatabaseUtility.ConvertDatabaseQueryToCSVFormat(new LoopRevision(), Start, End, Project, primary, all);
 
             string[] lines = csv.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
-            Assert.AreEqual("Name,Rev_Desc,Comment,Rev_No,Job_Number,Forecast_Date,Approved_Date,Construction_Date", lines[0]);
+            Assert.AreEqual("Name,Rev_Desc,Rev_No,Forecast_Date,Approved_Date,Construction_Date", lines[0]);
             Assert.AreEqual(2, lines.Length, csv);
             StringAssert.StartsWith("QZ-9171,", lines[1]);
-            StringAssert.Contains(",0,J91,", lines[1]);
+            StringAssert.StartsWith("QZ-9171,,0,", lines[1]);
             StringAssert.Contains(DateTime.Today.AddDays(-10).ToString("MM/dd/yyyy"), lines[1]);
         }
 

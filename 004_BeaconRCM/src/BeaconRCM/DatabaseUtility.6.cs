@@ -110,7 +110,8 @@ namespace BeaconRCM
         {
             Tag tag = ParseRCMTag(dataRow);
 
-            if (tag.Unit == null)
+            // ParseRCMTag returns null for a tag with no unit; SearchRCM skips such a result.
+            if (tag != null && tag.Unit == null)
             {
                 tag.Unit = unit;
             }

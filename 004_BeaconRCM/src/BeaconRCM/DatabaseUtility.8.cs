@@ -44,7 +44,7 @@ namespace BeaconRCM
 			
 			if (queryObject is StripRevision)
 			{
-				query = "SELECT SR.Rev_Number,SR.ENG_PROJ_ID,SR.CATEGORY,TO_CHAR(SR.IFC_Date, 'MM/DD/YYYY') AS IFC_Date,TO_CHAR(SR.Construction_Date, 'MM/DD/YYYY') AS Construction_Date,TO_CHAR(SR.AsBuilt_Date, 'MM/DD/YYYY') AS AsBuilt_Date,SR.Job_Number,SR.\"COMMENT\", S.STRIP_NAME, P.PANEL_NAME, SU.IN_USER_NAME, PI.PROJECT_NAME FROM STRIP_REVISION SR, STRIP S, PANEL P, MELRADEX_USER SU, PROJECT_INFORMATION PI WHERE SR.STRIP_ID = S.STRIP_ID AND P.PANEL_ID = S.PANEL_ID AND SR.MELRADEX_USER_ID = SU.MELRADEX_USER_ID AND SR.ENG_PROJ_ID = PI.PROJECT_INFORMATION_ID AND SR." 
+				query = "SELECT SR.Rev_Number,SR.ENG_PROJ_ID,SR.CATEGORY,TO_CHAR(SR.IFC_Date, 'MM/DD/YYYY') AS IFC_Date,TO_CHAR(SR.Construction_Date, 'MM/DD/YYYY') AS Construction_Date,TO_CHAR(SR.AsBuilt_Date, 'MM/DD/YYYY') AS AsBuilt_Date,TO_CHAR(SR.Approved_Date, 'MM/DD/YYYY') AS Approved_Date,SR.Last_Edit_ID,TO_CHAR(SR.Last_Edit, 'MM/DD/YYYY') AS Last_Edit,SR.Job_Number,SR.\"COMMENT\", S.STRIP_NAME, P.PANEL_NAME, SU.IN_USER_NAME, PI.PROJECT_NAME FROM STRIP_REVISION SR, STRIP S, PANEL P, MELRADEX_USER SU, PROJECT_INFORMATION PI WHERE SR.STRIP_ID = S.STRIP_ID AND P.PANEL_ID = S.PANEL_ID AND SR.MELRADEX_USER_ID = SU.MELRADEX_USER_ID AND SR.ENG_PROJ_ID = PI.PROJECT_INFORMATION_ID AND SR." 
 					+ approvedStartStr + " AND SR." + approvedEndStr + "AND PI.PROJECT_NAME = '" + project + "'";
 			}
 			else if (queryObject is TagRevision)
@@ -65,7 +65,7 @@ namespace BeaconRCM
 			}
 			else if (queryObject is Loop)
 			{
-				query = "SELECT L.Loop_ID,L.MELRADEX_Loop_ID,L.Job_Number,L.MELRADEX_User_Name,L.Loop_Comment,TO_CHAR(L.Forecasted_Impl, 'MM/DD/YYYY') AS Forecasted_Impl, PI.PROJECT_NAME, SU.IN_USER_NAME, L.Loop_Name, (SELECT MAX(LR.Rev_No) FROM LOOP_REVISION LR WHERE LR.Loop_ID = L.Loop_ID) AS Rev_No, TO_CHAR(L.Approved_Date, 'MM/DD/YYYY') AS Approved_Date, TO_CHAR(L.As_Built_Date, 'MM/DD/YYYY') AS As_Built_Date " +
+				query = "SELECT L.Loop_ID,L.MELRADEX_Loop_ID,L.Job_Number,L.MELRADEX_User_Name,L.Loop_Comment,TO_CHAR(L.Forecasted_Impl, 'MM/DD/YYYY') AS Forecasted_Impl, PI.PROJECT_NAME, SU.IN_USER_NAME, L.Loop_Name, (SELECT MAX(LR.Rev_No) FROM LOOP_REVISION LR WHERE LR.Loop_ID = L.Loop_ID) AS Rev_No, TO_CHAR(L.Approved_Date, 'MM/DD/YYYY') AS Approved_Date, TO_CHAR(L.Construction_Date, 'MM/DD/YYYY') AS Construction_Date " +
 					"FROM LOOP L, PROJECT_INFORMATION PI, MELRADEX_USER SU WHERE L.ENG_PROJ_ID = PI.PROJECT_INFORMATION_ID AND L." + approvedStartStr + 
 					" AND L." + approvedEndStr + "AND L.MELRADEX_USER_NAME = SU.MELRADEX_USER_ID AND PI.PROJECT_NAME = '" + project + "'";
 			}
