@@ -530,17 +530,16 @@ namespace TagCheckerTool
 
                     //check if the date fields were updated on the view before marking as approved.
                     if (row.Cells[LoopTableColumns.LoopIFCDate.ToString()].Value != null) {
-                        // The date cells hold text made by GetFormattedDate or by the calendar, so
-                        // this cast only succeeds if a cell actually holds a DateTime.
-                        loop.ForecastedImplementation = (DateTime)row.Cells[LoopTableColumns.LoopIFCDate.ToString()].Value;
+                        // The date cells hold text made by GetFormattedDate or by the calendar.
+                        loop.ForecastedImplementation = Convert.ToDateTime(row.Cells[LoopTableColumns.LoopIFCDate.ToString()].Value);
                     }
 
                     if (row.Cells[LoopTableColumns.LoopConstructionDate.ToString()].Value != null) {
-                        loop.ConstructionDate = (DateTime)row.Cells[LoopTableColumns.LoopConstructionDate.ToString()].Value;
+                        loop.ConstructionDate = Convert.ToDateTime(row.Cells[LoopTableColumns.LoopConstructionDate.ToString()].Value);
                     }
 
                     if (row.Cells[LoopTableColumns.LoopAsBuiltDate.ToString()].Value != null) {
-                        loop.AsBuiltDate = (DateTime)row.Cells[LoopTableColumns.LoopAsBuiltDate.ToString()].Value;
+                        loop.AsBuiltDate = Convert.ToDateTime(row.Cells[LoopTableColumns.LoopAsBuiltDate.ToString()].Value);
                     }
 
                     // The last editor is recorded as the loop's MELRADEX user, not the person using
@@ -562,15 +561,15 @@ namespace TagCheckerTool
                         }
 
                         if (row.Cells[LoopTableColumns.LoopIFCDate.ToString()].Value != null) {
-                            loop.ForecastedImplementation = (DateTime)row.Cells[LoopTableColumns.LoopIFCDate.ToString()].Value;
+                            loop.ForecastedImplementation = Convert.ToDateTime(row.Cells[LoopTableColumns.LoopIFCDate.ToString()].Value);
                         }
 
                         if (row.Cells[LoopTableColumns.LoopConstructionDate.ToString()].Value != null) {
-                            loop.ConstructionDate = (DateTime)row.Cells[LoopTableColumns.LoopConstructionDate.ToString()].Value;
+                            loop.ConstructionDate = Convert.ToDateTime(row.Cells[LoopTableColumns.LoopConstructionDate.ToString()].Value);
                         }
 
                         if (row.Cells[LoopTableColumns.LoopAsBuiltDate.ToString()].Value != null) {
-                            loop.AsBuiltDate = (DateTime)row.Cells[LoopTableColumns.LoopAsBuiltDate.ToString()].Value;
+                            loop.AsBuiltDate = Convert.ToDateTime(row.Cells[LoopTableColumns.LoopAsBuiltDate.ToString()].Value);
                         }
 
                         loop.LastEditUserID = loop.MELRADEXUserID;

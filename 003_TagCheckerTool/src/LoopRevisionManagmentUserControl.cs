@@ -1616,10 +1616,13 @@ namespace TagCheckerTool
 
                     LoopsDataGridView.Rows.Clear();
 
-                    // Each Rows.Add raises LoopsDataGridView_RowsAdded, which enables or disables
-                    // the Delete and Details buttons for that row.
+                    // Each row is handed to LoopsDataGridView_RowsAdded, which enables or disables
+                    // the Delete and Details buttons for that row, once its cells hold their values
+                    // (Mono's Rows.Add(object[]) raises RowsAdded before it fills the cells).
+                    LoopsDataGridView.RowsAdded -= LoopsDataGridView_RowsAdded;
                     foreach (object[] row in searchResults)
-                        LoopsDataGridView.Rows.Add(row);
+                        LoopsDataGridView_RowsAdded(LoopsDataGridView, new DataGridViewRowsAddedEventArgs(LoopsDataGridView.Rows.Add(row), 1));
+                    LoopsDataGridView.RowsAdded += LoopsDataGridView_RowsAdded;
 
                     searchCompleteTimer.Enabled = false;
                     LoopsDataGridView.AutoResizeColumns();

@@ -31,6 +31,10 @@ namespace TagCheckerTool
             TabPage tabPage = new TabPage();
             userControl = new LoopReservationUserControl();
             this.allTabs.Add(userControl);
+            // The page starts at the screen's own size, so its first layout does not squeeze the
+            // anchored boxes below zero height (Mono then keeps the wrong distances and the
+            // search filter box ends up over the Validate and Submit buttons).
+            tabPage.Size = userControl.Size;
             tabPage.Controls.Add(userControl);
             tabPage.Text = "Loop Reservation Management";
             this.RevisionManagmentTabControl.TabPages.Add(tabPage);
@@ -39,6 +43,7 @@ namespace TagCheckerTool
             tabPage = new TabPage();
             userControl = new LoopRevisionManagmentUserControl();
             this.allTabs.Add(userControl);
+            tabPage.Size = userControl.Size;
             tabPage.Controls.Add(userControl);
             tabPage.Text = "Loop Rev Management";
             this.RevisionManagmentTabControl.TabPages.Add(tabPage);
@@ -47,6 +52,7 @@ namespace TagCheckerTool
             tabPage = new TabPage();
             userControl = new TagRevisionManagmentUserControl();
             this.allTabs.Add(userControl);
+            tabPage.Size = userControl.Size;
             tabPage.Controls.Add(userControl);
             tabPage.Text = "Specification Rev Management";
             this.RevisionManagmentTabControl.TabPages.Add(tabPage);
@@ -55,6 +61,7 @@ namespace TagCheckerTool
             tabPage = new TabPage();
             userControl = new PanelStripRevisionReservationUserControl();
             this.allTabs.Add(userControl);
+            tabPage.Size = userControl.Size;
             tabPage.Controls.Add(userControl);
             tabPage.Text = "Panel Rev Management";
             this.RevisionManagmentTabControl.TabPages.Add(tabPage);
@@ -63,6 +70,7 @@ namespace TagCheckerTool
             tabPage = new TabPage();
             userControl = new LoopApprovalUserControl();
             this.allTabs.Add(userControl);
+            tabPage.Size = userControl.Size;
             tabPage.Controls.Add(userControl);
             tabPage.Text = "Loop Approval";
             this.RevisionManagmentTabControl.TabPages.Add(tabPage);
@@ -71,6 +79,7 @@ namespace TagCheckerTool
             tabPage = new TabPage();
             userControl = new TagApprovalUserControl();
             this.allTabs.Add(userControl);
+            tabPage.Size = userControl.Size;
             tabPage.Controls.Add(userControl);
             tabPage.Text = "Tag Approval";
             this.RevisionManagmentTabControl.TabPages.Add(tabPage);
@@ -83,6 +92,7 @@ namespace TagCheckerTool
             tabPage = new TabPage();
             userControl = new AuditReportsUserControl();
             this.allTabs.Add(userControl);
+            tabPage.Size = userControl.Size;
             tabPage.Controls.Add(userControl);
             tabPage.Text = "Audit Reports";
             this.RevisionManagmentTabControl.TabPages.Add(tabPage);

@@ -798,17 +798,17 @@ namespace TagCheckerTool
 
                     if (row.Cells[TagTableColumns.TagIFCDate.ToString()].Value != null)
                     {
-                        tag.IFCDate = (DateTime)row.Cells[TagTableColumns.TagIFCDate.ToString()].Value;
+                        tag.IFCDate = Convert.ToDateTime(row.Cells[TagTableColumns.TagIFCDate.ToString()].Value);
                     }
 
                     if (row.Cells[TagTableColumns.TagConstructionDate.ToString()].Value != null)
                     {
-                        tag.ConstructionDate = (DateTime)row.Cells[TagTableColumns.TagConstructionDate.ToString()].Value;
+                        tag.ConstructionDate = Convert.ToDateTime(row.Cells[TagTableColumns.TagConstructionDate.ToString()].Value);
                     }
 
                     if (row.Cells[TagTableColumns.TagAsBuiltDate.ToString()].Value != null)
                     {
-                        tag.AsBuiltDate = (DateTime)row.Cells[TagTableColumns.TagAsBuiltDate.ToString()].Value;
+                        tag.AsBuiltDate = Convert.ToDateTime(row.Cells[TagTableColumns.TagAsBuiltDate.ToString()].Value);
                     }                    
 
                     // The last editor is recorded as the tag's MELRADEX user, not the person running
@@ -838,17 +838,17 @@ namespace TagCheckerTool
 
                         if (row.Cells[TagTableColumns.TagIFCDate.ToString()].Value != null)
                         {
-                            tag.IFCDate = (DateTime)row.Cells[TagTableColumns.TagIFCDate.ToString()].Value;
+                            tag.IFCDate = Convert.ToDateTime(row.Cells[TagTableColumns.TagIFCDate.ToString()].Value);
                         }
 
                         if (row.Cells[TagTableColumns.TagConstructionDate.ToString()].Value != null)
                         {
-                            tag.ConstructionDate = (DateTime)row.Cells[TagTableColumns.TagConstructionDate.ToString()].Value;
+                            tag.ConstructionDate = Convert.ToDateTime(row.Cells[TagTableColumns.TagConstructionDate.ToString()].Value);
                         }
 
                         if (row.Cells[TagTableColumns.TagAsBuiltDate.ToString()].Value != null)
                         {
-                            tag.AsBuiltDate = (DateTime)row.Cells[TagTableColumns.TagAsBuiltDate.ToString()].Value;
+                            tag.AsBuiltDate = Convert.ToDateTime(row.Cells[TagTableColumns.TagAsBuiltDate.ToString()].Value);
                         }
 
                         tag.LastEditUserID = tag.MELRADEXUserID;

@@ -2078,10 +2078,14 @@ namespace TagCheckerTool
                     searchCompleteTimer.Enabled = false;
                     searchInProgressLabel.Visible = false;
                     TagsDataGridView.Rows.Clear();
+                    // TagsDataGridView_RowsAdded reads the tag id, so it runs once the cells hold
+                    // their values (Mono's Rows.Add(object[]) raises RowsAdded before it fills them).
+                    TagsDataGridView.RowsAdded -= TagsDataGridView_RowsAdded;
                     foreach (object[] item in searchResults)
                     {
-                        this.TagsDataGridView.Rows.Add(item);
+                        TagsDataGridView_RowsAdded(TagsDataGridView, new DataGridViewRowsAddedEventArgs(this.TagsDataGridView.Rows.Add(item), 1));
                     }
+                    TagsDataGridView.RowsAdded += TagsDataGridView_RowsAdded;
                     searchCompleteTimer.Enabled = false;
                     TagsDataGridView.AutoResizeColumns();
                     totalRecordCountLabel.Text = InformationUtility.getRecordCountMessageTag(tagSearch);
