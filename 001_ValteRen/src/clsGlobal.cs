@@ -1194,9 +1194,9 @@ namespace ValteRen
               startinfo.CreateNoWindow = true;
               Process process = new Process();
               process.StartInfo = startinfo;
-              process.Start();
               try
               {
+                  process.Start();
                   string result = process.StandardOutput.ReadToEnd();
               }
               catch (Exception)
