@@ -10,7 +10,7 @@ namespace BeaconRCM
     [TestFixture]
     public class NameRulesTest
     {
-        private static NameComponent Component(NameComponent.NameOrder attribute, string prefix, int size, NameComponent.NameType format)
+        internal static NameComponent Component(NameComponent.NameOrder attribute, string prefix, int size, NameComponent.NameType format)
         {
             NameComponent component = new NameComponent(attribute);
             component.Prefix = prefix;
@@ -33,7 +33,7 @@ namespace BeaconRCM
         }
 
         // Component prefix (letters), "-" tag number (alphanumeric): "PT-01A".
-        private static Unit TagUnit()
+        internal static Unit TagUnit()
         {
             Unit unit = new Unit();
             unit.UnitNumber = "20";

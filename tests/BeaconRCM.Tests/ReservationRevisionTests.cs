@@ -6,17 +6,17 @@ using NUnit.Framework;
 namespace BeaconRCM
 {
     /// <summary>
-    /// Loop reservation, loop/tag/panel-strip revisions and loop/tag approval against the stand-in
+    /// The rules of loop reservation and of loop and panel-strip revisions against the stand-in
     /// databases (MariaDB behind the Oracle client stand-in), through DatabaseUtility in the order the
-    /// program's pages call it. Each run makes up its own MELRADEX plant/area/unit with naming
-    /// conventions and its own RCM rows, and removes them afterwards.
+    /// program's pages call it; the pages' own paths are TagCheckerTool.Tests'. Each run makes up its
+    /// own MELRADEX plant/area/unit with naming conventions and its own RCM rows, and removes them afterwards.
     /// Connection settings: TagCheckerTool/Beacon.exe.config, copied beside the tests.
     /// </summary>
     [TestFixture]
     [NonParallelizable]
     public class ReservationRevisionTests
     {
-        private static readonly int Key = 700000 + new Random().Next(90000);
+        private static readonly int Key = 700000 + MadeUpRows.Numbers.Next(90000);
         private static readonly string PlantName = "RRT" + Key;
         private const string AreaName = "77";
         private static readonly string UnitNumber = (100 + Key % 900).ToString();
@@ -26,31 +26,6 @@ namespace BeaconRCM
         private bool insertedMeasuredVar;
         private bool insertedPanelCode;
 
-        private static void Run(OracleConnection connection, string sql, params object[] values)
-        {
-            using (OracleCommand command = new OracleCommand(sql, connection))
-            {
-                for (int i = 0; i < values.Length; i++)
-                    command.Parameters.AddWithValue("p" + i, values[i]);
-                command.ExecuteNonQuery();
-            }
-        }
-
-        private static object Scalar(OracleConnection connection, string sql, params object[] values)
-        {
-            using (OracleCommand command = new OracleCommand(sql, connection))
-            {
-                for (int i = 0; i < values.Length; i++)
-                    command.Parameters.AddWithValue("p" + i, values[i]);
-                return command.ExecuteScalar();
-            }
-        }
-
-        private static int Count(string sql, params object[] values)
-        {
-            return Convert.ToInt32(Scalar(DatabaseUtility.ConnectToRCM(), sql, values));
-        }
-
         [OneTimeSetUp]
         public void MakeUpUnit()
         {
@@ -58,79 +33,37 @@ namespace BeaconRCM
             DatabaseUtility.RCM_Make = DatabaseUtilityConstant.DatabaseMake.Oracle;
             DatabaseUtility.MELRADEX_Make = DatabaseUtilityConstant.DatabaseMake.Oracle;
 
-            OracleConnection melradex = DatabaseUtility.ConnectToMELRADEX();
-            Run(melradex, "INSERT INTO plant (plant_id, plant_name) VALUES (:p0, :p1)", Key, PlantName);
-            Run(melradex, "INSERT INTO plant_area (area_id, plant_id, area_name) VALUES (:p0, :p0, :p1)", Key, AreaName);
-            Run(melradex, "INSERT INTO plant_area_unit (unit_id, area_id, plant_id, unit_num, unit_name) VALUES (:p0, :p0, :p0, :p1, :p2)",
-                Key, UnitNumber, "Unit " + Key);
+            MadeUpRows.PlantUnit(Key, PlantName, AreaName, UnitNumber, "Unit " + Key);
             // A second unit whose number starts the first one's, listed before it.
-            Run(melradex, "INSERT INTO plant_area_unit (unit_id, area_id, plant_id, unit_num, unit_name) VALUES (:p0, :p1, :p1, :p2, :p3)",
+            MadeUpRows.Run(DatabaseUtility.ConnectToMELRADEX(), "INSERT INTO plant_area_unit (unit_id, area_id, plant_id, unit_num, unit_name) VALUES (:p0, :p1, :p1, :p2, :p3)",
                 Key + 1, Key, UnitNumber.Substring(0, 1), "Short unit " + Key);
-            Run(melradex, "INSERT INTO tag_convention_type (tag_conv_type_id, tag_conv_type_name) VALUES (:p0, 'Loop')", Key);
-            Run(melradex, "INSERT INTO tag_convention_type (tag_conv_type_id, tag_conv_type_name) VALUES (:p0, 'Instrument (Conventional)')", Key + 1);
+            MadeUpRows.Run(DatabaseUtility.ConnectToMELRADEX(), "INSERT INTO tag_convention_type (tag_conv_type_id, tag_conv_type_name) VALUES (:p0, 'Loop')", Key);
             // Loops: area (2 digits), "-" unit number (3), "-" measured variable (2 letters), "-" loop number (4 digits).
-            Convention(melradex, Key, 0, "AREA NAME", "0", "", 2);
-            Convention(melradex, Key, 1, "UNIT NUMBER", "0", "-", 3);
-            Convention(melradex, Key, 2, "LOOP MEASURED VAR.", "A", "-", 2);
-            Convention(melradex, Key, 3, "LOOP NUMBER", "0", "-", 4);
-            // Tags: unit number (3), "-" tag number (4 digits).
-            Convention(melradex, Key + 1, 10, "UNIT NUMBER", "0", "", 3);
-            Convention(melradex, Key + 1, 11, "TAG NUMBER", "0", "-", 4);
+            MadeUpRows.Convention(Key, Key, 0, "AREA NAME", "0", "", 2);
+            MadeUpRows.Convention(Key, Key, 1, "UNIT NUMBER", "0", "-", 3);
+            MadeUpRows.Convention(Key, Key, 2, "LOOP MEASURED VAR.", "A", "-", 2);
+            MadeUpRows.Convention(Key, Key, 3, "LOOP NUMBER", "0", "-", 4);
 
-            OracleConnection rcm = DatabaseUtility.ConnectToRCM();
-            if (Count("SELECT COUNT(*) FROM equipment_code WHERE equipment_code = :p0 AND code_type = :p1", MeasuredVar, (int)CodeType.LoopMeasureVariable) == 0)
-            {
-                Run(rcm, "INSERT INTO equipment_code (equipment_code, description, code_type) VALUES (:p0, 'test measured variable', :p1)",
-                    MeasuredVar, (int)CodeType.LoopMeasureVariable);
-                insertedMeasuredVar = true;
-            }
-            if (Count("SELECT COUNT(*) FROM equipment_code WHERE equipment_code = :p0 AND code_type = :p1", PanelCode, (int)CodeType.PanelEquipment) == 0)
-            {
-                Run(rcm, "INSERT INTO equipment_code (equipment_code, description, code_type) VALUES (:p0, 'test panel code', :p1)",
-                    PanelCode, (int)CodeType.PanelEquipment);
-                insertedPanelCode = true;
-            }
-        }
-
-        private static void Convention(OracleConnection melradex, int typeId, int seq, string attribute, string template, string prefix, int size)
-        {
-            int attributeId = Key * 100 + seq;
-            Run(melradex, "INSERT INTO tag_convention_attributes (tag_conv_attr_id, tag_conv_type_id, tag_conv_attr_name, tag_conv_template, attr_len_min) VALUES (:p0, :p1, :p2, :p3, 1)",
-                attributeId, typeId, attribute, template);
-            Run(melradex, "INSERT INTO unit_tag_convention (unit_id, tag_conv_type_id, tag_conv_attr_id, seq_num, func_parm2, unit_preffix) VALUES (:p0, :p1, :p2, :p3, :p4, :p5)",
-                Key, typeId, attributeId, seq, size, prefix);
+            insertedMeasuredVar = MadeUpRows.EquipmentCode(MeasuredVar, CodeType.LoopMeasureVariable);
+            insertedPanelCode = MadeUpRows.EquipmentCode(PanelCode, CodeType.PanelEquipment);
         }
 
         [OneTimeTearDown]
         public void RemoveMadeUpRows()
         {
             OracleConnection rcm = DatabaseUtility.ConnectToRCM();
-            Run(rcm, "DELETE FROM tag_revision WHERE tag_id IN (SELECT tag_id FROM tag WHERE plant_name = :p0)", PlantName);
-            Run(rcm, "DELETE FROM tag WHERE plant_name = :p0", PlantName);
-            Run(rcm, "DELETE FROM tag_revision WHERE tag_id IN (SELECT tag_id FROM tag WHERE melradex_cmpnt_id = :p0)", Key);
-            Run(rcm, "DELETE FROM tag WHERE melradex_cmpnt_id = :p0", Key);
-            Run(rcm, "DELETE FROM loop_revision WHERE loop_id IN (SELECT loop_id FROM \"LOOP\" WHERE plant_name = :p0 OR melradex_loop_id = :p1)", PlantName, Key);
-            Run(rcm, "DELETE FROM \"LOOP\" WHERE plant_name = :p0 OR melradex_loop_id = :p1", PlantName, Key);
-            Run(rcm, "DELETE FROM loop_number_range WHERE unit = :p0 AND measured_variable = :p1", UnitNumber, MeasuredVar);
-            Run(rcm, "DELETE FROM strip_revision WHERE strip_id IN (SELECT strip_id FROM strip WHERE strip_name LIKE :p0)", "RRT" + Key + "%");
-            Run(rcm, "DELETE FROM strip WHERE strip_name LIKE :p0", "RRT" + Key + "%");
-            Run(rcm, "DELETE FROM panel WHERE melradex_panel_id = :p0", Key);
-            Run(rcm, "DELETE FROM melradex_user WHERE in_user_name = :p0", UserName);
-            Run(rcm, "DELETE FROM melradex_user WHERE in_user_name = :p0", UserName + "t");
+            MadeUpRows.Run(rcm, "DELETE FROM loop_revision WHERE loop_id IN (SELECT loop_id FROM \"LOOP\" WHERE plant_name = :p0)", PlantName);
+            MadeUpRows.Run(rcm, "DELETE FROM \"LOOP\" WHERE plant_name = :p0", PlantName);
+            MadeUpRows.Run(rcm, "DELETE FROM loop_number_range WHERE unit = :p0 AND measured_variable = :p1", UnitNumber, MeasuredVar);
+            MadeUpRows.Run(rcm, "DELETE FROM strip_revision WHERE strip_id IN (SELECT strip_id FROM strip WHERE strip_name LIKE :p0)", "RRT" + Key + "%");
+            MadeUpRows.Run(rcm, "DELETE FROM strip WHERE strip_name LIKE :p0", "RRT" + Key + "%");
+            MadeUpRows.Run(rcm, "DELETE FROM panel WHERE melradex_panel_id = :p0", Key);
+            MadeUpRows.Run(rcm, "DELETE FROM melradex_user WHERE in_user_name = :p0", UserName);
             if (insertedPanelCode)
-                Run(rcm, "DELETE FROM equipment_code WHERE equipment_code = :p0 AND code_type = :p1", PanelCode, (int)CodeType.PanelEquipment);
+                MadeUpRows.Run(rcm, "DELETE FROM equipment_code WHERE equipment_code = :p0 AND code_type = :p1", PanelCode, (int)CodeType.PanelEquipment);
             if (insertedMeasuredVar)
-                Run(rcm, "DELETE FROM equipment_code WHERE equipment_code = :p0 AND code_type = :p1", MeasuredVar, (int)CodeType.LoopMeasureVariable);
-
-            OracleConnection melradex = DatabaseUtility.ConnectToMELRADEX();
-            Run(melradex, "DELETE FROM loop WHERE unit_id = :p0", Key);
-            Run(melradex, "DELETE FROM component WHERE unit_id = :p0", Key);
-            Run(melradex, "DELETE FROM unit_tag_convention WHERE unit_id = :p0", Key);
-            Run(melradex, "DELETE FROM tag_convention_attributes WHERE tag_conv_type_id IN (:p0, :p1)", Key, Key + 1);
-            Run(melradex, "DELETE FROM tag_convention_type WHERE tag_conv_type_id IN (:p0, :p1)", Key, Key + 1);
-            Run(melradex, "DELETE FROM plant_area_unit WHERE unit_id IN (:p0, :p1)", Key, Key + 1);
-            Run(melradex, "DELETE FROM plant_area WHERE area_id = :p0", Key);
-            Run(melradex, "DELETE FROM plant WHERE plant_id = :p0", Key);
+                MadeUpRows.Run(rcm, "DELETE FROM equipment_code WHERE equipment_code = :p0 AND code_type = :p1", MeasuredVar, (int)CodeType.LoopMeasureVariable);
+            MadeUpRows.RemoveUnit(Key);
         }
 
         private static Unit TestUnit()
@@ -138,57 +71,9 @@ namespace BeaconRCM
             return MELRADEXDatabaseInterface.GetUnit(PlantName, AreaName, UnitNumber);
         }
 
-        /// <summary>A loop of the made-up unit, its name components as the Loop Reservation page fills them.</summary>
         private static Loop NewLoop(string number)
         {
-            Unit unit = TestUnit();
-            Loop loop = new Loop();
-            loop.Unit = unit;
-            loop.PlantName = unit.PlantName;
-            loop.UnitName = unit.UnitName;
-            loop.UnitNumber = unit.UnitNumber;
-            loop.AreaName = AreaName;
-            loop.LoopMeasuredVar = MeasuredVar;
-            loop.LoopNumber = number;
-            return loop;
-        }
-
-        [Test]
-        public void ReservedLoopLandsInRcmWithItsCreator()
-        {
-            Loop loop = NewLoop("0042");
-            Assert.AreEqual(AreaName + "-" + UnitNumber + "-" + MeasuredVar + "-0042", LoopUtility.GetName(loop));
-            Assert.IsTrue(LoopUtility.NameIsValid(loop));
-            Assert.IsTrue(DatabaseUtility.LoopNameIsAvailable(loop));
-
-            loop.CreatorUserID = 1;
-            loop.LastEditUserID = 1;
-            loop.JobNumber = "J" + Key;
-            DatabaseUtility.AddLoop(loop);
-
-            Assert.IsFalse(DatabaseUtility.LoopNameIsAvailable(NewLoop("0042")));
-            Assert.AreEqual(1, Count("SELECT COUNT(*) FROM \"LOOP\" WHERE plant_name = :p0 AND loop_num = '0042' AND user_id = 1 AND loop_id > 0", PlantName));
-            Loop found = DatabaseUtility.GetLoop(NewLoop("0042"));
-            Assert.IsNotNull(found);
-            Assert.AreEqual(LoopUtility.GetName(loop), LoopUtility.GetName(found));
-            Assert.AreEqual("J" + Key, found.JobNumber);
-
-            // The page's search: unit, area and measured variable.
-            SearchFilterLoop search = new SearchFilterLoop();
-            search.Unit = TestUnit();
-            search.PlantName = PlantName;
-            search.UnitNumber = UnitNumber;
-            search.AreaName = AreaName;
-            search.LoopMeasuredVar = MeasuredVar;
-            DatabaseUtility.SearchRCM(search);
-            Assert.AreEqual(Count("SELECT COUNT(*) FROM \"LOOP\" WHERE plant_name = :p0 AND deleted_state = 0", PlantName), DatabaseUtility.SearchResult.Count);
-            Assert.IsNotNull(LoopUtility.ContainsLoop(DatabaseUtility.SearchResult, found));
-            search = new SearchFilterLoop();
-            search.Unit = TestUnit();
-            search.PlantName = PlantName;
-            search.LoopMeasuredVar = "Q1";
-            DatabaseUtility.SearchRCM(search);
-            Assert.AreEqual(0, DatabaseUtility.SearchResult.Count);
+            return MadeUpRows.NewLoop(TestUnit(), AreaName, MeasuredVar, number);
         }
 
         /// <summary>A reserved loop (as the Reserve button writes it) with its RCM id.</summary>
@@ -316,60 +201,10 @@ namespace BeaconRCM
             DatabaseUtility.AddLoopRevision(revision);
 
             Assert.IsTrue(DatabaseUtility.GetLoop(loop.LoopID).IsWired);
-            Assert.AreEqual(1, Count("SELECT COUNT(*) FROM loop_revision WHERE loop_id = :p0 AND rev_no = '1' AND melradex_user_name = :p1 AND revision_id > 0",
+            Assert.AreEqual(1, MadeUpRows.CountRcm("SELECT COUNT(*) FROM loop_revision WHERE loop_id = :p0 AND rev_no = '1' AND melradex_user_name = :p1 AND revision_id > 0",
                 loop.LoopID, requestor.ID));
             Assert.IsFalse(DatabaseUtility.LoopRevisionIsAvailable("1", loop.LoopID));
             StringAssert.Contains("unavailable loop revision", Assert.Throws<Exception>(() => DatabaseUtility.AddLoopRevision(revision)).Message);
-        }
-
-        private static Tag NewTag(string number)
-        {
-            Unit unit = TestUnit();
-            Tag tag = new Tag();
-            tag.Unit = unit;
-            tag.PlantName = unit.PlantName;
-            tag.UnitName = unit.UnitName;
-            tag.UnitNumber = unit.UnitNumber;
-            tag.TagNumber = number;
-            return tag;
-        }
-
-        [Test]
-        public void TagRevisionOfATagNotYetInRcmAddsTheTagAndSubmitsToTagRevision()
-        {
-            // Submit on a row whose tag is not in RCM: the tag is added, found again, then revised.
-            Tag tag = NewTag("0501");
-            tag.MELRADEXTagID = Key;
-            Assert.IsTrue(TagUtility.NameIsValid(tag));
-            Assert.AreEqual(UnitNumber + "-0501", TagUtility.GetName(tag));
-            DatabaseUtility.AddTag(tag);
-            int tagID = 0;
-            foreach (Tag found in DatabaseUtility.GetTags(NewTag("0501")))
-                if (found.DeletedState == 0)
-                    tagID = found.TagID;
-            Assert.Greater(tagID, 0);
-            Assert.IsFalse(DatabaseUtility.TagNameIsAvailable(NewTag("0501")));
-
-            DatabaseUtility.AddMELRADEXUser(UserName + "t");
-            User requestor = DatabaseUtility.GetMELRADEXUser(UserName + "t");
-            Assert.IsTrue(DatabaseUtility.TagRevisionIsAvailable("A", tagID));
-            TagRevision revision = new TagRevision();
-            revision.TagID = tagID;
-            revision.RevisionNumber = "A";
-            revision.RevisionDescription = "hard revision";
-            revision.Comment = "hard revision";
-            revision.ApprovedDate = DateTime.Now;
-            revision.RevisionDate = DateTime.Today;
-            revision.JobNumber = "JT" + Key;
-            revision.MELRADEXUserID = requestor.ID;
-            revision.LastEditUserID = requestor.ID;
-            revision.UserID = 1;
-            DatabaseUtility.AddTagRevision(revision);
-
-            ArrayList revisions = DatabaseUtility.GetTagRevisions(tagID);
-            Assert.AreEqual(1, revisions.Count);
-            Assert.AreEqual("A", ((TagRevision)revisions[0]).RevisionNumber);
-            Assert.IsFalse(DatabaseUtility.TagRevisionIsAvailable("A", tagID));
         }
 
         [Test]
@@ -414,80 +249,6 @@ namespace BeaconRCM
 
             Assert.AreEqual(1, DatabaseUtility.GetStripRevisions(strip.StripID).Count);
             StringAssert.Contains("already exists", Assert.Throws<Exception>(() => DatabaseUtility.AddStripRevision(revision)).Message);
-        }
-
-        [Test]
-        public void LoopOnlyInMelradexIsAddedToRcmWhenApprovedAndUnapprovedAfterwards()
-        {
-            string name = AreaName + "-" + UnitNumber + "-" + MeasuredVar + "-0601";
-            Run(DatabaseUtility.ConnectToMELRADEX(), "INSERT INTO loop (loop_id, unit_id, loop_name, loop_num, eng_proj_id, user_name) VALUES (:p0, :p1, :p2, '0601', 0, :p3)",
-                Key, Key, name, UserName);
-
-            // The approval page's search finds it in MELRADEX, not approved and not in RCM.
-            SearchFilterLoop search = new SearchFilterLoop();
-            search.Unit = TestUnit();
-            search.PlantName = PlantName;
-            search.UnitNumber = UnitNumber;
-            search.LoopNumber = "0601";
-            search.IncludeAllRecords = true;
-            DatabaseUtility.SearchAll(search, true);
-            Assert.AreEqual(1, DatabaseUtility.SearchResult.Count);
-            Loop listed = (Loop)DatabaseUtility.SearchResult[0];
-            Assert.AreEqual(Key, listed.MELRADEXLoopID);
-            Assert.IsFalse(listed.IsApproved);
-            Assert.IsNull(DatabaseUtility.GetLoopByMELRADEXLoopID(Key));
-
-            // Approve a row found only in MELRADEX: read from MELRADEX and added to RCM.
-            Loop loop = MELRADEXDatabaseInterface.GetLoop(Key);
-            Assert.AreEqual(name, LoopUtility.GetName(loop));
-            loop.DeletedState = (short)TagUtility.ApprovalState.Approved;
-            DatabaseUtility.AddLoop(loop, false, false);
-            Loop approved = DatabaseUtility.GetLoopByMELRADEXLoopID(Key);
-            Assert.IsNotNull(approved);
-            Assert.IsTrue(approved.IsApproved);
-            Assert.IsTrue(DatabaseUtility.GetLoopApprovalStatus(approved.LoopID));
-            search.SQLString = "";
-            DatabaseUtility.SearchAll(search, true);
-            Assert.AreEqual(2, DatabaseUtility.SearchResult.Count);
-            foreach (Loop found in DatabaseUtility.SearchResult)
-                Assert.IsTrue(found.IsApproved);
-
-            // Unapprove the RCM row: its deleted state becomes "to be approved".
-            approved.DeletedState = (short)TagUtility.ApprovalState.ToBeApproved;
-            DatabaseUtility.UpdateLoop(approved);
-            Assert.IsFalse(DatabaseUtility.GetLoopApprovalStatus(approved.LoopID));
-            Assert.AreEqual(1, Count("SELECT deleted_state FROM \"LOOP\" WHERE loop_id = :p0", approved.LoopID));
-        }
-
-        [Test]
-        public void TagOnlyInMelradexIsAddedToRcmWhenApprovedAndUnapprovedAfterwards()
-        {
-            Run(DatabaseUtility.ConnectToMELRADEX(), "INSERT INTO component (cmpnt_id, unit_id, cmpnt_name, cmpnt_num, eng_proj_id, loop_id, user_name) VALUES (:p0, :p1, :p2, '0701', 0, 0, :p3)",
-                Key, Key, UnitNumber + "-0701", UserName);
-
-            SearchFilterTag search = new SearchFilterTag();
-            search.Unit = TestUnit();
-            search.PlantName = PlantName;
-            search.UnitNumber = UnitNumber;
-            search.TagNumber = "0701";
-            search.EngProjectID = -1;
-            search.MelradexProjectID = -1;
-            search.IncludeAllRecords = true;
-            DatabaseUtility.SearchAll(search, true);
-            Assert.AreEqual(1, TagUtility.GroupByTagAndProject(DatabaseUtility.SearchResult).Count);
-            Assert.IsFalse(((Tag)DatabaseUtility.SearchResult[0]).IsApproved);
-
-            Tag tag = MELRADEXDatabaseInterface.GetTag(Key);
-            Assert.AreEqual(UnitNumber + "-0701", TagUtility.GetName(tag));
-            tag.DeletedState = 0;
-            DatabaseUtility.AddTag(tag);
-            Tag approved = DatabaseUtility.GetTagByMELRADEXTagID(Key);
-            Assert.IsNotNull(approved);
-            Assert.AreEqual(0, approved.DeletedState);
-
-            approved.DeletedState = 1;
-            DatabaseUtility.UpdateTag(approved);
-            Assert.AreEqual(1, DatabaseUtility.GetTagByMELRADEXTagID(Key).DeletedState);
         }
     }
 }

@@ -10,24 +10,13 @@ namespace BeaconRCM
     [TestFixture]
     public class SearchSqlTest
     {
-        private static NameComponent Component(NameComponent.NameOrder attribute, string prefix, int size)
-        {
-            NameComponent component = new NameComponent(attribute);
-            component.Prefix = prefix;
-            component.Size = size;
-            return component;
-        }
-
+        // NameRulesTest's tag components; the loop's are area (2) and "-" loop number (4).
         private static Unit SearchUnit()
         {
-            Unit unit = new Unit();
-            unit.UnitNumber = "20";
+            Unit unit = NameRulesTest.TagUnit();
             unit.LoopComponents = new List<NameComponent> {
-                Component(NameComponent.NameOrder.AreaName, "", 2),
-                Component(NameComponent.NameOrder.LoopNumber, "-", 4) };
-            unit.TagComponents = new List<NameComponent> {
-                Component(NameComponent.NameOrder.ComponentPrefix, "", 2),
-                Component(NameComponent.NameOrder.TagNumber, "-", 3) };
+                NameRulesTest.Component(NameComponent.NameOrder.AreaName, "", 2, NameComponent.NameType.Numeric),
+                NameRulesTest.Component(NameComponent.NameOrder.LoopNumber, "-", 4, NameComponent.NameType.Numeric) };
             return unit;
         }
 

@@ -1,14 +1,14 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Data.OracleClient;
 using System.IO;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using BeaconRCM;
 using NUnit.Framework;
 using TagCheckerTool;
+using static BeaconRCM.MadeUpRows;
+using static TagCheckerTool.Tests.Pages;
 
 namespace TagCheckerTool.Tests
 {
@@ -16,8 +16,8 @@ namespace TagCheckerTool.Tests
     /// Reports -> Audit Reports, Settings -> System Configuration -> Audit Messages and Reports -> Recent
     /// Approvals, each driven through its own handlers as a click would call them, on MELRADEX and RCM rows
     /// made up for the run (removed afterwards); the audits themselves are covered by AuditDatabaseTests.
-    /// Message boxes and the save dialog are answered as a user would. Needs the stand-in databases
-    /// (stubs/setup-databases.sh) and a display (xvfb-run).
+    /// Message boxes and the save dialog are answered as a user would (Pages.Dialogs). Needs the stand-in
+    /// databases (stubs/setup-databases.sh) and a display (xvfb-run).
     /// </summary>
     [TestFixture]
     [NonParallelizable]
@@ -25,11 +25,10 @@ namespace TagCheckerTool.Tests
     public class AuditPagesTests
     {
         // Ids Key .. Key + 99 in the MELRADEX tables are this fixture's; its names carry Key too.
-        private static readonly int Key = 600000 + new Random().Next(900) * 100;
+        private static readonly int Key = 600000 + Numbers.Next(900) * 100;
         private static readonly string Project = "APT" + Key;
         private static readonly string NewPanel = "APTNEW" + Key;      // only in MELRADEX
         private static readonly string GonePanel = "APTGONE" + Key;     // only in RCM
-        private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
         private static readonly string AuditMessage = ConfigurationUtility.ConfigAttributes.Audit_Message.ToString();
         private static readonly string NewPanelKey = ConfigurationUtility.PanelAuditErrorMessageKeys.New_panel_has_been_created_in_MELRADEX.ToString();
         private bool addedTableList;
@@ -37,21 +36,6 @@ namespace TagCheckerTool.Tests
         #region made-up rows
         private static OracleConnection Rcm { get { return DatabaseUtility.ConnectToRCM(); } }
         private static OracleConnection Melradex { get { return DatabaseUtility.ConnectToMELRADEX(); } }
-
-        private static void Run(OracleConnection connection, string sql, params object[] values)
-        {
-            using (OracleCommand command = new OracleCommand(sql, connection))
-            {
-                for (int i = 0; i < values.Length; i++)
-                    command.Parameters.AddWithValue("p" + i, values[i]);
-                command.ExecuteNonQuery();
-            }
-        }
-
-        private static object Scalar(OracleConnection connection, string sql)
-        {
-            return DatabaseUtility.ExecuteScalar(sql, connection);
-        }
 
         private void RemoveRows()
         {
@@ -61,91 +45,18 @@ namespace TagCheckerTool.Tests
             Run(Rcm, "DELETE FROM project_information WHERE project_name = :p0", Project);
             Run(Rcm, "DELETE FROM melradex_user WHERE in_user_name = :p0", "APTUSER" + Key);
             Run(Melradex, "DELETE FROM panel WHERE panel_id BETWEEN :p0 AND :p1", Key, Key + 99);
-            Run(Melradex, "DELETE FROM plant_area_unit WHERE unit_id = :p0", Key);
-            Run(Melradex, "DELETE FROM plant_area WHERE area_id = :p0", Key);
-            Run(Melradex, "DELETE FROM plant WHERE plant_id = :p0", Key);
+            RemoveUnit(Key);
             Run(Melradex, "DELETE FROM engineering_project WHERE eng_proj_id = :p0", Key);
             Run(Melradex, "DELETE FROM panel_sub_category WHERE panel_sub_category_id = :p0", Key);
             if (addedTableList)
                 Run(Melradex, "DELETE FROM table_list WHERE table_id = :p0", Key + 90);
-        }
-
-        /// <summary>Answers the message boxes (Yes / OK) and hands any other dialog to Next.</summary>
-        private sealed class Dialogs : IDisposable
-        {
-            public readonly List<string> Shown = new List<string>();
-            public Action<Form> Next;
-            private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-
-            public Dialogs()
-            {
-                timer.Interval = 100;
-                timer.Tick += Answer;
-                timer.Start();
-            }
-
-            private void Answer(object sender, EventArgs e)
-            {
-                foreach (Form form in new ArrayList(Application.OpenForms))
-                {
-                    if (!form.Modal || !form.Visible)
-                        continue;
-                    Type type = form.GetType();
-                    if (type.Name == "MessageBoxForm")
-                    {
-                        Shown.Add((string)type.GetField("msgbox_text", Private).GetValue(form));
-                        MessageBoxButtons buttons = (MessageBoxButtons)type.GetField("msgbox_buttons", Private).GetValue(form);
-                        form.DialogResult = buttons == MessageBoxButtons.YesNo ? DialogResult.Yes : DialogResult.OK;
-                    }
-                    else if (Next != null)
-                    {
-                        Action<Form> next = Next;
-                        Next = null;
-                        next(form);
-                    }
-                }
-            }
-
-            public void Dispose()
-            {
-                timer.Stop();
-                timer.Dispose();
-            }
-        }
-
-        /// <summary>Fills the file name of a save-file dialog and presses Save.</summary>
-        private static Action<Form> SaveFile(string path)
-        {
-            return delegate(Form dialog)
-            {
-                Button save = null;
-                foreach (Control control in dialog.Controls)
-                {
-                    if (control.GetType() == typeof(ComboBox) && ((ComboBox)control).DropDownStyle == ComboBoxStyle.DropDown)
-                        control.Text = path;
-                    if (control is Button && control.Text.Replace("&", "") == "Save")
-                        save = (Button)control;
-                }
-                save.PerformClick();
-            };
-        }
-
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, Private).GetValue(owner);
-        }
-
-        private static void Click(object owner, string handler)
-        {
-            owner.GetType().GetMethod(handler, Private).Invoke(owner, new object[] { null, EventArgs.Empty });
         }
         #endregion
 
         [OneTimeSetUp]
         public void MakeRows()
         {
-            Environment.CurrentDirectory = TestContext.CurrentContext.TestDirectory;
-            Program.initializeBeacon();
+            StartProgram(false);
             RemoveRows();
             if (Scalar(Melradex, "SELECT table_id FROM table_list WHERE table_name = 'PANEL'") == null)
             {
@@ -154,9 +65,7 @@ namespace TagCheckerTool.Tests
             }
             Run(Melradex, "INSERT INTO panel_sub_category (panel_sub_category_id, panel_sub_category_name) VALUES (:p0, 'APTCAT')", Key);
             Run(Melradex, "INSERT INTO engineering_project (eng_proj_id, engineer_name, proj_del_flg, chg_date) VALUES (:p0, :p1, 'N', SYSDATE)", Key, Project);
-            Run(Melradex, "INSERT INTO plant (plant_id, plant_name) VALUES (:p0, 'APTPLANT')", Key);
-            Run(Melradex, "INSERT INTO plant_area (area_id, plant_id, area_name) VALUES (:p0, :p0, 'APTAREA')", Key);
-            Run(Melradex, "INSERT INTO plant_area_unit (unit_id, area_id, plant_id, unit_num, unit_name) VALUES (:p0, :p0, :p0, '97', 'APTUNIT')", Key);
+            PlantUnit(Key, "APTPLANT", "APTAREA", "97", "APTUNIT");
             Run(Melradex, "INSERT INTO panel (panel_id, panel_name, eng_proj_id, panel_sub_category, user_name, chg_date, unit_id) VALUES (:p0, :p1, :p2, :p2, 'apt', SYSDATE, :p2)", Key + 1, NewPanel, Key);
             Run(Rcm, "INSERT INTO project_information (project_name, melradex_project_id, creation_date) VALUES (:p0, :p1, SYSDATE)", Project, Key);
             Run(Rcm, "INSERT INTO panel (melradex_panel_id, panel_name, project, approved_date, ignore_audit, deleted_state) VALUES (:p0, :p1, :p2, SYSDATE, 0, 0)", Key + 2, GonePanel, Project);
@@ -165,14 +74,14 @@ namespace TagCheckerTool.Tests
         [OneTimeTearDown]
         public void DropRows()
         {
-            Environment.CurrentDirectory = TestContext.CurrentContext.TestDirectory;
+            UseProgramFolder();
             RemoveRows();
         }
 
         [SetUp]
-        public void UseProgramFolder()
+        public void InProgramFolder()
         {
-            Environment.CurrentDirectory = TestContext.CurrentContext.TestDirectory;
+            UseProgramFolder();
         }
 
         /// <summary>Runs the panel audit from the page's Run Audit button; returns the grid rows named with Key.</summary>
@@ -182,13 +91,7 @@ namespace TagCheckerTool.Tests
             Button run = Field<Button>(page, "RunAuditButton");
             Click(page, "RunAuditButton_Click");
             // The page's progress timer fills the grid once the audit thread ends.
-            DateTime until = DateTime.Now.AddSeconds(60);
-            while (run.Text != "Run Audit" && DateTime.Now < until)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            Assert.AreEqual("Run Audit", run.Text, "the audit did not finish");
+            WaitFor(() => run.Text == "Run Audit", "the audit");
             List<DataGridViewRow> rows = new List<DataGridViewRow>();
             foreach (DataGridViewRow row in Field<DataGridView>(page, "AuditResultsDataGridView").Rows)
                 if (Convert.ToString(row.Cells[3].Value).Contains(Key.ToString()))
@@ -245,12 +148,11 @@ namespace TagCheckerTool.Tests
                 AuditReportsUserControl page = new AuditReportsUserControl();
                 host.Controls.Add(page);
                 host.Show();
-                MethodInfo cellClick = page.GetType().GetMethod("AuditResultsDataGridView_CellContentClick", Private);
 
                 // The RCM-only panel is listed; ticking it and saving sets its bit, and the next run leaves it out.
                 DataGridViewRow gone = RunPanelAudit(page).Find(r => (string)r.Cells[3].Value == GonePanel);
                 Assert.AreEqual("Panel deleted from MELRADEX", gone.Cells[5].Value);
-                cellClick.Invoke(page, new object[] { null, new DataGridViewCellEventArgs(0, gone.Index) });
+                Call(page, "AuditResultsDataGridView_CellContentClick", null, new DataGridViewCellEventArgs(0, gone.Index));
                 Click(page, "SaveIgnoredErrrosButton_Click");
                 Assert.IsTrue(AuditUtility.IsAuditIgnored(IgnoreBits(), deleted));
                 Assert.IsNull(RunPanelAudit(page).Find(r => (string)r.Cells[3].Value == GonePanel));
@@ -259,8 +161,8 @@ namespace TagCheckerTool.Tests
                 Field<CheckBox>(page, "AuditSettingsDoNotSkipIgnoredPanelsCheckBox").Checked = true;
                 gone = RunPanelAudit(page).Find(r => (string)r.Cells[3].Value == GonePanel);
                 Assert.AreEqual(true, gone.Cells[0].Value);
-                cellClick.Invoke(page, new object[] { null, new DataGridViewCellEventArgs(0, gone.Index) });
-                cellClick.Invoke(page, new object[] { null, new DataGridViewCellEventArgs(0, gone.Index) });
+                Call(page, "AuditResultsDataGridView_CellContentClick", null, new DataGridViewCellEventArgs(0, gone.Index));
+                Call(page, "AuditResultsDataGridView_CellContentClick", null, new DataGridViewCellEventArgs(0, gone.Index));
                 Click(page, "SaveIgnoredErrrosButton_Click");
                 Assert.IsFalse(AuditUtility.IsAuditIgnored(IgnoreBits(), deleted));
                 CollectionAssert.Contains(dialogs.Shown, "Ignored audit information has been saved to the Beacon database.");
@@ -293,7 +195,7 @@ namespace TagCheckerTool.Tests
                 Field<ComboBox>(form, "TypeComboBox").SelectedIndex = (int)RecentApprovalsForm.ReportType.Panel_Strip_Revision;
                 Field<DateTimePicker>(form, "StartDateTimePicker").Value = DateTime.Today.AddDays(-30);
                 Field<DateTimePicker>(form, "EndDateTimePicker").Value = DateTime.Today;
-                dialogs.Next = SaveFile(csv);
+                dialogs.Next = ChooseFile(csv, "Save");
                 Click(form, "GenerateReportButton_Click");
                 CollectionAssert.Contains(dialogs.Shown, "Report generated succesfully.");
             }

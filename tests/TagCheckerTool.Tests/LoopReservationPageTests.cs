@@ -1,12 +1,13 @@
 using System;
 using System.Data.OracleClient;
 using System.IO;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using BeaconRCM;
 using NUnit.Framework;
 using TagCheckerTool;
+using static BeaconRCM.MadeUpRows;
+using static TagCheckerTool.Tests.Pages;
 
 namespace TagCheckerTool.Tests
 {
@@ -23,7 +24,7 @@ namespace TagCheckerTool.Tests
     [Apartment(ApartmentState.STA)]
     public class LoopReservationPageTests
     {
-        private static readonly int Key = 500000 + new Random().Next(90000);
+        private static readonly int Key = 500000 + Numbers.Next(90000);
         private static readonly string PlantName = "LRP" + Key;
         private const string AreaName = "57";
         private const string UnitNumber = "947";
@@ -34,70 +35,21 @@ namespace TagCheckerTool.Tests
         private Form host;
 
         #region made-up rows
-        private static void Run(OracleConnection connection, string sql, params object[] values)
-        {
-            using (OracleCommand command = new OracleCommand(sql, connection))
-            {
-                for (int i = 0; i < values.Length; i++)
-                    command.Parameters.AddWithValue("p" + i, values[i]);
-                command.ExecuteNonQuery();
-            }
-        }
-
-        private static int CountRcm(string sql, params object[] values)
-        {
-            using (OracleCommand command = new OracleCommand(sql, DatabaseUtility.ConnectToRCM()))
-            {
-                for (int i = 0; i < values.Length; i++)
-                    command.Parameters.AddWithValue("p" + i, values[i]);
-                return Convert.ToInt32(command.ExecuteScalar());
-            }
-        }
-
-        private static bool AddMeasuredVar(string code)
-        {
-            if (CountRcm("SELECT COUNT(*) FROM equipment_code WHERE equipment_code = :p0 AND code_type = :p1", code, (int)CodeType.LoopMeasureVariable) > 0)
-                return false;
-            Run(DatabaseUtility.ConnectToRCM(), "INSERT INTO equipment_code (equipment_code, description, code_type) VALUES (:p0, 'test measured variable', :p1)",
-                code, (int)CodeType.LoopMeasureVariable);
-            return true;
-        }
-
         [OneTimeSetUp]
         public void MakeUpUnit()
         {
-            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")))
-            {
-                Assert.Ignore("needs a display: run under xvfb-run");
-            }
-            Environment.CurrentDirectory = TestContext.CurrentContext.TestDirectory;
-            Program.initializeBeacon();
-            typeof(LoginForm).GetField("currentUser", BindingFlags.NonPublic | BindingFlags.Static)
-                .SetValue(null, LoginForm.IdentifyUser(Environment.UserName));
-
-            OracleConnection melradex = DatabaseUtility.ConnectToMELRADEX();
-            Run(melradex, "INSERT INTO plant (plant_id, plant_name) VALUES (:p0, :p1)", Key, PlantName);
-            Run(melradex, "INSERT INTO plant_area (area_id, plant_id, area_name) VALUES (:p0, :p0, :p1)", Key, AreaName);
-            Run(melradex, "INSERT INTO plant_area_unit (unit_id, area_id, plant_id, unit_num, unit_name) VALUES (:p0, :p0, :p0, :p1, :p2)",
-                Key, UnitNumber, "Unit " + Key);
-            Run(melradex, "INSERT INTO tag_convention_type (tag_conv_type_id, tag_conv_type_name) VALUES (:p0, 'Loop')", Key);
+            StartProgram(true);
+            PlantUnit(Key, PlantName, AreaName, UnitNumber, "Unit " + Key);
+            Run(DatabaseUtility.ConnectToMELRADEX(), "INSERT INTO tag_convention_type (tag_conv_type_id, tag_conv_type_name) VALUES (:p0, 'Loop')", Key);
             // Loops: area (2 digits), "-" unit number (3), "-" measured variable (2 letters), "-" loop number (4 digits).
             string[] attributes = { "AREA NAME", "UNIT NUMBER", "LOOP MEASURED VAR.", "LOOP NUMBER" };
             string[] templates = { "0", "0", "A", "0" };
             int[] sizes = { 2, 3, 2, 4 };
             for (int seq = 0; seq < attributes.Length; seq++)
-            {
-                Run(melradex, "INSERT INTO tag_convention_attributes (tag_conv_attr_id, tag_conv_type_id, tag_conv_attr_name, tag_conv_template, attr_len_min) VALUES (:p0, :p1, :p2, :p3, 1)",
-                    Key * 10 + seq, Key, attributes[seq], templates[seq]);
-                Run(melradex, "INSERT INTO unit_tag_convention (unit_id, tag_conv_type_id, tag_conv_attr_id, seq_num, func_parm2, unit_preffix) VALUES (:p0, :p0, :p1, :p2, :p3, :p4)",
-                    Key, Key * 10 + seq, seq, sizes[seq], seq == 0 ? "" : "-");
-            }
-            insertedMeasuredVar = AddMeasuredVar(MeasuredVar);
-            insertedImportMeasuredVar = AddMeasuredVar(ImportMeasuredVar);
-
-            host = new Form();
-            host.Size = new System.Drawing.Size(1200, 800);
-            host.Show();
+                Convention(Key, Key, seq, attributes[seq], templates[seq], seq == 0 ? "" : "-", sizes[seq]);
+            insertedMeasuredVar = EquipmentCode(MeasuredVar, CodeType.LoopMeasureVariable);
+            insertedImportMeasuredVar = EquipmentCode(ImportMeasuredVar, CodeType.LoopMeasureVariable);
+            host = NewHost();
         }
 
         [OneTimeTearDown]
@@ -117,22 +69,14 @@ namespace TagCheckerTool.Tests
             if (insertedImportMeasuredVar)
                 Run(rcm, "DELETE FROM equipment_code WHERE equipment_code = :p0 AND code_type = :p1", ImportMeasuredVar, (int)CodeType.LoopMeasureVariable);
 
-            OracleConnection melradex = DatabaseUtility.ConnectToMELRADEX();
-            Run(melradex, "DELETE FROM unit_tag_convention WHERE unit_id = :p0", Key);
-            Run(melradex, "DELETE FROM tag_convention_attributes WHERE tag_conv_type_id = :p0", Key);
-            Run(melradex, "DELETE FROM tag_convention_type WHERE tag_conv_type_id = :p0", Key);
-            Run(melradex, "DELETE FROM plant_area_unit WHERE unit_id = :p0", Key);
-            Run(melradex, "DELETE FROM plant_area WHERE area_id = :p0", Key);
-            Run(melradex, "DELETE FROM plant WHERE plant_id = :p0", Key);
+            RemoveUnit(Key);
         }
         #endregion
 
         #region driving the page
         private LoopReservationUserControl NewPage()
         {
-            LoopReservationUserControl page = new LoopReservationUserControl();
-            host.Controls.Clear();
-            host.Controls.Add(page);
+            LoopReservationUserControl page = Show(host, new LoopReservationUserControl());
             Field<SearchFilterUserControl>(page, "searchControl").UpdateFilterUnit(
                 MELRADEXDatabaseInterface.GetUnit(PlantName, AreaName, UnitNumber));
             Application.DoEvents();
@@ -145,28 +89,6 @@ namespace TagCheckerTool.Tests
             Field<SearchFilterUserControl>(page, "searchControl").Controls.Find(component + "TextBox", true)[0].Text = text;
         }
 
-        private static object Call(object target, string method, params object[] args)
-        {
-            try
-            {
-                return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
-            }
-            catch (TargetInvocationException e)
-            {
-                throw e.InnerException;
-            }
-        }
-
-        private static void Click(object target, string handler)
-        {
-            Call(target, handler, null, EventArgs.Empty);
-        }
-
-        private static T Field<T>(object target, string name)
-        {
-            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-        }
-
         /// <summary>Loop name and status of each row of the page's grid, as "name: status".</summary>
         private static string[] Rows(LoopReservationUserControl page)
         {
@@ -175,32 +97,6 @@ namespace TagCheckerTool.Tests
             for (int i = 0; i < rows.Length; i++)
                 rows[i] = grid.Rows[i].Cells["LoopName"].Value + ": " + grid.Rows[i].Cells["Status"].Value;
             return rows;
-        }
-
-        /// <summary>Presses OK on the message box the next handler shows (Reserve's count).</summary>
-        private static void AnswerNextMessageBox()
-        {
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-            timer.Interval = 100;
-            timer.Tick += delegate
-            {
-                foreach (Form form in Application.OpenForms)
-                {
-                    if (form.GetType().Name.Contains("MessageBox"))
-                    {
-                        foreach (Control control in form.Controls)
-                        {
-                            if (control is Button && control.Text.Replace("&", "") == "OK")
-                            {
-                                timer.Stop();
-                                ((Button)control).PerformClick();
-                                return;
-                            }
-                        }
-                    }
-                }
-            };
-            timer.Start();
         }
 
         private static string Name(string measuredVar, string number)
@@ -221,18 +117,19 @@ namespace TagCheckerTool.Tests
 
             // The same name again (pending in the grid) and a name with letters in its number: the
             // page says so in a message box and lists them unreserved.
-            AnswerNextMessageBox();
-            Click(page, "AddReservationButton_Click");
-            Type(page, NameComponent.NameOrder.LoopNumber, "01A1");
-            AnswerNextMessageBox();
-            Click(page, "AddReservationButton_Click");
+            using (new Dialogs())
+            {
+                Click(page, "AddReservationButton_Click");
+                Type(page, NameComponent.NameOrder.LoopNumber, "01A1");
+                Click(page, "AddReservationButton_Click");
+            }
             CollectionAssert.AreEqual(new[] {
                 Name(MeasuredVar, "0101") + ": " + LoopReservationUserControl.STATUS_NEW,
                 Name(MeasuredVar, "0101") + ": " + LoopReservationUserControl.STATUS_TAKEN,
                 Name(MeasuredVar, "01A1") + ": " + LoopReservationUserControl.STATUS_INVALID }, Rows(page));
 
-            AnswerNextMessageBox();
-            Click(page, "ReserveButton_Click");
+            using (new Dialogs())
+                Click(page, "ReserveButton_Click");
             Assert.AreEqual(Name(MeasuredVar, "0101") + ": " + LoopReservationUserControl.STATUS_RESERVED, Rows(page)[0]);
             Assert.AreEqual(1, CountRcm("SELECT COUNT(*) FROM \"LOOP\" WHERE plant_name = :p0 AND measured_variable = :p1 AND loop_num = '0101' AND user_id = :p2",
                 PlantName, MeasuredVar, LoginForm.CurrentUser.ID));
@@ -254,8 +151,8 @@ namespace TagCheckerTool.Tests
             Assert.AreEqual("104", Field<TextBox>(page, "RangeToTextBox").Text);
 
             Click(page, "AddRangeButton_Click");
-            AnswerNextMessageBox();
-            Click(page, "ReserveButton_Click");
+            using (new Dialogs())
+                Click(page, "ReserveButton_Click");
             CollectionAssert.AreEqual(new[] {
                 Name(MeasuredVar, "0102") + ": " + LoopReservationUserControl.STATUS_RESERVED,
                 Name(MeasuredVar, "0103") + ": " + LoopReservationUserControl.STATUS_RESERVED,
@@ -283,15 +180,7 @@ namespace TagCheckerTool.Tests
         public void ImportFromXls_TakesTheUnitFromTheSheetAndSkipsIgnoredColumns()
         {
             // 0302 is reserved already; the sheet also has a name with an unknown measured variable.
-            Unit unit = MELRADEXDatabaseInterface.GetUnit(PlantName, AreaName, UnitNumber);
-            Loop taken = new Loop();
-            taken.Unit = unit;
-            taken.PlantName = unit.PlantName;
-            taken.UnitName = unit.UnitName;
-            taken.UnitNumber = unit.UnitNumber;
-            taken.AreaName = AreaName;
-            taken.LoopMeasuredVar = ImportMeasuredVar;
-            taken.LoopNumber = "0302";
+            Loop taken = NewLoop(MELRADEXDatabaseInterface.GetUnit(PlantName, AreaName, UnitNumber), AreaName, ImportMeasuredVar, "0302");
             DatabaseUtility.AddLoop(taken);
 
             LoopReservationUserControl page = NewPage();
@@ -332,8 +221,8 @@ namespace TagCheckerTool.Tests
                 Name(ImportMeasuredVar, "0302") + ": " + LoopReservationUserControl.STATUS_TAKEN,
                 "57-947-W1-0303: " + LoopReservationUserControl.STATUS_INVALID }, Rows(page));
 
-            AnswerNextMessageBox();
-            Click(page, "ReserveButton_Click");
+            using (new Dialogs())
+                Click(page, "ReserveButton_Click");
             Assert.AreEqual(1, CountRcm("SELECT COUNT(*) FROM \"LOOP\" WHERE plant_name = :p0 AND unit_name = :p1 AND loop_num = '0301' AND job_number = 'JLRP' AND wired = 'Y'",
                 PlantName, "Unit " + Key));
             Assert.AreEqual(1, CountRcm("SELECT COUNT(*) FROM \"LOOP\" WHERE plant_name = :p0 AND loop_num = '0302'", PlantName));

@@ -1,12 +1,12 @@
 using System;
-using System.Data.OracleClient;
 using System.IO;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using BeaconRCM;
 using NUnit.Framework;
 using TagCheckerTool;
+using static BeaconRCM.MadeUpRows;
+using static TagCheckerTool.Tests.Pages;
 
 namespace TagCheckerTool.Tests
 {
@@ -23,7 +23,7 @@ namespace TagCheckerTool.Tests
     public class MelradexPagesTests
     {
         // Ids Key .. Key + 99 in every MELRADEX table are this fixture's.
-        private static readonly int Key = 600000 + new Random().Next(900) * 100;
+        private static readonly int Key = 600000 + Numbers.Next(900) * 100;
         private static readonly string UnitNumber = (100 + Key / 100 % 900).ToString();
         private static readonly string ProjectName = "MPPROJ" + Key;
         private static readonly string AsBuiltName = "AsBuilt MP" + Key;
@@ -41,21 +41,7 @@ namespace TagCheckerTool.Tests
         #region made-up rows
         private static void Run(string sql, params object[] values)
         {
-            using (OracleCommand command = new OracleCommand(sql, DatabaseUtility.ConnectToMELRADEX()))
-            {
-                for (int i = 0; i < values.Length; i++)
-                    command.Parameters.AddWithValue("p" + i, values[i]);
-                command.ExecuteNonQuery();
-            }
-        }
-
-        private static void Convention(int typeId, int seq, string attribute, string prefix, int size)
-        {
-            int attributeId = Key * 100 + seq;
-            Run("INSERT INTO tag_convention_attributes (tag_conv_attr_id, tag_conv_type_id, tag_conv_attr_name, tag_conv_template, attr_len_min) VALUES (:p0, :p1, :p2, '0', 1)",
-                attributeId, typeId, attribute);
-            Run("INSERT INTO unit_tag_convention (unit_id, tag_conv_type_id, tag_conv_attr_id, seq_num, func_parm2, unit_preffix) VALUES (:p0, :p1, :p2, :p3, :p4, :p5)",
-                Key, typeId, attributeId, seq, size, prefix);
+            MadeUpRows.Run(DatabaseUtility.ConnectToMELRADEX(), sql, values);
         }
 
         /// <summary>A tag of the unit with its spec sheet on a drawing of the fixture's drawing type.</summary>
@@ -94,12 +80,7 @@ namespace TagCheckerTool.Tests
         [OneTimeSetUp]
         public void MakeUpUnit()
         {
-            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")))
-            {
-                Assert.Ignore("needs a display: run under xvfb-run");
-            }
-            Environment.CurrentDirectory = TestContext.CurrentContext.TestDirectory;
-            Program.initializeBeacon();
+            StartProgram(false);
             workFolder = Path.Combine(Path.GetTempPath(), "melradexpages" + Key);
             archiveFolder = Path.Combine(workFolder, "archive") + Path.DirectorySeparatorChar;
             Directory.CreateDirectory(archiveFolder);
@@ -110,21 +91,18 @@ namespace TagCheckerTool.Tests
             ConfigurationUtility.SetArchiveOutputFilePath(workFolder);
             ConfigurationUtility.SetMCAOutputFilePath(workFolder);
 
-            Run("INSERT INTO plant (plant_id, plant_name) VALUES (:p0, :p1)", Key, "MP" + Key);
-            Run("INSERT INTO plant_area (area_id, plant_id, area_name) VALUES (:p0, :p0, '77')", Key);
-            Run("INSERT INTO plant_area_unit (unit_id, area_id, plant_id, unit_num, unit_name) VALUES (:p0, :p0, :p0, :p1, :p2)",
-                Key, UnitNumber, "MP Unit " + Key);
+            PlantUnit(Key, "MP" + Key, "77", UnitNumber, "MP Unit " + Key);
             Run("INSERT INTO engineering_project (eng_proj_id, engineer_name, proj_del_flg) VALUES (:p0, :p1, 'N')", Key, ProjectName);
             Run("INSERT INTO engineering_project (eng_proj_id, engineer_name, proj_del_flg) VALUES (:p0, :p1, 'N')", Key + 1, AsBuiltName);
             // Tags: unit number (3), "-" the rest (train, instrument type and loop number, as in
             // 261-001-FT001-0042, the layout of the archive file names).
             Run("INSERT INTO tag_convention_type (tag_conv_type_id, tag_conv_type_name) VALUES (:p0, 'Instrument (Conventional)')", Key);
-            Convention(Key, 0, "UNIT NUMBER", "", 3);
-            Convention(Key, 1, "TAG NUMBER", "-", 14);
+            Convention(Key, Key, 0, "UNIT NUMBER", "0", "", 3);
+            Convention(Key, Key, 1, "TAG NUMBER", "0", "-", 14);
             // Loops: unit number (3), "-" loop number.
             Run("INSERT INTO tag_convention_type (tag_conv_type_id, tag_conv_type_name) VALUES (:p0, 'Loop')", Key + 1);
-            Convention(Key + 1, 10, "UNIT NUMBER", "", 3);
-            Convention(Key + 1, 11, "LOOP NUMBER", "-", 10);
+            Convention(Key, Key + 1, 10, "UNIT NUMBER", "0", "", 3);
+            Convention(Key, Key + 1, 11, "LOOP NUMBER", "0", "-", 10);
             // The archive folders of the projects' spec sheets.
             Run("INSERT INTO drawing_type (dwg_type_id, eng_proj_id, rev_save_path) VALUES (:p0, :p0, :p1)", Key, archiveFolder);
             Run("INSERT INTO drawing_type (dwg_type_id, eng_proj_id, rev_save_path) VALUES (:p0, :p0, :p1)", Key + 1, asBuiltArchiveFolder);
@@ -170,9 +148,7 @@ namespace TagCheckerTool.Tests
             Saved(Key + 51, Key + 50, "1", PanelName + "-TS-1-1.pdf");
             File.WriteAllText(archiveFolder + PanelName + "-TS-1-1.pdf", "strip rev 1");
 
-            host = new Form();
-            host.Size = new System.Drawing.Size(1200, 900);
-            host.Show();
+            host = NewHost();
         }
 
         [OneTimeTearDown]
@@ -199,47 +175,12 @@ namespace TagCheckerTool.Tests
             Run("DELETE FROM scope_item_relation WHERE eng_proj_id = :p0", Key);
             Run("DELETE FROM spec_form WHERE spec_form_id = :p0", Key);
             Run("DELETE FROM drawing_type WHERE dwg_type_id BETWEEN :p0 AND :p1", Key, Key + 1);
-            Run("DELETE FROM unit_tag_convention WHERE unit_id = :p0", Key);
-            Run("DELETE FROM tag_convention_attributes WHERE tag_conv_type_id BETWEEN :p0 AND :p1", Key, Key + 1);
-            Run("DELETE FROM tag_convention_type WHERE tag_conv_type_id BETWEEN :p0 AND :p1", Key, Key + 1);
             Run("DELETE FROM engineering_project WHERE eng_proj_id BETWEEN :p0 AND :p1", Key, Key + 1);
-            Run("DELETE FROM plant_area_unit WHERE unit_id = :p0", Key);
-            Run("DELETE FROM plant_area WHERE area_id = :p0", Key);
-            Run("DELETE FROM plant WHERE plant_id = :p0", Key);
+            RemoveUnit(Key);
         }
         #endregion
 
         #region driving a page
-        private T Page<T>(T page) where T : Control
-        {
-            host.Controls.Clear();
-            host.Controls.Add(page);
-            Application.DoEvents();
-            return page;
-        }
-
-        private static object Call(object target, string method, params object[] args)
-        {
-            try
-            {
-                return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
-            }
-            catch (TargetInvocationException e)
-            {
-                throw e.InnerException;
-            }
-        }
-
-        private static void Click(object target, string handler)
-        {
-            Call(target, handler, null, EventArgs.Empty);
-        }
-
-        private static T Field<T>(object target, string name)
-        {
-            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-        }
-
         /// <summary>The CSV's lines that hold the given text.</summary>
         private static string[] Lines(string file, string text)
         {
@@ -251,7 +192,7 @@ namespace TagCheckerTool.Tests
         [Timeout(120000)]
         public void MergeClaimAnalysis_ComparesSourceAndTargetTagAndWritesDetailedAndSummary()
         {
-            TagsUserControl page = Page(new TagsUserControl());
+            TagsUserControl page = Show(host, new TagsUserControl());
             page.Populate();
             ComboBox source = Field<ComboBox>(page, "cboSourceProject");
             ComboBox target = Field<ComboBox>(page, "cboTargetProject");
@@ -294,7 +235,7 @@ namespace TagCheckerTool.Tests
         [Timeout(120000)]
         public void MergeClaimAnalysis_ClaimFromAsBuiltFindsTheTagAlreadyInTheProject()
         {
-            TagsUserControl page = Page(new TagsUserControl());
+            TagsUserControl page = Show(host, new TagsUserControl());
             page.Populate();
             Field<ComboBox>(page, "cboSourceProject").SelectedItem = AsBuiltName;
             Field<ComboBox>(page, "cboTargetProject").SelectedItem = ProjectName;
@@ -319,7 +260,7 @@ namespace TagCheckerTool.Tests
         [Timeout(120000)]
         public void Archives_ChecksTagArchiveLinksOfAUnitAgainstFilesOnDisk()
         {
-            ArchivesUserControl page = Page(new ArchivesUserControl());
+            ArchivesUserControl page = Show(host, new ArchivesUserControl());
             Call(page, "ConfigurationAuditMessagesPanel_Enter", null, EventArgs.Empty);
             ComboBox unit = Field<ComboBox>(page, "cboUnit");
             unit.SelectedItem = "MP Unit " + Key;
@@ -349,7 +290,7 @@ namespace TagCheckerTool.Tests
         [Timeout(120000)]
         public void ReLink_ClassifiesArchiveFilesAsGoodBadOrFixable()
         {
-            ReLinkUserControl page = Page(new ReLinkUserControl());
+            ReLinkUserControl page = Show(host, new ReLinkUserControl());
             Call(page, "ConfigurationAuditMessagesPanel_Enter", null, EventArgs.Empty);
             Field<RadioButton>(page, "optTags").Checked = true;
             Field<RadioButton>(page, "OptionAll").Checked = true;
@@ -382,7 +323,7 @@ namespace TagCheckerTool.Tests
         [Timeout(120000)]
         public void Archives_LoopsAndStripsReportEachRevisionsOwnLinkUpToTheLastEntity()
         {
-            ArchivesUserControl page = Page(new ArchivesUserControl());
+            ArchivesUserControl page = Show(host, new ArchivesUserControl());
             Call(page, "ConfigurationAuditMessagesPanel_Enter", null, EventArgs.Empty);
             Field<ComboBox>(page, "cboUnit").SelectedItem = "MP Unit " + Key;
             Field<CheckBox>(page, "chkReportGoodLinks").Checked = true;
@@ -410,7 +351,7 @@ namespace TagCheckerTool.Tests
         [Timeout(120000)]
         public void ReLink_LoopsAndStripsFindTheFilesInTheirDrawingsFolders()
         {
-            ReLinkUserControl page = Page(new ReLinkUserControl());
+            ReLinkUserControl page = Show(host, new ReLinkUserControl());
             Call(page, "ConfigurationAuditMessagesPanel_Enter", null, EventArgs.Empty);
             Field<RadioButton>(page, "OptionAll").Checked = true;
             Field<CheckBox>(page, "chkReportGoodLinks").Checked = true;

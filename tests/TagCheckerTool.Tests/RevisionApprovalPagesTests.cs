@@ -8,6 +8,8 @@ using System.Windows.Forms;
 using BeaconRCM;
 using NUnit.Framework;
 using TagCheckerTool;
+using static BeaconRCM.MadeUpRows;
+using static TagCheckerTool.Tests.Pages;
 
 namespace TagCheckerTool.Tests
 {
@@ -23,7 +25,7 @@ namespace TagCheckerTool.Tests
     [Apartment(ApartmentState.STA)]
     public class RevisionApprovalPagesTests
     {
-        private static readonly int Key = 800000 + new Random().Next(90000);
+        private static readonly int Key = 800000 + Numbers.Next(90000);
         private static readonly string PlantName = "RAP" + Key;
         private const string AreaName = "78";
         private static readonly string UnitNumber = (100 + Key % 900).ToString();
@@ -36,87 +38,28 @@ namespace TagCheckerTool.Tests
         private Form host;
 
         #region made-up rows
-        private static void Run(OracleConnection connection, string sql, params object[] values)
-        {
-            using (OracleCommand command = new OracleCommand(sql, connection))
-            {
-                for (int i = 0; i < values.Length; i++)
-                    command.Parameters.AddWithValue("p" + i, values[i]);
-                command.ExecuteNonQuery();
-            }
-        }
-
-        private static int Count(OracleConnection connection, string sql, params object[] values)
-        {
-            using (OracleCommand command = new OracleCommand(sql, connection))
-            {
-                for (int i = 0; i < values.Length; i++)
-                    command.Parameters.AddWithValue("p" + i, values[i]);
-                return Convert.ToInt32(command.ExecuteScalar());
-            }
-        }
-
-        private static int CountRcm(string sql, params object[] values)
-        {
-            return Count(DatabaseUtility.ConnectToRCM(), sql, values);
-        }
-
         [OneTimeSetUp]
         public void MakeUpUnit()
         {
-            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")))
-            {
-                Assert.Ignore("needs a display: run under xvfb-run");
-            }
-            Environment.CurrentDirectory = TestContext.CurrentContext.TestDirectory;
-            Program.initializeBeacon();
-            typeof(LoginForm).GetField("currentUser", BindingFlags.NonPublic | BindingFlags.Static)
-                .SetValue(null, LoginForm.IdentifyUser(Environment.UserName));
-
+            StartProgram(true);
+            PlantUnit(Key, PlantName, AreaName, UnitNumber, "Unit " + Key);
             OracleConnection melradex = DatabaseUtility.ConnectToMELRADEX();
-            Run(melradex, "INSERT INTO plant (plant_id, plant_name) VALUES (:p0, :p1)", Key, PlantName);
-            Run(melradex, "INSERT INTO plant_area (area_id, plant_id, area_name) VALUES (:p0, :p0, :p1)", Key, AreaName);
-            Run(melradex, "INSERT INTO plant_area_unit (unit_id, area_id, plant_id, unit_num, unit_name) VALUES (:p0, :p0, :p0, :p1, :p2)",
-                Key, UnitNumber, "Unit " + Key);
             Run(melradex, "INSERT INTO engineering_project (eng_proj_id, engineer_name, proj_del_flg) VALUES (:p0, :p1, 'N')", Key, ProjectName);
             Run(melradex, "INSERT INTO tag_convention_type (tag_conv_type_id, tag_conv_type_name) VALUES (:p0, 'Loop')", Key);
             Run(melradex, "INSERT INTO tag_convention_type (tag_conv_type_id, tag_conv_type_name) VALUES (:p0, 'Instrument (Conventional)')", Key + 1);
             // Loops: area (2 digits), "-" unit number (3), "-" measured variable (2 letters), "-" loop number (4 digits).
-            Convention(melradex, Key, 0, "AREA NAME", "0", "", 2);
-            Convention(melradex, Key, 1, "UNIT NUMBER", "0", "-", 3);
-            Convention(melradex, Key, 2, "LOOP MEASURED VAR.", "A", "-", 2);
-            Convention(melradex, Key, 3, "LOOP NUMBER", "0", "-", 4);
+            Convention(Key, Key, 0, "AREA NAME", "0", "", 2);
+            Convention(Key, Key, 1, "UNIT NUMBER", "0", "-", 3);
+            Convention(Key, Key, 2, "LOOP MEASURED VAR.", "A", "-", 2);
+            Convention(Key, Key, 3, "LOOP NUMBER", "0", "-", 4);
             // Tags: unit number (3), "-" component number (4 digits; the sheets' "Tag Number").
-            Convention(melradex, Key + 1, 10, "UNIT NUMBER", "0", "", 3);
-            Convention(melradex, Key + 1, 11, "COMPONENT NUMBER", "0", "-", 4);
+            Convention(Key, Key + 1, 10, "UNIT NUMBER", "0", "", 3);
+            Convention(Key, Key + 1, 11, "COMPONENT NUMBER", "0", "-", 4);
             Run(melradex, "INSERT INTO panel_sub_category (panel_sub_category_id, panel_sub_category_name) VALUES (:p0, 'JB')", Key);
 
-            OracleConnection rcm = DatabaseUtility.ConnectToRCM();
-            if (CountRcm("SELECT COUNT(*) FROM equipment_code WHERE equipment_code = :p0 AND code_type = :p1", MeasuredVar, (int)CodeType.LoopMeasureVariable) == 0)
-            {
-                Run(rcm, "INSERT INTO equipment_code (equipment_code, description, code_type) VALUES (:p0, 'test measured variable', :p1)",
-                    MeasuredVar, (int)CodeType.LoopMeasureVariable);
-                insertedMeasuredVar = true;
-            }
-            if (CountRcm("SELECT COUNT(*) FROM equipment_code WHERE equipment_code = :p0 AND code_type = :p1", PanelCode, (int)CodeType.PanelEquipment) == 0)
-            {
-                Run(rcm, "INSERT INTO equipment_code (equipment_code, description, code_type) VALUES (:p0, 'test panel code', :p1)",
-                    PanelCode, (int)CodeType.PanelEquipment);
-                insertedPanelCode = true;
-            }
-
-            host = new Form();
-            host.Size = new System.Drawing.Size(1200, 900);
-            host.Show();
-        }
-
-        private static void Convention(OracleConnection melradex, int typeId, int seq, string attribute, string template, string prefix, int size)
-        {
-            int attributeId = Key * 100 + seq;
-            Run(melradex, "INSERT INTO tag_convention_attributes (tag_conv_attr_id, tag_conv_type_id, tag_conv_attr_name, tag_conv_template, attr_len_min) VALUES (:p0, :p1, :p2, :p3, 1)",
-                attributeId, typeId, attribute, template);
-            Run(melradex, "INSERT INTO unit_tag_convention (unit_id, tag_conv_type_id, tag_conv_attr_id, seq_num, func_parm2, unit_preffix) VALUES (:p0, :p1, :p2, :p3, :p4, :p5)",
-                Key, typeId, attributeId, seq, size, prefix);
+            insertedMeasuredVar = EquipmentCode(MeasuredVar, CodeType.LoopMeasureVariable);
+            insertedPanelCode = EquipmentCode(PanelCode, CodeType.PanelEquipment);
+            host = NewHost();
         }
 
         [OneTimeTearDown]
@@ -149,13 +92,8 @@ namespace TagCheckerTool.Tests
             Run(melradex, "DELETE FROM panel_sub_category WHERE panel_sub_category_id = :p0", Key);
             Run(melradex, "DELETE FROM loop WHERE unit_id = :p0", Key);
             Run(melradex, "DELETE FROM component WHERE unit_id = :p0", Key);
-            Run(melradex, "DELETE FROM unit_tag_convention WHERE unit_id = :p0", Key);
-            Run(melradex, "DELETE FROM tag_convention_attributes WHERE tag_conv_type_id IN (:p0, :p1)", Key, Key + 1);
-            Run(melradex, "DELETE FROM tag_convention_type WHERE tag_conv_type_id IN (:p0, :p1)", Key, Key + 1);
             Run(melradex, "DELETE FROM engineering_project WHERE eng_proj_id = :p0", Key);
-            Run(melradex, "DELETE FROM plant_area_unit WHERE unit_id = :p0", Key);
-            Run(melradex, "DELETE FROM plant_area WHERE area_id = :p0", Key);
-            Run(melradex, "DELETE FROM plant WHERE plant_id = :p0", Key);
+            RemoveUnit(Key);
         }
 
         private static Unit TestUnit()
@@ -166,15 +104,7 @@ namespace TagCheckerTool.Tests
         /// <summary>A loop reserved in RCM as the Loop Reservation page writes it.</summary>
         private static Loop Reserve(string number, bool wired)
         {
-            Unit unit = TestUnit();
-            Loop loop = new Loop();
-            loop.Unit = unit;
-            loop.PlantName = unit.PlantName;
-            loop.UnitName = unit.UnitName;
-            loop.UnitNumber = unit.UnitNumber;
-            loop.AreaName = AreaName;
-            loop.LoopMeasuredVar = MeasuredVar;
-            loop.LoopNumber = number;
+            Loop loop = NewLoop(TestUnit(), AreaName, MeasuredVar, number);
             loop.IsWired = wired;
             loop.CreatorUserID = LoginForm.CurrentUser.ID;
             loop.LastEditUserID = LoginForm.CurrentUser.ID;
@@ -193,48 +123,6 @@ namespace TagCheckerTool.Tests
         #endregion
 
         #region driving a page
-        private T Page<T>(T page) where T : Control
-        {
-            host.Controls.Clear();
-            host.Controls.Add(page);
-            Application.DoEvents();
-            return page;
-        }
-
-        private static object Call(object target, string method, params object[] args)
-        {
-            try
-            {
-                return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
-            }
-            catch (TargetInvocationException e)
-            {
-                throw e.InnerException;
-            }
-        }
-
-        private static void Click(object target, string handler)
-        {
-            Call(target, handler, null, EventArgs.Empty);
-        }
-
-        private static T Field<T>(object target, string name)
-        {
-            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-        }
-
-        /// <summary>Pumps messages (the pages' search timers) until the condition holds.</summary>
-        private static void WaitFor(Func<bool> condition, string what)
-        {
-            DateTime end = DateTime.Now.AddSeconds(60);
-            while (!condition())
-            {
-                Assert.Less(DateTime.Now, end, "timed out waiting for " + what);
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-        }
-
         private static DataGridViewRow FindRow(DataGridView grid, string column, string value)
         {
             foreach (DataGridViewRow row in grid.Rows)
@@ -243,32 +131,6 @@ namespace TagCheckerTool.Tests
                     return row;
             }
             return null;
-        }
-
-        /// <summary>Answers the next message box (the pages' "Are you sure" questions) with the given button.</summary>
-        private static void AnswerNextMessageBox(string button)
-        {
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-            timer.Interval = 100;
-            timer.Tick += delegate
-            {
-                foreach (Form form in Application.OpenForms)
-                {
-                    if (form.GetType().Name.Contains("MessageBox"))
-                    {
-                        foreach (Control control in form.Controls)
-                        {
-                            if (control is Button && control.Text.Replace("&", "") == button)
-                            {
-                                timer.Stop();
-                                ((Button)control).PerformClick();
-                                return;
-                            }
-                        }
-                    }
-                }
-            };
-            timer.Start();
         }
 
         /// <summary>
@@ -308,23 +170,15 @@ namespace TagCheckerTool.Tests
             return path;
         }
 
-        /// <summary>Answers the next file dialog of this component with the given file name and its Save/Open button.</summary>
-        private static void AnswerNextFileDialog(FileDialog dialog, string fileName)
+        /// <summary>The workbook read into the page by the Import button's form.</summary>
+        private static void Import(string importType, Control page, string path)
         {
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-            timer.Interval = 100;
-            timer.Tick += delegate
-            {
-                // Mono's file dialog is a form of its own, with a file name box and a Save/Open button.
-                Form form = (Form)typeof(CommonDialog).GetField("form", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
-                if (form != null && form.Visible)
-                {
-                    timer.Stop();
-                    ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).Text = fileName;
-                    ((Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).PerformClick();
-                }
-            };
-            timer.Start();
+            ImportForm import = new ImportForm();
+            import.importType = importType;
+            import.destination = page;
+            import.fileName = path;
+            import.Show();
+            Click(import, "importDataButton_Click");
         }
         #endregion
 
@@ -334,7 +188,7 @@ namespace TagCheckerTool.Tests
         {
             Loop loop = Reserve("0401", true);
             string name = LoopUtility.GetName(loop);
-            LoopRevisionManagmentUserControl page = Page(new LoopRevisionManagmentUserControl());
+            LoopRevisionManagmentUserControl page = Show(host, new LoopRevisionManagmentUserControl());
             Field<SearchFilterUserControl>(page, "searchControl").UpdateFilterUnit(TestUnit());
 
             Click(page, "ApplyFilterButton_Click");
@@ -361,8 +215,11 @@ namespace TagCheckerTool.Tests
 
             // Export Status: the status window to a text file.
             string file = Path.Combine(Path.GetTempPath(), "rap" + Key + ".txt");
-            AnswerNextFileDialog(Field<SaveFileDialog>(page, "SaveLoopRequestStatusDialog"), file);
-            Click(page, "SaveRequestStatusButton_Click");
+            using (Dialogs dialogs = new Dialogs())
+            {
+                dialogs.Next = ChooseFile(file, "Save");
+                Click(page, "SaveRequestStatusButton_Click");
+            }
             Assert.AreEqual(status.Text, File.ReadAllText(file));
             File.Delete(file);
         }
@@ -374,7 +231,7 @@ namespace TagCheckerTool.Tests
             string name = UnitNumber + "-0501";
             Run(DatabaseUtility.ConnectToMELRADEX(), "INSERT INTO component (cmpnt_id, unit_id, cmpnt_name, cmpnt_num, eng_proj_id, loop_id, user_name) VALUES (:p0, :p1, :p2, '0501', :p1, 0, :p3)",
                 Key, Key, name, Requestor);
-            TagRevisionManagmentUserControl page = Page(new TagRevisionManagmentUserControl());
+            TagRevisionManagmentUserControl page = Show(host, new TagRevisionManagmentUserControl());
             Field<SearchFilterUserControl>(page, "searchControl").UpdateFilterUnit(TestUnit());
 
             Click(page, "ApplyFilterButton_Click");
@@ -424,7 +281,7 @@ namespace TagCheckerTool.Tests
             string panelName = UnitNumber + "-" + PanelCode + "101";
             string stripName = "RAP" + Key + "-TB1";
             MelradexPanelAndStrip(Key, panelName, stripName);
-            PanelStripRevisionReservationUserControl page = Page(new PanelStripRevisionReservationUserControl());
+            PanelStripRevisionReservationUserControl page = Show(host, new PanelStripRevisionReservationUserControl());
             Field<TextBox>(page, "PanelFilterTextBox").Text = panelName;
 
             Click(page, "ApplyFilterButton_Click");
@@ -469,7 +326,7 @@ namespace TagCheckerTool.Tests
             string name = AreaName + "-" + UnitNumber + "-" + MeasuredVar + "-0601";
             Run(DatabaseUtility.ConnectToMELRADEX(), "INSERT INTO loop (loop_id, unit_id, loop_name, loop_num, eng_proj_id, user_name) VALUES (:p0, :p1, :p2, '0601', :p1, :p3)",
                 Key, Key, name, Requestor);
-            LoopApprovalUserControl page = Page(new LoopApprovalUserControl());
+            LoopApprovalUserControl page = Show(host, new LoopApprovalUserControl());
             Field<SearchFilterUserControl>(page, "loopSearchControl").UpdateFilterUnit(TestUnit());
             DataGridView loops = Field<DataGridView>(page, "loopDataGridView");
 
@@ -480,8 +337,8 @@ namespace TagCheckerTool.Tests
             Assert.AreEqual("No", found.Cells["LoopApproved"].Value);
 
             found.Cells["SelectLoop"].Value = true;
-            AnswerNextMessageBox("Yes");
-            Click(page, "loopApproveSelectedButton_Click");
+            using (new Dialogs())
+                Click(page, "loopApproveSelectedButton_Click");
 
             // The search runs again (on its own thread, sharing DatabaseUtility's results, so the
             // checks wait for it) and shows the loop reserved and approved.
@@ -492,8 +349,8 @@ namespace TagCheckerTool.Tests
             found = FindRow(loops, "LoopName", name);
             Assert.AreEqual("Yes", found.Cells["ReservedInBeacon"].Value);
             found.Cells["SelectLoop"].Value = true;
-            AnswerNextMessageBox("Yes");
-            Click(page, "loopUnapproveSeletedButton_Click");
+            using (new Dialogs())
+                Click(page, "loopUnapproveSeletedButton_Click");
             WaitFor(() => !Field<Thread>(page, "displayLoopSearchResultWorker").IsAlive, "the search again");
             Assert.IsFalse(DatabaseUtility.GetLoopApprovalStatus(approved.LoopID));
             Assert.AreEqual(1, CountRcm("SELECT deleted_state FROM \"LOOP\" WHERE loop_id = :p0", approved.LoopID));
@@ -506,7 +363,7 @@ namespace TagCheckerTool.Tests
             string name = UnitNumber + "-0701";
             Run(DatabaseUtility.ConnectToMELRADEX(), "INSERT INTO component (cmpnt_id, unit_id, cmpnt_name, cmpnt_num, eng_proj_id, loop_id, user_name) VALUES (:p0, :p1, :p2, '0701', :p1, 0, :p3)",
                 Key + 1, Key, name, Requestor);
-            TagApprovalUserControl page = Page(new TagApprovalUserControl());
+            TagApprovalUserControl page = Show(host, new TagApprovalUserControl());
             Field<SearchFilterUserControl>(page, "tagSearchControl").UpdateFilterUnit(TestUnit());
             DataGridView tags = Field<DataGridView>(page, "tagDataGridView");
 
@@ -516,8 +373,8 @@ namespace TagCheckerTool.Tests
             Assert.AreEqual("No", found.Cells["ReservedInBeacon"].Value);
 
             found.Cells["SelectTag"].Value = true;
-            AnswerNextMessageBox("Yes");
-            Click(page, "tagApproveSelectedButton_Click");
+            using (new Dialogs())
+                Click(page, "tagApproveSelectedButton_Click");
             WaitFor(() => FindRow(tags, "TagName", name) != null && "Yes".Equals(FindRow(tags, "TagName", name).Cells["TagApproved"].Value), "the search again");
             Tag approved = DatabaseUtility.GetTagByMELRADEXTagID(Key + 1);
             Assert.IsNotNull(approved, "the MELRADEX tag is added to RCM");
@@ -525,8 +382,8 @@ namespace TagCheckerTool.Tests
 
             found = FindRow(tags, "TagName", name);
             found.Cells["SelectTag"].Value = true;
-            AnswerNextMessageBox("Yes");
-            Click(page, "tagUnapproveSelectedButton_Click");
+            using (new Dialogs())
+                Click(page, "tagUnapproveSelectedButton_Click");
             WaitFor(() => !Field<Thread>(page, "displayTagSearchResultWorker").IsAlive, "the search again");
             Assert.AreEqual(1, DatabaseUtility.GetTagByMELRADEXTagID(Key + 1).DeletedState);
         }
@@ -547,7 +404,7 @@ namespace TagCheckerTool.Tests
             loop.ProjectID = project.ID;
             DatabaseUtility.UpdateLoop(loop);
             string name = LoopUtility.GetName(loop);
-            LoopApprovalUserControl page = Page(new LoopApprovalUserControl());
+            LoopApprovalUserControl page = Show(host, new LoopApprovalUserControl());
             Field<SearchFilterUserControl>(page, "loopSearchControl").UpdateFilterUnit(TestUnit());
             Field<CheckBox>(page, "includeBeaconOnlyRowsNotInMELRADEX").Checked = true;
             DataGridView loops = Field<DataGridView>(page, "loopDataGridView");
@@ -558,8 +415,8 @@ namespace TagCheckerTool.Tests
             Assert.AreEqual("Yes", found.Cells["LoopApproved"].Value);
             found.Cells["LoopIFCDate"].Value = "Jan 15, 2031";
             found.Cells["SelectLoop"].Value = true;
-            AnswerNextMessageBox("Yes");
-            Click(page, "loopUnapproveSeletedButton_Click");
+            using (new Dialogs())
+                Click(page, "loopUnapproveSeletedButton_Click");
             WaitFor(() => !Field<Thread>(page, "displayLoopSearchResultWorker").IsAlive, "the search again");
 
             Loop unapproved = DatabaseUtility.GetLoop(loop.LoopID);
@@ -610,13 +467,8 @@ namespace TagCheckerTool.Tests
                 new[] { AreaName, UnitNumber, MeasuredVar, "", "0421", "", "SOFT", "JI" + Key, ProjectName, "Jan 15, 2031", "Feb 15, 2031", "Mar 15, 2031", Requestor, "imported" });
             try
             {
-                LoopRevisionManagmentUserControl page = Page(new LoopRevisionManagmentUserControl());
-                ImportForm import = new ImportForm();
-                import.importType = ImportForm.LoopRevisionImport;
-                import.destination = page;
-                import.fileName = path;
-                import.Show();
-                Click(import, "importDataButton_Click");
+                LoopRevisionManagmentUserControl page = Show(host, new LoopRevisionManagmentUserControl());
+                Import(ImportForm.LoopRevisionImport, page, path);
 
                 DataGridView requests = Field<DataGridView>(page, "LoopRevisionDataGridView");
                 DataGridViewRow request = FindRow(requests, "LoopNameCol", LoopUtility.GetName(loop));
@@ -647,13 +499,8 @@ namespace TagCheckerTool.Tests
                 new[] { panelName, stripName, "HARD", ProjectName, "JB", "Jan 15, 2031", "Feb 15, 2031", "Mar 15, 2031", "JQ" + Key, Requestor, "imported" });
             try
             {
-                PanelStripRevisionReservationUserControl page = Page(new PanelStripRevisionReservationUserControl());
-                ImportForm import = new ImportForm();
-                import.importType = ImportForm.StripRevisionImport;
-                import.destination = page;
-                import.fileName = path;
-                import.Show();
-                Click(import, "importDataButton_Click");
+                PanelStripRevisionReservationUserControl page = Show(host, new PanelStripRevisionReservationUserControl());
+                Import(ImportForm.StripRevisionImport, page, path);
 
                 DataGridViewRow request = FindRow(Field<DataGridView>(page, "PanelStripRevReqDataGridView"), "StripNameCol", stripName);
                 Assert.IsNotNull(request, "the sheet's row is listed for booking");
@@ -681,13 +528,8 @@ namespace TagCheckerTool.Tests
                 new[] { AreaName, UnitNumber, "", "", "0511", "", "SOFT", "JU" + Key, ProjectName, "Jan 15, 2031", "Feb 15, 2031", "Mar 15, 2031", Requestor, "imported" });
             try
             {
-                TagRevisionManagmentUserControl page = Page(new TagRevisionManagmentUserControl());
-                ImportForm import = new ImportForm();
-                import.importType = ImportForm.TagRevisionImport;
-                import.destination = page;
-                import.fileName = path;
-                import.Show();
-                Click(import, "importDataButton_Click");
+                TagRevisionManagmentUserControl page = Show(host, new TagRevisionManagmentUserControl());
+                Import(ImportForm.TagRevisionImport, page, path);
 
                 DataGridViewRow request = FindRow(Field<DataGridView>(page, "TagRevisionDataGridView"), "TagNameCol", name);
                 Assert.IsNotNull(request, "the sheet's row is listed for booking");
@@ -739,12 +581,14 @@ namespace TagCheckerTool.Tests
             frmMain main = (frmMain)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(frmMain));
             SaveFileDialog dialog = new SaveFileDialog();
             typeof(frmMain).GetField("exportFileDialog", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, dialog);
-            typeof(frmMain).GetField("revisionManagmentUserControl", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, Page(new RevisionManagmentUserControl()));
+            typeof(frmMain).GetField("revisionManagmentUserControl", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, Show(host, new RevisionManagmentUserControl()));
             try
             {
-                AnswerNextFileDialog(dialog, file);
-                AnswerNextMessageBox("OK");
-                Click(main, "ExportApprovedTagsMenuItem_Click");
+                using (Dialogs dialogs = new Dialogs())
+                {
+                    dialogs.Next = ChooseFile(file, "Save");
+                    Click(main, "ExportApprovedTagsMenuItem_Click");
+                }
 
                 string[] lines = File.ReadAllLines(file);
                 Assert.AreEqual("Date, Name, Project, Requestor", lines[0]);

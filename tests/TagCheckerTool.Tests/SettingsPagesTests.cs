@@ -1,9 +1,7 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Data.OracleClient;
 using System.IO;
-using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -11,6 +9,8 @@ using System.Xml;
 using BeaconRCM;
 using NUnit.Framework;
 using TagCheckerTool;
+using static BeaconRCM.MadeUpRows;
+using static TagCheckerTool.Tests.Pages;
 
 namespace TagCheckerTool.Tests
 {
@@ -19,8 +19,8 @@ namespace TagCheckerTool.Tests
     /// call them: System Configuration -> Database Settings (Beacon.exe.config), Tag Types, Engineering
     /// Project Information with its Manage Contacts dialog, and Contact Information, on MELRADEX and RCM
     /// rows made up for the run (removed afterwards). The message boxes and dialogs the pages open are
-    /// answered as a user would (Dialogs below, which reads Mono's message box form). Needs the stand-in
-    /// databases (stubs/setup-databases.sh) and a display (xvfb-run).
+    /// answered as a user would (Pages.Dialogs). Needs the stand-in databases (stubs/setup-databases.sh)
+    /// and a display (xvfb-run).
     /// </summary>
     [TestFixture]
     [NonParallelizable]
@@ -28,7 +28,7 @@ namespace TagCheckerTool.Tests
     public class SettingsPagesTests
     {
         // Ids Key .. Key + 99 in the MELRADEX tables are this fixture's; its names carry Key too.
-        private static readonly int Key = 400000 + new Random().Next(900) * 100;
+        private static readonly int Key = 400000 + Numbers.Next(900) * 100;
         // Digits sort before letters, so the page's project list (by name) starts with this project.
         private static readonly string ProjectName = "00SPT" + Key;
         private static readonly string ContactName = "SPT contact " + Key;
@@ -40,20 +40,6 @@ namespace TagCheckerTool.Tests
         #region made-up rows
         private static OracleConnection Rcm { get { return DatabaseUtility.ConnectToRCM(); } }
         private static OracleConnection Melradex { get { return DatabaseUtility.ConnectToMELRADEX(); } }
-
-        private static OracleCommand Command(OracleConnection connection, string sql, object[] values)
-        {
-            OracleCommand command = new OracleCommand(sql, connection);
-            for (int i = 0; i < values.Length; i++)
-                command.Parameters.AddWithValue("p" + i, values[i]);
-            return command;
-        }
-
-        private static void Run(OracleConnection connection, string sql, params object[] values)
-        {
-            using (OracleCommand command = Command(connection, sql, values))
-                command.ExecuteNonQuery();
-        }
 
         /// <summary>The rows the query finds, each as its values (binary columns as text).</summary>
         private static List<object[]> Rows(OracleConnection connection, string sql, params object[] values)
@@ -87,37 +73,6 @@ namespace TagCheckerTool.Tests
         #endregion
 
         #region driving the pages
-        private static object Call(object target, string method, params object[] args)
-        {
-            try
-            {
-                return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
-            }
-            catch (TargetInvocationException e)
-            {
-                throw e.InnerException;
-            }
-        }
-
-        private static void Click(object target, string handler)
-        {
-            Call(target, handler, null, EventArgs.Empty);
-        }
-
-        private static T Field<T>(object target, string name)
-        {
-            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
-        }
-
-        private static T Show<T>(ref Form host, T page) where T : Control
-        {
-            host = new Form();
-            host.Size = new System.Drawing.Size(1100, 750);
-            host.Controls.Add(page);
-            host.Show();
-            return page;
-        }
-
         private static ListViewItem Item(ListView list, string code)
         {
             foreach (ListViewItem item in list.Items)
@@ -138,104 +93,31 @@ namespace TagCheckerTool.Tests
             }
             Assert.Fail(text + " is not listed");
         }
-
-        /// <summary>
-        /// Answers the modal windows a handler opens, from a timer that runs in their message loop:
-        /// message boxes are noted (Shown) and answered Yes or OK; any other dialog goes to Next.
-        /// </summary>
-        private sealed class Dialogs : IDisposable
-        {
-            public readonly List<string> Shown = new List<string>();
-            public Action<Form> Next;
-            private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-
-            public Dialogs()
-            {
-                timer.Interval = 100;
-                timer.Tick += Answer;
-                timer.Start();
-            }
-
-            private void Answer(object sender, EventArgs e)
-            {
-                foreach (Form form in new ArrayList(Application.OpenForms))
-                {
-                    if (!form.Modal || !form.Visible)
-                        continue;
-                    Type type = form.GetType();
-                    if (type.Name == "MessageBoxForm")
-                    {
-                        BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
-                        Shown.Add((string)type.GetField("msgbox_text", flags).GetValue(form));
-                        MessageBoxButtons buttons = (MessageBoxButtons)type.GetField("msgbox_buttons", flags).GetValue(form);
-                        form.DialogResult = buttons == MessageBoxButtons.YesNo ? DialogResult.Yes : DialogResult.OK;
-                    }
-                    else if (Next != null)
-                    {
-                        Action<Form> next = Next;
-                        Next = null;
-                        next(form);
-                    }
-                }
-            }
-
-            public void Dispose()
-            {
-                timer.Stop();
-                timer.Dispose();
-            }
-        }
-
-        /// <summary>Fills the file name of an open-file dialog and presses Open.</summary>
-        private static Action<Form> OpenFile(string path)
-        {
-            return delegate(Form dialog)
-            {
-                Button open = null;
-                foreach (Control control in dialog.Controls)
-                {
-                    if (control.GetType() == typeof(ComboBox) && ((ComboBox)control).DropDownStyle == ComboBoxStyle.DropDown)
-                        control.Text = path;
-                    if (control is Button && control.Text.Replace("&", "") == "Open")
-                        open = (Button)control;
-                }
-                open.PerformClick();
-            };
-        }
         #endregion
 
         [OneTimeSetUp]
         public void MakeRows()
         {
-            Environment.CurrentDirectory = TestContext.CurrentContext.TestDirectory;
-            Program.initializeBeacon();
+            StartProgram(false);
             RemoveRows();
             Run(Melradex, "INSERT INTO component_function_type (cmpnt_func_type_id, cmpnt_func_type_name, cmpnt_func_type_desc, user_name, chg_date) VALUES (:p0, :p1, 'settings test instrument', 'spt', :p2)",
                 Key, InstrumentCode, new DateTime(2026, 1, 2));
             Run(Melradex, "INSERT INTO engineering_project (eng_proj_id, engineer_name, proj_del_flg) VALUES (:p0, :p1, 'N')", Key, ProjectName);
+            host = NewHost();
         }
 
         [OneTimeTearDown]
         public void DropRows()
         {
-            Environment.CurrentDirectory = TestContext.CurrentContext.TestDirectory;
+            host.Dispose();
+            UseProgramFolder();
             RemoveRows();
         }
 
         [SetUp]
-        public void UseProgramFolder()
+        public void InProgramFolder()
         {
-            Environment.CurrentDirectory = TestContext.CurrentContext.TestDirectory;
-        }
-
-        [TearDown]
-        public void CloseHost()
-        {
-            if (host != null)
-            {
-                host.Dispose();
-                host = null;
-            }
+            UseProgramFolder();
         }
 
         #region Settings -> System Configuration -> Database Settings
@@ -261,7 +143,7 @@ namespace TagCheckerTool.Tests
         /// <summary>Back to the program's own settings and fresh connections for the tests that follow.</summary>
         private static void LeaveConfigCopy(string folder)
         {
-            Environment.CurrentDirectory = TestContext.CurrentContext.TestDirectory;
+            UseProgramFolder();
             ConfigurationUtility.GetRCMDatabaseConnectionInfo(true);
             ConfigurationUtility.GetMELRADEXDatabaseConnectionInfo(true);
             DatabaseUtility.CloseRCMConnection();
@@ -276,7 +158,7 @@ namespace TagCheckerTool.Tests
             string folder = UseConfigCopy();
             try
             {
-                ConfigurationDatabaseSettingsUserControl page = Show(ref host, new ConfigurationDatabaseSettingsUserControl());
+                ConfigurationDatabaseSettingsUserControl page = Show(host, new ConfigurationDatabaseSettingsUserControl());
                 Assert.AreEqual("127.0.0.1", Field<TextBox>(page, "RCMHostTextBox").Text);
                 Assert.AreEqual("rcm", Field<TextBox>(page, "RCMSessionIDTextBox").Text);
                 Assert.AreEqual("rcm", Field<TextBox>(page, "RCMPasswordTextBox").Text);
@@ -311,7 +193,7 @@ namespace TagCheckerTool.Tests
             {
                 // The program holds its RCM connection open while the page is used.
                 DatabaseUtility.ConnectToRCM();
-                ConfigurationDatabaseSettingsUserControl page = Show(ref host, new ConfigurationDatabaseSettingsUserControl());
+                ConfigurationDatabaseSettingsUserControl page = Show(host, new ConfigurationDatabaseSettingsUserControl());
                 Field<TextBox>(page, "RCMPortTextBox").Text = "1";
                 Field<TextBox>(page, "MELRADEXPasswordTextBox").Text = "wrong password";
                 using (Dialogs dialogs = new Dialogs())
@@ -343,7 +225,7 @@ namespace TagCheckerTool.Tests
         [Timeout(120000)]
         public void TagTypes_ApproveAMelradexCodeIntoRcmThenRemoveIt()
         {
-            PanelTagTypesUserControl page = Show(ref host, new PanelTagTypesUserControl());
+            PanelTagTypesUserControl page = Show(host, new PanelTagTypesUserControl());
             ListView list = Field<ListView>(page, "listTagCodes");
             Assert.IsNull(Item(list, InstrumentCode), "MELRADEX-only codes are hidden at first");
 
@@ -373,12 +255,12 @@ namespace TagCheckerTool.Tests
         [Timeout(120000)]
         public void TagTypes_ImportPanelEquipmentCodesFromAnXlsFile()
         {
-            PanelTagTypesUserControl page = Show(ref host, new PanelTagTypesUserControl());
+            PanelTagTypesUserControl page = Show(host, new PanelTagTypesUserControl());
             TabPage panelTab = Field<TabPage>(page, "pagePanel");
             ((TabControl)panelTab.Parent).SelectedTab = panelTab;
             using (Dialogs dialogs = new Dialogs())
             {
-                dialogs.Next = OpenFile(Path.Combine(TestContext.CurrentContext.TestDirectory, "data", "SettingsPanelCodes.xls"));
+                dialogs.Next = ChooseFile(Path.Combine(TestContext.CurrentContext.TestDirectory, "data", "SettingsPanelCodes.xls"), "Open");
                 Click(page, "buttonImportEquipmentCodes_Click");
                 CollectionAssert.AreEqual(new[] { "2 panel equipment codes imported successfully." }, dialogs.Shown);
             }
@@ -396,7 +278,7 @@ namespace TagCheckerTool.Tests
         public void PanelEquipmentCodes_AddedCodeIsStoredOnceAsAPanelEquipmentCode()
         {
             // The hidden Panel Equipment Codes page adds through ConfigurationUtility.AddEquipmentCode.
-            PanelEquipmentsCodesUserControl page = Show(ref host, new PanelEquipmentsCodesUserControl());
+            PanelEquipmentsCodesUserControl page = Show(host, new PanelEquipmentsCodesUserControl());
             Field<TextBox>(page, "NewCodeTextBox").Text = PanelCode;
             Click(page, "AddCodeButton_Click");
             Click(page, "AddCodeButton_Click");
@@ -430,7 +312,7 @@ namespace TagCheckerTool.Tests
             ConfigurationUtility.SetContactInformation(contact);
 
             // The page opens on the first MELRADEX project, which gets its RCM project information.
-            EngProjectInformationUserControl page = Show(ref host, new EngProjectInformationUserControl());
+            EngProjectInformationUserControl page = Show(host, new EngProjectInformationUserControl());
             Assert.AreEqual(ProjectName, Field<ListBox>(page, "ProjectListBox").SelectedItem.ToString());
             Field<TextBox>(page, "LongProjectNameTextBox").Text = "Settings test project";
             Field<TextBox>(page, "CommentsTextBox").Text = "settings comment";
@@ -467,7 +349,7 @@ namespace TagCheckerTool.Tests
         public void ContactInformation_AddsEditsAndRefusesASecondContactOfTheSameName()
         {
             string name = ContactName + " C";
-            ContactInformationUserControl page = Show(ref host, new ContactInformationUserControl());
+            ContactInformationUserControl page = Show(host, new ContactInformationUserControl());
             Field<TextBox>(page, "NameTextBox").Text = name;
             Field<TextBox>(page, "PhoneTextBox").Text = "555-0100";
             Field<TextBox>(page, "CommentsTextBox").Text = "first note";

@@ -20,8 +20,7 @@ namespace TagCheckerTool.Tests
         [OneTimeSetUp]
         public void UseProgramFolder()
         {
-            // Beacon.exe.config and CompanyProfile.xml are read from the working folder.
-            Environment.CurrentDirectory = TestContext.CurrentContext.TestDirectory;
+            Pages.UseProgramFolder();
             Program.initializeBeacon();
         }
 
@@ -96,6 +95,8 @@ namespace TagCheckerTool.Tests
             finally
             {
                 DatabaseUtility.DeleteUser(name);
+                // Adding the user added its MELRADEX user name too.
+                MadeUpRows.Run(DatabaseUtility.ConnectToRCM(), "DELETE FROM melradex_user WHERE in_user_name = :p0", name);
             }
         }
     }
