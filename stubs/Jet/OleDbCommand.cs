@@ -30,15 +30,6 @@ namespace Jet
         private OleDbTransaction _transaction;
         private readonly OleDbParameterCollection _parameters = new OleDbParameterCollection();
 
-        public OleDbCommand()
-        {
-        }
-
-        public OleDbCommand(string commandText)
-        {
-            CommandText = commandText;
-        }
-
         public OleDbCommand(string commandText, OleDbConnection connection)
         {
             CommandText = commandText;

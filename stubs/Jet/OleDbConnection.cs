@@ -53,11 +53,6 @@ namespace Jet
             get { return _state; }
         }
 
-        public string Provider
-        {
-            get { return Builder.Provider; }
-        }
-
         private OleDbConnectionStringBuilder Builder
         {
             get { return new OleDbConnectionStringBuilder(_connectionString); }
@@ -189,11 +184,6 @@ namespace Jet
         public new OleDbTransaction BeginTransaction()
         {
             return (OleDbTransaction)BeginDbTransaction(IsolationLevel.Unspecified);
-        }
-
-        public new OleDbTransaction BeginTransaction(IsolationLevel isolationLevel)
-        {
-            return (OleDbTransaction)BeginDbTransaction(isolationLevel);
         }
 
         protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)

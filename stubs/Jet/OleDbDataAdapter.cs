@@ -6,10 +6,6 @@ namespace Jet
 {
     public sealed class OleDbDataAdapter : DbDataAdapter
     {
-        public OleDbDataAdapter()
-        {
-        }
-
         public OleDbDataAdapter(OleDbCommand selectCommand)
         {
             SelectCommand = selectCommand;
@@ -18,17 +14,6 @@ namespace Jet
         public OleDbDataAdapter(string selectCommandText, OleDbConnection selectConnection)
         {
             SelectCommand = new OleDbCommand(selectCommandText, selectConnection);
-        }
-
-        public OleDbDataAdapter(string selectCommandText, string selectConnectionString)
-        {
-            SelectCommand = new OleDbCommand(selectCommandText, new OleDbConnection(selectConnectionString));
-        }
-
-        public new OleDbCommand SelectCommand
-        {
-            get { return (OleDbCommand)base.SelectCommand; }
-            set { base.SelectCommand = value; }
         }
     }
 }

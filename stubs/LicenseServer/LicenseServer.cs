@@ -7,6 +7,7 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Security;
 using System.Text;
 using System.Xml;
 using CoreData.Net2;
@@ -63,14 +64,14 @@ namespace LicenseServerStandIn
         }
         string result = Refuse(data.InnerText);
         body = "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"" + SOAP_NS + "\"><soap:Body>" +
-          "<ProcessResponse xmlns=\"" + SERVICE_NS + "\"><ProcessResult>" + SecurityElementEscape(result) +
+          "<ProcessResponse xmlns=\"" + SERVICE_NS + "\"><ProcessResult>" + SecurityElement.Escape(result) +
           "</ProcessResult></ProcessResponse></soap:Body></soap:Envelope>";
       }
       catch (Exception e)
       {
         status = 500;
         body = "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"" + SOAP_NS + "\"><soap:Body>" +
-          "<soap:Fault><faultcode>soap:Server</faultcode><faultstring>" + SecurityElementEscape(e.Message) +
+          "<soap:Fault><faultcode>soap:Server</faultcode><faultstring>" + SecurityElement.Escape(e.Message) +
           "</faultstring></soap:Fault></soap:Body></soap:Envelope>";
       }
       byte[] bytes = Encoding.UTF8.GetBytes(body);
@@ -114,11 +115,6 @@ namespace LicenseServerStandIn
       transaction.serialize(result, element);
       transaction.DisposeOf();
       return result.OuterXml;
-    }
-
-    static string SecurityElementEscape(string text)
-    {
-      return System.Security.SecurityElement.Escape(text);
     }
   }
 }

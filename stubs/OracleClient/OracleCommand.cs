@@ -9,7 +9,7 @@ using MySqlConnector;
 
 namespace System.Data.OracleClient
 {
-    public sealed class OracleCommand : DbCommand, ICloneable
+    public sealed class OracleCommand : DbCommand
     {
         private readonly OracleParameterCollection parameters = new OracleParameterCollection();
         private string commandText = string.Empty;
@@ -54,14 +54,6 @@ namespace System.Data.OracleClient
 
         public override void Cancel() { }
         public override void Prepare() { }
-
-        public object Clone()
-        {
-            var copy = new OracleCommand(commandText, connection, transaction) { CommandTimeout = CommandTimeout, CommandType = CommandType };
-            foreach (OracleParameter p in parameters)
-                copy.Parameters.Add(new OracleParameter(p.ParameterName, p.Value) { Direction = p.Direction, Size = p.Size });
-            return copy;
-        }
 
         /// <summary>The MariaDB command for this one; outBinds gets the parameters of RETURNING .. INTO.</summary>
         private MySqlCommand Build(List<OracleParameter> outBinds)
@@ -141,7 +133,7 @@ namespace System.Data.OracleClient
                 using (var c = new MySqlCommand(sql, connection.Inner, transaction != null ? transaction.Inner : null))
                 {
                     for (int i = 0; i < values.Length; i++) c.Parameters.AddWithValue("@p" + i, values[i]);
-                    using (MySqlDataReader r = c.ExecuteReader()) return new OracleDataReader(r, CommandBehavior.Default, null);
+                    using (MySqlDataReader r = c.ExecuteReader()) return new OracleDataReader(r, CommandBehavior.Default, null, null);
                 }
             });
             try

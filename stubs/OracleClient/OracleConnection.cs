@@ -9,7 +9,7 @@ using MySqlConnector;
 
 namespace System.Data.OracleClient
 {
-    public sealed class OracleConnection : DbConnection, ICloneable
+    public sealed class OracleConnection : DbConnection
     {
         /// <summary>
         /// The session's SQL mode: Oracle's syntax, '' stored as NULL, and a backslash in a text literal taken
@@ -67,7 +67,7 @@ namespace System.Data.OracleClient
             {
                 // Easy-connect form: host[:port][/service]
                 m = Regex.Match(dataSource, @"^([^:/()\s]+)(?::(\d+))?(?:/.*)?$");
-                if (m.Success && dataSource.IndexOf('/') >= 0 || m.Success && m.Groups[2].Success)
+                if (m.Success && (m.Groups[2].Success || dataSource.IndexOf('/') >= 0))
                 {
                     host = m.Groups[1].Value;
                     if (m.Groups[2].Success) port = uint.Parse(m.Groups[2].Value);
@@ -152,16 +152,6 @@ namespace System.Data.OracleClient
         {
             if (connection == null) throw new ArgumentNullException("connection");
             if (connection.Inner != null) MySqlConnection.ClearPool(connection.Inner);
-        }
-
-        public static void ClearAllPools()
-        {
-            MySqlConnection.ClearAllPools();
-        }
-
-        public object Clone()
-        {
-            return new OracleConnection(connectionString);
         }
 
         protected override void Dispose(bool disposing)

@@ -21,9 +21,6 @@ namespace System.Data.OracleClient
         private int position = -1;
         private bool closed;
 
-        internal OracleDataReader(MySqlDataReader reader, CommandBehavior behavior, OracleConnection connection)
-            : this(reader, behavior, connection, null) { }
-
         /// <param name="quotedNames">Names the SQL text wrote in double quotes; other names are upper case,
         /// as Oracle gives unquoted names.</param>
         internal OracleDataReader(MySqlDataReader reader, CommandBehavior behavior, OracleConnection connection, ICollection<string> quotedNames)

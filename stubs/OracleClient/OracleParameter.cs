@@ -30,12 +30,6 @@ namespace System.Data.OracleClient
             Size = size;
         }
 
-        public OracleParameter(string name, OracleType oracleType, int size, string srcColumn)
-            : this(name, oracleType, size)
-        {
-            SourceColumn = srcColumn;
-        }
-
         /// <summary>The name without the leading ':' (Oracle accepts both forms).</summary>
         internal string BindName { get { return name.TrimStart(':').ToUpperInvariant(); } }
 
@@ -54,12 +48,9 @@ namespace System.Data.OracleClient
                 switch (oracleType)
                 {
                     case OracleType.Int32: return DbType.Int32;
-                    case OracleType.Int16: return DbType.Int16;
                     case OracleType.Number: return DbType.VarNumeric;
-                    case OracleType.Double: return DbType.Double;
-                    case OracleType.Float: return DbType.Single;
-                    case OracleType.DateTime: case OracleType.Timestamp: return DbType.DateTime;
-                    case OracleType.Raw: case OracleType.Blob: case OracleType.LongRaw: return DbType.Binary;
+                    case OracleType.DateTime: return DbType.DateTime;
+                    case OracleType.Raw: case OracleType.Blob: return DbType.Binary;
                     default: return DbType.AnsiString;
                 }
             }
@@ -68,10 +59,7 @@ namespace System.Data.OracleClient
                 switch (value)
                 {
                     case DbType.Int32: OracleType = OracleType.Int32; break;
-                    case DbType.Int16: OracleType = OracleType.Int16; break;
                     case DbType.Decimal: case DbType.VarNumeric: case DbType.Int64: OracleType = OracleType.Number; break;
-                    case DbType.Double: OracleType = OracleType.Double; break;
-                    case DbType.Single: OracleType = OracleType.Float; break;
                     case DbType.Date: case DbType.DateTime: OracleType = OracleType.DateTime; break;
                     case DbType.Binary: OracleType = OracleType.Raw; break;
                     default: OracleType = OracleType.VarChar; break;
@@ -101,13 +89,9 @@ namespace System.Data.OracleClient
             switch (oracleType)
             {
                 case OracleType.Int32: return Convert.ToInt32(value);
-                case OracleType.Int16: return Convert.ToInt16(value);
-                case OracleType.UInt32: return Convert.ToUInt32(value);
                 case OracleType.Number: return Convert.ToDecimal(value);
-                case OracleType.Double: return Convert.ToDouble(value);
-                case OracleType.Float: return Convert.ToSingle(value);
-                case OracleType.DateTime: case OracleType.Timestamp: return Convert.ToDateTime(value);
-                case OracleType.Raw: case OracleType.Blob: case OracleType.LongRaw: return value;
+                case OracleType.DateTime: return Convert.ToDateTime(value);
+                case OracleType.Raw: case OracleType.Blob: return value;
                 default: return value is byte[] ? value : Convert.ToString(value);
             }
         }

@@ -13,7 +13,6 @@ namespace System.Data.OracleClient
         public new OracleParameter this[int index]
         {
             get { return items[index]; }
-            set { items[index] = value; }
         }
 
         public new OracleParameter this[string parameterName]
@@ -24,18 +23,12 @@ namespace System.Data.OracleClient
                 if (i < 0) throw new IndexOutOfRangeException("OracleParameter '" + parameterName + "' is not in the collection.");
                 return items[i];
             }
-            set { items[IndexOf(parameterName)] = value; }
         }
 
         public OracleParameter Add(OracleParameter value)
         {
             items.Add(value);
             return value;
-        }
-
-        public OracleParameter Add(string parameterName, OracleType dataType)
-        {
-            return Add(new OracleParameter(parameterName, dataType));
         }
 
         public OracleParameter AddWithValue(string parameterName, object value)

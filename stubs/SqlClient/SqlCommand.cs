@@ -18,27 +18,15 @@ namespace SqlClient
     {
         private readonly SqlParameterCollection _parameters = new SqlParameterCollection();
 
-        public SqlCommand()
-        {
-            CommandType = CommandType.Text;
-        }
-
-        public SqlCommand(string commandText)
-            : this()
+        public SqlCommand(string commandText, SqlConnection connection)
         {
             CommandText = commandText;
-        }
-
-        public SqlCommand(string commandText, SqlConnection connection)
-            : this(commandText)
-        {
             Connection = connection;
         }
 
         public string CommandText { get; set; }
         public CommandType CommandType { get; set; }
         public SqlConnection Connection { get; set; }
-        public int CommandTimeout { get; set; }
 
         public SqlParameterCollection Parameters
         {

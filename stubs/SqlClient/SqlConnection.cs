@@ -4,7 +4,6 @@
 // SQLCLIENT_STANDIN_DIR, else sqlclient-standin in the temporary folder. Server, user and password
 // name no server here and are not checked.
 using System;
-using System.Data;
 using System.IO;
 using Mono.Data.Sqlite;
 
@@ -13,10 +12,6 @@ namespace SqlClient
     public class SqlConnection : IDisposable
     {
         private SqliteConnection _sqlite;
-
-        public SqlConnection()
-        {
-        }
 
         public SqlConnection(string connectionString)
         {
@@ -43,7 +38,7 @@ namespace SqlClient
             }
         }
 
-        public static string DataDirectory
+        private static string DataDirectory
         {
             get
             {
@@ -52,11 +47,6 @@ namespace SqlClient
                     folder = Path.Combine(Path.GetTempPath(), "sqlclient-standin");
                 return folder;
             }
-        }
-
-        public ConnectionState State
-        {
-            get { return _sqlite == null ? ConnectionState.Closed : ConnectionState.Open; }
         }
 
         public void Open()

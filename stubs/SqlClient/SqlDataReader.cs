@@ -31,22 +31,9 @@ namespace SqlClient
             get { return _names.Count; }
         }
 
-        public bool HasRows
-        {
-            get { return _rows.Count > 0; }
-        }
-
         public string GetName(int i)
         {
             return _names[i];
-        }
-
-        public int GetOrdinal(string name)
-        {
-            for (int i = 0; i < _names.Count; i++)
-                if (string.Compare(_names[i], name, StringComparison.OrdinalIgnoreCase) == 0)
-                    return i;
-            throw new IndexOutOfRangeException(name);
         }
 
         public object GetValue(int i)
@@ -54,16 +41,6 @@ namespace SqlClient
             if (_index < 0 || _index >= _rows.Count)
                 throw new InvalidOperationException("Invalid attempt to read when no data is present.");
             return _rows[_index][i];
-        }
-
-        public object this[int i]
-        {
-            get { return GetValue(i); }
-        }
-
-        public object this[string name]
-        {
-            get { return GetValue(GetOrdinal(name)); }
         }
 
         public bool IsDBNull(int i)
@@ -79,11 +56,6 @@ namespace SqlClient
         public string GetString(int i)
         {
             return (string)GetValue(i);
-        }
-
-        public bool IsClosed
-        {
-            get { return _closed; }
         }
 
         public void Close()

@@ -9,7 +9,7 @@ namespace SqlClient
 {
     public class SqlParameter
     {
-        public SqlParameter()
+        private SqlParameter()
         {
             Direction = ParameterDirection.Input;
         }
@@ -25,13 +25,6 @@ namespace SqlClient
             : this(parameterName, dbType)
         {
             Size = size;
-        }
-
-        public SqlParameter(string parameterName, object value)
-            : this()
-        {
-            ParameterName = parameterName;
-            Value = value;
         }
 
         public string ParameterName { get; set; }
@@ -61,21 +54,6 @@ namespace SqlClient
             return Add(new SqlParameter(parameterName, dbType, size));
         }
 
-        public SqlParameter AddWithValue(string parameterName, object value)
-        {
-            return Add(new SqlParameter(parameterName, value));
-        }
-
-        public int Count
-        {
-            get { return _list.Count; }
-        }
-
-        public SqlParameter this[int index]
-        {
-            get { return _list[index]; }
-        }
-
         /// <summary>
         /// By name, with or without the leading @, ignoring case as SQL Server does.
         /// </summary>
@@ -97,11 +75,6 @@ namespace SqlClient
                 if (string.Compare((parameter.ParameterName ?? string.Empty).TrimStart('@'), name, StringComparison.OrdinalIgnoreCase) == 0)
                     return parameter;
             return null;
-        }
-
-        public void Clear()
-        {
-            _list.Clear();
         }
 
         public IEnumerator GetEnumerator()
