@@ -19,7 +19,6 @@ namespace TagCheckerTool
         private DataGridView AuditMessagesDataGridView;
         private Panel ButtonsPanel;
         private Button SaveButton;
-        private Button ReloadButton;
         private System.ComponentModel.IContainer components = null;
 
         /// <summary>
@@ -48,7 +47,6 @@ namespace TagCheckerTool
             this.AuditMessagesDataGridView = new System.Windows.Forms.DataGridView();
             this.ButtonsPanel = new System.Windows.Forms.Panel();
             this.SaveButton = new System.Windows.Forms.Button();
-            this.ReloadButton = new System.Windows.Forms.Button();
             ((System.ComponentModel.ISupportInitialize)(this.AuditMessagesDataGridView)).BeginInit();
             this.ButtonsPanel.SuspendLayout();
             this.SuspendLayout();
@@ -75,7 +73,6 @@ namespace TagCheckerTool
             // 
             // ButtonsPanel
             // 
-            this.ButtonsPanel.Controls.Add(this.ReloadButton);
             this.ButtonsPanel.Controls.Add(this.SaveButton);
             this.ButtonsPanel.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.ButtonsPanel.Name = "ButtonsPanel";
@@ -91,16 +88,6 @@ namespace TagCheckerTool
             this.SaveButton.Text = "Save";
             this.SaveButton.UseVisualStyleBackColor = true;
             this.SaveButton.Click += new System.EventHandler(this.SaveButton_Click);
-            // 
-            // ReloadButton
-            // 
-            this.ReloadButton.Location = new System.Drawing.Point(92, 6);
-            this.ReloadButton.Name = "ReloadButton";
-            this.ReloadButton.Size = new System.Drawing.Size(75, 23);
-            this.ReloadButton.TabIndex = 1;
-            this.ReloadButton.Text = "Reload";
-            this.ReloadButton.UseVisualStyleBackColor = true;
-            this.ReloadButton.Click += new System.EventHandler(this.ReloadButton_Click);
             // 
             // ConfigurationAuditMessagesUserControl
             // 
@@ -161,11 +148,6 @@ namespace TagCheckerTool
                     populated = true;
                 }
             }
-        }
-
-        private void ReloadButton_Click(object sender, EventArgs e)
-        {
-            PopulateControl();
         }
 
         private void SaveButton_Click(object sender, EventArgs e)

@@ -61,7 +61,6 @@ namespace TagCheckerTool
             this.CloseButton.TabIndex = 0;
             this.CloseButton.Text = "Close";
             this.CloseButton.UseVisualStyleBackColor = true;
-            this.CloseButton.Click += new System.EventHandler(this.CloseButton_Click);
             // 
             // DatabaseSettingsForm
             // 
@@ -80,12 +79,5 @@ namespace TagCheckerTool
             this.ButtonsPanel.ResumeLayout(false);
             this.ResumeLayout(false);
         }
-
-        #region Event Handlers
-        private void CloseButton_Click(object sender, EventArgs e)
-        {
-            Close();
-        }
-        #endregion
     }
 }

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace TagCheckerTool
 {
     /// <summary>
-    /// Small borderless calendar shown under a grid cell. The caller sets the starting date, shows
+    /// Small calendar shown under a grid cell. The caller sets the starting date, shows
     /// the form and, if hasDateBeenSelected() is true, reads getSelectedDate().
     /// </summary>
     public class DatePopupForm : Form

@@ -16,7 +16,6 @@ namespace TagCheckerTool
     {
         private static User currentUser = null;
 
-        private Label StatusLabel;
         private System.ComponentModel.IContainer components = null;
 
         /// <summary>
@@ -48,23 +47,13 @@ namespace TagCheckerTool
 
         private void InitializeComponent()
         {
-            this.StatusLabel = new System.Windows.Forms.Label();
             this.SuspendLayout();
-            // 
-            // StatusLabel
-            // 
-            this.StatusLabel.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.StatusLabel.Name = "StatusLabel";
-            this.StatusLabel.TabIndex = 0;
-            this.StatusLabel.Text = "Starting Beacon...";
-            this.StatusLabel.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             // 
             // LoginForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(300, 80);
-            this.Controls.Add(this.StatusLabel);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.Name = "LoginForm";
             this.ShowInTaskbar = false;
@@ -89,7 +78,7 @@ namespace TagCheckerTool
                 StartMain();
                 return;
             }
-            base.SetVisibleCore(value && started ? false : value);
+            base.SetVisibleCore(false);
         }
 
         private void StartMain()

@@ -36,7 +36,6 @@ namespace TagCheckerTool
         private Button ImportButton;
         private Button ReserveButton;
         private Button DetailsButton;
-        private Button ClearButton;
         private DataGridView loopDataGridView;
         private OpenFileDialog importFileDialog;
         private System.ComponentModel.IContainer components = null;
@@ -63,18 +62,6 @@ namespace TagCheckerTool
             base.Dispose(disposing);
         }
 
-        private Button NewButton(string name, string text, int left, int width, EventHandler handler)
-        {
-            Button button = new Button();
-            button.Name = name;
-            button.Text = text;
-            button.Location = new Point(left, 6);
-            button.Size = new Size(width, 23);
-            button.UseVisualStyleBackColor = true;
-            button.Click += handler;
-            return button;
-        }
-
         private void InitializeComponent()
         {
             this.SearchFilterGroupBox = new System.Windows.Forms.GroupBox();
@@ -85,15 +72,14 @@ namespace TagCheckerTool
             this.RangeLabel = new System.Windows.Forms.Label();
             this.RangeFromTextBox = new System.Windows.Forms.TextBox();
             this.RangeToTextBox = new System.Windows.Forms.TextBox();
-            this.SearchButton = NewButton("SearchButton", "Search", 6, 70, new System.EventHandler(this.SearchButton_Click));
-            this.AddReservationButton = NewButton("AddReservationButton", "Add Name", 80, 80, new System.EventHandler(this.AddReservationButton_Click));
-            this.BulkReserveButton = NewButton("BulkReserveButton", "Bulk Reserve...", 164, 100, new System.EventHandler(this.BulkReserveButton_Click));
-            this.FindFreeNumbersButton = NewButton("FindFreeNumbersButton", "Find Free Numbers...", 268, 125, new System.EventHandler(this.FindFreeNumbersButton_Click));
-            this.AddRangeButton = NewButton("AddRangeButton", "Add Range", 536, 75, new System.EventHandler(this.AddRangeButton_Click));
-            this.ImportButton = NewButton("ImportButton", "Import...", 615, 70, new System.EventHandler(this.ImportButton_Click));
-            this.ReserveButton = NewButton("ReserveButton", "Reserve", 689, 70, new System.EventHandler(this.ReserveButton_Click));
-            this.DetailsButton = NewButton("DetailsButton", "Details...", 763, 70, new System.EventHandler(this.DetailsButton_Click));
-            this.ClearButton = NewButton("ClearButton", "Clear", 837, 60, new System.EventHandler(this.ClearButton_Click));
+            this.SearchButton = new System.Windows.Forms.Button();
+            this.AddReservationButton = new System.Windows.Forms.Button();
+            this.BulkReserveButton = new System.Windows.Forms.Button();
+            this.FindFreeNumbersButton = new System.Windows.Forms.Button();
+            this.AddRangeButton = new System.Windows.Forms.Button();
+            this.ImportButton = new System.Windows.Forms.Button();
+            this.ReserveButton = new System.Windows.Forms.Button();
+            this.DetailsButton = new System.Windows.Forms.Button();
             this.SearchFilterGroupBox.SuspendLayout();
             this.ButtonsPanel.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.loopDataGridView)).BeginInit();
@@ -119,11 +105,52 @@ namespace TagCheckerTool
             this.searchControl.Size = new System.Drawing.Size(204, 304);
             this.searchControl.TabIndex = 0;
             // 
+            // SearchButton
+            // 
+            this.SearchButton.Location = new System.Drawing.Point(6, 6);
+            this.SearchButton.Name = "SearchButton";
+            this.SearchButton.Size = new System.Drawing.Size(70, 23);
+            this.SearchButton.TabIndex = 0;
+            this.SearchButton.Text = "Search";
+            this.SearchButton.UseVisualStyleBackColor = true;
+            this.SearchButton.Click += new System.EventHandler(this.SearchButton_Click);
+            // 
+            // AddReservationButton
+            // 
+            this.AddReservationButton.Location = new System.Drawing.Point(80, 6);
+            this.AddReservationButton.Name = "AddReservationButton";
+            this.AddReservationButton.Size = new System.Drawing.Size(80, 23);
+            this.AddReservationButton.TabIndex = 1;
+            this.AddReservationButton.Text = "Add Name";
+            this.AddReservationButton.UseVisualStyleBackColor = true;
+            this.AddReservationButton.Click += new System.EventHandler(this.AddReservationButton_Click);
+            // 
+            // BulkReserveButton
+            // 
+            this.BulkReserveButton.Location = new System.Drawing.Point(164, 6);
+            this.BulkReserveButton.Name = "BulkReserveButton";
+            this.BulkReserveButton.Size = new System.Drawing.Size(100, 23);
+            this.BulkReserveButton.TabIndex = 2;
+            this.BulkReserveButton.Text = "Bulk Reserve...";
+            this.BulkReserveButton.UseVisualStyleBackColor = true;
+            this.BulkReserveButton.Click += new System.EventHandler(this.BulkReserveButton_Click);
+            // 
+            // FindFreeNumbersButton
+            // 
+            this.FindFreeNumbersButton.Location = new System.Drawing.Point(268, 6);
+            this.FindFreeNumbersButton.Name = "FindFreeNumbersButton";
+            this.FindFreeNumbersButton.Size = new System.Drawing.Size(125, 23);
+            this.FindFreeNumbersButton.TabIndex = 3;
+            this.FindFreeNumbersButton.Text = "Find Free Numbers...";
+            this.FindFreeNumbersButton.UseVisualStyleBackColor = true;
+            this.FindFreeNumbersButton.Click += new System.EventHandler(this.FindFreeNumbersButton_Click);
+            // 
             // RangeLabel
             // 
             this.RangeLabel.AutoSize = true;
             this.RangeLabel.Location = new System.Drawing.Point(398, 10);
             this.RangeLabel.Name = "RangeLabel";
+            this.RangeLabel.TabIndex = 4;
             this.RangeLabel.Text = "Numbers:";
             // 
             // RangeFromTextBox
@@ -131,12 +158,54 @@ namespace TagCheckerTool
             this.RangeFromTextBox.Location = new System.Drawing.Point(452, 7);
             this.RangeFromTextBox.Name = "RangeFromTextBox";
             this.RangeFromTextBox.Size = new System.Drawing.Size(38, 20);
+            this.RangeFromTextBox.TabIndex = 5;
             // 
             // RangeToTextBox
             // 
             this.RangeToTextBox.Location = new System.Drawing.Point(494, 7);
             this.RangeToTextBox.Name = "RangeToTextBox";
             this.RangeToTextBox.Size = new System.Drawing.Size(38, 20);
+            this.RangeToTextBox.TabIndex = 6;
+            // 
+            // AddRangeButton
+            // 
+            this.AddRangeButton.Location = new System.Drawing.Point(536, 6);
+            this.AddRangeButton.Name = "AddRangeButton";
+            this.AddRangeButton.Size = new System.Drawing.Size(75, 23);
+            this.AddRangeButton.TabIndex = 7;
+            this.AddRangeButton.Text = "Add Range";
+            this.AddRangeButton.UseVisualStyleBackColor = true;
+            this.AddRangeButton.Click += new System.EventHandler(this.AddRangeButton_Click);
+            // 
+            // ImportButton
+            // 
+            this.ImportButton.Location = new System.Drawing.Point(615, 6);
+            this.ImportButton.Name = "ImportButton";
+            this.ImportButton.Size = new System.Drawing.Size(70, 23);
+            this.ImportButton.TabIndex = 8;
+            this.ImportButton.Text = "Import...";
+            this.ImportButton.UseVisualStyleBackColor = true;
+            this.ImportButton.Click += new System.EventHandler(this.ImportButton_Click);
+            // 
+            // ReserveButton
+            // 
+            this.ReserveButton.Location = new System.Drawing.Point(689, 6);
+            this.ReserveButton.Name = "ReserveButton";
+            this.ReserveButton.Size = new System.Drawing.Size(70, 23);
+            this.ReserveButton.TabIndex = 9;
+            this.ReserveButton.Text = "Reserve";
+            this.ReserveButton.UseVisualStyleBackColor = true;
+            this.ReserveButton.Click += new System.EventHandler(this.ReserveButton_Click);
+            // 
+            // DetailsButton
+            // 
+            this.DetailsButton.Location = new System.Drawing.Point(763, 6);
+            this.DetailsButton.Name = "DetailsButton";
+            this.DetailsButton.Size = new System.Drawing.Size(70, 23);
+            this.DetailsButton.TabIndex = 10;
+            this.DetailsButton.Text = "Details...";
+            this.DetailsButton.UseVisualStyleBackColor = true;
+            this.DetailsButton.Click += new System.EventHandler(this.DetailsButton_Click);
             // 
             // ButtonsPanel
             // 
@@ -151,7 +220,6 @@ namespace TagCheckerTool
             this.ButtonsPanel.Controls.Add(this.ImportButton);
             this.ButtonsPanel.Controls.Add(this.ReserveButton);
             this.ButtonsPanel.Controls.Add(this.DetailsButton);
-            this.ButtonsPanel.Controls.Add(this.ClearButton);
             this.ButtonsPanel.Dock = System.Windows.Forms.DockStyle.Top;
             this.ButtonsPanel.Name = "ButtonsPanel";
             this.ButtonsPanel.Size = new System.Drawing.Size(910, 36);
@@ -179,7 +247,6 @@ namespace TagCheckerTool
             this.loopDataGridView.Columns[LoopReservationColumns.Status.ToString()].Width = 130;
             this.loopDataGridView.Columns[LoopReservationColumns.LastEdit.ToString()].ReadOnly = true;
             this.loopDataGridView.Columns[LoopReservationColumns.Comment.ToString()].AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
-            this.loopDataGridView.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.loopDataGridView_CellDoubleClick);
             // 
             // importFileDialog
             // 
@@ -519,28 +586,13 @@ namespace TagCheckerTool
             MessageBox.Show(reserved + " loop name(s) reserved.", "Loop Reservation", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
-        private void DetailsButton_Click(object sender, EventArgs e)
-        {
-            if (loopDataGridView.CurrentRow != null)
-            {
-                OpenDetails(loopDataGridView.CurrentRow);
-            }
-        }
-
-        private void loopDataGridView_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
-        {
-            if (e.RowIndex >= 0)
-            {
-                OpenDetails(loopDataGridView.Rows[e.RowIndex]);
-            }
-        }
-
         /// <summary>
         /// Opens the details of a loop that is in RCM; new rows have no details yet.
         /// </summary>
-        private void OpenDetails(DataGridViewRow row)
+        private void DetailsButton_Click(object sender, EventArgs e)
         {
-            Loop loop = row.Tag as Loop;
+            DataGridViewRow row = loopDataGridView.CurrentRow;
+            Loop loop = row == null ? null : row.Tag as Loop;
             if (loop == null || (string)row.Cells[LoopReservationColumns.Status.ToString()].Value != STATUS_RESERVED || loop.LoopID <= 0)
             {
                 return;
@@ -549,16 +601,6 @@ namespace TagCheckerTool
             detailsForm.SetParent(this);
             detailsForm.Populate(loop.LoopID);
             detailsForm.ShowDialog(this);
-        }
-
-        private void ClearButton_Click(object sender, EventArgs e)
-        {
-            loopDataGridView.Rows.Clear();
-            lastSearch = null;
-            loopRangeFilter = null;
-            loopRangeSelected = null;
-            RangeFromTextBox.Text = string.Empty;
-            RangeToTextBox.Text = string.Empty;
         }
         #endregion
     }
