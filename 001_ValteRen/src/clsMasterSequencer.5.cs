@@ -29,23 +29,7 @@ namespace ValteRen
 
         public static List<string> errors_openxml = new List<string>();
 
-        public delegate void AdjustAnalysisColumnsHandler();
-        public delegate void AnalysisLightsHandler(string message, bool b);
-        public delegate void InitializeProgressAllHandler();
         public delegate void OnQueryDataHandler(DbDataReader datareader);
-        public delegate void OnQueryHandler(clsQuery query, DbTransaction transaction);
-        public delegate void OutputLightsHandler(string message, bool b);
-        public delegate void ProgressAllPercentageHandler(int i, int j);
-        public delegate void ProgressCurrentPercentageHandler(string group, int i, int j);
-        public delegate void ReportLightsHandler(string message, bool b);
-        public delegate void ShowQueryRunningHandler(string message);
-        public delegate void ShowReportRunningHandler(string message);
-        public delegate void StatusHandler(string message);
-        public delegate void StatusRefreshHandler(string message);
-        public delegate void StopProgressHandler();
-        public delegate void UpdateAllAnalysisListViewStatusesHandler();
-        public delegate void UpdateAnalysisListViewRowHandler(clsMasterElement element);
-        public delegate void UpdateStatusDisplayHandler();
 
         private ProgressAllPercentageHandler af;
         private ProgressCurrentPercentageHandler ag;

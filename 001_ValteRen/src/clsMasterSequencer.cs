@@ -307,6 +307,10 @@ namespace ValteRen
 
         #region Event handlers
         /// <summary>
+        /// Signature for <c>UpdateAllAnalysisListViewStatuses</c>.
+        /// </summary>
+        public delegate void UpdateAllAnalysisListViewStatusesHandler();
+        /// <summary>
         /// Invokes a response method when the analysis statuses needed to be refreshed, as
         /// when all statuses were updated.
         /// </summary>
@@ -328,6 +332,10 @@ namespace ValteRen
         }
 
         /// <summary>
+        /// Signature for <c>InitializeProgressAll</c>.
+        /// </summary>
+        public delegate void InitializeProgressAllHandler();
+        /// <summary>
         /// Invokes a response method when the progress bar for all elements should be
         /// set back to zero.
         /// </summary>
@@ -348,6 +356,10 @@ namespace ValteRen
         }
 
         /// <summary>
+        /// Signature for <c>StatusRefresh</c>.
+        /// </summary>
+        public delegate void StatusRefreshHandler(string message);
+        /// <summary>
         /// Invokes a response method when a message should be updated for a specific event.
         /// </summary>
         /// <remarks>
@@ -367,6 +379,10 @@ namespace ValteRen
             }
         }
 
+        /// <summary>
+        /// Signature for <c>Status</c>.
+        /// </summary>
+        public delegate void StatusHandler(string message);
         /// <summary>
         /// Invokes a response method when a message should be updated for a specific event.
         /// </summary>
@@ -399,6 +415,10 @@ namespace ValteRen
         }
 
         /// <summary>
+        /// Signature for <c>ShowQueryRunning</c>.
+        /// </summary>
+        public delegate void ShowQueryRunningHandler(string message);
+        /// <summary>
         /// Invokes a response method when a message should be updated for collective eventsinitialized statuses.
         /// </summary>
         /// <remarks>
@@ -418,6 +438,10 @@ namespace ValteRen
             }
         }
 
+        /// <summary>
+        /// Signature for <c>AnalysisLights</c>.
+        /// </summary>
+        public delegate void AnalysisLightsHandler(string message, bool b);
         /// <summary>
         /// Invokes a response method when the analysis lights for eventsinitialized queries should be updated.
         /// </summary>
@@ -442,6 +466,10 @@ namespace ValteRen
         }
 
         /// <summary>
+        /// Signature for <c>UpdateAnalysisListViewRow</c>.
+        /// </summary>
+        public delegate void UpdateAnalysisListViewRowHandler(clsMasterElement element);
+        /// <summary>
         /// Invokes a response method when the analysis listview row for eventsinitialized queries should be updated.
         /// </summary>
         /// <remarks>
@@ -464,6 +492,10 @@ namespace ValteRen
         }
 
         /// <summary>
+        /// Signature for <c>ShowReportRunning</c>.
+        /// </summary>
+        public delegate void ShowReportRunningHandler(string message);
+        /// <summary>
         /// Invokes a response method when a message should be updated for report element.
         /// </summary>
         /// <remarks>
@@ -483,6 +515,10 @@ namespace ValteRen
             }
         }
 
+        /// <summary>
+        /// Signature for <c>ReportLights</c>.
+        /// </summary>
+        public delegate void ReportLightsHandler(string message, bool b);
         /// <summary>
         /// Invokes a response method when the analysis lights for report queries should be updated.
         /// </summary>
@@ -505,6 +541,10 @@ namespace ValteRen
         }
 
         /// <summary>
+        /// Signature for <c>OutputLights</c>.
+        /// </summary>
+        public delegate void OutputLightsHandler(string message, bool b);
+        /// <summary>
         /// Invokes a response method when the analysis lights for output queries should be updated.
         /// </summary>
         /// <remarks>
@@ -526,6 +566,10 @@ namespace ValteRen
         }
 
         /// <summary>
+        /// Signature for <c>AdjustAnalysisColumns</c>.
+        /// </summary>
+        public delegate void AdjustAnalysisColumnsHandler();
+        /// <summary>
         /// Invokes a response method when the columns of the analysis listview should be adjusted.
         /// </summary>
         /// <remarks>
@@ -544,6 +588,10 @@ namespace ValteRen
             }
         }
 
+        /// <summary>
+        /// Signature for <c>StopProgress</c>.
+        /// </summary>
+        public delegate void StopProgressHandler();
         /// <summary>
         /// Invokes a response method when the progress bars must be stopped.
         /// </summary>
@@ -564,6 +612,10 @@ namespace ValteRen
         }
 
         /// <summary>
+        /// Signature for <c>UpdateStatusDisplayHandler</c>.
+        /// </summary>
+        public delegate void UpdateStatusDisplayHandler();
+        /// <summary>
         /// Invokes a response method when the master sequence run started and ended
         /// so that the main form's label can be updated with elapsed time.
         /// </summary>
@@ -582,10 +634,22 @@ namespace ValteRen
             }
         }
 
+        /// <summary>
+        /// Signature for <c>ProgressAllPercentageHandler</c>.
+        /// </summary>
+        public delegate void ProgressAllPercentageHandler(int i, int j);
 
+        /// <summary>
+        /// Signature for <c>ProgressCurrentHandler</c>.
+        /// </summary>
+        public delegate void ProgressCurrentPercentageHandler(string group, int i, int j);
         
         #endregion Event handlers
         
+        /// <summary>
+        /// Query has begun or completed.
+        /// </summary>
+        public delegate void OnQueryHandler(clsQuery query, DbTransaction transaction);
 
         public OnQueryHandler OnQuery = null;
 

@@ -10,7 +10,8 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
 using BeaconRCM;
-using ValteRen;
+using cls = ValteRen;
+using DorlaRia = TagCheckerTool;
 
 namespace TagCheckerTool
 {
@@ -753,9 +754,9 @@ namespace TagCheckerTool
             }
 
             int step = 0;
-            if ((Program.main != null))
+            if ((DorlaRia.Program.main != null))
             {
-                Program.main.Status("RUN:   Retrieving unit names.....");
+                DorlaRia.Program.main.Status("RUN:   Retrieving unit names.....");
             }
 
             // record all unit names and IDs
@@ -780,9 +781,9 @@ namespace TagCheckerTool
                 step = 0;
 
                 cboUnit.Enabled = true;
-                if ((Program.main != null))
+                if ((DorlaRia.Program.main != null))
                 {
-                    Program.main.Append("retrieved " + recordset.RecordCount() + " units.");
+                    DorlaRia.Program.main.Append("retrieved " + recordset.RecordCount() + " units.");
                 }
 
                 cboUnit.Items.Clear();
@@ -817,26 +818,26 @@ namespace TagCheckerTool
             {
                 if (step == 1)
                 {
-                    if ((Program.main != null))
+                    if ((DorlaRia.Program.main != null))
                     {
                         string errorDescription = Information.Err().Description;
                         if (!string.IsNullOrEmpty(errorDescription))
                         {
                             // The last character of the error text is dropped before it is
                             // appended to the message.
-                            Program.main.Append("failed to retrieve unit names.  Oracle reports " + errorDescription.Substring(0, errorDescription.Length - 1));
+                            DorlaRia.Program.main.Append("failed to retrieve unit names.  Oracle reports " + errorDescription.Substring(0, errorDescription.Length - 1));
                         }
                         else
                         {
-                            Program.main.Append("failed to retrieve unit names.");
+                            DorlaRia.Program.main.Append("failed to retrieve unit names.");
                         }
                     }
                 }
                 else
                 {
-                    if ((Program.main != null))
+                    if ((DorlaRia.Program.main != null))
                     {
-                        Program.main.Status("Retrieve unit names - error: " + e.Message);
+                        DorlaRia.Program.main.Status("Retrieve unit names - error: " + e.Message);
                     }
                 }
             }
@@ -970,9 +971,9 @@ namespace TagCheckerTool
 
         private void ConfigurationAuditMessagesPanel_Leave(object sender, EventArgs e)
         {
-            if ((Program.main != null))
+            if ((DorlaRia.Program.main != null))
             {
-                Program.main.Status("Archives module closes.");
+                DorlaRia.Program.main.Status("Archives module closes.");
             }
         }
 
@@ -1029,9 +1030,9 @@ namespace TagCheckerTool
 
                     recordset.MoveFirst();
                     lngHighlightRow = 0;
-                    if ((Program.main != null))
+                    if ((DorlaRia.Program.main != null))
                     {
-                        Program.main.Status("CHKT:  Checking archive links for tag " + strPreviousTagName);
+                        DorlaRia.Program.main.Status("CHKT:  Checking archive links for tag " + strPreviousTagName);
                     }
                     
                     do
@@ -1164,11 +1165,11 @@ namespace TagCheckerTool
                         }
                         else
                         {
-                            if (clsGlobal.Left(recordset.Field("spec_file_multi", ref fieldsIsBad, ref fieldsErrorMessage).ToString(), 3).ToLower() == "zip")
+                            if (cls.clsGlobal.Left(recordset.Field("spec_file_multi", ref fieldsIsBad, ref fieldsErrorMessage).ToString(), 3).ToLower() == "zip")
                             {
                                 strExtension = "ZIP";
                             }
-                            else if (clsGlobal.Left(recordset.Field("spec_file_multi", ref fieldsIsBad, ref fieldsErrorMessage).ToString(), 5).ToLower() == "list-")
+                            else if (cls.clsGlobal.Left(recordset.Field("spec_file_multi", ref fieldsIsBad, ref fieldsErrorMessage).ToString(), 5).ToLower() == "list-")
                             {
                                 strExtension = "PSR";
                             }
@@ -1199,7 +1200,7 @@ namespace TagCheckerTool
                         QueryResults[lngRowPointer, 16] = strArchiveDateTime;
                         // Format "u" begins with yyyy-MM-dd, so the first 10 characters are the
                         // date alone.
-                        QueryResults[lngRowPointer, 18] = clsGlobal.Left(Strings.Format(DateTime.Now, "u"), 10);
+                        QueryResults[lngRowPointer, 18] = cls.clsGlobal.Left(Strings.Format(DateTime.Now, "u"), 10);
 
 
                         if (recordset.Field("spec_file_main", ref fieldsIsBad, ref fieldsErrorMessage) != null)
@@ -1344,9 +1345,9 @@ namespace TagCheckerTool
                                 // The next group starts writing at row 0. Rows are not cleared, so
                                 // stale entries past lngNumberOfRows are ignored.
                                 lngRowPointer = 0;
-                                if (Program.main != null)
+                                if (DorlaRia.Program.main != null)
                                 {
-                                    Program.main.Status("CHKT:  Checking archive links for tag " + strPreviousTagName);
+                                    DorlaRia.Program.main.Status("CHKT:  Checking archive links for tag " + strPreviousTagName);
                                 }
                             }
                             else
@@ -1363,10 +1364,10 @@ namespace TagCheckerTool
                                 //  format the list item string and display it
 
                                 s1 = "00000" + recordset.Field("cmpnt_id", ref fieldsIsBad, ref fieldsErrorMessage).ToString();
-                                s1 = clsGlobal.Right(s1, 8);
+                                s1 = cls.clsGlobal.Right(s1, 8);
 
                                 s2 = recordset.Field("cmpnt_name", ref fieldsIsBad, ref fieldsErrorMessage).ToString() + "                      ";
-                                s2 = clsGlobal.Left(s2, 24);
+                                s2 = cls.clsGlobal.Left(s2, 24);
 
                                 strListItem = s1 + "     " + s2;
 
@@ -1375,10 +1376,10 @@ namespace TagCheckerTool
                                 else
                                 {
                                     revisionNumberString = "      " + recordset.Field("rev_no", ref fieldsIsBad, ref fieldsErrorMessage).ToString();
-                                    revisionNumberString = clsGlobal.Right(revisionNumberString, 5);
+                                    revisionNumberString = cls.clsGlobal.Right(revisionNumberString, 5);
                                     strListItem = strListItem + revisionNumberString;
                                 }
-                                strListItem = strListItem + "     " + clsGlobal.Left(strProjectName + "                 ", 20);
+                                strListItem = strListItem + "     " + cls.clsGlobal.Left(strProjectName + "                 ", 20);
 
                                 if (recordset.Field("spec_file_main", ref fieldsIsBad, ref fieldsErrorMessage) != null)
                                 {
@@ -1442,9 +1443,9 @@ namespace TagCheckerTool
                             cmdStop.Enabled = false;
                             cmdReport.Enabled = true;
                             cboUnit.Enabled = true;
-                            if ((Program.main != null))
+                            if ((DorlaRia.Program.main != null))
                             {
-                                Program.main.Cursor = Cursors.Default;
+                                DorlaRia.Program.main.Cursor = Cursors.Default;
                             }
                             lblProgress.Text = "### Report stopped ###";
 
@@ -1461,9 +1462,9 @@ namespace TagCheckerTool
                                 lngMinutes = 0;
                                 lngSeconds = Convert.ToInt32((dateEndTime - dateStartTime).TotalSeconds);
                             }
-                            if ((Program.main != null))
+                            if ((DorlaRia.Program.main != null))
                             {
-                                Program.main.Status("REPT:  Report stopped by the user after " + lngMinutes + "m " + lngSeconds + "s");
+                                DorlaRia.Program.main.Status("REPT:  Report stopped by the user after " + lngMinutes + "m " + lngSeconds + "s");
                             }
 
                             // Stopping closes the CSV file part-way through. Rows from groups
@@ -1476,9 +1477,9 @@ namespace TagCheckerTool
                     } while (!(recordset.EOF()));       //  end of loop on recordset
 
 
-                    if ((Program.main != null))
+                    if ((DorlaRia.Program.main != null))
                     {
-                        Program.main.Cursor = Cursors.Default;
+                        DorlaRia.Program.main.Cursor = Cursors.Default;
                     }
                     cmdStop.Enabled = false;
                     cmdReport.Enabled = true;
@@ -1495,9 +1496,9 @@ namespace TagCheckerTool
                         lngSeconds = Convert.ToInt32((dateEndTime - dateStartTime).TotalSeconds);
                     }
 
-                    if ((Program.main != null))
+                    if ((DorlaRia.Program.main != null))
                     {
-                        Program.main.Status("CHKT:  Checked archives for " + recordset.RecordCount() + " revisions in " + lngMinutes + "m " + lngSeconds + "s");
+                        DorlaRia.Program.main.Status("CHKT:  Checked archives for " + recordset.RecordCount() + " revisions in " + lngMinutes + "m " + lngSeconds + "s");
                     }
                     FileSystem.FileClose(new int[] { 1 });
 
@@ -1509,9 +1510,9 @@ namespace TagCheckerTool
                     cmdStop.Enabled = false;
                     cboUnit.Enabled = true;
                     MessageBox.Show("There are no tag archives in that unit.");
-                    if ((Program.main != null))
+                    if ((DorlaRia.Program.main != null))
                     {
-                        Program.main.Cursor = Cursors.Default;
+                        DorlaRia.Program.main.Cursor = Cursors.Default;
                     }
                 }
 
@@ -1524,23 +1525,23 @@ namespace TagCheckerTool
                 {
                     cmdReport.Enabled = true;
                     cmdStop.Enabled = false;
-                    if ((Program.main != null))
+                    if ((DorlaRia.Program.main != null))
                     {
-                        Program.main.Cursor = Cursors.Default;
-                        Program.main.Status("ARCT:  Can't open output file: " + Information.Err().Description);
-                        Program.main.StatusLabel("Status: ");
+                        DorlaRia.Program.main.Cursor = Cursors.Default;
+                        DorlaRia.Program.main.Status("ARCT:  Can't open output file: " + Information.Err().Description);
+                        DorlaRia.Program.main.StatusLabel("Status: ");
                     }
                     MessageBox.Show("Can't open the output file.", "Output", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
                 else if (step == 4)
                 {
-                    if ((Program.main != null))
+                    if ((DorlaRia.Program.main != null))
                     {
-                        Program.main.Cursor = Cursors.Default;
-                        Program.main.Status("ARCT:  Can't open archive file folder: " + Information.Err().Description);
-                        Program.main.StatusLabel("Status: ");
+                        DorlaRia.Program.main.Cursor = Cursors.Default;
+                        DorlaRia.Program.main.Status("ARCT:  Can't open archive file folder: " + Information.Err().Description);
+                        DorlaRia.Program.main.StatusLabel("Status: ");
                     }
-                    if ((Program.main != null))
+                    if ((DorlaRia.Program.main != null))
                     {
                         projectServer = frmMain.strSpecsheetArchiveFilePath;
 
@@ -1560,9 +1561,9 @@ namespace TagCheckerTool
                 }
                 else
                 {
-                    if ((Program.main != null))
+                    if ((DorlaRia.Program.main != null))
                     {
-                        Program.main.Status("Check tags - error: " + ex.Message);
+                        DorlaRia.Program.main.Status("Check tags - error: " + ex.Message);
                     }
                 }
             }
@@ -1594,12 +1595,12 @@ namespace TagCheckerTool
                     tempFile1 = QueryResults[loopCounter1, 14];
 
                     // look to see if this 1 record has BeginRevision.Zip - Rev, if SUPERSEDED
-                    if (clsGlobal.Left(clsGlobal.Right(tempFile1, 6), 1) == " ")        //  the character 6 from the right is a space, i.e., there's going to be an _ then a space.  
+                    if (cls.clsGlobal.Left(cls.clsGlobal.Right(tempFile1, 6), 1) == " ")        //  the character 6 from the right is a space, i.e., there's going to be an _ then a space.  
                     {
                         // This drops the 6-character tail and keeps only the 4-character
                         // extension. For example, "X-3 R.zip" becomes "X-3" + ".zip" = "X-3.zip",
                         // which is the name the current file would have.
-                        tempFile2 = clsGlobal.Left(tempFile1, tempFile1.Length - 6) + clsGlobal.Right(tempFile1, 4);      //  recreate the url minus Rev and replace with a space and the revision
+                        tempFile2 = cls.clsGlobal.Left(tempFile1, tempFile1.Length - 6) + cls.clsGlobal.Right(tempFile1, 4);      //  recreate the url minus Rev and replace with a space and the revision
 
                         // In this case this one file is superseded - Rev, so look through the list
                         // to see if there is a good link for this revision
@@ -1608,9 +1609,9 @@ namespace TagCheckerTool
                         {
                             if (this.QueryResults[loopCounter2, 14] == tempFile2)
                             {
-                                if ((Program.main != null))
+                                if ((DorlaRia.Program.main != null))
                                 {
-                                    Program.main.Status("CHKT:  Found superseded archive file for tag " + this.strPreviousTagName);
+                                    DorlaRia.Program.main.Status("CHKT:  Found superseded archive file for tag " + this.strPreviousTagName);
                                 }
                                 // Rows added by CheckForUnlinkedTagArchives have an empty project
                                 // name. That is how an unlinked file is told apart from a revision
@@ -1736,9 +1737,9 @@ namespace TagCheckerTool
                             }
 
                             //  tell them what has happened
-                            if ((Program.main != null))
+                            if ((DorlaRia.Program.main != null))
                             {
-                                Program.main.Status("CHKT:  Found a GOOD archive link for tag " + this.strPreviousTagName + " in project " + this.QueryResults[loopCounter2, 1]);
+                                DorlaRia.Program.main.Status("CHKT:  Found a GOOD archive link for tag " + this.strPreviousTagName + " in project " + this.QueryResults[loopCounter2, 1]);
                             }
                         }
                     }
@@ -1764,17 +1765,17 @@ namespace TagCheckerTool
             lngNumberOfFilesFound = 0;
 
             //  split the tag name into its plant, train, instrument type, loop number and suffix
-            strPlant = clsGlobal.Left(strTagName, 3);
+            strPlant = cls.clsGlobal.Left(strTagName, 3);
             // The tag name is cut at fixed positions: 3 characters for plant, then 3 from position
             // 5, 5 from position 9, 4 from position 15, and 4 from position 20. Tag names that do
             // not follow this fixed layout produce search patterns that match nothing.
-            strTrain = clsGlobal.Mid(strTagName, 5, 3);
-            strInstType = clsGlobal.Mid(strTagName, 9, 5);
-            strLoopNumber = clsGlobal.Mid(strTagName, 15, 4);
+            strTrain = cls.clsGlobal.Mid(strTagName, 5, 3);
+            strInstType = cls.clsGlobal.Mid(strTagName, 9, 5);
+            strLoopNumber = cls.clsGlobal.Mid(strTagName, 15, 4);
             // Only the suffix is trimmed. The other parts keep their padding, and so does the
             // pattern built from them, except for the loop number, which is trimmed where it is
             // used.
-            strSuffix = clsGlobal.Mid(strTagName, 20, 4).Trim();
+            strSuffix = cls.clsGlobal.Mid(strTagName, 20, 4).Trim();
 
             // This is the fallback folder, used when GetTag finds no header tag for this tag and
             // project.
@@ -1953,7 +1954,7 @@ namespace TagCheckerTool
                     this.QueryResults[lngRowPointer, 15] = "";                      //  archived by
                     this.QueryResults[lngRowPointer, 16] = "";                      //  archive date Time
                     this.QueryResults[lngRowPointer, 17] = "Un-linked archive file.";      //  message
-                    this.QueryResults[lngRowPointer, 18] = clsGlobal.Left(Strings.Format(DateTime.Now, "u"), 10);      //  date of query
+                    this.QueryResults[lngRowPointer, 18] = cls.clsGlobal.Left(Strings.Format(DateTime.Now, "u"), 10);      //  date of query
                 }
             }
         }
@@ -2006,9 +2007,9 @@ namespace TagCheckerTool
                     FileSystem.PrintLine(1, "Sort,ProjectName,ProjID,UnitName,UnitID,PanelName,PanelID,StripName,StripID,RevNo,RevID,RevDate,RevDesc,RevBy,JobNumber,ArchiveLink,File,ArchiveBy,ArchiveDateTime,Message,DateOfQuery");
                     recordset.MoveFirst();
                     lngHighlightRow = 0;
-                    if ((Program.main != null))
+                    if ((DorlaRia.Program.main != null))
                     {
-                        Program.main.Status("CHKS:  Checking archive links for panel " + strPreviousPanelName + " strip " + strPreviousStripName);
+                        DorlaRia.Program.main.Status("CHKS:  Checking archive links for panel " + strPreviousPanelName + " strip " + strPreviousStripName);
                     }
 
                     //  process each record.  One is a strip name, strip id, overview if it exists, the datagraphics if there are any
@@ -2140,7 +2141,7 @@ namespace TagCheckerTool
                         QueryResults[lngRowPointer, 15] = strArchiveLink;      //  holds path_file_name
                         QueryResults[lngRowPointer, 17] = strUserName;
                         QueryResults[lngRowPointer, 18] = strArchiveDateTime;
-                        QueryResults[lngRowPointer, 20] = clsGlobal.Left(Strings.Format(DateTime.Now, "u"), 10);
+                        QueryResults[lngRowPointer, 20] = cls.clsGlobal.Left(Strings.Format(DateTime.Now, "u"), 10);
 
 
                         //  get archive file name
@@ -2195,9 +2196,9 @@ namespace TagCheckerTool
 
                                 PrintPanelStripQueryResults();
                                 lngRowPointer = 0;
-                                if ((Program.main != null))
+                                if ((DorlaRia.Program.main != null))
                                 {
-                                    Program.main.Status("CHKS:  Checking archive links for panel " + strPreviousPanelName + " strip " + strPreviousStripName);
+                                    DorlaRia.Program.main.Status("CHKS:  Checking archive links for panel " + strPreviousPanelName + " strip " + strPreviousStripName);
                                 }
                             }
                             else
@@ -2213,18 +2214,18 @@ namespace TagCheckerTool
 
 
                                 string tempPanelID = "000" + recordset.Field("panel_id", ref fieldsIsBad, ref fieldsErrorMessage).ToString();
-                                tempPanelID = clsGlobal.Right(tempPanelID, 6);
+                                tempPanelID = cls.clsGlobal.Right(tempPanelID, 6);
 
                                 string tempPanelName = recordset.Field("panel_name", ref fieldsIsBad, ref fieldsErrorMessage).ToString() + "                      ";
-                                tempPanelName = clsGlobal.Left(tempPanelName, 24);
+                                tempPanelName = cls.clsGlobal.Left(tempPanelName, 24);
 
                                 strListItem = tempPanelID + "   " + tempPanelName;
 
                                 string tempStripID = "000" + recordset.Field("strip_id", ref fieldsIsBad, ref fieldsErrorMessage).ToString();
-                                tempStripID = clsGlobal.Right(tempStripID, 6);
+                                tempStripID = cls.clsGlobal.Right(tempStripID, 6);
 
                                 string tempStripName = recordset.Field("strip_name", ref fieldsIsBad, ref fieldsErrorMessage).ToString() + "                      ";
-                                tempStripName = clsGlobal.Left(tempStripName, 24);
+                                tempStripName = cls.clsGlobal.Left(tempStripName, 24);
 
                                 strListItem = tempStripID + "   " + tempStripName;
 
@@ -2232,9 +2233,9 @@ namespace TagCheckerTool
                                     strListItem = strListItem + "    ";
                                 else
                                 {
-                                    strListItem = clsGlobal.Right("    " + recordset.Field("rev_no", ref fieldsIsBad, ref fieldsErrorMessage).ToString(), 4);
+                                    strListItem = cls.clsGlobal.Right("    " + recordset.Field("rev_no", ref fieldsIsBad, ref fieldsErrorMessage).ToString(), 4);
                                 }
-                                strListItem = strListItem + "    " + clsGlobal.Left(recordset.Field("engineer_name", ref fieldsIsBad, ref fieldsErrorMessage).ToString() + "                 ", 20);
+                                strListItem = strListItem + "    " + cls.clsGlobal.Left(recordset.Field("engineer_name", ref fieldsIsBad, ref fieldsErrorMessage).ToString() + "                 ", 20);
                                 strListItem = strListItem + "   " + recordset.Field("path_file_name", ref fieldsIsBad, ref fieldsErrorMessage).ToString();
 
                                     int counter = this.entitiesDataGridView.Rows.Add();
@@ -2269,9 +2270,9 @@ namespace TagCheckerTool
                             cmdStop.Enabled = false;
                             cmdReport.Enabled = true;
                             cboUnit.Enabled = true;
-                            if ((Program.main != null))
+                            if ((DorlaRia.Program.main != null))
                             {
-                                Program.main.Cursor = Cursors.Default;
+                                DorlaRia.Program.main.Cursor = Cursors.Default;
                             }
                             lblProgress.Text = "### Report stopped ###";
 
@@ -2286,9 +2287,9 @@ namespace TagCheckerTool
                                 lngMinutes = 0;
                                 lngSeconds = Convert.ToInt32((dateEndTime - dateStartTime).TotalSeconds);
                             }
-                            if ((Program.main != null))
+                            if ((DorlaRia.Program.main != null))
                             {
-                                Program.main.Status("REPT:  Report stopped by the user after " + lngMinutes + "m " + lngSeconds + "s");
+                                DorlaRia.Program.main.Status("REPT:  Report stopped by the user after " + lngMinutes + "m " + lngSeconds + "s");
                             }
 
                             FileSystem.FileClose(new int[] { 1 });
@@ -2298,9 +2299,9 @@ namespace TagCheckerTool
                         }
                     } while (!(recordset.EOF()));       //  end of loop on recordset
 
-                    if ((Program.main != null))
+                    if ((DorlaRia.Program.main != null))
                     {
-                        Program.main.Cursor = Cursors.Default;
+                        DorlaRia.Program.main.Cursor = Cursors.Default;
                     }
                     cmdStop.Enabled = false;
                     cmdReport.Enabled = true;
@@ -2316,9 +2317,9 @@ namespace TagCheckerTool
                         lngMinutes = 0;
                         lngSeconds = Convert.ToInt32((dateEndTime - dateStartTime).TotalSeconds);
                     }
-                    if ((Program.main != null))
+                    if ((DorlaRia.Program.main != null))
                     {
-                        Program.main.Status("CHKS:  Checked archives for " + recordset.RecordCount().ToString() + " revisions in " + lngMinutes + "m " + lngSeconds + "s");
+                        DorlaRia.Program.main.Status("CHKS:  Checked archives for " + recordset.RecordCount().ToString() + " revisions in " + lngMinutes + "m " + lngSeconds + "s");
                     }
                     FileSystem.FileClose(new int[] { 1 });
 
@@ -2330,9 +2331,9 @@ namespace TagCheckerTool
                     cmdStop.Enabled = false;
                     cboUnit.Enabled = true;
                     MessageBox.Show("There are no strip archives in that unit.");
-                    if ((Program.main != null))
+                    if ((DorlaRia.Program.main != null))
                     {
-                        Program.main.Cursor = Cursors.Default;
+                        DorlaRia.Program.main.Cursor = Cursors.Default;
                     }
                 }
 
@@ -2343,11 +2344,11 @@ namespace TagCheckerTool
                 {
                     cmdReport.Enabled = true;
                     cmdStop.Enabled = false;
-                    if ((Program.main != null))
+                    if ((DorlaRia.Program.main != null))
                     {
-                        Program.main.Cursor = Cursors.Default;
-                        Program.main.Status("ARCS:  Can't open output file: " + Information.Err().Description);
-                        Program.main.StatusLabel("Status: ");
+                        DorlaRia.Program.main.Cursor = Cursors.Default;
+                        DorlaRia.Program.main.Status("ARCS:  Can't open output file: " + Information.Err().Description);
+                        DorlaRia.Program.main.StatusLabel("Status: ");
                     }
                     MessageBox.Show("Can't open the output file.", "Output", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
@@ -2355,20 +2356,20 @@ namespace TagCheckerTool
                 {
                     fieldsIsBad = false;
                     fieldsErrorMessage = "";
-                    if ((Program.main != null))
+                    if ((DorlaRia.Program.main != null))
                     {
-                        Program.main.Cursor = Cursors.Default;
-                        Program.main.Status("ARCT:  Can't open archive file folder: " + Information.Err().Description);
-                        Program.main.StatusLabel("Status: ");
+                        DorlaRia.Program.main.Cursor = Cursors.Default;
+                        DorlaRia.Program.main.Status("ARCT:  Can't open archive file folder: " + Information.Err().Description);
+                        DorlaRia.Program.main.StatusLabel("Status: ");
                     }
                     MessageBox.Show("Network error: can't open the folder for " + recordset.Field("path_file_name", ref fieldsIsBad, ref fieldsErrorMessage).ToString());
                     FileSystem.FileClose(new int[] { 1 });
                 }
                 else
                 {
-                    if ((Program.main != null))
+                    if ((DorlaRia.Program.main != null))
                     {
-                        Program.main.Status("Check strips - error: " + ex.Message);
+                        DorlaRia.Program.main.Status("Check strips - error: " + ex.Message);
                     }
                 }
             }
@@ -2413,9 +2414,9 @@ namespace TagCheckerTool
                             }
 
                             //  tell them what has happened
-                            if ((Program.main != null))
+                            if ((DorlaRia.Program.main != null))
                             {
-                                Program.main.Status("CHKS:  Found a GOOD archive link for strip " + this.strPreviousStripName + " in project " + this.QueryResults[loopCounter2, 1]);
+                                DorlaRia.Program.main.Status("CHKS:  Found a GOOD archive link for strip " + this.strPreviousStripName + " in project " + this.QueryResults[loopCounter2, 1]);
                             }
                         }
                     }
@@ -2472,9 +2473,9 @@ namespace TagCheckerTool
 
                     recordset.MoveFirst();
                     lngHighlightRow = 0;
-                    if ((Program.main != null))
+                    if ((DorlaRia.Program.main != null))
                     {
-                        Program.main.Status("CHKL:  Checking archive links for loop " + strPreviousLoopName);
+                        DorlaRia.Program.main.Status("CHKL:  Checking archive links for loop " + strPreviousLoopName);
                     }
 
                     //  process each record.  
@@ -2596,7 +2597,7 @@ namespace TagCheckerTool
                         QueryResults[lngRowPointer, 13] = strArchiveLink;
                         QueryResults[lngRowPointer, 15] = strUserName;
                         QueryResults[lngRowPointer, 16] = strArchiveDateTime;
-                        QueryResults[lngRowPointer, 18] = clsGlobal.Left(Strings.Format(DateTime.Now, "u"), 10);
+                        QueryResults[lngRowPointer, 18] = cls.clsGlobal.Left(Strings.Format(DateTime.Now, "u"), 10);
 
 
                         //  get archive file name
@@ -2645,9 +2646,9 @@ namespace TagCheckerTool
 
                                 PrintLoopQueryResults();
                                 lngRowPointer = 0;
-                                if ((Program.main != null))
+                                if ((DorlaRia.Program.main != null))
                                 {
-                                    Program.main.Status("CHKL:  Checking archive links for loop " + strPreviousLoopName);
+                                    DorlaRia.Program.main.Status("CHKL:  Checking archive links for loop " + strPreviousLoopName);
                                 }
                             }
                             else
@@ -2660,14 +2661,14 @@ namespace TagCheckerTool
                             if ((lngHighlightRow > entitiesDataGridView.Rows.Count - 1))
                             {
                                 //  format the list item string and display it
-                                strListItem = clsGlobal.Right("000" + recordset.Field("loop_id", ref fieldsIsBad, ref fieldsErrorMessage).ToString(), 7) + "       " + clsGlobal.Left(recordset.Field("loop_name", ref fieldsIsBad, ref fieldsErrorMessage).ToString() + "                      ", 24);
+                                strListItem = cls.clsGlobal.Right("000" + recordset.Field("loop_id", ref fieldsIsBad, ref fieldsErrorMessage).ToString(), 7) + "       " + cls.clsGlobal.Left(recordset.Field("loop_name", ref fieldsIsBad, ref fieldsErrorMessage).ToString() + "                      ", 24);
                                 if (recordset.Field("rev_no", ref fieldsIsBad, ref fieldsErrorMessage) == null)
                                     strListItem = strListItem + "    ";
                                 else
                                 {
-                                    strListItem = strListItem + clsGlobal.Right("    " + recordset.Field("rev_no", ref fieldsIsBad, ref fieldsErrorMessage).ToString(), 5);
+                                    strListItem = strListItem + cls.clsGlobal.Right("    " + recordset.Field("rev_no", ref fieldsIsBad, ref fieldsErrorMessage).ToString(), 5);
                                 }
-                                strListItem = strListItem + clsGlobal.Left(recordset.Field("engineer_name", ref fieldsIsBad, ref fieldsErrorMessage).ToString() + "                 ", 20);
+                                strListItem = strListItem + cls.clsGlobal.Left(recordset.Field("engineer_name", ref fieldsIsBad, ref fieldsErrorMessage).ToString() + "                 ", 20);
                                 strListItem = strListItem + "         " + recordset.Field("path_file_name", ref fieldsIsBad, ref fieldsErrorMessage).ToString();
 
                                     int counter = this.entitiesDataGridView.Rows.Add();
@@ -2702,9 +2703,9 @@ namespace TagCheckerTool
                             cmdStop.Enabled = false;
                             cmdReport.Enabled = true;
                             cboUnit.Enabled = true;
-                            if ((Program.main != null))
+                            if ((DorlaRia.Program.main != null))
                             {
-                                Program.main.Cursor = Cursors.Default;
+                                DorlaRia.Program.main.Cursor = Cursors.Default;
                             }
                             lblProgress.Text = "### Report stopped ###";
 
@@ -2719,9 +2720,9 @@ namespace TagCheckerTool
                                 lngMinutes = 0;
                                 lngSeconds = Convert.ToInt32((dateEndTime - dateStartTime).TotalSeconds);
                             }
-                            if ((Program.main != null))
+                            if ((DorlaRia.Program.main != null))
                             {
-                                Program.main.Status("REPT:  Report stopped by the user after " + lngMinutes.ToString() + "m " + lngSeconds + "s");
+                                DorlaRia.Program.main.Status("REPT:  Report stopped by the user after " + lngMinutes.ToString() + "m " + lngSeconds + "s");
                             }
 
                             FileSystem.FileClose(new int[] { 1 });
@@ -2731,9 +2732,9 @@ namespace TagCheckerTool
                         }
                     } while (!(recordset.EOF()));       //  end of loop on recordset
 
-                    if ((Program.main != null))
+                    if ((DorlaRia.Program.main != null))
                     {
-                        Program.main.Cursor = Cursors.Default;
+                        DorlaRia.Program.main.Cursor = Cursors.Default;
                     }
                     cmdStop.Enabled = false;
                     cmdReport.Enabled = true;
@@ -2749,9 +2750,9 @@ namespace TagCheckerTool
                         lngMinutes = 0;
                         lngSeconds = Convert.ToInt32((dateEndTime - dateStartTime).TotalSeconds);
                     }
-                    if ((Program.main != null))
+                    if ((DorlaRia.Program.main != null))
                     {
-                        Program.main.Status("CHKL:  Checked archives for " + recordset.RecordCount().ToString() + " revisions in " + lngMinutes.ToString() + "m " + lngSeconds.ToString() + "s");
+                        DorlaRia.Program.main.Status("CHKL:  Checked archives for " + recordset.RecordCount().ToString() + " revisions in " + lngMinutes.ToString() + "m " + lngSeconds.ToString() + "s");
                     }
                     FileSystem.FileClose(new int[] { 1 });
 
@@ -2762,9 +2763,9 @@ namespace TagCheckerTool
                     cmdStop.Enabled = false;
                     cboUnit.Enabled = true;
                     MessageBox.Show("There are no loop archives in that unit.");
-                    if ((Program.main != null))
+                    if ((DorlaRia.Program.main != null))
                     {
-                        Program.main.Cursor = Cursors.Default;
+                        DorlaRia.Program.main.Cursor = Cursors.Default;
                     }
                 }
 
@@ -2775,11 +2776,11 @@ namespace TagCheckerTool
                 {
                     cmdReport.Enabled = true;
                     cmdStop.Enabled = false;
-                    if ((Program.main != null))
+                    if ((DorlaRia.Program.main != null))
                     {
-                        Program.main.Cursor = Cursors.Default;
-                        Program.main.Status("ARCL:  Can't open output file: " + Information.Err().Description);
-                        Program.main.StatusLabel("Status: ");
+                        DorlaRia.Program.main.Cursor = Cursors.Default;
+                        DorlaRia.Program.main.Status("ARCL:  Can't open output file: " + Information.Err().Description);
+                        DorlaRia.Program.main.StatusLabel("Status: ");
                     }
                     MessageBox.Show("Can't open the output file.", "Output", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
@@ -2787,20 +2788,20 @@ namespace TagCheckerTool
                 {
                     fieldsIsBad = false;
                     fieldsErrorMessage = "";
-                    if ((Program.main != null))
+                    if ((DorlaRia.Program.main != null))
                     {
-                        Program.main.Cursor = Cursors.Default;
-                        Program.main.Status("ARCT:  Can't open archive file folder: " + Information.Err().Description);
-                        Program.main.StatusLabel("Status: ");
+                        DorlaRia.Program.main.Cursor = Cursors.Default;
+                        DorlaRia.Program.main.Status("ARCT:  Can't open archive file folder: " + Information.Err().Description);
+                        DorlaRia.Program.main.StatusLabel("Status: ");
                     }
                     MessageBox.Show("Network error: can't open the folder for " + recordset.Field("path_file_name", ref fieldsIsBad, ref fieldsErrorMessage).ToString() + ".", "Network Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     FileSystem.FileClose(new int[] { 1 });
                 }
                 else
                 {
-                    if ((Program.main != null))
+                    if ((DorlaRia.Program.main != null))
                     {
-                        Program.main.Status("Check loops - error: " + ex.Message);
+                        DorlaRia.Program.main.Status("Check loops - error: " + ex.Message);
                     }
                 }
             }
@@ -2843,9 +2844,9 @@ namespace TagCheckerTool
                             }
 
                             //  tell them what has happened
-                            if ((Program.main != null))
+                            if ((DorlaRia.Program.main != null))
                             {
-                                Program.main.Status("CHKL:  Found a GOOD archive link for loop " + this.strPreviousLoopName + " in project " + this.QueryResults[loopCounter2, 1]);
+                                DorlaRia.Program.main.Status("CHKL:  Found a GOOD archive link for loop " + this.strPreviousLoopName + " in project " + this.QueryResults[loopCounter2, 1]);
                             }
                         }
                     }
@@ -2910,10 +2911,10 @@ namespace TagCheckerTool
             cmdReport.Enabled = false;
             string showMessage = "Retrieving panel strips and archive links for unit " + strUnitName + "....";
 
-            if ((Program.main != null))
+            if ((DorlaRia.Program.main != null))
             {
-                Program.main.Status(showMessage);
-                Program.main.Cursor = System.Windows.Forms.Cursors.WaitCursor;
+                DorlaRia.Program.main.Status(showMessage);
+                DorlaRia.Program.main.Cursor = System.Windows.Forms.Cursors.WaitCursor;
             }
 
             // "(+)" is Oracle's outer-join marker. Strips without a drawing, revision or stored
@@ -2960,9 +2961,9 @@ namespace TagCheckerTool
                 recordset.Open(strConnString, this.dbConnection, ref fieldsIsBad, ref fieldsErrorMessage);      //  Retrieve panel strips with their archives
                 step = 0;
 
-                if ((Program.main != null))
+                if ((DorlaRia.Program.main != null))
                 {
-                    Program.main.Append("retrieved " + recordset.RecordCount() + " revisions.");
+                    DorlaRia.Program.main.Append("retrieved " + recordset.RecordCount() + " revisions.");
                 }
                 lblProgress.Text = "0% of " + recordset.RecordCount() + " revisions.";
 
@@ -3000,9 +3001,9 @@ namespace TagCheckerTool
                 }
                 lbl12.Visible = true;
                 lbl18.Visible = false;
-                if ((Program.main != null))
+                if ((DorlaRia.Program.main != null))
                 {
-                    Program.main.Cursor = System.Windows.Forms.Cursors.Default;
+                    DorlaRia.Program.main.Cursor = System.Windows.Forms.Cursors.Default;
                 }
                 cmdReport.Enabled = true;
 
@@ -3012,25 +3013,25 @@ namespace TagCheckerTool
             {
                 if (step == 1)
                 {
-                    if ((Program.main != null))
+                    if ((DorlaRia.Program.main != null))
                     {
-                        Program.main.Cursor = System.Windows.Forms.Cursors.Default;
+                        DorlaRia.Program.main.Cursor = System.Windows.Forms.Cursors.Default;
                         string errorDescription = Information.Err().Description;
                         if (!string.IsNullOrEmpty(errorDescription))
                         {
-                            Program.main.Append("failed to retrieve revision info.  Oracle reports " + errorDescription.Substring(0, errorDescription.Length - 1));
+                            DorlaRia.Program.main.Append("failed to retrieve revision info.  Oracle reports " + errorDescription.Substring(0, errorDescription.Length - 1));
                         }
                         else
                         {
-                            Program.main.Append("failed to retrieve revision info.");
+                            DorlaRia.Program.main.Append("failed to retrieve revision info.");
                         }
                     }
                 }
                 else
                 {
-                    if ((Program.main != null))
+                    if ((DorlaRia.Program.main != null))
                     {
-                        Program.main.Status("Get strips - error: " + ex.Message);
+                        DorlaRia.Program.main.Status("Get strips - error: " + ex.Message);
                     }
                 }
             }
@@ -3081,10 +3082,10 @@ namespace TagCheckerTool
             }
 
             cmdReport.Enabled = false;
-            if ((Program.main != null))
+            if ((DorlaRia.Program.main != null))
             {
-                Program.main.Status("Retrieving tags and archive links for unit " + strUnitName + "....");
-                Program.main.Cursor = System.Windows.Forms.Cursors.WaitCursor;
+                DorlaRia.Program.main.Status("Retrieving tags and archive links for unit " + strUnitName + "....");
+                DorlaRia.Program.main.Cursor = System.Windows.Forms.Cursors.WaitCursor;
             }
 
             strConnString = "SELECT component.cmpnt_id, component.cmpnt_name, revision.rev_no, revision.rev_id, revision.rev_desc," +
@@ -3123,9 +3124,9 @@ namespace TagCheckerTool
                 recordset.Open(strConnString, this.dbConnection, ref fieldsIsBad, ref fieldsErrorMessage);      //  Retrieve tags with their archives
                 step = 0;
 
-                if ((Program.main != null))
+                if ((DorlaRia.Program.main != null))
                 {
-                    Program.main.Append("retrieved " + recordset.RecordCount() + " revisions.");
+                    DorlaRia.Program.main.Append("retrieved " + recordset.RecordCount() + " revisions.");
                 }
                 this.lblProgress.Text = "0% of " + recordset.RecordCount().ToString() + " revisions.";
 
@@ -3155,11 +3156,11 @@ namespace TagCheckerTool
                             // by the same prefix rule CheckTags uses.
                             string tempFileLocation = MELRADEXDatabaseInterface.getArchiveLocation(recordset.Field("eng_proj_id", ref fieldsIsBad, ref fieldsErrorMessage).ToString(), recordset.Field("dwg_id", ref fieldsIsBad, ref fieldsErrorMessage).ToString());
                             tempFileLocation = tempFileLocation + recordset.Field("spec_file_multi", ref fieldsIsBad, ref fieldsErrorMessage).ToString();
-                            if (clsGlobal.Left(recordset.Field("spec_file_multi", ref fieldsIsBad, ref fieldsErrorMessage).ToString(), 3).ToLower() == "zip")
+                            if (cls.clsGlobal.Left(recordset.Field("spec_file_multi", ref fieldsIsBad, ref fieldsErrorMessage).ToString(), 3).ToLower() == "zip")
                             {
                                 tempFileLocation = tempFileLocation + "   ZIP";
                             }
-                            else if (clsGlobal.Left(recordset.Field("spec_file_multi", ref fieldsIsBad, ref fieldsErrorMessage).ToString(), 5).ToLower() == "list-")
+                            else if (cls.clsGlobal.Left(recordset.Field("spec_file_multi", ref fieldsIsBad, ref fieldsErrorMessage).ToString(), 5).ToLower() == "list-")
                             {
                                 tempFileLocation = tempFileLocation + "   PSR";
                             }
@@ -3187,9 +3188,9 @@ namespace TagCheckerTool
                 }
                 lbl12.Visible = false;
                 lbl18.Visible = true;
-                if ((Program.main != null))
+                if ((DorlaRia.Program.main != null))
                 {
-                    Program.main.Cursor = System.Windows.Forms.Cursors.Default;
+                    DorlaRia.Program.main.Cursor = System.Windows.Forms.Cursors.Default;
                 }
                 cmdReport.Enabled = true;
 
@@ -3199,9 +3200,9 @@ namespace TagCheckerTool
             {
                 if (step == 1)
                 {
-                    if ((Program.main != null))
+                    if ((DorlaRia.Program.main != null))
                     {
-                        Program.main.Cursor = System.Windows.Forms.Cursors.Default;
+                        DorlaRia.Program.main.Cursor = System.Windows.Forms.Cursors.Default;
                     }
                     string errorDescription = Information.Err().Description;
                     string message;
@@ -3213,16 +3214,16 @@ namespace TagCheckerTool
                     {
                         message = "failed to retrieve revision info.";
                     }
-                    if ((Program.main != null))
+                    if ((DorlaRia.Program.main != null))
                     {
-                        Program.main.Append(message);
+                        DorlaRia.Program.main.Append(message);
                     }
                 }
                 else
                 {
-                    if ((Program.main != null))
+                    if ((DorlaRia.Program.main != null))
                     {
-                        Program.main.Status("Get tags - error: " + ex.Message);
+                        DorlaRia.Program.main.Status("Get tags - error: " + ex.Message);
                     }
                 }
             }
@@ -3273,10 +3274,10 @@ namespace TagCheckerTool
             }
 
             cmdReport.Enabled = false;
-            if ((Program.main != null))
+            if ((DorlaRia.Program.main != null))
             {
-                Program.main.Status("Retrieving loops and archive links for unit " + strUnitName + "....");
-                Program.main.Cursor = System.Windows.Forms.Cursors.WaitCursor;
+                DorlaRia.Program.main.Status("Retrieving loops and archive links for unit " + strUnitName + "....");
+                DorlaRia.Program.main.Cursor = System.Windows.Forms.Cursors.WaitCursor;
             }
 
             strConnString = "SELECT loop.loop_id, loop.loop_name, revision.rev_no, revision.rev_id, revision.rev_udf_c01, save_revision_store.path_file_name," +
@@ -3312,9 +3313,9 @@ namespace TagCheckerTool
                 recordset.Open(strConnString, this.dbConnection, ref fieldsIsBad, ref fieldsErrorMessage);      //  Retrieve loops with their archives
                 step = 0;
 
-                if ((Program.main != null))
+                if ((DorlaRia.Program.main != null))
                 {
-                    Program.main.Append("retrieved " + recordset.RecordCount() + " revisions.");
+                    DorlaRia.Program.main.Append("retrieved " + recordset.RecordCount() + " revisions.");
                 }
                 this.lblProgress.Text = "0% of " + recordset.RecordCount().ToString() + " revisions.";
 
@@ -3349,9 +3350,9 @@ namespace TagCheckerTool
                 }
                 lbl12.Visible = false;
                 lbl18.Visible = false;
-                if ((Program.main != null))
+                if ((DorlaRia.Program.main != null))
                 {
-                    Program.main.Cursor = System.Windows.Forms.Cursors.Default;
+                    DorlaRia.Program.main.Cursor = System.Windows.Forms.Cursors.Default;
                 }
                 cmdReport.Enabled = true;
                 chkReportFilesWithoutLinks.Enabled = false;
@@ -3361,25 +3362,25 @@ namespace TagCheckerTool
             {
                 if (step == 1)
                 {
-                    if ((Program.main != null))
+                    if ((DorlaRia.Program.main != null))
                     {
-                        Program.main.Cursor = System.Windows.Forms.Cursors.Default;
+                        DorlaRia.Program.main.Cursor = System.Windows.Forms.Cursors.Default;
                         string errorDescription = Information.Err().Description;
                         if (!string.IsNullOrEmpty(errorDescription))
                         {
-                            Program.main.Append("failed to retrieve revision info.  Oracle reports " + errorDescription.Substring(0, errorDescription.Length - 1));
+                            DorlaRia.Program.main.Append("failed to retrieve revision info.  Oracle reports " + errorDescription.Substring(0, errorDescription.Length - 1));
                         }
                         else
                         {
-                            Program.main.Append("failed to retrieve revision info.");
+                            DorlaRia.Program.main.Append("failed to retrieve revision info.");
                         }
                     }
                 }
                 else
                 {
-                    if ((Program.main != null))
+                    if ((DorlaRia.Program.main != null))
                     {
-                        Program.main.Status("Get loops - error: " + ex.Message);
+                        DorlaRia.Program.main.Status("Get loops - error: " + ex.Message);
                     }
                 }
             }
@@ -3549,7 +3550,7 @@ namespace TagCheckerTool
 
                 try
                 {
-                    clsGlobal.RunCommandAsynchronous("explorer \"" + path + "\"");
+                    cls.clsGlobal.RunCommandAsynchronous("explorer \"" + path + "\"");
                 }
                 catch (Exception ex)
                 {

@@ -594,12 +594,7 @@ namespace TagCheckerTool
                 }
             }
 
-            // The RowsAdded handler reads the ids, so it runs once the cells hold their values
-            // (Mono's Rows.Add(object[]) raises RowsAdded before it fills the cells).
-            this.AuditResultsDataGridView.RowsAdded -= AuditResultsDataGridView_RowsAdded;
-            int rowIndex = this.AuditResultsDataGridView.Rows.Add(row);
-            this.AuditResultsDataGridView.RowsAdded += AuditResultsDataGridView_RowsAdded;
-            AuditResultsDataGridView_RowsAdded(this.AuditResultsDataGridView, new DataGridViewRowsAddedEventArgs(rowIndex, 1));
+            GUIUtility.AddRow(this.AuditResultsDataGridView, row, AuditResultsDataGridView_RowsAdded);
         }
 
         private void SelectAllButton_Click(object sender, EventArgs e)

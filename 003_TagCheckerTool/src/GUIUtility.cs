@@ -65,6 +65,19 @@ namespace TagCheckerTool
             }
         }
 
+        /// <summary>
+        /// Adds a row of values and hands it to the grid's RowsAdded handler once its cells hold
+        /// the values; Mono's Rows.Add(object[]) raises RowsAdded before it fills the cells.
+        /// </summary>
+        public static int AddRow(DataGridView grid, object[] values, DataGridViewRowsAddedEventHandler rowsAdded)
+        {
+            grid.RowsAdded -= rowsAdded;
+            int rowIndex = grid.Rows.Add(values);
+            grid.RowsAdded += rowsAdded;
+            rowsAdded(grid, new DataGridViewRowsAddedEventArgs(rowIndex, 1));
+            return rowIndex;
+        }
+
         public static void SetDataGridImageFlag(DataGridViewRow row, GUIConstant.ValidationFlag flagValue)
         {
             // The grid must have a column named "imageFlag"; the flag is stored as its int value.

@@ -231,8 +231,8 @@ namespace TagCheckerTool
                             reserved = "No";
                         }
 
-                        // Inactive is only the starting value; every shown row ends up Valid or
-                        // NotValid.
+                        // Default is only the starting value; every shown row ends up Valid or
+                        // Error.
                         int imageFlag = (int) GUIConstant.ValidationFlag.Default;
 
                         bool isValid = LoopUtility.NameIsValid(tempLoop);

@@ -534,7 +534,7 @@ namespace TagCheckerTool
             else
                 row.Cells[LoopRevisionReservationTableColumns.RevNum.ToString()].Value = rev;
 
-            // NotVerified rows draw no icon, and Submit ignores them until validation runs.
+            // Default rows draw no icon, and Submit ignores them until validation runs.
             GUIUtility.SetDataGridImageFlag(row, GUIConstant.ValidationFlag.Default);
 
             row.Selected = true;
@@ -1616,13 +1616,10 @@ namespace TagCheckerTool
 
                     LoopsDataGridView.Rows.Clear();
 
-                    // Each row is handed to LoopsDataGridView_RowsAdded, which enables or disables
-                    // the Delete and Details buttons for that row, once its cells hold their values
-                    // (Mono's Rows.Add(object[]) raises RowsAdded before it fills the cells).
-                    LoopsDataGridView.RowsAdded -= LoopsDataGridView_RowsAdded;
+                    // Each row added goes to LoopsDataGridView_RowsAdded, which enables or disables
+                    // the Delete and Details buttons for that row.
                     foreach (object[] row in searchResults)
-                        LoopsDataGridView_RowsAdded(LoopsDataGridView, new DataGridViewRowsAddedEventArgs(LoopsDataGridView.Rows.Add(row), 1));
-                    LoopsDataGridView.RowsAdded += LoopsDataGridView_RowsAdded;
+                        GUIUtility.AddRow(LoopsDataGridView, row, LoopsDataGridView_RowsAdded);
 
                     searchCompleteTimer.Enabled = false;
                     LoopsDataGridView.AutoResizeColumns();
@@ -1788,7 +1785,7 @@ namespace TagCheckerTool
 
         /// <summary>
         /// The flag indexes validationIcon, which holds three icons. Every ValidationFlag value
-        /// except NotVerified must therefore be 0 to 2.
+        /// except Default must therefore be 0 to 2.
         /// </summary>
         private void LoopRevisionDataGridView_RowPostPaint(object sender, DataGridViewRowPostPaintEventArgs e)
         {

@@ -772,7 +772,7 @@ namespace TagCheckerTool
             row.Cells[PanelStripRevisionReservationTableColumns.melradexStripID.ToString()].Value = strip.MELRADEXStripID;
 
             SetStatusOfSubmitButton();
-            // New rows start as UnChecked, so RowPostPaint draws no icon until a submit flags
+            // New rows start as Default, so RowPostPaint draws no icon until a submit flags
             // them.
             GUIUtility.SetDataGridImageFlag(row, GUIConstant.ValidationFlag.Default);
             this.PanelStripRevReqDataGridView.AutoResizeColumns();
@@ -1743,7 +1743,7 @@ namespace TagCheckerTool
         //for icons on left side
         private void PanelStripRevReqDataGridView_RowPostPaint(object sender, DataGridViewRowPostPaintEventArgs e)
         {
-            // Rows with no flag value, or with UnChecked, draw no icon.
+            // Rows with no flag value, or with Default, draw no icon.
             if (PanelStripRevReqDataGridView.Rows[e.RowIndex].Cells[PanelStripRevisionReservationTableColumns.imageFlag.ToString()].Value == null)
             {
                 return;

@@ -2078,14 +2078,10 @@ namespace TagCheckerTool
                     searchCompleteTimer.Enabled = false;
                     searchInProgressLabel.Visible = false;
                     TagsDataGridView.Rows.Clear();
-                    // TagsDataGridView_RowsAdded reads the tag id, so it runs once the cells hold
-                    // their values (Mono's Rows.Add(object[]) raises RowsAdded before it fills them).
-                    TagsDataGridView.RowsAdded -= TagsDataGridView_RowsAdded;
                     foreach (object[] item in searchResults)
                     {
-                        TagsDataGridView_RowsAdded(TagsDataGridView, new DataGridViewRowsAddedEventArgs(this.TagsDataGridView.Rows.Add(item), 1));
+                        GUIUtility.AddRow(this.TagsDataGridView, item, TagsDataGridView_RowsAdded);
                     }
-                    TagsDataGridView.RowsAdded += TagsDataGridView_RowsAdded;
                     searchCompleteTimer.Enabled = false;
                     TagsDataGridView.AutoResizeColumns();
                     totalRecordCountLabel.Text = InformationUtility.getRecordCountMessageTag(tagSearch);
@@ -2240,7 +2236,7 @@ namespace TagCheckerTool
 
         /// <summary>
         /// Draws the validation icon for the row's flag in the row header. The flag value indexes
-        /// validationIcon, which has three entries. Rows with no flag or an Unchecked flag get no
+        /// validationIcon, which has three entries. Rows with no flag or a Default flag get no
         /// icon.
         /// </summary>
         private void TagRevisionDataGridView_RowPostPaint(object sender, DataGridViewRowPostPaintEventArgs e)

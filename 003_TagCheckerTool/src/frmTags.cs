@@ -647,11 +647,11 @@ namespace TagCheckerTool
             cmdReport.Enabled = false;
         }
 
-        // The Analyze button. Its routine is missing from the first commit; until it is written
-        // (issue 13) the button says so instead of doing nothing.
+        // The Analyze button. The analysis runs on the Tags page (TagsUserControl); this form
+        // is not opened by the program, so the button only says so.
         private void cmdReport_Click(object sender, EventArgs e)
         {
-            MessageBox.Show("Merge Claim Analysis is not available in this build.", "Merge Claim Analysis", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            MessageBox.Show("Merge Claim Analysis runs on the Tags page.", "Merge Claim Analysis", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
         private void cmdStop_Click(object sender, EventArgs e)
