@@ -559,6 +559,7 @@ namespace TagCheckerTool
                 loop.JobNumber = Convert.ToString(row.Cells[LoopReservationColumns.JobNumber.ToString()].Value);
                 loop.Comment = Convert.ToString(row.Cells[LoopReservationColumns.Comment.ToString()].Value);
                 loop.Project = Convert.ToString(row.Cells[LoopReservationColumns.Project.ToString()].Value);
+                loop.ProjectID = DatabaseUtility.GetProjectIDByName(loop.Project);
                 if (LoginForm.CurrentUser != null)
                 {
                     loop.CreatorUserID = LoginForm.CurrentUser.ID;
@@ -567,6 +568,8 @@ namespace TagCheckerTool
                 try
                 {
                     DatabaseUtility.AddLoop(loop);
+                    loop.LoopID = DatabaseUtility.GetLoop(loop).LoopID;
+                    row.Cells[LoopReservationColumns.LoopID.ToString()].Value = loop.LoopID.ToString();
                     row.Cells[LoopReservationColumns.Status.ToString()].Value = STATUS_RESERVED;
                     reserved++;
                 }

@@ -14,10 +14,11 @@ namespace TagCheckerTool.Tests
     /// <summary>
     /// Modules -> Loop Reservation (LoopReservationUserControl), driven through its own calls and
     /// click handlers: names typed in the search filter, the free number finder
-    /// (LoopReservationNumberGap) and the .xls import (ImportForm, data/LoopReservationImport.xls,
-    /// read through the Jet stand-in). Runs on a MELRADEX plant made up for the run: area 57, unit
-    /// 947 (the numbers the .xls names), removed afterwards. Needs the stand-in databases
-    /// (stubs/setup-databases.sh) and a display (xvfb-run).
+    /// (LoopReservationNumberGap), the unit lookup (UnitLookupForm) and the .xls import (ImportForm,
+    /// data/LoopReservationImport.xls, read through the Jet stand-in). Runs on a MELRADEX plant made up
+    /// for the run: area 57, unit 947 (the numbers the .xls names) in the scope of project "LRP Project"
+    /// (the .xls names it too), and unit 948 outside it, removed afterwards. Needs the stand-in
+    /// databases (stubs/setup-databases.sh) and a display (xvfb-run).
     /// </summary>
     [TestFixture]
     [NonParallelizable]
@@ -30,6 +31,7 @@ namespace TagCheckerTool.Tests
         private const string UnitNumber = "947";
         private const string MeasuredVar = "WQ";
         private const string ImportMeasuredVar = "WR";
+        private const string ProjectName = "LRP Project";
         private bool insertedMeasuredVar;
         private bool insertedImportMeasuredVar;
         private Form host;
@@ -40,7 +42,12 @@ namespace TagCheckerTool.Tests
         {
             StartProgram(true);
             PlantUnit(Key, PlantName, AreaName, UnitNumber, "Unit " + Key);
-            Run(DatabaseUtility.ConnectToMELRADEX(), "INSERT INTO tag_convention_type (tag_conv_type_id, tag_conv_type_name) VALUES (:p0, 'Loop')", Key);
+            OracleConnection melradex = DatabaseUtility.ConnectToMELRADEX();
+            Run(melradex, "INSERT INTO plant_area_unit (unit_id, area_id, plant_id, unit_num, unit_name) VALUES (:p0, :p1, :p1, '948', 'Out of scope')", Key + 1, Key);
+            Run(melradex, "INSERT INTO engineering_project (eng_proj_id, engineer_name, proj_del_flg) VALUES (:p0, :p1, 'N')", Key, ProjectName);
+            Run(melradex, "INSERT INTO engineering_scope_level (eng_proj_id, unit_id, scope_level) VALUES (:p0, :p0, 2)", Key);
+            Run(DatabaseUtility.ConnectToRCM(), "INSERT INTO project_information (project_name, melradex_project_id, creation_date) VALUES (:p0, :p1, SYSDATE)", ProjectName, Key);
+            Run(melradex, "INSERT INTO tag_convention_type (tag_conv_type_id, tag_conv_type_name) VALUES (:p0, 'Loop')", Key);
             // Loops: area (2 digits), "-" unit number (3), "-" measured variable (2 letters), "-" loop number (4 digits).
             string[] attributes = { "AREA NAME", "UNIT NUMBER", "LOOP MEASURED VAR.", "LOOP NUMBER" };
             string[] templates = { "0", "0", "A", "0" };
@@ -68,7 +75,11 @@ namespace TagCheckerTool.Tests
                 Run(rcm, "DELETE FROM equipment_code WHERE equipment_code = :p0 AND code_type = :p1", MeasuredVar, (int)CodeType.LoopMeasureVariable);
             if (insertedImportMeasuredVar)
                 Run(rcm, "DELETE FROM equipment_code WHERE equipment_code = :p0 AND code_type = :p1", ImportMeasuredVar, (int)CodeType.LoopMeasureVariable);
+            Run(rcm, "DELETE FROM project_information WHERE project_name = :p0", ProjectName);
 
+            OracleConnection melradex = DatabaseUtility.ConnectToMELRADEX();
+            Run(melradex, "DELETE FROM engineering_scope_level WHERE eng_proj_id = :p0", Key);
+            Run(melradex, "DELETE FROM engineering_project WHERE eng_proj_id = :p0", Key);
             RemoveUnit(Key);
         }
         #endregion
@@ -97,6 +108,17 @@ namespace TagCheckerTool.Tests
             for (int i = 0; i < rows.Length; i++)
                 rows[i] = grid.Rows[i].Cells["LoopName"].Value + ": " + grid.Rows[i].Cells["Status"].Value;
             return rows;
+        }
+
+        /// <summary>Chooses the made-up project in the page's search filter, as its drop-down lists it.</summary>
+        private static void ChooseProject(LoopReservationUserControl page)
+        {
+            SearchFilterUserControl filter = Field<SearchFilterUserControl>(page, "searchControl");
+            Click(filter, "ProjectComboBox_DropDown");
+            ComboBox projects = Field<ComboBox>(filter, "ProjectComboBox");
+            foreach (ProjectInformation project in projects.Items)
+                if (project.MELRADEXProjectID == Key)
+                    projects.SelectedItem = project;
         }
 
         private static string Name(string measuredVar, string number)
@@ -177,7 +199,51 @@ namespace TagCheckerTool.Tests
 
         [Test]
         [Timeout(120000)]
-        public void ImportFromXls_TakesTheUnitFromTheSheetAndSkipsIgnoredColumns()
+        public void LookupUnitOfTheChosenProject_ThenReserveOpenDetailsAndSearchTheProject()
+        {
+            LoopReservationUserControl page = Show(host, new LoopReservationUserControl());
+            ChooseProject(page);
+            // "..." lists the units in the project's scope; OK puts the chosen one in the filter.
+            System.Collections.Generic.List<string> units = new System.Collections.Generic.List<string>();
+            using (Dialogs dialogs = new Dialogs())
+            {
+                dialogs.Next = delegate(Form lookup)
+                {
+                    TreeView tree = Field<TreeView>(lookup, "SelectTreeView");
+                    foreach (TreeNode plant in tree.Nodes)
+                        foreach (TreeNode area in plant.Nodes)
+                            foreach (TreeNode unit in area.Nodes)
+                                units.Add(unit.Name);
+                    tree.SelectedNode = tree.Nodes[0].Nodes[0].Nodes[0];
+                    Click(lookup, "OKButton_Click");
+                };
+                Click(Field<SearchFilterUserControl>(page, "searchControl"), "UnitLookupButton_Click");
+            }
+            CollectionAssert.AreEqual(new[] { "U-" + Key }, units);
+
+            Type(page, NameComponent.NameOrder.AreaName, AreaName);
+            Type(page, NameComponent.NameOrder.LoopMeasuredVar, ImportMeasuredVar);
+            Type(page, NameComponent.NameOrder.LoopNumber, "0401");
+            Click(page, "AddReservationButton_Click");
+            using (new Dialogs())
+                Click(page, "ReserveButton_Click");
+
+            // Details opens the loop just reserved.
+            Form details = null;
+            using (Dialogs dialogs = new Dialogs())
+            {
+                dialogs.Next = delegate(Form form) { details = form; form.Close(); };
+                Click(page, "DetailsButton_Click");
+            }
+            Assert.IsInstanceOf<LoopDetailsForm>(details);
+
+            Click(page, "SearchButton_Click");
+            CollectionAssert.AreEqual(new[] { Name(ImportMeasuredVar, "0401") + ": " + LoopReservationUserControl.STATUS_RESERVED }, Rows(page));
+        }
+
+        [Test]
+        [Timeout(120000)]
+        public void ImportFromXls_TakesTheUnitAndProjectFromTheSheetAndSkipsIgnoredColumns()
         {
             // 0302 is reserved already; the sheet also has a name with an unknown measured variable.
             Loop taken = NewLoop(MELRADEXDatabaseInterface.GetUnit(PlantName, AreaName, UnitNumber), AreaName, ImportMeasuredVar, "0302");
@@ -208,7 +274,7 @@ namespace TagCheckerTool.Tests
                         Assert.AreEqual("Measured Variable", selector.SelectedItem);
                     }
                 }
-                Assert.AreEqual(5, ignored); // Loop Function, Free Segment, IFC Date, MELRADEX User, Project
+                Assert.AreEqual(4, ignored); // Loop Function, Free Segment, IFC Date, MELRADEX User
 
                 Click(importForm, "importDataButton_Click");
             }
@@ -226,6 +292,12 @@ namespace TagCheckerTool.Tests
             Assert.AreEqual(1, CountRcm("SELECT COUNT(*) FROM \"LOOP\" WHERE plant_name = :p0 AND unit_name = :p1 AND loop_num = '0301' AND job_number = 'JLRP' AND wired = 'Y'",
                 PlantName, "Unit " + Key));
             Assert.AreEqual(1, CountRcm("SELECT COUNT(*) FROM \"LOOP\" WHERE plant_name = :p0 AND loop_num = '0302'", PlantName));
+
+            // A search on the sheet's project lists the loop imported into it.
+            ChooseProject(page);
+            Type(page, NameComponent.NameOrder.LoopNumber, "0301");
+            Click(page, "SearchButton_Click");
+            CollectionAssert.AreEqual(new[] { Name(ImportMeasuredVar, "0301") + ": " + LoopReservationUserControl.STATUS_RESERVED }, Rows(page));
         }
     }
 }
