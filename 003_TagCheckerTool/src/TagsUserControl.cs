@@ -167,6 +167,16 @@ namespace TagCheckerTool
 
                 lblProgress.Text = "";
                 initializeOutputTypes();
+                ReportCreation += new ReportCreationHandler(TagsUserControl_ReportCreation);
+            }
+
+            // After Analyze: with the EXCEL output type, Detailed.csv and Summary.csv go into the workbook
+            // that BeaconMCATemplate.xml (beside the program) describes, in the MCA output path.
+            private void TagsUserControl_ReportCreation()
+            {
+                clsMasterSequencer mainMasterSequencer = new clsMasterSequencer(null);
+                mainMasterSequencer.clsmastersequence.ConfigurationElement = new clsConfigurationElement[0];
+                clsUtility.csvOutputToTemplate(getOutputType(), mcaOutputFilePath, mainMasterSequencer);
             }
 
             private void initializeOutputTypes()
