@@ -1,8 +1,11 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using BeaconRCM;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Spreadsheet;
 using NUnit.Framework;
 using TagCheckerTool;
 using static BeaconRCM.MadeUpRows;
@@ -31,6 +34,8 @@ namespace TagCheckerTool.Tests
         private static readonly string MergedTag = UnitNumber + "-0002";
         private static readonly string LoopName = UnitNumber + "-LP01";
         private static readonly string PanelName = "PN" + Key;
+        // ValteRen reads the Merge Claim Analysis sequence and its settings beside the program, here the test host.
+        private static readonly string[] BesideProgram = { "BeaconMCATemplate.xml", "BeaconBQS.db.exe.config" };
         private string workFolder;
         private string archiveFolder;
         private string asBuiltArchiveFolder;
@@ -148,6 +153,10 @@ namespace TagCheckerTool.Tests
             Saved(Key + 51, Key + 50, "1", PanelName + "-TS-1-1.pdf");
             File.WriteAllText(archiveFolder + PanelName + "-TS-1-1.pdf", "strip rev 1");
 
+            foreach (string file in BesideProgram)
+            {
+                File.Copy(file, Path.Combine(Application.StartupPath, file), true);
+            }
             host = NewHost();
         }
 
@@ -159,6 +168,10 @@ namespace TagCheckerTool.Tests
                 return;
             }
             host.Dispose();
+            foreach (string file in BesideProgram)
+            {
+                File.Delete(Path.Combine(Application.StartupPath, file));
+            }
             ConfigurationUtility.SetArchiveOutputFilePath(savedArchiveOutput);
             ConfigurationUtility.SetMCAOutputFilePath(savedMcaOutput);
             Directory.Delete(workFolder, true);
@@ -185,6 +198,17 @@ namespace TagCheckerTool.Tests
         private static string[] Lines(string file, string text)
         {
             return Array.FindAll(File.ReadAllLines(file), line => line.Contains(text));
+        }
+
+        /// <summary>The workbook sheet's rows, each its cells' text joined by commas.</summary>
+        private static string[] SheetRows(string workbook, string sheet)
+        {
+            using (SpreadsheetDocument document = SpreadsheetDocument.Open(workbook, false))
+            {
+                Sheet found = document.WorkbookPart.Workbook.Descendants<Sheet>().First(s => s.Name == sheet);
+                return ((WorksheetPart)document.WorkbookPart.GetPartById(found.Id)).Worksheet.Descendants<Row>()
+                    .Select(row => string.Join(",", row.Elements<Cell>().Select(cell => cell.InnerText))).ToArray();
+            }
         }
         #endregion
 
@@ -229,6 +253,41 @@ namespace TagCheckerTool.Tests
             StringAssert.Contains("\"N/C\",\"N/C\",\"N/C\",\"U\"", finding[0]);
             CollectionAssert.Contains(File.ReadAllLines(summary),
                 MergedTag + ",Tag exists in the Target project but with a different SERVICE.  This will get updated.,FYI");
+        }
+
+        [Test]
+        [Timeout(120000)]
+        public void MergeClaimAnalysis_ExcelOutputTypeWritesTheCsvRowsIntoTheWorkbook()
+        {
+            TagsUserControl page = Show(host, new TagsUserControl());
+            page.Populate();
+            Field<ComboBox>(page, "cboSourceProject").SelectedItem = ProjectName;
+            Field<ComboBox>(page, "cboTargetProject").SelectedItem = AsBuiltName;
+            Field<TextBox>(page, "txtFilter").Text = MergedTag;
+            Click(page, "cmdGetTags_Click");
+            Field<DataGridView>(page, "tagSourceDataGridView").Rows[0].Selected = true;
+            Click(page, "cmdAdd_Click");
+            Field<ComboBox>(page, "outputTypeComboBox").SelectedItem = DatabaseUtilityConstant.MCA_Output_Type.EXCEL;
+            // The workbook's name carries the minute, and the Summary sheet goes into it some seconds after
+            // the Detailed sheet: start early in a minute.
+            while (DateTime.Now.Second > 30)
+            {
+                Thread.Sleep(1000);
+            }
+
+            using (Dialogs dialogs = new Dialogs())
+            {
+                Click(page, "cmdReport_Click");
+                CollectionAssert.IsEmpty(dialogs.Shown);
+            }
+
+            string[] workbooks = Directory.GetFiles(workFolder, "MergeClaimAnalysis_*_1.xlsx");
+            Assert.AreEqual(1, workbooks.Length);
+            // Every Detailed row, and every Summary row with a message type, in its sheet.
+            CollectionAssert.AreEqual(Lines(Path.Combine(workFolder, "Detailed.csv"), ",").Select(line => line.Replace("\"", "").TrimEnd(',')),
+                SheetRows(workbooks[0], "Detailed"));
+            CollectionAssert.AreEqual(Lines(Path.Combine(workFolder, "Summary.csv"), ",").Where(line => line.Split(',').Length == 3),
+                SheetRows(workbooks[0], "Summary"));
         }
 
         [Test]
