@@ -107,7 +107,10 @@ namespace TagCheckerTool
             }
 
             Program.main = new frmMain();
-            Program.main.Show();
+            if (Program.main.IsDisposed)
+                Application.Exit();
+            else
+                Program.main.Show();
         }
 
         /// <summary>

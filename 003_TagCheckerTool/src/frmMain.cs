@@ -123,8 +123,8 @@ namespace TagCheckerTool
                 BeaconLogger.post("InitializeComponent()");
                 InitializeComponent();
                 // This runs before the module pages are built so that missing files or database
-                // objects are reported first. Close only posts a close request and does not stop
-                // construction; the lines after it still run.
+                // objects are reported first. Close disposes this form (it has no handle yet) but does
+                // not stop construction; the lines after it still run, and StartMain then ends the program.
                 VerifyKeyProgramComponents();
                 BeaconLogger.post("SetUpModulePages()");
                 SetUpModulePages();

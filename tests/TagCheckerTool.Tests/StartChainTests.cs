@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using BeaconRCM;
@@ -22,6 +23,13 @@ namespace TagCheckerTool.Tests
         {
             Pages.UseProgramFolder();
             Program.initializeBeacon();
+        }
+
+        [TearDown]
+        public void NewSplashFormForTheNextStart()
+        {
+            // The program starts once a process, and shows its splash form once.
+            typeof(SplashForm).GetField("sf", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         }
 
         [Test]
@@ -60,6 +68,37 @@ namespace TagCheckerTool.Tests
                     Program.main.Dispose();
                     Program.main = null;
                 }
+                Program.loginForm.Dispose();
+            }
+        }
+
+        [Test]
+        [Timeout(120000)]
+        public void Start_WithAFailedStartupCheck_EndsAfterItsMessage()
+        {
+            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")))
+            {
+                Assert.Ignore("needs a display: run under xvfb-run");
+            }
+
+            // frmMain closes itself on a failed check (here the company profile is missing), as on a missing RCM table.
+            File.Move("CompanyProfile.xml", "CompanyProfile.xml.T18");
+            Program.loginForm = new LoginForm();
+            try
+            {
+                using (Pages.Dialogs dialogs = new Pages.Dialogs())
+                {
+                    // A quit that an earlier start's splash thread posted on ending would end the message box at once.
+                    Application.DoEvents();
+                    Program.loginForm.Show();
+                    CollectionAssert.AreEqual(new[] { "Company profile file CompanyProfile.xml missing from directory, closing program" }, dialogs.Shown);
+                }
+                Assert.IsTrue(Program.main.IsDisposed, "frmMain is closed, not shown");
+            }
+            finally
+            {
+                File.Move("CompanyProfile.xml.T18", "CompanyProfile.xml");
+                Program.main = null;
                 Program.loginForm.Dispose();
             }
         }
