@@ -210,9 +210,8 @@ namespace TagCheckerTool
                             }
                         }
 
-                        // The loop's LoopID is passed where the method takes an MELRADEX loop ID, and a
-                        // LoopID of 0 always reads as No.
-                        bool hasTagToApprove = LoopHasTagApprovals(tempLoop.LoopID);
+                        // A loop with no MELRADEX loop ID (Beacon-only) always reads as No.
+                        bool hasTagToApprove = LoopHasTagApprovals(tempLoop.MELRADEXLoopID);
                         string tagToApprove = "No";
 
                         if (hasTagToApprove) {

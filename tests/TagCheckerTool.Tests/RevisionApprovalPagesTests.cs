@@ -358,6 +358,27 @@ namespace TagCheckerTool.Tests
 
         [Test]
         [Timeout(120000)]
+        public void LoopApproval_ShowsTagsToApproveForALoopWhoseTagWaitsInRcm()
+        {
+            string name = AreaName + "-" + UnitNumber + "-" + MeasuredVar + "-0618";
+            OracleConnection melradex = DatabaseUtility.ConnectToMELRADEX();
+            Run(melradex, "INSERT INTO loop (loop_id, unit_id, loop_name, loop_num, eng_proj_id, user_name) VALUES (:p0, :p1, :p2, '0618', :p1, :p3)",
+                Key + 2, Key, name, Requestor);
+            Run(melradex, "INSERT INTO component (cmpnt_id, unit_id, cmpnt_name, cmpnt_num, eng_proj_id, loop_id, user_name) VALUES (:p0, :p1, :p2, '0618', :p1, :p0, :p3)",
+                Key + 2, Key, UnitNumber + "-0618", Requestor);
+            Run(DatabaseUtility.ConnectToRCM(), "INSERT INTO tag (melradex_cmpnt_id, loop_id, deleted, plant_name) VALUES (:p0, 0, :p1, :p2)",
+                Key + 2, (int)TagUtility.ApprovalState.ToBeApproved, PlantName);
+            LoopApprovalUserControl page = Show(host, new LoopApprovalUserControl());
+            Field<SearchFilterUserControl>(page, "loopSearchControl").UpdateFilterUnit(TestUnit());
+            DataGridView loops = Field<DataGridView>(page, "loopDataGridView");
+
+            Click(page, "loopRunSearchButton_Click");
+            WaitFor(() => FindRow(loops, "LoopName", name) != null, "the search");
+            Assert.AreEqual("Yes", FindRow(loops, "LoopName", name).Cells["HasTagToApprove"].Value);
+        }
+
+        [Test]
+        [Timeout(120000)]
         public void TagApproval_ApproveAMelradexOnlyTagIntoRcmThenUnapproveIt()
         {
             string name = UnitNumber + "-0701";
