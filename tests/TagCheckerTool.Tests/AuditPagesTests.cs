@@ -43,7 +43,8 @@ namespace TagCheckerTool.Tests
             Run(Rcm, "DELETE FROM strip WHERE strip_name = :p0", "APTSTR" + Key);
             Run(Rcm, "DELETE FROM panel WHERE panel_name IN (:p0, :p1, :p2)", GonePanel, "APTPNL" + Key, NewPanel);
             Run(Rcm, "DELETE FROM project_information WHERE project_name = :p0", Project);
-            Run(Rcm, "DELETE FROM melradex_user WHERE in_user_name = :p0", "APTUSER" + Key);
+            Run(Rcm, "DELETE FROM tag WHERE tag_number = :p0", "T18TAG" + Key);
+            Run(Rcm, "DELETE FROM melradex_user WHERE in_user_name IN (:p0, :p1)", "APTUSER" + Key, "T18USER" + Key);
             Run(Melradex, "DELETE FROM panel WHERE panel_id BETWEEN :p0 AND :p1", Key, Key + 99);
             RemoveUnit(Key);
             Run(Melradex, "DELETE FROM engineering_project WHERE eng_proj_id = :p0", Key);
@@ -169,6 +170,46 @@ namespace TagCheckerTool.Tests
             }
         }
 
+        /// <summary>The lines of the Recent Approvals report of this type for the project, the last 30 days.</summary>
+        private static string[] RecentApprovals(RecentApprovalsForm.ReportType type)
+        {
+            string csv = Path.Combine(TestContext.CurrentContext.WorkDirectory, "recent-approvals-" + Key + ".csv");
+            using (Dialogs dialogs = new Dialogs())
+            using (RecentApprovalsForm form = new RecentApprovalsForm())
+            {
+                form.Show();
+                ComboBox projects = Field<ComboBox>(form, "ProjectComboBox");
+                foreach (object item in projects.Items)
+                    if (item.ToString() == Project)
+                        projects.SelectedItem = item;
+                Field<ComboBox>(form, "TypeComboBox").SelectedIndex = (int)type;
+                Field<DateTimePicker>(form, "StartDateTimePicker").Value = DateTime.Today.AddDays(-30);
+                Field<DateTimePicker>(form, "EndDateTimePicker").Value = DateTime.Today;
+                dialogs.Next = ChooseFile(csv, "Save");
+                Click(form, "GenerateReportButton_Click");
+                CollectionAssert.Contains(dialogs.Shown, "Report generated succesfully.");
+            }
+            string[] lines = File.ReadAllLines(csv);
+            File.Delete(csv);
+            return lines;
+        }
+
+        [Test]
+        public void RecentSpecApprovalsCsvListsATagApprovedInTheProject()
+        {
+            // A tag of the made-up unit (which has no naming conventions), approved five days ago; RCM's TAG
+            // keeps the MELRADEX project id, as AddTag writes it.
+            Run(Rcm, "INSERT INTO melradex_user (melradex_user_id, melradex_id, in_user_name) VALUES (0, :p0, :p1)", Key, "T18USER" + Key);
+            Run(Rcm, "INSERT INTO tag (melradex_project_id, tag_number, approved_date, melradex_user_name, deleted, plant_name, area, unit) " +
+                "SELECT :p0, :p1, :p2, melradex_user_id, 0, 'APTPLANT', 'APTAREA', '97' FROM melradex_user WHERE in_user_name = :p3",
+                Key.ToString(), "T18TAG" + Key, DateTime.Today.AddDays(-5), "T18USER" + Key);
+
+            string[] lines = RecentApprovals(RecentApprovalsForm.ReportType.Spec);
+            Assert.AreEqual("Name,Tag_Number,Rev_No,Approved_Date", lines[0]);
+            Assert.AreEqual(2, lines.Length, string.Join(Environment.NewLine, lines));
+            StringAssert.StartsWith(",T18TAG" + Key + ",,", lines[1]);
+        }
+
         [Test]
         public void RecentPanelStripApprovalsCsvListsOnlyRevisionsApprovedInTheRange()
         {
@@ -183,25 +224,7 @@ namespace TagCheckerTool.Tests
                     "FROM strip s, project_information p, melradex_user u WHERE s.strip_name = :p5 AND p.project_name = :p6 AND u.in_user_name = :p7",
                     revision[0], new DateTime(2026, 1, 2), revision[1], new DateTime(2026, 3, 4), new DateTime(2026, 5, 6), "APTSTR" + Key, Project, "APTUSER" + Key);
 
-            string csv = Path.Combine(TestContext.CurrentContext.WorkDirectory, "recent-approvals-" + Key + ".csv");
-            using (Dialogs dialogs = new Dialogs())
-            using (RecentApprovalsForm form = new RecentApprovalsForm())
-            {
-                form.Show();
-                ComboBox projects = Field<ComboBox>(form, "ProjectComboBox");
-                foreach (object item in projects.Items)
-                    if (item.ToString() == Project)
-                        projects.SelectedItem = item;
-                Field<ComboBox>(form, "TypeComboBox").SelectedIndex = (int)RecentApprovalsForm.ReportType.Panel_Strip_Revision;
-                Field<DateTimePicker>(form, "StartDateTimePicker").Value = DateTime.Today.AddDays(-30);
-                Field<DateTimePicker>(form, "EndDateTimePicker").Value = DateTime.Today;
-                dialogs.Next = ChooseFile(csv, "Save");
-                Click(form, "GenerateReportButton_Click");
-                CollectionAssert.Contains(dialogs.Shown, "Report generated succesfully.");
-            }
-
-            string[] lines = File.ReadAllLines(csv);
-            File.Delete(csv);
+            string[] lines = RecentApprovals(RecentApprovalsForm.ReportType.Panel_Strip_Revision);
             Assert.AreEqual("Panel_Name,Strip_Name,Rev_Number,IFC_Date,Approved_Date,Construction_Date,COMMENT,Last_Edit_ID,In_User_Name,Last_Edit", lines[0]);
             Assert.AreEqual(2, lines.Length, string.Join(Environment.NewLine, lines));
             Assert.AreEqual("APTPNL" + Key + ",APTSTR" + Key + ",B,01/02/2026," + DateTime.Today.AddDays(-5).ToString("MM/dd/yyyy") + ",03/04/2026,,7,APTUSER" + Key + ",05/06/2026", lines[1]);

@@ -59,9 +59,8 @@ namespace BeaconRCM
 			}
 			else if (queryObject is Tag)
 			{
-				// This branch caps the export at 99 rows with ROWNUM<100, and it joins on
-				// PROJECT_NAME instead of the project ID.
-				query = "SELECT T.*, (SELECT MAX(TR.Rev_No) FROM TAG_REVISION TR WHERE TR.Tag_ID = T.Tag_ID) AS Rev_No, PI.PROJECT_NAME, SU.IN_USER_NAME FROM TAG T, PROJECT_INFORMATION PI, MELRADEX_USER SU WHERE T." + approvedStartStr + " AND T." + approvedEndStr + "AND T.MELRADEX_USER_NAME = SU.MELRADEX_USER_ID AND PI.PROJECT_NAME = '" + project + "'AND T.MELRADEX_PROJECT_ID = PI.PROJECT_NAME AND ROWNUM<100";
+				// This branch caps the export at 99 rows with ROWNUM<100.
+				query = "SELECT T.*, (SELECT MAX(TR.Rev_No) FROM TAG_REVISION TR WHERE TR.Tag_ID = T.Tag_ID) AS Rev_No, PI.PROJECT_NAME, SU.IN_USER_NAME FROM TAG T, PROJECT_INFORMATION PI, MELRADEX_USER SU WHERE T." + approvedStartStr + " AND T." + approvedEndStr + "AND T.MELRADEX_USER_NAME = SU.MELRADEX_USER_ID AND PI.PROJECT_NAME = '" + project + "'AND T.MELRADEX_PROJECT_ID = PI.MELRADEX_PROJECT_ID AND ROWNUM<100";
 			}
 			else if (queryObject is Loop)
 			{
