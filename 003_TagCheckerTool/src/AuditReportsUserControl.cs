@@ -529,6 +529,8 @@ namespace TagCheckerTool
                 }
                 row[4] = strip.Project;
                 row[8] = strip.MELRADEXStripID;
+                // As with panels, strips already ignored for this error start out ticked.
+                row[0] = BeaconRCM.AuditUtility.IsAuditIgnored(strip.IgnoreAudit, rec.ErrorMessageKey);
             }
             else if (obj is BeaconRCM.StripRevision)
             {

@@ -31,7 +31,7 @@ namespace TagCheckerTool.Tests
         private static readonly string GonePanel = "APTGONE" + Key;     // only in RCM
         private static readonly string AuditMessage = ConfigurationUtility.ConfigAttributes.Audit_Message.ToString();
         private static readonly string NewPanelKey = ConfigurationUtility.PanelAuditErrorMessageKeys.New_panel_has_been_created_in_MELRADEX.ToString();
-        private bool addedTableList;
+        private readonly List<int> addedTableList = new List<int>();
 
         #region made-up rows
         private static OracleConnection Rcm { get { return DatabaseUtility.ConnectToRCM(); } }
@@ -40,7 +40,7 @@ namespace TagCheckerTool.Tests
         private void RemoveRows()
         {
             Run(Rcm, "DELETE FROM strip_revision WHERE strip_id IN (SELECT strip_id FROM strip WHERE strip_name = :p0)", "APTSTR" + Key);
-            Run(Rcm, "DELETE FROM strip WHERE strip_name = :p0", "APTSTR" + Key);
+            Run(Rcm, "DELETE FROM strip WHERE strip_name IN (:p0, :p1, :p2)", "APTSTR" + Key, "T18STRA" + Key, "T18STRB" + Key);
             Run(Rcm, "DELETE FROM panel WHERE panel_name IN (:p0, :p1, :p2)", GonePanel, "APTPNL" + Key, NewPanel);
             Run(Rcm, "DELETE FROM project_information WHERE project_name = :p0", Project);
             Run(Rcm, "DELETE FROM tag WHERE tag_number = :p0", "T18TAG" + Key);
@@ -49,8 +49,8 @@ namespace TagCheckerTool.Tests
             RemoveUnit(Key);
             Run(Melradex, "DELETE FROM engineering_project WHERE eng_proj_id = :p0", Key);
             Run(Melradex, "DELETE FROM panel_sub_category WHERE panel_sub_category_id = :p0", Key);
-            if (addedTableList)
-                Run(Melradex, "DELETE FROM table_list WHERE table_id = :p0", Key + 90);
+            foreach (int id in addedTableList)
+                Run(Melradex, "DELETE FROM table_list WHERE table_id = :p0", id);
         }
         #endregion
 
@@ -59,11 +59,12 @@ namespace TagCheckerTool.Tests
         {
             StartProgram(false);
             RemoveRows();
-            if (Scalar(Melradex, "SELECT table_id FROM table_list WHERE table_name = 'PANEL'") == null)
-            {
-                Run(Melradex, "INSERT INTO table_list (table_id, table_name) VALUES (:p0, 'PANEL')", Key + 90);
-                addedTableList = true;
-            }
+            foreach (string table in new[] { "PANEL", "PANEL_STRIP" })
+                if (Scalar(Melradex, "SELECT table_id FROM table_list WHERE table_name = :p0", table) == null)
+                {
+                    Run(Melradex, "INSERT INTO table_list (table_id, table_name) VALUES (:p0, :p1)", Key + 90 + addedTableList.Count, table);
+                    addedTableList.Add(Key + 90 + addedTableList.Count);
+                }
             Run(Melradex, "INSERT INTO panel_sub_category (panel_sub_category_id, panel_sub_category_name) VALUES (:p0, 'APTCAT')", Key);
             Run(Melradex, "INSERT INTO engineering_project (eng_proj_id, engineer_name, proj_del_flg, chg_date) VALUES (:p0, :p1, 'N', SYSDATE)", Key, Project);
             PlantUnit(Key, "APTPLANT", "APTAREA", "97", "APTUNIT");
@@ -85,10 +86,10 @@ namespace TagCheckerTool.Tests
             UseProgramFolder();
         }
 
-        /// <summary>Runs the panel audit from the page's Run Audit button; returns the grid rows named with Key.</summary>
-        private static List<DataGridViewRow> RunPanelAudit(AuditReportsUserControl page)
+        /// <summary>Runs the audit of this type box from the page's Run Audit button; returns the grid rows named with Key.</summary>
+        private static List<DataGridViewRow> RunAudit(AuditReportsUserControl page, string auditType)
         {
-            Field<CheckBox>(page, "AuditTypePanel").Checked = true;
+            Field<CheckBox>(page, auditType).Checked = true;
             Button run = Field<Button>(page, "RunAuditButton");
             Click(page, "RunAuditButton_Click");
             // The page's progress timer fills the grid once the audit thread ends.
@@ -126,7 +127,7 @@ namespace TagCheckerTool.Tests
 
                     AuditReportsUserControl page = new AuditReportsUserControl();
                     host.Controls.Add(page);
-                    List<DataGridViewRow> rows = RunPanelAudit(page);
+                    List<DataGridViewRow> rows = RunAudit(page, "AuditTypePanel");
                     DataGridViewRow added = rows.Find(r => (string)r.Cells[3].Value == NewPanel);
                     Assert.IsNotNull(added, "the MELRADEX-only panel is listed");
                     Assert.AreEqual("Claim " + Key + " in RCM", added.Cells[6].Value);
@@ -151,16 +152,16 @@ namespace TagCheckerTool.Tests
                 host.Show();
 
                 // The RCM-only panel is listed; ticking it and saving sets its bit, and the next run leaves it out.
-                DataGridViewRow gone = RunPanelAudit(page).Find(r => (string)r.Cells[3].Value == GonePanel);
+                DataGridViewRow gone = RunAudit(page, "AuditTypePanel").Find(r => (string)r.Cells[3].Value == GonePanel);
                 Assert.AreEqual("Panel deleted from MELRADEX", gone.Cells[5].Value);
                 Call(page, "AuditResultsDataGridView_CellContentClick", null, new DataGridViewCellEventArgs(0, gone.Index));
                 Click(page, "SaveIgnoredErrrosButton_Click");
                 Assert.IsTrue(AuditUtility.IsAuditIgnored(IgnoreBits(), deleted));
-                Assert.IsNull(RunPanelAudit(page).Find(r => (string)r.Cells[3].Value == GonePanel));
+                Assert.IsNull(RunAudit(page, "AuditTypePanel").Find(r => (string)r.Cells[3].Value == GonePanel));
 
                 // With "Do not skip ignored panels" it is listed ticked; unticked and saved, the bit is cleared.
                 Field<CheckBox>(page, "AuditSettingsDoNotSkipIgnoredPanelsCheckBox").Checked = true;
-                gone = RunPanelAudit(page).Find(r => (string)r.Cells[3].Value == GonePanel);
+                gone = RunAudit(page, "AuditTypePanel").Find(r => (string)r.Cells[3].Value == GonePanel);
                 Assert.AreEqual(true, gone.Cells[0].Value);
                 Call(page, "AuditResultsDataGridView_CellContentClick", null, new DataGridViewCellEventArgs(0, gone.Index));
                 Call(page, "AuditResultsDataGridView_CellContentClick", null, new DataGridViewCellEventArgs(0, gone.Index));
@@ -168,6 +169,32 @@ namespace TagCheckerTool.Tests
                 Assert.IsFalse(AuditUtility.IsAuditIgnored(IgnoreBits(), deleted));
                 CollectionAssert.Contains(dialogs.Shown, "Ignored audit information has been saved to the Beacon database.");
             }
+        }
+
+        [Test]
+        public void IgnoringAStripWhileIgnoredStripsAreListedKeepsTheOtherStripIgnored()
+        {
+            int deleted = (int)ConfigurationUtility.StripAuditErrorMessageKeys.Strip_deleted_from_MELRADEX;
+            // Strips A and B of the RCM-only panel are only in RCM (deleted from MELRADEX); A is already ignored for that.
+            foreach (string strip in new[] { "A", "B" })
+                Run(Rcm, "INSERT INTO strip (melradex_strip_id, strip_name, project, approved_date, ignore_audit, deleted_state, panel_id) SELECT :p0, :p1, :p2, SYSDATE, 0, 0, panel_id FROM panel WHERE panel_name = :p3",
+                    Key + 10 + strip[0], "T18STR" + strip + Key, Project, GonePanel);
+            AuditUtility.SetIgnoreAudit(DatabaseUtility.GetStripByMELRADEXStripID(Key + 10 + 'A'), deleted);
+            using (Form host = new Form())
+            using (new Dialogs())
+            {
+                AuditReportsUserControl page = new AuditReportsUserControl();
+                host.Controls.Add(page);
+                host.Show();
+                Field<CheckBox>(page, "AuditSettingsDoNotSkipIgnoredStripsCheckBox").Checked = true;
+                List<DataGridViewRow> rows = RunAudit(page, "AuditTypeStrip");
+                Assert.AreEqual(true, rows.Find(r => r.Cells[3].Value.ToString().EndsWith("T18STRA" + Key)).Cells[0].Value, "the ignored strip is listed ticked");
+                DataGridViewRow b = rows.Find(r => r.Cells[3].Value.ToString().EndsWith("T18STRB" + Key));
+                Call(page, "AuditResultsDataGridView_CellContentClick", null, new DataGridViewCellEventArgs(0, b.Index));
+                Click(page, "SaveIgnoredErrrosButton_Click");
+            }
+            foreach (string strip in new[] { "A", "B" })
+                Assert.IsTrue(AuditUtility.IsAuditIgnored(DatabaseUtility.GetStripByMELRADEXStripID(Key + 10 + strip[0]).IgnoreAudit, deleted), "strip " + strip);
         }
 
         /// <summary>The lines of the Recent Approvals report of this type for the project, the last 30 days.</summary>
