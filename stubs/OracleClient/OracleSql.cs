@@ -1,7 +1,7 @@
 // Part of the stand-in for System.Data.OracleClient (Oracle's client is not on this machine): rewrites the
 // Oracle SQL that MariaDB's sql_mode=ORACLE does not take: ":name" binds, Oracle's "(+)" outer joins, words
 // MariaDB reserves but Oracle does not (LOOP, KEY) where they stand as names, names with '#',
-// CAST(.. AS NUMBER), INSTR with more than two arguments and "RETURNING .. INTO :p".
+// CAST(.. AS NUMBER), INSTR with more than two arguments, "RETURNING .. INTO :p" and DELETE without FROM.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -186,6 +186,11 @@ namespace System.Data.OracleClient
                         k.Text = "ORA_INSTR";
                         if (commas == 2) t.Insert(close, new Token { Kind = Kind.Symbol, Text = ", 1" });
                     }
+                }
+                else if (k.Is("DELETE") && prev == null && next != null && !next.Is("FROM"))
+                {
+                    // Oracle takes "DELETE table"; MariaDB needs "DELETE FROM table".
+                    k.Text = "DELETE FROM";
                 }
                 else if (k.Is("NUMBER") && prev != null && prev.Is("AS") && next != null && (next.Kind == Kind.Close || next.Kind == Kind.Open))
                 {
