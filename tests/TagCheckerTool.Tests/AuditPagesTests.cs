@@ -40,11 +40,11 @@ namespace TagCheckerTool.Tests
         private void RemoveRows()
         {
             Run(Rcm, "DELETE FROM strip_revision WHERE strip_id IN (SELECT strip_id FROM strip WHERE strip_name = :p0)", "APTSTR" + Key);
-            Run(Rcm, "DELETE FROM strip WHERE strip_name IN (:p0, :p1, :p2)", "APTSTR" + Key, "T18STRA" + Key, "T18STRB" + Key);
+            Run(Rcm, "DELETE FROM strip WHERE strip_name IN (:p0, :p1, :p2)", "APTSTR" + Key, "APTSTRIPA" + Key, "APTSTRIPB" + Key);
             Run(Rcm, "DELETE FROM panel WHERE panel_name IN (:p0, :p1, :p2)", GonePanel, "APTPNL" + Key, NewPanel);
             Run(Rcm, "DELETE FROM project_information WHERE project_name = :p0", Project);
-            Run(Rcm, "DELETE FROM tag WHERE tag_number = :p0", "T18TAG" + Key);
-            Run(Rcm, "DELETE FROM melradex_user WHERE in_user_name IN (:p0, :p1)", "APTUSER" + Key, "T18USER" + Key);
+            Run(Rcm, "DELETE FROM tag WHERE tag_number = :p0", "APTTAG" + Key);
+            Run(Rcm, "DELETE FROM melradex_user WHERE in_user_name IN (:p0, :p1)", "APTUSER" + Key, "APTSPECUSER" + Key);
             Run(Melradex, "DELETE FROM panel WHERE panel_id BETWEEN :p0 AND :p1", Key, Key + 99);
             RemoveUnit(Key);
             Run(Melradex, "DELETE FROM engineering_project WHERE eng_proj_id = :p0", Key);
@@ -178,7 +178,7 @@ namespace TagCheckerTool.Tests
             // Strips A and B of the RCM-only panel are only in RCM (deleted from MELRADEX); A is already ignored for that.
             foreach (string strip in new[] { "A", "B" })
                 Run(Rcm, "INSERT INTO strip (melradex_strip_id, strip_name, project, approved_date, ignore_audit, deleted_state, panel_id) SELECT :p0, :p1, :p2, SYSDATE, 0, 0, panel_id FROM panel WHERE panel_name = :p3",
-                    Key + 10 + strip[0], "T18STR" + strip + Key, Project, GonePanel);
+                    Key + 10 + strip[0], "APTSTRIP" + strip + Key, Project, GonePanel);
             AuditUtility.SetIgnoreAudit(DatabaseUtility.GetStripByMELRADEXStripID(Key + 10 + 'A'), deleted);
             using (Form host = new Form())
             using (new Dialogs())
@@ -188,8 +188,8 @@ namespace TagCheckerTool.Tests
                 host.Show();
                 Field<CheckBox>(page, "AuditSettingsDoNotSkipIgnoredStripsCheckBox").Checked = true;
                 List<DataGridViewRow> rows = RunAudit(page, "AuditTypeStrip");
-                Assert.AreEqual(true, rows.Find(r => r.Cells[3].Value.ToString().EndsWith("T18STRA" + Key)).Cells[0].Value, "the ignored strip is listed ticked");
-                DataGridViewRow b = rows.Find(r => r.Cells[3].Value.ToString().EndsWith("T18STRB" + Key));
+                Assert.AreEqual(true, rows.Find(r => r.Cells[3].Value.ToString().EndsWith("APTSTRIPA" + Key)).Cells[0].Value, "the ignored strip is listed ticked");
+                DataGridViewRow b = rows.Find(r => r.Cells[3].Value.ToString().EndsWith("APTSTRIPB" + Key));
                 Call(page, "AuditResultsDataGridView_CellContentClick", null, new DataGridViewCellEventArgs(0, b.Index));
                 Click(page, "SaveIgnoredErrrosButton_Click");
             }
@@ -226,15 +226,15 @@ namespace TagCheckerTool.Tests
         {
             // A tag of the made-up unit (which has no naming conventions), approved five days ago; RCM's TAG
             // keeps the MELRADEX project id, as AddTag writes it.
-            Run(Rcm, "INSERT INTO melradex_user (melradex_user_id, melradex_id, in_user_name) VALUES (0, :p0, :p1)", Key, "T18USER" + Key);
+            Run(Rcm, "INSERT INTO melradex_user (melradex_user_id, melradex_id, in_user_name) VALUES (0, :p0, :p1)", Key, "APTSPECUSER" + Key);
             Run(Rcm, "INSERT INTO tag (melradex_project_id, tag_number, approved_date, melradex_user_name, deleted, plant_name, area, unit) " +
                 "SELECT :p0, :p1, :p2, melradex_user_id, 0, 'APTPLANT', 'APTAREA', '97' FROM melradex_user WHERE in_user_name = :p3",
-                Key.ToString(), "T18TAG" + Key, DateTime.Today.AddDays(-5), "T18USER" + Key);
+                Key.ToString(), "APTTAG" + Key, DateTime.Today.AddDays(-5), "APTSPECUSER" + Key);
 
             string[] lines = RecentApprovals(RecentApprovalsForm.ReportType.Spec);
             Assert.AreEqual("Name,Tag_Number,Rev_No,Approved_Date", lines[0]);
             Assert.AreEqual(2, lines.Length, string.Join(Environment.NewLine, lines));
-            StringAssert.StartsWith(",T18TAG" + Key + ",,", lines[1]);
+            StringAssert.StartsWith(",APTTAG" + Key + ",,", lines[1]);
         }
 
         [Test]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data.OracleClient;
 using System.IO;
 using System.Threading;
@@ -204,7 +205,7 @@ namespace TagCheckerTool.Tests
             LoopReservationUserControl page = Show(host, new LoopReservationUserControl());
             ChooseProject(page);
             // "..." lists the units in the project's scope; OK puts the chosen one in the filter.
-            System.Collections.Generic.List<string> units = new System.Collections.Generic.List<string>();
+            List<string> units = new List<string>();
             using (Dialogs dialogs = new Dialogs())
             {
                 dialogs.Next = delegate(Form lookup)

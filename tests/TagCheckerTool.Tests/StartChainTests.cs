@@ -82,7 +82,7 @@ namespace TagCheckerTool.Tests
             }
 
             // frmMain closes itself on a failed check (here the company profile is missing), as on a missing RCM table.
-            File.Move("CompanyProfile.xml", "CompanyProfile.xml.T18");
+            File.Move("CompanyProfile.xml", "CompanyProfile.xml.hidden");
             Program.loginForm = new LoginForm();
             try
             {
@@ -97,7 +97,7 @@ namespace TagCheckerTool.Tests
             }
             finally
             {
-                File.Move("CompanyProfile.xml.T18", "CompanyProfile.xml");
+                File.Move("CompanyProfile.xml.hidden", "CompanyProfile.xml");
                 Program.main = null;
                 Program.loginForm.Dispose();
             }

@@ -388,13 +388,13 @@ namespace ValteRen
             clsQueryBuilder builder = new clsQueryBuilder();
             builder.querytype = "delete";
             builder.table = "VR_PLANT";
-            builder.where = "PLANT_NAME = 'T18 Plant'";
+            builder.where = "PLANT_NAME = 'Gone Plant'";
 
-            Assert.AreEqual("delete \"VR_PLANT\" where PLANT_NAME = 'T18 Plant'", builder.Build());
+            Assert.AreEqual("delete \"VR_PLANT\" where PLANT_NAME = 'Gone Plant'", builder.Build());
             using (DbConnection connection = ConnectExample())
             {
                 OracleCommand insert = new OracleCommand("insert into VR_PLANT values (18, :name)", (OracleConnection)connection);
-                insert.Parameters.AddWithValue("name", "T18 Plant");
+                insert.Parameters.AddWithValue("name", "Gone Plant");
                 insert.ExecuteNonQuery();
                 Assert.AreEqual(1, new OracleCommand(builder.query, (OracleConnection)connection).ExecuteNonQuery());
                 Assert.AreEqual(2, Convert.ToInt32(new OracleCommand("select count(*) from VR_PLANT", (OracleConnection)connection).ExecuteScalar()));
