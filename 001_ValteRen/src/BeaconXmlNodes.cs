@@ -311,7 +311,7 @@ namespace ValteRen
                 Where_ArrayList.RemoveAt(Where_ArrayList.Count - 1);
                 Where_ArrayList.Add(prevString);
             }
-            else if (stringToAdd.Equals("(")) {
+            else if (stringToAdd.Equals("(") && Where_ArrayList.Count > 0) {
                 string prevString = stringToAdd + (string)Where_ArrayList[Where_ArrayList.Count - 1] + " ";
                 Where_ArrayList.RemoveAt(Where_ArrayList.Count - 1);
                 Where_ArrayList.Add(prevString);
@@ -926,7 +926,7 @@ namespace ValteRen
 
                 for (int i = 0; i < this.FilterList.Length; i++)
                 {
-                    if (this.FilterList[i] != other.FilterList[i])
+                    if (i >= other.FilterList.Length || this.FilterList[i] != other.FilterList[i])
                     {
                         cond = false;
                     }
@@ -1060,6 +1060,7 @@ namespace ValteRen
                             existingTables.Add(name);
                         }
                     }
+                    datareader.Close();
                 }
             }
             catch
@@ -1121,6 +1122,7 @@ namespace ValteRen
                             existingTriggers.Add(name);
                         }
                     }
+                    datareader.Close();
                 }
             }
             catch
