@@ -95,7 +95,7 @@ namespace ValteRen
 
             if (typeConversions.Contains(columnType))
             {
-                if ("String".Equals(columnType) && length >= 8000)
+                if ("String".Equals(columnType) && length >= 256)
                 {
                     return "MEMO";
                 }
@@ -164,6 +164,7 @@ namespace ValteRen
             typeConversions.Add("Int32", SqlDbType.Int.ToString());
             typeConversions.Add("Boolean", SqlDbType.Bit.ToString());
             typeConversions.Add("DateTime", SqlDbType.DateTime.ToString());
+            typeConversions.Add("Double", SqlDbType.Float.ToString());
 
 
             if (typeConversions.Contains(columnType))
@@ -400,7 +401,7 @@ namespace ValteRen
                                     int i = 0;
                                     foreach (string colname in primaryKeyList)
                                     {
-                                        createQuery += colname;
+                                        createQuery += quoteIdentifier(getNewColumnName(current.TableName, colname, tableMappings));
                                         if ((i + 1) != primaryKeyList.Count)
                                         {
                                             createQuery += ", ";
@@ -1086,7 +1087,7 @@ namespace ValteRen
                                 {
                                     inputConnection.Open();
                                 }
-                                selectQuery = selectQuery + " " + usedCodition;
+                                selectQuery = "SELECT * FROM " + current + wherequery + " " + usedCodition;
                                 if (selectQuery.Contains("#"))
                                 {
                                     selectQuery = masterSequencer.DoLexicalSubstitution(selectQuery);
@@ -1350,7 +1351,7 @@ namespace ValteRen
                         SqlCommand selectCommand = null;
                         foreach (string condition in whereClauseConditions)
                         {
-                            selectQuery = selectQuery + " " + condition;
+                            selectQuery = "SELECT * FROM " + current + wherequery + " " + condition;
                             if (selectQuery.Contains("#"))
                             {
                                 selectQuery = masterSequencer.DoLexicalSubstitution(selectQuery);
@@ -1606,7 +1607,7 @@ namespace ValteRen
 
                             if (!nonEmptyResultFound)
                             {
-                                selectQuery = "SELECT * FROM " + current + " where 0=1";
+                                selectQuery = "SELECT * FROM " + quoteIdentifier(current) + " where 0=1";
                             }
 
                         }
@@ -1747,7 +1748,7 @@ namespace ValteRen
         public void databaseInitializer(DatabaseType inputDatabaseType, DatabaseType outputDatabaseType,
             DbConnection inputConnection, DbConnection outputConnection)
         {
-            this.databaseInitializer(inputDatabaseType, outputDatabaseType, inputConnection, outputConnection, new TableMapping[1], null);
+            this.databaseInitializer(inputDatabaseType, outputDatabaseType, inputConnection, outputConnection, new TableMapping[0], null);
         }
 
         public void databaseInitializer(DatabaseType inputDatabaseType, DatabaseType outputDatabaseType,
