@@ -381,8 +381,8 @@ namespace ValteRen
                         foreach (object o in row.ItemArray)
                         {
                             // Every value, numbers included, is written as a quoted literal with
-                            // single quotes doubled. A DBNull cell becomes the empty string ''
-                            // rather than NULL.
+                            // single quotes doubled. A DBNull cell in a non-date column becomes
+                            // the empty string '' rather than NULL.
                             string column = o.ToString();
                             if (column.Contains("'"))
                             {
@@ -426,11 +426,11 @@ namespace ValteRen
                                     {
                                         if (connection is OracleConnection)
                                         {
-                                            column = "to_date('" + DateTime.Now.ToString("MMddyyyyhhmmsstt") + "','MM/DD/YYYY HH:MI:SS AM')";
+                                            column = column.Length == 0 ? "NULL" : "'" + column + "'";
                                         }
                                         else if (connection is SqlConnection)
                                         {
-                                            column = "convert(DATETIME, '" + DateTime.Now.ToString("MM-dd-yyyy hh:mm:sstt") + "')";
+                                            column = column.Length == 0 ? "NULL" : "'" + column + "'";
                                         }
                                         else
                                         {
@@ -634,10 +634,14 @@ namespace ValteRen
                         }
                         // The trailing " AND " is five characters long, which is why five are
                         // removed. If no key column matched, the clause ends in "WHERE " and the
-                        // statement is left unfinished.
+                        // row is skipped.
                         if (delete.EndsWith(" AND "))
                         {
                             delete = delete.Substring(0, delete.Length - 5);
+                        }
+                        if (delete.EndsWith(" WHERE "))
+                        {
+                            continue;
                         }
                         elem.Query.Sql = delete;
 
