@@ -948,7 +948,7 @@ namespace ValteRen
                                                     }
                                                 }
                                             }
-                                            if (filterValues.secondOperator.Equals("Or"))
+                                            else if (filterValues.secondOperator.Equals("Or"))
                                             {
                                                 if (nodesWithoutMatching.ContainsKey(node))
                                                 {
