@@ -869,6 +869,7 @@ namespace ValteRen
 
             updateSourceConnection(externalConnection);
             initializeMasterTablesAndColums();
+            hardAddedID.Clear();
 
 
             allTablesNamesContainingUnitID = MELRADEXDatabaseInterface.getTableNamesContainingColumn(((OracleConnection)sourceConnection), MAIN_ID_UNIT_ID);
@@ -1100,6 +1101,10 @@ namespace ValteRen
                                     continue;
                                 }
 
+                                if (!Enum.IsDefined(typeof(DatabaseTablesForUnitClone), tableToAdd.TableName.ToUpper()))
+                                {
+                                    continue;
+                                }
                                 DatabaseTablesForUnitClone dbtbl = (DatabaseTablesForUnitClone)Enum.Parse(typeof(DatabaseTablesForUnitClone), tableToAdd.TableName, true);
 
                                 if (!masterTablesAndColumns.ContainsKey(dbtbl))
@@ -1126,7 +1131,7 @@ namespace ValteRen
                                         if (Enum.IsDefined(typeof(DatabaseMasterColumns), dbtblCol.ColumnName))
                                         {
                                             string sValue = row.ItemArray[tableToAdd.Columns.IndexOf(dbtblCol.ToString())].ToString();
-                                            if (sValue != null)
+                                            if (!string.IsNullOrEmpty(sValue))
                                             {
                                                 if (!hardAddedID.Contains(sValue))
                                                 {
