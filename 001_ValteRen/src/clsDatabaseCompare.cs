@@ -488,9 +488,10 @@ namespace ValteRen
             {
                 primaryKeys = clsTableSchema.GetPrimaryKeysForTable(connection, owner, tableName);
             }
-            // The sort may reorder the caller's override list in place, and the output names are
-            // matched by position after sorting.
-            primaryKeys.Sort();
+            // The sort may reorder the caller's override list in place. With an alternate list the
+            // order is kept, so the output names stay matched to the alternate columns by position.
+            if (alternatePrimaryKeyListOverride.Count == 0)
+                primaryKeys.Sort();
 
             // With an alternate list the output length follows the override list, so a longer
             // alternate list leaves its extra columns without an entry.
