@@ -26,17 +26,17 @@ namespace ValteRen
         {
             ArrayList ret = new ArrayList();
             //The very first Primary Key has the number of PK found.
-            for (int count = 0; count < PrimaryKeyDataList[0].primaryKeyValues.Length || count < PrimaryKeyDataList[0].primaryKeyValuesStrings.Length; count++)
+            for (int count = 0; (PrimaryKeyDataList[0].primaryKeyValues != null && count < PrimaryKeyDataList[0].primaryKeyValues.Length) || (PrimaryKeyDataList[0].primaryKeyValuesStrings != null && count < PrimaryKeyDataList[0].primaryKeyValuesStrings.Length); count++)
             {
                 String temp = String.Empty;
                 for (int count2 = 0; count2 < PrimaryKeyDataList.Length; count2++)
                 {
                     //First check the ints, then the strings.
-                    if (PrimaryKeyDataList[count2].primaryKeyValues.Length > count)
+                    if (PrimaryKeyDataList[count2].primaryKeyValues != null && PrimaryKeyDataList[count2].primaryKeyValues.Length > count)
                     {
                         temp = temp + PrimaryKeyDataList[count2].primaryKeyValues[count];
                     }
-                    else if (PrimaryKeyDataList[count2].primaryKeyValuesStrings.Length > count)
+                    else if (PrimaryKeyDataList[count2].primaryKeyValuesStrings != null && PrimaryKeyDataList[count2].primaryKeyValuesStrings.Length > count)
                     {
                         temp = temp + PrimaryKeyDataList[count2].primaryKeyValuesStrings[count];
                     }
