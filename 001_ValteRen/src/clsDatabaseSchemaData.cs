@@ -29,6 +29,18 @@ namespace ValteRen
         /// </summary>
         public string dataLength;
 
+        private static int indexOfColumn( ArrayList columnNames, string name )
+        {
+            for( int k = 0; k < columnNames.Count; k++ )
+            {
+                if( string.Equals( columnNames[k] as string, name, StringComparison.OrdinalIgnoreCase ) )
+                {
+                    return k;
+                }
+            }
+            return -1;
+        }
+
         /// <summary>
         /// populate schema info for the given columns
         /// </summary>
@@ -46,9 +58,9 @@ namespace ValteRen
                 return new clsDatabaseSchemaData[0];
             }
 
-            // Sized by the requested column count, not by the catalog rows; the query returns
-            // every column of the table, so a table with more columns than requested overflows the
-            // array and lands in the catch, and fewer leaves trailing null entries.
+            // Sized by the requested column count, not by the catalog rows; each catalog row is
+            // stored at the index of its requested column, other columns are skipped, and
+            // requested columns not found leave null entries.
             clsDatabaseSchemaData[] schemaData = new clsDatabaseSchemaData[columnNames.Count];
 
             try
@@ -83,6 +95,11 @@ namespace ValteRen
                         int i = 0;
                         while( dataReader.Read() )
                         {
+                            i = indexOfColumn( columnNames, DatabaseUtility.DbString( dataReader, "column_name" ) );
+                            if( i < 0 )
+                            {
+                                continue;
+                            }
                             schemaData[i] = new clsDatabaseSchemaData();
                             schemaData[i].dataType = DatabaseUtility.DbString( dataReader, "data_type" );
                             schemaData[i].dataLength = DatabaseUtility.DbString( dataReader, "data_length" );
@@ -108,6 +125,11 @@ namespace ValteRen
                         int i = 0;
                         while( sqlDataReader.Read() )
                         {
+                            i = indexOfColumn( columnNames, DatabaseUtility.DbString_SqlServer( sqlDataReader, "column_name" ) );
+                            if( i < 0 )
+                            {
+                                continue;
+                            }
                             schemaData[i] = new clsDatabaseSchemaData();
                             schemaData[i].dataType = DatabaseUtility.DbString_SqlServer( sqlDataReader, "data_type" );
                             // character_maximum_length is null for non-character types, so
@@ -118,6 +140,7 @@ namespace ValteRen
                             i++;
                         }
                     }
+                    sqlDataReader.Close();
                 }
                 else
                 {
@@ -281,6 +304,7 @@ namespace ValteRen
                             dataLength = DatabaseUtility.DbString_SqlServer( sqlDataReader, "character_maximum_length" );
                         }
                     }
+                    sqlDataReader.Close();
                 }
                 else
                 {
