@@ -36,6 +36,10 @@ namespace ValteRen
             ret.Constant = this.Constant;
             ret.BooleanFunction = this.BooleanFunction;
             ret.Connective = this.Connective;
+            ret.Table = this.Table;
+            ret.Query = this.Query;
+            ret.JoinType = this.JoinType;
+            ret.OracleJoin = this.OracleJoin;
 
             if (this.Field1 != null)
             {
@@ -56,8 +60,8 @@ namespace ValteRen
 
             if (this.ConcatenateList != null)
             {
-                // Copies every slot, so a null entry in ConcatenateList makes Clone throw; Table,
-                // Query, JoinType and OracleJoin are not copied and stay null on the copy.
+                // Copies every slot, so a null entry in ConcatenateList makes Clone throw; Table
+                // and Query are shared with the copy rather than cloned.
                 ret.ConcatenateList = new clsExpressionElement[this.ConcatenateList.GetUpperBound(0) + 1];
                 for (int i = 0; i <= ret.ConcatenateList.GetUpperBound(0); i++)
                 {
