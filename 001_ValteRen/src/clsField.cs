@@ -83,7 +83,7 @@ namespace ValteRen
             sTable = table;
             sName = field;
             string sqlcommand;
-            OracleDataReader reader;
+            OracleDataReader reader = null;
 
             try
             {
@@ -118,6 +118,13 @@ namespace ValteRen
                 else
                 {
                     error = "Error in constructor (table, field, connection, owner): " + e.Message;
+                }
+            }
+            finally
+            {
+                if (reader != null)
+                {
+                    reader.Close();
                 }
             }
         }
@@ -339,7 +346,7 @@ namespace ValteRen
                 case oracletype_variablechar:
                 case oracletype_variablechar2:
                 case oracletype_date:
-                    value = objData.ToString();
+                    value = "'" + clsGlobal.Quote(objData.ToString()) + "'";
                     break;
                 case oracletype_floatingpoint:
                     // FLOAT values are unboxed as decimal, so objData must hold a decimal here or
