@@ -551,7 +551,7 @@ namespace ValteRen
         public static string DeleteFolder(string path)
         {
             if (string.IsNullOrEmpty(path)) return null;
-            while (path.Contains("\\\\")) path = path.Replace("\\\\", "\\");
+            while (path.Substring(1).Contains("\\\\")) path = path.Substring(0, 1) + path.Substring(1).Replace("\\\\", "\\");
             //  Prevent accidental deletes of root, Windows and others.
             if (path.EndsWith(":\\")) return "Aborted DeleteFolder - cannot delete the root of a drive";
             if (path.ToLower().EndsWith(":\\program files") || path.ToLower().EndsWith(":\\program files (x86)")) return "Aborted DeleteFolder - cannot delete Program Files";
@@ -1036,6 +1036,7 @@ namespace ValteRen
                 OracleDataReader reader = DatabaseUtility.ExecuteQuery(sQuery, (OracleConnection)connection, (OracleTransaction)transaction);
                 // When no source row matches, there is nothing to convert and the copy is reported
                 // as allowed.
+                using (reader)
                 if (reader.Read())
                 {
                     try
