@@ -218,8 +218,8 @@ namespace ValteRen
 		#endregion
 
 		/// <summary>
-		/// Copies each member by calling its own Clone, so members not listed here (Import,
-		/// DataTransfer, UnitBlend, UpdateField and others) come back null on the copy.
+		/// Copies each member by calling its own Clone; Import, DataTransfer, UnitBlend and
+		/// UpdateField are shared with the copy by reference.
 		/// </summary>
 		public clsMasterElement Clone()
 		{
@@ -286,6 +286,14 @@ namespace ValteRen
 			element.DoNotUpdateQueriesListview = DoNotUpdateQueriesListview;
 
 			element.Type = Type;
+
+			element.Import = Import;
+
+			element.DataTransfer = this.DataTransfer;
+
+			element.UnitBlend = UnitBlend;
+
+			element.UpdateField = UpdateField;
 
 			return element;
 		}
