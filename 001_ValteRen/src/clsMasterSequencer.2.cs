@@ -263,11 +263,11 @@ namespace ValteRen
                         continue;
 
                     string time = elementStatus.ElapsedTime;
+                    DateTime elapsed;
                     if ((time != null) && (time.Length > 0)
-                        )
+                        && DateTime.TryParse(time, culture, System.Globalization.DateTimeStyles.None, out elapsed))
                         runTime = runTime +
-                            (DateTime.Parse(
-                            time, culture)).TimeOfDay;
+                            elapsed.TimeOfDay;
 
                 }
                 elementPreviousRunTimePerElementForStatus.Clear();
@@ -521,10 +521,12 @@ namespace ValteRen
             // text between the marks, and this happens before the last pass below. So a value that
             // itself holds two '#' characters loses that span. Example: "a #x# b #y" becomes "a  b
             // #y".
+            if (result == null)
+                return null;
             bool loop2 = true;
             while (loop2)
             {
-                // If query was null, result is still null here, and IndexOf throws.
+                // A null query has already returned null before this point.
                 int first = result.IndexOf("#");
                 int last = 0;
                 if (first != -1)
