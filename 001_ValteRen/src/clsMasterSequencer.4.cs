@@ -181,6 +181,8 @@ namespace ValteRen
                 {
                     me = (clsMasterElement)masterelementlist[0];
                     masterelementlist.RemoveAt(0);
+                    masterelementrun = true;
+                    groupfilterpass = true;
                 }
 
                 if (!masterelementrun || !groupfilterpass)
@@ -1999,6 +2001,7 @@ namespace ValteRen
                                     {
                                         search.tablesearches = new List<clsSearch>();
                                         newsearch = new clsSearch();
+                                        newsearch.table = (me.Find.ThisTable == "1" ? thisTable : me.Find.Table);
                                         bNewReplaceUpdate = true;
                                     }
                                     else
@@ -2011,7 +2014,7 @@ namespace ValteRen
                                         else
                                         {
                                             newsearch = new clsSearch();
-                                            newsearch.table = me.Find.Table;
+                                            newsearch.table = (me.Find.ThisTable == "1" ? thisTable : me.Find.Table);
                                             bNewReplaceUpdate = true;
                                         }
                                     }
