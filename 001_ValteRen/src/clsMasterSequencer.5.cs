@@ -574,7 +574,13 @@ namespace ValteRen
         /// </summary>
         private clsQueryStatus QueryStatus(DataTransfer dataTransfer)
         {
-            return QueryStatus(dataTransfer.Name, true);
+            foreach (clsQueryStatus qs in this._listQueryStatuses)
+            {
+                if (qs.Name == dataTransfer.Name &&
+                    qs.Type.Equals(clsMasterSequencer.dataTransferDisplayName))
+                    return qs;
+            }
+            return null;
         }
 
         /// <summary>
@@ -676,6 +682,8 @@ namespace ValteRen
         /// </summary>
         public void reduceQueryStatuses(int reduceTo)
         {
+            if (reduceTo == 0)
+                reduceTo = 1;
             Hashtable daymap = new Hashtable();
             ArrayList newmex = new ArrayList();
             clsMasterElement newme = null;
