@@ -186,8 +186,8 @@ namespace ValteRen
             get { return con; }
             set
             {
+                this.updateConnections(value);
                 this.con = value;
-                this.updateConnections(con);
             }
         }
 
@@ -780,10 +780,11 @@ namespace ValteRen
                         // Both helper sequencers are built with a null connection; they only hold
                         // sequences for UpdateMasterSequencer and never run queries.
                         clsMasterSequencer mastersequencer = new clsMasterSequencer(null);
+                        clsMasterSequence loadedmastersequence = this.clsmastersequence;
                         mastersequencer.clsmastersequence = LoadFromInterrptedRunXml();
 
                         clsMasterSequencer tempinterruptedmastersequencer = new clsMasterSequencer(null);
-                        tempinterruptedmastersequencer.clsmastersequence = this.clsmastersequence;
+                        tempinterruptedmastersequencer.clsmastersequence = loadedmastersequence;
 
                         // mastersequencer was just constructed, so this test always passes; an
                         // unreadable interrupted file yields an empty sequence rather than null.
@@ -985,8 +986,8 @@ namespace ValteRen
                 {
                     System.Text.Encoding enc = System.Text.Encoding.ASCII;
                     // GetBuffer returns the whole internal array, which can be larger than the
-                    // written data, so unused zero bytes become part of the text.
-                    String contentsasstring = (enc.GetString(stream.GetBuffer()));
+                    // written data, so only the written length is read from it.
+                    String contentsasstring = (enc.GetString(stream.GetBuffer(), 0, (Int32)stream.Length));
                     String contentsasstringEncrypted = clsEncryptString.EncryptQueryAsText(contentsasstring);
                     StreamWriter  streamWriteFinal = new StreamWriter(outputFilePath);
                     streamWriteFinal.Write(contentsasstringEncrypted);
