@@ -21,17 +21,24 @@ namespace ValteRen
         /// <returns>The result of comparing name with the given collection's name.</returns>
         public int CompareTo(object obj)
         {
-            // Checked before obj, so a null or "None" name returns 1 even when compared with
-            // itself.
+            // A null or "None" name sorts last; two such collections compare equal.
             if(name == null || name.Equals("None"))
             {
+                if(obj is clsMultiRunCollection && (((clsMultiRunCollection)obj).name == null || ((clsMultiRunCollection)obj).name.Equals("None")))
+                {
+                    return 0;
+                }
                 return 1;
             }
 
             if(obj is clsMultiRunCollection)
             {
-                // Ordinal culture-sensitive string comparison; a null name on obj makes this
-                // return 1.
+                // Culture-sensitive string comparison; obj with a null or "None" name sorts
+                // after this one.
+                if(((clsMultiRunCollection)obj).name == null || ((clsMultiRunCollection)obj).name.Equals("None"))
+                {
+                    return -1;
+                }
                 return name.CompareTo(((clsMultiRunCollection)obj).name);
             }
 
