@@ -446,15 +446,16 @@ namespace ValteRen
         /// <summary>
         /// Writes data rows starting at rowindex until the reader is exhausted or a row number is a
         /// multiple of MEMORYRESET_ROWCOUNT. The return value tells the caller whether all rows
-        /// were written. A failed open or write is retried up to five times.
+        /// were written. A failed open is retried up to five times.
         /// </summary>
         private bool SummaryReportSub(int rowindex, int rowmultiplier, OleDbDataReader datareaderSummary,
             Hashtable templaterowdefinednames, ArrayList alldefinednames, string destFile, OleDbConnection con,
             bool includeHeaderUpdates)
         {
             bool bSheetQueryChanged = false;
+            bool reachedBoundary = false;
             int attempt = 0;
-            while (attempt < 5 && !bSheetQueryChanged)
+            while (attempt < 5 && !bSheetQueryChanged && !reachedBoundary)
             {
                 try
                 {
@@ -611,11 +612,13 @@ namespace ValteRen
                                     OnStatusRefresh("output row " + rowindex);
                                 }
 
-                                // Breaking before rowindex++ leaves the flag false for this pass.
-                                // The row that was just written has already been appended.
+                                // At the boundary the flag is left false for this pass and
+                                // rowindex is advanced, so the row just written is kept.
                                 if (rowindex % MEMORYRESET_ROWCOUNT  == 0)
                                 {
                                     bSheetQueryChanged = false;
+                                    reachedBoundary = true;
+                                    rowindex++;
                                     break;
                                 }
 
@@ -663,7 +666,7 @@ namespace ValteRen
                                         string warningMessage = "Error: data could not be read for " + datareaderRaw.GetName(k);
                                         Row row = new Row();
                                         row.RowIndex = (uint)rowindex;
-                                        row.AppendChild(CreateTextCell("1", rowindex, warningMessage, null));
+                                        row.AppendChild(CreateTextCell(alphabet_a, rowindex, warningMessage, null));
 
                                         sheetdataReport.AppendChild(row);
                                         rowindex++;
@@ -677,6 +680,7 @@ namespace ValteRen
                 catch (System.Exception ex)
                 {
                     MessageBox.Show("Exception type is:" + ex.GetType().ToString());
+                    if (bSheetQueryChanged || reachedBoundary || attempt >= 5) { throw; }
                 }
             }
 
