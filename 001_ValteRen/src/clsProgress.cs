@@ -57,9 +57,8 @@ namespace ValteRen
                     return;
                 clsProgress p = (clsProgress)subtaskprogresses[subtask];
                 p.ticks++;
-                // This refreshes the parent's bar, not this object's bar, so it needs parent set;
-                // on a root object parent is null.
-                parent.UpdateProgressBar();
+                // This refreshes this object's bar, whose percentage comes from its subtasks.
+                UpdateProgressBar();
             }
         }
         
