@@ -73,6 +73,7 @@ namespace ValteRen
 
                     ///remove prevChar from code
                     inputQuery_noComments = inputQuery_noComments.Remove(inputQuery_noComments.Length - 1);
+                    prevChar = ' ';
 
                 }
                 else if (currentChar.Equals('/') && prevChar.Equals('*'))
@@ -81,8 +82,8 @@ namespace ValteRen
                     ///turn on keep comments
                     commentsOn = false;
 
-                    ///remove prevChar from code
-                    inputQuery_noComments = inputQuery_noComments.Remove(inputQuery_noComments.Length - 1);
+                    ///the closing '*' was never copied
+                    prevChar = ' ';
                 }
                 else
                 {
@@ -123,6 +124,7 @@ namespace ValteRen
 
 			//windows newlines 
 			inputQuery_noComments = inputQuery_noComments.Replace("\n", " ");
+			inputQuery_noComments = inputQuery_noComments.Replace("\r", " ");
 
 			//Tabs
 			inputQuery_noComments = inputQuery_noComments.Replace("\t", " ");
@@ -320,7 +322,7 @@ namespace ValteRen
 
 					}
 					
-					endOfLexicalCount++;
+					endOfLexicalCount = tokenMarker;
 
 					// The last token gets no trailing space.
 					if(endOfLexicalCount == _data.Length) {
@@ -444,6 +446,7 @@ namespace ValteRen
 									// next subquery starts fresh.
 									embeddedQuery = false;
 									embeddedQueryString = "";
+									operatorGreaterThan = false;
 								}
 								else  {	
 									///likely this is an oracle/microsoft translation step							
@@ -855,7 +858,7 @@ namespace ValteRen
 					}
 					//append rownum row as Row_Num Over ...
 					//after we receive all standard matches, we will look for errant tokens and process them
-					else if(where_ArrayKeeper == parseObject.Where_ArrayList.Count)	{
+					else if(where_ArrayKeeper == parseObject.Where_ArrayList.Count && joinObjectsBegun != 3)	{
 						if(onClause.Trim().StartsWith(SQL_ROWNUM)) {
 							RowNumObject _rowNum = parseRowNum(firstSelectColumn, onClause + myLx + " ");
 							rowNumFollowup.Add(_rowNum);
@@ -1211,7 +1214,9 @@ namespace ValteRen
 			
 					// Conditions are joined with "and", except after the last one and after one
 					// that already ends in OR.
-					if(sqlwherecounter == finialClausesToClear.Count || myLx.EndsWith(SQL_OR.ToUpper() + " ") || myLx.EndsWith(SQL_OR.ToUpper()) || myLx.EndsWith(SQL_OR.ToLower() + " ") || myLx.EndsWith(SQL_OR.ToLower()) ) {
+					string[] _clauseWords = myLx.Trim().Split(' ');
+					string _clauseLastWord = _clauseWords[_clauseWords.Length - 1];
+					if(sqlwherecounter == finialClausesToClear.Count || _clauseLastWord.Equals(SQL_OR.ToUpper()) || _clauseLastWord.Equals(SQL_OR.ToLower()) ) {
 						myOutput = myOutput + myLx + " ";
 					
 					}
