@@ -93,13 +93,13 @@ namespace ValteRen
         /// <summary>
         /// Static and shared across all parser instances, so concurrent parses interfere with each
         /// other. It maps underscored # substitution text back to the original text and is cleared
-        /// at the end of every Parse.
+        /// at the end of every ParseQuery.
         /// </summary>
         private static Hashtable changedExpressions = new Hashtable();
 
         /// <summary>
-        /// Token list supplied by the caller. Parse passes it to ExtractListItems, which may strip
-        /// outer brackets from it in place.
+        /// Token list supplied by the caller. Parse passes it to ExtractListItems, which strips
+        /// outer brackets from its own copy.
         /// </summary>
         private List<string> _tokens;
 
@@ -206,6 +206,12 @@ namespace ValteRen
             List<string> parsedSelects = new List<string>();
             foreach (List<string> select in selects)
             {
+                // A bracketed part of a UNION is parsed on its own, without its outer brackets.
+                if (selects.Count > 1 && select.Count > 0 && select[0].Equals(LEFT_BRACKET))
+                {
+                    parsedSelects.Add(new clsQueryParserNew(select).Parse());
+                    continue;
+                }
                 clsQueryParserQuery queryParser = new clsQueryParserQuery(select);
                 parsedSelects.Add(queryParser.Parse());
             }
@@ -227,10 +233,6 @@ namespace ValteRen
             {
                 //just don't want to bother the user with this
             }
-
-            // Cleared even when nothing was changed, so mappings never carry over to the next
-            // query.
-            changedExpressions.Clear();
 
             return result;
         }
@@ -260,7 +262,11 @@ namespace ValteRen
             // function names are mapped along the way.
             List<string> queryTokens = CleanQuery(inputQuery);
             clsQueryParserNew beaconParser = new clsQueryParserNew(queryTokens);
-            return beaconParser.Parse();
+            string result = beaconParser.Parse();
+            // Cleared here rather than in Parse, which also runs for every sub-query, and even
+            // when nothing was changed, so mappings never carry over to the next query.
+            changedExpressions.Clear();
+            return result;
         }
 
         #endregion
@@ -382,9 +388,10 @@ namespace ValteRen
             // Splitting on the quote character alternates between outside and inside quotes. When
             // the text begins with a quote, the first piece is an empty literal.
             bool Literal = query.StartsWith(quoteChar.ToString());
-            // With a doubled quote character, an escaped quote in SQL, an empty piece appears and
-            // the in-or-out order is thrown off.
+            // With a doubled quote character, an escaped quote in SQL, an empty piece appears
+            // between two literal pieces, which are joined back together below.
             string[] queries = query.Split(quoteChar);
+            bool joinNext = false;
 
             foreach (string stringValue in queries)
             {
@@ -393,9 +400,8 @@ namespace ValteRen
                 {
                     if (quoteChar == '#')
                     {
-                        // Contains('_') looks for a char key, but the keys are strings, so this
-                        // test is always false as shown and nothing is ever added here.
-                        if (changedExpressions.Contains('_') && !changedExpressions.ContainsKey(tempString.Replace(' ', '_')))
+                        // Only text that holds spaces is recorded, so Parse can restore them.
+                        if (tempString.Contains(" ") && !changedExpressions.ContainsKey(tempString.Replace(' ', '_')))
                         {
                             changedExpressions.Add(tempString.Replace(' ', '_'), tempString);
                         }
@@ -409,8 +415,24 @@ namespace ValteRen
                     // wrapped literal for the trailing text.
                     tempString = quoteChar + tempString + quoteChar;
                 }
+                else if (quoteChar == '\'' && tempString.Length == 0 && queryTokens.Count > 0)
+                {
+                    // An empty piece between two literals is a doubled quote, so the next literal
+                    // is joined to the previous one.
+                    joinNext = true;
+                    Literal = !Literal;
+                    continue;
+                }
                 Literal = !Literal;
-                queryTokens.Add(tempString);
+                if (joinNext)
+                {
+                    queryTokens[queryTokens.Count - 1] += tempString;
+                    joinNext = false;
+                }
+                else
+                {
+                    queryTokens.Add(tempString);
+                }
             }
 
             return queryTokens;
@@ -503,9 +525,10 @@ namespace ValteRen
             string query = inputQuery.Replace(LEFT_BRACKET, " " + LEFT_BRACKET + " ");
             query = query.Replace(RIGHT_BRACKET, " " + RIGHT_BRACKET + " ");
             query = query.Replace(COMMA, " " + COMMA + " ");
-            // != and <> are not rejoined here: != becomes "!", "=" as two tokens.
+            // != is split around = here and rejoined below.
             query = query.Replace("=", " = ");
             query = Regex.Replace(query, @"\s+", " ");
+            query = query.Replace("! =", "!=");
             query = query.Replace("< =", "<=");
             query = query.Replace("> =", ">=");
             query = query.Replace("( * )", "(*)");
@@ -784,7 +807,8 @@ namespace ValteRen
             int bracketDepth = 0;
 
             // remove outer brackets if they're present
-            while (tokens.Count > 0 && tokens[0].Equals(LEFT_BRACKET) && tokens[tokens.Count - 1].Equals(RIGHT_BRACKET))
+            tokens = new List<string>(tokens);
+            while (tokens.Count > 0 && tokens[0].Equals(LEFT_BRACKET) && tokens[tokens.Count - 1].Equals(RIGHT_BRACKET) && OuterBracketsMatch(tokens))
             {
                 tokens.RemoveAt(0);
                 tokens.RemoveAt(tokens.Count - 1);
@@ -851,6 +875,23 @@ namespace ValteRen
                 expression.RemoveRange(startIndex + 2, endIndex - startIndex - 2);
                 expression.InsertRange(startIndex + 2, newArguments);
             }
+        }
+
+        /// <summary>
+        /// Checks that the first bracket closes at the last token.
+        /// </summary>
+        private static bool OuterBracketsMatch(List<string> tokens)
+        {
+            int depth = 0;
+            for (int i = 0; i < tokens.Count - 1; i++)
+            {
+                AdjustBracketDepth(ref depth, tokens[i]);
+                if (depth == 0)
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
         /// <summary>
