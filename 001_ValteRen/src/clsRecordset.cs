@@ -100,6 +100,7 @@ namespace ValteRen
                 // taken as each field's name, matched to the data reader by position.
                 OracleDataReader odr2 = cmd.ExecuteReader(System.Data.CommandBehavior.SchemaOnly);
                 DataTable schemaTable = odr2.GetSchemaTable();
+                odr2.Close();
                 System.Collections.ArrayList arrayFieldNames = new System.Collections.ArrayList();
                 foreach (DataRow rowItem in schemaTable.Rows)
                 {
