@@ -48,12 +48,12 @@ namespace ValteRen
             Result.Name = Name;
             Result.ReportTable = ReportTable;
             // Array Clone is shallow: the new array holds the same sort field objects, so editing
-            // one through the copy also changes the original. Throws if SortField is null.
-            Result.SortField = (clsSpecificationSortField[])this.SortField.Clone();
+            // one through the copy also changes the original. A null SortField stays null.
+            Result.SortField = this.SortField == null ? null : (clsSpecificationSortField[])this.SortField.Clone();
             Result.SourceTable = SourceTable;
-            // Same shallow copy as the sort fields; throws if Trigger is null, so a report read
-            // from XML without a Triggers element cannot be cloned.
-            Result.Trigger = (clsTrigger[])this.Trigger.Clone();
+            // Same shallow copy as the sort fields; a null Trigger, as from a report read
+            // from XML without a Triggers element, stays null.
+            Result.Trigger = this.Trigger == null ? null : (clsTrigger[])this.Trigger.Clone();
             return Result;
         }
     }
