@@ -141,11 +141,11 @@ namespace ValteRen
 
             try
             {
-                // A "create" statement needs the target file to exist. Note that the existence
-                // check is on sAccess, but the file created is sourceDB.
+                // A "create" statement needs the target file to exist. The existence check and
+                // the file created are both sourceDB.
                 if (sSql.ToLower().StartsWith("create"))
                 {
-                    if (!System.IO.File.Exists(sAccess))
+                    if (!System.IO.File.Exists(sourceDB))
                     {
                         /* Create Access DataBase */
                         CatalogClass cat = new CatalogClass();
@@ -335,8 +335,14 @@ namespace ValteRen
                                 string sType = string.Empty;
                                 string sMemo;
                                 // Access text columns are limited to 255 characters, so anything
-                                // larger becomes memo. For example, size 300 gives memo, and size
-                                // 40 gives text(40).
+                                // larger becomes memo. A non-string column's size is its byte
+                                // width, not its text length, so it gets text(255). For
+                                // example, a string of size 300 gives memo, and size 40 gives
+                                // text(40).
+                                if (t != typeof(string))
+                                {
+                                    size = 255;
+                                }
                                 if (size > 255)
                                 {
                                     sMemo = "memo";
@@ -565,6 +571,7 @@ namespace ValteRen
                                 transactionOLEDB.Commit();
                             }
                             conAccessWrite.Close();
+                            conAccess2.Close();
 
 
                         }
@@ -663,9 +670,17 @@ namespace ValteRen
                         {
                             clsGlobal.LogPostThreadTransaction("clsRun::OracleOrMSSQLQuery", "will roll back on error trying to commit or rollback - " + r.Message , this.transaction);
                             // If the commit fails, a rollback is still attempted before the error
-                            // is reported. The transaction then stays referenced, because the
-                            // throw skips the Dispose below.
-                            this.transaction.Rollback();
+                            // is reported. The transaction is then disposed and cleared before the
+                            // throw.
+                            try
+                            {
+                                this.transaction.Rollback();
+                            }
+                            finally
+                            {
+                                this.transaction.Dispose();
+                                this.transaction = null;
+                            }
                             throw new Exception("OracleOrMSSQLQuery - Failed to " + sSql.ToLower());
                         }
                         this.transaction.Dispose();
@@ -734,14 +749,14 @@ namespace ValteRen
 
                     try
                     {
-                        // Only these leading keywords run without a result. Left(…,7) compared
-                        // with "enable" (6 letters) only matches when the text is exactly
-                        // "enable". Anything else, including "create", is read for a schema.
+                        // Only these leading keywords run without a result. Each keyword is
+                        // compared over its own length. Anything else, including "create", is
+                        // read for a schema.
                         if (string.Compare(clsGlobal.Left(sSql.ToLower(), 5), "alter") == 0 ||
                              string.Compare(clsGlobal.Left(sSql.ToLower(), 6), "delete") == 0 ||
                               string.Compare(clsGlobal.Left(sSql.ToLower(), 6), "insert") == 0 ||
                               string.Compare(clsGlobal.Left(sSql.ToLower(), 7), "disable") == 0 ||
-                              string.Compare(clsGlobal.Left(sSql.ToLower(), 7), "enable") == 0 ||
+                              string.Compare(clsGlobal.Left(sSql.ToLower(), 6), "enable") == 0 ||
                               string.Compare(clsGlobal.Left(sSql.ToLower(), 6), "update") == 0)
                         {
 
@@ -1139,6 +1154,8 @@ namespace ValteRen
                                     statusDisplay.Add("\r\n" + sError);
                                     transactionOLEDB.Rollback();
                                     conAccessWrite.Close();
+                                    rDataReader.Close();
+                                    conAccess2.Close();
                                     rowinsert = false;
                                     // A thread abort is not wrapped in a new exception. The
                                     // runtime raises it again after the catch anyway, and the
