@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.OleDb;
 using System.Collections;
+using System.Globalization;
 
 namespace ValteRen
 {
@@ -213,6 +214,7 @@ namespace ValteRen
 				catch(Exception ex)
 				{
 					WriteError("Could not clear destination table: " + ex.Message);
+					_stop = true;
 				}
 			}
 
@@ -464,7 +466,9 @@ namespace ValteRen
 							sep = " AND ";
 						}
 						catch
-						{}
+						{
+							return string.Empty;
+						}
 					}		
 				}
 			}
@@ -543,8 +547,13 @@ namespace ValteRen
 
 					// An unparseable date leaves d at DateTime.MinValue, because the out parameter
 					// is overwritten, not kept as Now.
-					DateTime.TryParse(source, out d);
-					source = d.ToString(ORACLE_DATE_FORMAT);
+					if( DateTime.TryParse(source, out d) || !nullable )
+						source = d.ToString(ORACLE_DATE_FORMAT);
+					else
+					{
+						source = "NULL";
+						val = string.Empty;
+					}
 				}
 				else if( type.StartsWith(ORACLE_DBTYPE_FLOAT) )
 				{
@@ -552,7 +561,7 @@ namespace ValteRen
 
 					// Cannot be NULL if the type is NOTNULL.
 					if( float.TryParse(source, out f) || !nullable )
-						source = f.ToString();
+						source = f.ToString(CultureInfo.InvariantCulture);
 					else
 						source = "NULL";
 					val = string.Empty;
@@ -563,7 +572,7 @@ namespace ValteRen
         			
 					// Cannot be NULL if the type is NOTNULL.
 					if( double.TryParse(source, out d) || !nullable )
-						source = d.ToString();
+						source = d.ToString(CultureInfo.InvariantCulture);
 					else
 						source = "NULL";
 					val = string.Empty;
