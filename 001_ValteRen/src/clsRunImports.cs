@@ -97,7 +97,7 @@ namespace ValteRen
                 thrImportData.Start();
                 // Spins until the worker has actually started, so the timeout clock below starts
                 // with the import itself.
-                while (!thrImportData.IsAlive)
+                while ((thrImportData.ThreadState & System.Threading.ThreadState.Unstarted) != 0)
                     ;
 
                 DateTime threadStart = DateTime.Now;
@@ -108,8 +108,8 @@ namespace ValteRen
                     // cycle of the flag or deadline.
                     if (_stopImport || (DateTime.Now - threadStart) > timeout)
                     {
-                        // Abort only requests the stop; the Join below may still wait for the
-                        // worker to unwind.
+                        // Abort only requests the stop; the loop after this one still waits
+                        // for the worker to unwind.
                         thrImportData.Abort();
                         status.Status = "Error";
                         if (_stopImport) // note that just because we asked it stop doesn't mean it will stop - can take unknown amt of time.
@@ -133,10 +133,16 @@ namespace ValteRen
                 }
                 OnStatusArray(ci.Display);
 
-                // Cleared before the Join so a Stop issued for this run does not carry over to the
+                // Cleared before the wait so a Stop issued for this run does not carry over to the
                 // next.
                 _stopImport = false;
-                thrImportData.Join();
+                // The worker is waited for with the UI pumped, so an aborted import has ended
+                // before the next one can start.
+                while (thrImportData.IsAlive)
+                {
+                    System.Threading.Thread.Sleep(10);
+                    Application.DoEvents();
+                }
             }
             catch (Exception e)
             {
