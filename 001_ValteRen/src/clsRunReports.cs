@@ -184,6 +184,10 @@ namespace ValteRen
                 {
                     trans2.Rollback();
                 }
+                finally
+                {
+                    con2.Close();
+                }
             }
             catch (Exception exception)
             {
@@ -457,7 +461,7 @@ namespace ValteRen
                 {
                     trans.Rollback();
                     bTransaction = false;
-                    return;
+                    throw;
                 }
                 n++;
             }
@@ -518,6 +522,7 @@ namespace ValteRen
                     {
                         trans.Rollback();
                         bTransaction = false;
+                        throw;
                     }
                 }
             }
