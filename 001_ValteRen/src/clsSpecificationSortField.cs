@@ -28,9 +28,9 @@ namespace ValteRen
             newSortField.Field = Field;
             newSortField.OutputField = OutputField;
             newSortField.AggregateFunction = AggregateFunction;
-            // Throws NullReferenceException when AggregateField is null, for example when the XML
-            // has no AggregateFields element.
-            newSortField.AggregateField = (clsSpecificationField[])AggregateField.Clone();
+            // A null AggregateField, for example when the XML has no AggregateFields element,
+            // stays null in the copy.
+            newSortField.AggregateField = AggregateField == null ? null : (clsSpecificationField[])AggregateField.Clone();
             return newSortField;
         }
     }
