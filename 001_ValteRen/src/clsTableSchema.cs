@@ -30,7 +30,7 @@ namespace ValteRen
 
         /// <summary>
         /// Only fields and sTable are copied. The clone's arraylistFields, arraylistAliases and
-        /// selected start empty or false, so HasField on a clone returns false.
+        /// selected start empty or false, so HasField on a clone looks in fields via HasField2.
         /// </summary>
         public clsTableSchema Clone()
         {
@@ -88,12 +88,11 @@ namespace ValteRen
 
         public Boolean HasField(string field)
         {
-            // An empty arraylistFields returns false without looking at fields. Clones and
-            // hand-built schemas have an empty arraylist, so for them this returns false even when
-            // fields holds the name.
+            // An empty arraylistFields falls back to looking at fields. Clones and hand-built
+            // schemas have an empty arraylist, so for them fields is searched instead.
             if (arraylistFields == null || arraylistFields.Count == 0)//This condition is added to handle built query dataset where there is no arraylist
             {
-                return false;
+                return HasField2(field);
             }
             for (int i = 0; i < arraylistFields.Count; i++)
             {
@@ -657,11 +656,10 @@ namespace ValteRen
 
                         clsField field = new clsField();
                         field.sName = cursor["column_name"].ToString();
-                        if (markprimarykeys)
+                        if (markprimarykeys && schemapks != null && schemapks.Count > 0)
                         {
-                            // IsPrimaryKeyField throws when schemapks is null or empty. If the
-                            // owner has no primary keys at all, that exception lands in the outer
-                            // catch and the method returns an empty list.
+                            // IsPrimaryKeyField throws when schemapks is null or empty, so it is
+                            // only called when keys were found. Otherwise primarykey stays false.
                             field.primarykey = IsPrimaryKeyField(table_name, field.sName, schemapks);
                         }
                         field.data_type = cursor["data_type"].ToString();
@@ -708,7 +706,7 @@ namespace ValteRen
 
                             clsField field = new clsField();
                             field.sName = cursor["column_name"].ToString();
-                            if (markprimarykeys)
+                            if (markprimarykeys && schemapks != null && schemapks.Count > 0)
                             {
                                 field.primarykey = IsPrimaryKeyField(table_name, field.sName, schemapks);
                             }
