@@ -15,7 +15,7 @@ namespace ValteRen
             newtrigger.TriggerField = TriggerField;
             newtrigger.Enabled = Enabled;
 
-            newtrigger.Field = (clsSpecificationField[])Field.Clone();
+            newtrigger.Field = Field == null ? null : (clsSpecificationField[])Field.Clone();
 
             newtrigger.Status = Status;
             return newtrigger;
