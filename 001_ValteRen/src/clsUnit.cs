@@ -74,13 +74,13 @@ namespace ValteRen
             selectstr = "select plant.plant_id, plant_area.area_id, plant_area_unit.unit_id, plant.plant_name, plant_area.area_name, plant_area_unit.unit_num, plant_area_unit.unit_name from plant, plant_area, plant_area_unit" + (project > 1 ? ", engineering_scope_level" : "") + " where plant.plant_id = plant_area.plant_id and plant.plant_id = plant_area_unit.plant_id and plant_area.area_id = plant_area_unit.area_id and plant_name is not null and plant_name not like ' ' and area_name is not null and area_name not like ' ' and unit_num is not null and unit_num not like ' '" + (project > 1 ? " and engineering_scope_level.eng_proj_id = " + project.ToString() + " and engineering_scope_level.unit_id = plant_area_unit.unit_id and engineering_scope_level.scope_level = 2" : "") + " and upper(plant_name) <> 'DEFAULT' order by plant_name, area_name, unit_num";
             if(con is OracleConnection)
             {
-                OracleDataReader unitsdata = BeaconRCM.DatabaseUtility.ExecuteQuery(selectstr, (OracleConnection)con);
-                DepthFirstAdd(unitsdata, units);
+                using (OracleDataReader unitsdata = BeaconRCM.DatabaseUtility.ExecuteQuery(selectstr, (OracleConnection)con))
+                    DepthFirstAdd(unitsdata, units);
             }
             else if (con is SqlConnection)
             {
-                SqlDataReader unitsdata = BeaconRCM.DatabaseUtility.ExecuteQuery_SqlServer(selectstr, (SqlConnection)con);
-                DepthFirstAdd(unitsdata, units);
+                using (SqlDataReader unitsdata = BeaconRCM.DatabaseUtility.ExecuteQuery_SqlServer(selectstr, (SqlConnection)con))
+                    DepthFirstAdd(unitsdata, units);
             }
             else
                 return null;
