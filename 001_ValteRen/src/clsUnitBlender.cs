@@ -105,7 +105,7 @@ namespace ValteRen
 				{
 					s = "SELECT table_name,column_name from all_tab_columns where owner = :owner order by table_name,column_name";
 					System.Data.OracleClient.OracleCommand oraclecommand = new System.Data.OracleClient.OracleCommand(s, (System.Data.OracleClient.OracleConnection)con);
-					oraclecommand.Parameters.AddWithValue("owner", (object)clsUnitBlender.owner ?? DBNull.Value);
+					oraclecommand.Parameters.AddWithValue("owner", clsUnitBlender.owner == null ? (object)DBNull.Value : clsUnitBlender.owner.ToUpper());
 					dbcommand = oraclecommand;
 				}
 				else
@@ -266,8 +266,8 @@ namespace ValteRen
 				if (con is System.Data.OracleClient.OracleConnection)
 				{
 					System.Data.OracleClient.OracleCommand oraclecommand = new System.Data.OracleClient.OracleCommand(s, (System.Data.OracleClient.OracleConnection)con);
-					// Only this method upper-cases the owner. TableSchemas and ListPrimaryKeys
-					// bind it as given.
+					// This method and TableSchemas upper-case the owner. ListPrimaryKeys
+					// binds it as given.
 					oraclecommand.Parameters.AddWithValue("owner", owner_upper);
 					dbcommand = oraclecommand;
 				}
