@@ -962,6 +962,10 @@ namespace ValteRen
                 return string.Empty;
             }
             string databaseNameLocal = ChooseDatabaseName(databaseName, usecurrentdatabase, usefirstifnocurrentdatabase);
+            if (String.IsNullOrEmpty(databaseNameLocal))
+            {
+                return string.Empty;
+            }
             clsGlobal.CredentialSources credentials = (clsGlobal.CredentialSources)Enum.Parse(typeof(clsGlobal.CredentialSources), getCredentialSource(databaseNameLocal), true);
 
             return getUserForSelectedDatabase(databaseName, credentials);
@@ -1787,9 +1791,8 @@ namespace ValteRen
                                     continue;
                                 }
                                 DataGridViewCell cell = row.Cells[index];
-                                // A null cell Value throws, which stops the export with the error
-                                // message. The rows written so far stay in the file.
-                                csvRowString += "\"" + BeaconRCM.DatabaseUtility.escapeDoubleQoutes(cell.Value.ToString()) + "\"";
+                                // A null cell Value is written as an empty field.
+                                csvRowString += "\"" + BeaconRCM.DatabaseUtility.escapeDoubleQoutes(Convert.ToString(cell.Value)) + "\"";
                                 if (index + 1 != row.Cells.Count)
                                 {
                                     csvRowString += ",";
