@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Text.RegularExpressions;
 namespace ValteRen
 {
     public class clsQueryStructure : object
@@ -60,8 +61,8 @@ namespace ValteRen
 			{
 				return null;
 			}
-			// Splitting the upper-cased text means literal parts come back upper-cased.
-			string[] sComponents = query.ToUpper().Split(new string[]{lexicalsplitter.ToUpper()}, StringSplitOptions.None);
+			// The split ignores case, so literal parts keep their original case.
+			string[] sComponents = Regex.Split(query, Regex.Escape(lexicalsplitter), RegexOptions.IgnoreCase);
 			List<clsQueryLexical> querycomponents = new List<clsQueryLexical>();
 
 			// processing lexicalsplitter at beginning
@@ -85,6 +86,12 @@ namespace ValteRen
             int nLoop = 0;
             foreach (string c in sComponents)
             {
+				// The empty part before a leading marker or after a trailing marker is skipped.
+				if (c.Length == 0 && ((nLoop == 0 && querycomponents.Count > 0) || nLoop == sComponents.Length - 1))
+				{
+					nLoop++;
+					continue;
+				}
 				clsQueryLexical queryproper = new clsQueryLexical();
 				int nPreviousNameLength = 0;
 				int nPreviousPosition = 0;
