@@ -71,7 +71,7 @@ namespace BeaconRCM
 			{
 				// Returned in upper case, so the A–Z test in GetHardRevision also catches
 				// revisions stored with a lower-case letter.
-				return this.revisionNumber.ToUpper();
+				return this.revisionNumber==null ? null : this.revisionNumber.ToUpper();
 			}
 			set
 			{
@@ -306,7 +306,7 @@ namespace BeaconRCM
 				// The result is negated, which makes the order descending: "3" sorts before "2",
 				// and "2B" before "2A".
 				if(h1!=h2) return -h1.CompareTo(h2);
-				else return -this.RevisionNumber.CompareTo(rev.RevisionNumber);
+				else return -string.Compare(this.RevisionNumber,rev.RevisionNumber);
 			}
 			else
 			{
