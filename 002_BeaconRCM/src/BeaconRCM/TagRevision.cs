@@ -62,7 +62,7 @@ namespace BeaconRCM
                 if (a != b)
                     return -a.CompareTo(b);
                 else
-                    return -(this.RevisionNumber.CompareTo(tr.RevisionNumber));
+                    return -(string.Compare(this.RevisionNumber, tr.RevisionNumber));
             }
             else throw new Exception("Can not compare TagRevision with " + obj.GetType().Name + ".");
         }
@@ -99,7 +99,7 @@ namespace BeaconRCM
         public string RevisionNumber
         {
             //this was originally set up to display upper case letters
-            get { return revisionNumber.ToUpper(); }
+            get { return revisionNumber == null ? null : revisionNumber.ToUpper(); }
             set { revisionNumber = value; }
         }
 
