@@ -43,10 +43,12 @@ namespace BeaconRCM
 
 		public override bool Equals(object obj)
 		{
-			// A non-Strip obj throws InvalidCastException, and a null obj or null StripName throws
-			// NullReferenceException. No GetHashCode override is shown to match this Equals.
-			Strip strip = (Strip)obj;
-			return this.StripName.Equals(strip.StripName);
+			// A null or non-Strip obj is not equal; names are compared as strings, nulls allowed.
+			// No GetHashCode override is shown to match this Equals.
+			Strip strip = obj as Strip;
+			if (strip == null)
+				return false;
+			return string.Equals(this.StripName, strip.StripName);
 		}
 
 
