@@ -223,12 +223,14 @@ namespace BeaconRCM
         }
 
         /// <summary>
-        /// The hash comes from object identity, so two units that are Equals can still hash apart.
-        /// Do not rely on them matching as Hashtable keys.
+        /// The hash combines the three ids used by Equals, so units that are Equals hash alike.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                return ((_unitID * 397) ^ _areaID) * 397 ^ _plantID;
+            }
         }
 
         /// <summary>
