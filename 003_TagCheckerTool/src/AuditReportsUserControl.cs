@@ -18,7 +18,7 @@ namespace TagCheckerTool
         private const string UNKNOWN_USER = "Unknown";
 
         ArrayList auditList;
-        ArrayList auditResults;
+        ArrayList auditResults = new ArrayList();
         DateTime auditStartTime;
 
         DateTime auditStartDate;
@@ -467,9 +467,18 @@ namespace TagCheckerTool
                     BeaconRCM.Tag melradexTag = BeaconRCM.MELRADEXDatabaseInterface.GetTagForRevision(tagRev.MELRADEXRevisionID,
                                                                                             tagRev.TEMPORARY_DWG_ID);
 
-                    row[2] = "Tag Revision";
-                    row[3] = BeaconRCM.TagUtility.GetName(melradexTag) + " rev: " + tagRev.RevisionNumber;
-                    row[4] = tagRev.Project + MELRADEX_USER_IDENTIFICATION;
+                    if (melradexTag == null)
+                    {
+                        row[2] = "Tag Revision";
+                        row[3] = "No unique tag was found rev: " + tagRev.RevisionNumber;
+                        row[4] = "No unique tag was found (MELRADEX)";
+                    }
+                    else
+                    {
+                        row[2] = "Tag Revision";
+                        row[3] = BeaconRCM.TagUtility.GetName(melradexTag) + " rev: " + tagRev.RevisionNumber;
+                        row[4] = tagRev.Project + MELRADEX_USER_IDENTIFICATION;
+                    }
                 }
             }
             else if (obj is BeaconRCM.WiringPanel)
@@ -1423,7 +1432,7 @@ namespace TagCheckerTool
                             }
 
                             printFile.Write(stripRevison.LastEdit.ToString() + ", Strip Revision, ");
-                            printFile.Write(strip.StripName + ", ");
+                            printFile.Write((strip != null ? strip.StripName : "No strip found") + ", ");
                             printFile.Write(stripRevison.RevisionNumber + ", ");
                             printFile.Write(stripRevison.Project + ", ");
                             printFile.Write(rec.Problem + ", ");
@@ -1678,8 +1687,8 @@ namespace TagCheckerTool
                         }
                         catch (Exception ex)
                         {
-                            // The fallback passes the local strip id to the MELRADEX lookup.
-                            strip = BeaconRCM.MELRADEXDatabaseInterface.GetStrip(stripRevision.StripID);
+                            // The fallback passes the MELRADEX strip id to the MELRADEX lookup.
+                            strip = BeaconRCM.MELRADEXDatabaseInterface.GetStrip(stripRevision.MELRADEXStripID);
                         }
 
                         try
