@@ -82,6 +82,10 @@ namespace TagCheckerTool
 
                 Msglabel.Text = "";
                 int pk = getCurrentlySelectedContactPk();
+                if (pk == -1) {
+                    Msglabel.Text = "No contact is selected, unable to save changes.";
+                    return;
+                }
                 string selectedname = ContactListBox.SelectedItem.ToString();
                 bool dataIsCorrect = true;
                 string name = NameTextBox.Text.Trim();
