@@ -184,14 +184,14 @@ namespace TagCheckerTool
 
         /// <summary>
         /// Compares the editable fields that Save writes back. When the stored job number is null,
-        /// the job number field never counts as changed, whatever was typed.
+        /// it is compared as empty text.
         /// </summary>
         private bool dataHasChanged()
         {
             bool changed = false;
             if (this.Wired == originalLoop.IsWired
                 && this.SPIIFCForecastedDate.CompareTo(originalLoop.ForecastedImplementation) == 0 && this.Comments.CompareTo(originalLoop.Comment) == 0
-                && (this.JobNumber.CompareTo(originalLoop.JobNumber) == 0 || originalLoop.JobNumber == null))
+                && this.JobNumber.CompareTo(originalLoop.JobNumber ?? "") == 0)
             {
                 //stays false
             }
