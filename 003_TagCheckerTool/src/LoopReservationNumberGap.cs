@@ -113,6 +113,12 @@ namespace TagCheckerTool
 
         private void findOpenLoopNumbersButton_Click(object sender, EventArgs e)
         {
+            if (string.IsNullOrEmpty(minimumGapRangeTextBox.Text))
+            {
+                MessageBox.Show("Please enter a value for Minimum Gap Range.");
+                return;
+            }
+
             FindOpenLoopNumbers();
             PopulateFoundRangeGridView();
         }
