@@ -392,7 +392,7 @@ namespace TagCheckerTool
             if ((this.ForecastedDate.CompareTo(originalLoopRev.ForecastDate) == 0) 
                 && (this.AsBuiltDate.CompareTo(originalLoopRev.RevisionDate) == 0)
                 && (this.Comments.CompareTo(originalLoopRev.Comment) == 0)
-                && ((this.JobNumber.CompareTo(originalLoopRev.JobNumber) == 0) || originalLoopRev.JobNumber == null))
+                && (this.JobNumber.CompareTo(originalLoopRev.JobNumber ?? string.Empty) == 0))
             {
                 //Data has not changed.
             }
