@@ -242,6 +242,7 @@ namespace TagCheckerTool
                     continue;
 
                 row++;
+                isWarning = false;
 
                 LoopRevision loopRev = GetLoopRevision(dr);
 
@@ -570,12 +571,12 @@ namespace TagCheckerTool
                     ret = item;
                     break;
                 }
-            else if (item.loop.CompareTo(findLoop) == 0 && findLoop.Project.Length == 0 && item.loop.Project.Length == 0)
+            else if (item.loop.CompareTo(findLoop) == 0 && findLoop.Project != null && item.loop.Project != null && findLoop.Project.Length == 0 && item.loop.Project.Length == 0)
             {
                 ret = item;
                 break;
             }
-            else if (item.loop.CompareTo(findLoop) == 0 && item.loop.Project.CompareTo(findLoop.Project) == 0)
+            else if (item.loop.CompareTo(findLoop) == 0 && item.loop.Project != null && item.loop.Project.CompareTo(findLoop.Project) == 0)
             {
                 ret = item;
                 break;
@@ -1458,8 +1459,10 @@ namespace TagCheckerTool
                             {
                                 theLoop = MELRADEXDatabaseInterface.GetLoop(spiid);
                             }
-                            catch
+                            catch (Exception ex)
                             {
+                                BeaconLogger.post(ex.Message);
+                                break;
                             }
                         }
 
