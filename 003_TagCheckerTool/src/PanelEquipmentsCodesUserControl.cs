@@ -120,6 +120,8 @@ namespace TagCheckerTool
                 connectionBuilder.DataSource = ImportFileDialog.FileName;
                 connectionBuilder["Extended Properties"] = "Excel 8.0";
                 OleDbConnection OLEDBConn = new OleDbConnection(connectionBuilder.ConnectionString);
+                try
+                {
                 OLEDBConn.Open();
                 DataTable Importtables = OLEDBConn.GetSchema("Tables");
                 if (Importtables.Rows.Count > 0)
@@ -129,9 +131,11 @@ namespace TagCheckerTool
                     string TableName = (string)Importtables.Rows[0]["Table_Name"];
                     // Doubling "]" keeps a sheet name that contains a bracket valid inside the
                     // bracketed identifier.
-                    OleDbDataAdapter ImpOleDBAdapter = new OleDbDataAdapter("select * from [" + TableName.Replace("]", "]]") + "]", OLEDBConn);
                     DataTable myDataTable = new DataTable();
-                    ImpOleDBAdapter.Fill(myDataTable);
+                    using (OleDbDataAdapter ImpOleDBAdapter = new OleDbDataAdapter("select * from [" + TableName.Replace("]", "]]") + "]", OLEDBConn))
+                    {
+                        ImpOleDBAdapter.Fill(myDataTable);
+                    }
                     for (int i = 0; i < myDataTable.Rows.Count; i++)
                     {
                         // Only string cells in the first column are taken. Numeric and empty
@@ -156,12 +160,23 @@ namespace TagCheckerTool
                                     BeaconLogger.post("EquipmentsCodesUserControl::Error " + exp.Message);
                                     Program.isProcessRunning = false;
                                     System.Windows.Forms.Application.Exit();
+                                    return;
                                 }
                             }
                         }
                     }
                     // The list is refreshed once after every row is processed, not after each add.
                     PopulateEquipmentCodesList();
+                }
+                }
+                catch (System.Exception exp)
+                {
+                    MessageBox.Show("An Error has occured, pleas contact the administrator.");
+                    BeaconLogger.post("EquipmentsCodesUserControl::Error " + exp.Message);
+                }
+                finally
+                {
+                    OLEDBConn.Dispose();
                 }
             }
             Program.isProcessRunning = false;
