@@ -592,9 +592,10 @@ namespace TagCheckerTool
                 {
                     cellValueString = (String)cell.Value;
                 }
-                if ((cellValueString != null) && (cellValueString.Length > 0))
+                DateTime parsedDate;
+                if ((cellValueString != null) && (cellValueString.Length > 0) && DateTime.TryParse(cellValueString, out parsedDate))
                 {
-                    popup.setSelectedDate(DateTime.Parse(cellValueString));
+                    popup.setSelectedDate(parsedDate);
                 }
 
                 Rectangle cellRectangle = PanelStripGridView.GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, true);
