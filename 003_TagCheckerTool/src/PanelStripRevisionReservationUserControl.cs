@@ -310,7 +310,14 @@ namespace TagCheckerTool
                 // The construction date is parsed from the "MMM dd, yyyy" text written by
                 // PopulateDates or addRev. It becomes the forecast implementation date for both
                 // the panel and the strip.
-                DateTime csDate = DateTime.Parse((string)row.Cells[PanelStripRevisionReservationTableColumns.ConstructionDate.ToString()].Value);
+                DateTime csDate;
+                if (!DateTime.TryParse((string)row.Cells[PanelStripRevisionReservationTableColumns.ConstructionDate.ToString()].Value, out csDate))
+                {
+                    PanelStripRequestStatusTextBox.AppendText("( Row " + rownumber + " ) FAILED - There was an error with the strip data (check the Date fields).\r\n");
+                    GUIUtility.SetDataGridImageFlag(row, GUIConstant.ValidationFlag.Warning);
+                    row.DefaultCellStyle.ForeColor = Color.Black;
+                    continue;
+                }
 
                 WiringPanel panel = InformationUtility.getPanelByMelradexID(melradexPanelId);
                 string prefix = "( Row " + rownumber + " )";
@@ -1542,8 +1549,12 @@ namespace TagCheckerTool
             {
                 searchComplete = false;
                 displayDataFromSearch = false;
-                searchCompleteTimer.Enabled = true;
                 waitCount = 0;
+                // The grids and the timer are owned by the UI thread, so the work is run through Invoke.
+                this.Invoke(new MethodInvoker(
+                    delegate()
+                    {
+                searchCompleteTimer.Enabled = true;
 
                 foreach (DataGridViewRow row in this.PanelStripDataGridView.Rows)
                 {
@@ -1559,9 +1570,16 @@ namespace TagCheckerTool
                         this.addRev(panelID, stripID, RevType.Hard, string.Empty);
                     }
                 }
+                    }
+                ));
             }
             catch (Exception exc)
             {
+                if (exc is ThreadAbortException)
+                {
+                    displayDataFromSearch = true;
+                    return;
+                }
                 BeaconLogger
                     .post("PanelStripRevisionReservationUserControl::PanelStripDataGridView_ColumnHeaderMouseClick::" + exc.Message);
                 MessageBox.Show("An Error has occured in the system, please contact the administrator.",
@@ -1627,6 +1645,11 @@ namespace TagCheckerTool
         private void PanelStripRevReqDataGridView_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
         {
             //if current editing control is the project cell then attach an event to its dropdown menu
+            ComboBox editingComboBox = e.Control as ComboBox;
+            if (editingComboBox != null)
+            {
+                editingComboBox.SelectedIndexChanged -= ProjectColComboBox_SelectedIndexChanged;
+            }
             if (this.PanelStripRevReqDataGridView.CurrentCell.ColumnIndex == 7) //Desired Column
             {
                 ComboBox comboBox = e.Control as ComboBox;
@@ -1678,7 +1701,7 @@ namespace TagCheckerTool
                         continue;
                     }
 
-                    ht.Add(cell.ColumnIndex.ToString(), cell);
+                    ht[cell.ColumnIndex.ToString()] = cell;
                 }
 
                 foreach (DataGridViewCell cell1 in this.PanelStripRevReqDataGridView.SelectedCells)
