@@ -181,6 +181,11 @@ namespace TagCheckerTool
 
         private void GenerateReportButton_Click(object sender, EventArgs e)
         {
+            if (ProjectComboBox.SelectedItem == null)
+            {
+                MessageBox.Show("No project selected.");
+                return;
+            }
             if (genReportSaveFileDialog.ShowDialog() == DialogResult.OK)
             {
                 string filename = genReportSaveFileDialog.FileName;
