@@ -2042,6 +2042,10 @@ namespace TagCheckerTool
         {
             ComboBox cb = (ComboBox)sender;
             string selectedProject = (string)cb.SelectedItem;
+            if (selectedProject == null)
+            {
+                return;
+            }
 
             // Changing the project refills the three dates of the current row from that project.
             PopulateDates(TagRevisionDataGridView.CurrentRow, selectedProject);
@@ -2211,6 +2215,19 @@ namespace TagCheckerTool
 
         private void TagRevisionDataGridView_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
+            if (e.RowIndex >= 0 && e.ColumnIndex >= 0)
+            {
+                string changedColumn = TagRevisionDataGridView.Columns[e.ColumnIndex].Name;
+                if (!changedColumn.Equals(TagRevisionReservationTableColumns.imageFlag.ToString())
+                    && !changedColumn.Equals(TagRevisionReservationTableColumns.Number.ToString())
+                    && !changedColumn.Equals(TagRevisionReservationTableColumns.TagIDCol.ToString()))
+                {
+                    // An edited row must be validated again before it can be submitted.
+                    GUIUtility.SetDataGridImageFlag(TagRevisionDataGridView.Rows[e.RowIndex], GUIConstant.ValidationFlag.Default);
+                    SubmitButton.Enabled = false;
+                    TagRevisionDataGridView.InvalidateRow(e.RowIndex);
+                }
+            }
             setStatusOfCheckButton();
         }
 
