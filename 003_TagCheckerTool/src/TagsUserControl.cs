@@ -543,6 +543,7 @@ namespace TagCheckerTool
                     bool blnRtn = false;
                     string strConnectionError = "";
 
+                    strMergeClaim = "";
                     if (cboSourceProject.Text == AsBuilt || cboSourceProject.Text.ToLower().Contains("asbuilt") || cboSourceProject.Text.ToLower().Contains("as-built") || cboSourceProject.Text.ToLower().Contains("as built"))
                     {
                         strMergeClaim = "Claim";
@@ -741,7 +742,7 @@ namespace TagCheckerTool
                             if (Program.main != null) { Program.main.Append("can't GetTags; not connected to a database."); }
                             break;
                         case 2:
-                            if (Program.main != null) { Program.main.Cursor = Cursors.Default; Program.main.Append("failed to GetTags.  Oracle reports " + Microsoft.VisualBasic.Information.Err().Description.Substring(0, Microsoft.VisualBasic.Information.Err().Description.Length - 1)); }
+                            if (Program.main != null) { Program.main.Cursor = Cursors.Default; Program.main.Append("failed to GetTags.  Oracle reports " + (Microsoft.VisualBasic.Information.Err().Description.Length > 0 ? Microsoft.VisualBasic.Information.Err().Description.Substring(0, Microsoft.VisualBasic.Information.Err().Description.Length - 1) : e2.Message)); }
                             break;
                         default:
                             if (Program.main != null) { Program.main.Append("Error (Get Tags): " + e2.Message); }
@@ -1899,11 +1900,11 @@ namespace TagCheckerTool
                         targetRevNoValue = "";
                         for (int i = 0; i < numberOfSourceRows; ++i)
                         {
-                            if (string.Compare(results[i].RevID, sourceRevNoValue) > 0) sourceRevNoValue = results[i].RevID;
+                            if (results[i].RevID != "" && (sourceRevNoValue == "" || Convert.ToInt64(results[i].RevID) > Convert.ToInt64(sourceRevNoValue))) sourceRevNoValue = results[i].RevID;
                         }
                         for (int i = numberOfSourceRows + numberOfOtherRows; i < results.Count; ++i)
                         {
-                            if (string.Compare(results[i].RevID, targetRevNoValue) > 0) targetRevNoValue = results[i].RevID;
+                            if (results[i].RevID != "" && (targetRevNoValue == "" || Convert.ToInt64(results[i].RevID) > Convert.ToInt64(targetRevNoValue))) targetRevNoValue = results[i].RevID;
                         }
 
                         if (targetRevNoValue != "" && sourceRevNoValue != "")
@@ -1916,6 +1917,7 @@ namespace TagCheckerTool
                                 bool doAllIntRevExist = false;
                                 for (int intRevCounter = Convert.ToInt16(targetRevNoValue) + 1; intRevCounter <= Convert.ToInt16(sourceRevNoValue) - 1; intRevCounter++)
                                 {
+                                    doAllIntRevExist = false;
                                     for (int j = 0; j < numberOfSourceRows; j++)
                                     {
                                         if (results[j].RevNo == intRevCounter.ToString()) doAllIntRevExist = true;
@@ -1932,6 +1934,7 @@ namespace TagCheckerTool
                                         doAllIntRevExist = false;
                                         for (int intRevCounter = Convert.ToInt16(targetRevNoValue) + 1; intRevCounter <= Convert.ToInt16(sourceRevNoValue) - 1; intRevCounter++)
                                         {
+                                            doAllIntRevExist = false;
                                             for (int j = numberOfSourceRows; j < numberOfSourceRows + numberOfOtherRows; j++)
                                             {
                                                 if (results[j].RevNo == intRevCounter.ToString()) doAllIntRevExist = true;
@@ -2352,7 +2355,7 @@ namespace TagCheckerTool
                             if (recordset.RecordCount() > 0)
                             {
                                 result.FormNumber = recordset.GetString("spec_form_cnum", blnRtn, strConnectionError);
-                                result.FormName = recordset.GetString("spec_form_cnum", blnRtn, strConnectionError);
+                                result.FormName = recordset.GetString("spec_name", blnRtn, strConnectionError);
                                 if (Program.main != null) { Program.main.Append("form " + result.FormNumber + ", " + result.FormName); }
                             }
                             else
