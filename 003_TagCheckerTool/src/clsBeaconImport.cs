@@ -57,6 +57,7 @@ namespace TagCheckerTool
             // The worker thread runs startImport. These clicks run on the UI thread, so the
             // buttons can be set directly here.
             Program.isProcessRunning = true;
+            stopRun = false;
             EnableControl(stopImportButton, true);
             EnableControl(startImportButton, false);
             displayThread = new Thread(new ThreadStart(startImport));
@@ -76,6 +77,10 @@ namespace TagCheckerTool
                 importTags();
                 importTagRevisions();
                 outputStatus("Import Complete\n");
+            }
+            catch (ThreadAbortException)
+            {
+                return;
             }
             catch (Exception exception)
             {
@@ -223,11 +228,11 @@ namespace TagCheckerTool
                 outputLabel("Processing revisions for loop " + nLoop + " of " + beaconLoops.Count);
                 try
                 {
-                    // A failing fetch is swallowed and melradexLoopRevisions keeps whatever list it
-                    // held before.
+                    // A failing fetch is swallowed and melradexLoopRevisions is left empty for
+                    // this loop.
                     melradexLoopRevisions = MELRADEXDatabaseInterface.GetLoopRevisions(beaconLoop.MELRADEXLoopID);
                 }
-                catch { }
+                catch { melradexLoopRevisions = new ArrayList(); }
 
                 foreach (LoopRevision melradexLoopRevision in melradexLoopRevisions)
                 {
