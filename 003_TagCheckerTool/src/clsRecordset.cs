@@ -134,6 +134,7 @@ namespace TagCheckerTool
                     // column is taken as the name.
                     OracleDataReader rdrSchema = cmd.ExecuteReader(CommandBehavior.SchemaOnly);
                     DataTable schemaTable = rdrSchema.GetSchemaTable();
+                    rdrSchema.Close();
 
                     ArrayList arrayFieldNames = new ArrayList();
 
