@@ -59,6 +59,7 @@ namespace TagCheckerTool
 			Program.isProcessRunning = true;
 			this.stopImportButton.Enabled = true;
 			this.startImportButton.Enabled = false;
+			this.stopRun = false;
 			// The thread reference is kept so the stop button can abort this same thread.
 			displayThread = new System.Threading.Thread(new System.Threading.ThreadStart(startImport));
 			displayThread.Start();
@@ -84,6 +85,10 @@ namespace TagCheckerTool
 
 				this.outputStatus("Import Complete\n");
 			}
+			catch (ThreadAbortException)
+			{
+				return;
+			}
 			catch (Exception error)
 			{
 				MessageBox.Show("Import failed, see log for details" + error.Message);
@@ -98,8 +103,7 @@ namespace TagCheckerTool
 
 		/// <summary>
 		/// Sets stopRun so a loop still running sees it at its next check, and also aborts the
-		/// worker thread. stopRun is never reset, so after a stop, a later start returns at the
-		/// first stop check.
+		/// worker thread. stopRun is cleared again when a new import is started.
 		/// </summary>
 		private void stopImportButton_Click(object sender, System.EventArgs e)
 		{
@@ -162,9 +166,20 @@ namespace TagCheckerTool
 				loop.ApprovedDate = DateTime.Now;
 				
 				// The requestor is created first when missing so GetMELRADEXUser can resolve an ID. If
-				// the user still can't be created, this dereference throws and ends the whole run.
+				// the user still can't be created, the loop is skipped.
 				importUser(loop.MELRADEXUserName);
-				loop.MELRADEXUserID = DatabaseUtility.GetMELRADEXUser(loop.MELRADEXUserName).ID;
+				BeaconRCM.User requestorUser = null;
+				try { requestorUser = DatabaseUtility.GetMELRADEXUser(loop.MELRADEXUserName); }
+				catch { }
+				if (requestorUser == null)
+				{
+					this.outputStatus("Cannot add loop due to missing requestor\n");
+					BeaconLogger.post(
+						"Cannot import loop:" + loop.MELRADEXLoopID + " due to missing requestor");
+					++count;
+					continue;
+				}
+				loop.MELRADEXUserID = requestorUser.ID;
 
 				// get the information for the project
 				if (projectIFCDateBuffer.ContainsKey(loop.Project))
@@ -252,7 +267,7 @@ namespace TagCheckerTool
 
 				// add any new loop revision records from MELRADEX
 				try { this.melradexLoopRevisions = MELRADEXDatabaseInterface.GetLoopRevisions(loop.MELRADEXLoopID); }
-				catch { }
+				catch { this.melradexLoopRevisions = new ArrayList(); }
 
 				foreach (LoopRevision lr in melradexLoopRevisions)
 				{
