@@ -488,7 +488,7 @@ namespace TagCheckerTool
             txtUserID.Text = "dbuser1";
             txtPassword.Text = "<password>";
             cmdOkay.Enabled = true;
-            txtSpecsheetArchiveFilePath.Text = "N/A";
+            txtSpecsheetArchiveFilePath.Text = "J:\\Report_Archive\\datasheet\\";
 
         }
 
