@@ -164,6 +164,15 @@ namespace TagCheckerTool
             return value == null ? "" : value.Replace("'", "''");
         }
 
+        private static bool IsHigherRevision(string candidate, string current)
+        {
+            if (string.IsNullOrEmpty(candidate)) return false;
+            if (string.IsNullOrEmpty(current)) return true;
+            long a, b;
+            if (long.TryParse(candidate, out a) && long.TryParse(current, out b)) return a > b;
+            return string.Compare(candidate, current) > 0;
+        }
+
         private void cboSourceProject_SelectedIndexChanged(object sender, EventArgs e)
         {
             lstSource.Items.Clear();
@@ -592,7 +601,7 @@ namespace TagCheckerTool
                     case 2:
                     {
                         Program.main.Cursor = Cursors.Default;
-                        Program.main.Append("failed to GetTags.  Oracle reports " + Information.Err().Description.Substring(0, Information.Err().Description.Length - 1));
+                        Program.main.Append("failed to GetTags.  Oracle reports " + Information.Err().Description.Substring(0, Math.Max(0, Information.Err().Description.Length - 1)));
                         break;
                     }
 
@@ -2121,14 +2130,14 @@ namespace TagCheckerTool
                     var loopTo15 = lngNumberOfSourceRows - 1;
                     for (i = 0; i <= loopTo15; i++)
                     {
-                        if (string.Compare(QueryResults[i, 10], vTemp) > 0)
+                        if (IsHigherRevision(QueryResults[i, 10], vTemp))
                             vTemp = QueryResults[i, 10];
                     }
 
                     var loopTo16 = lngNumberOfSourceRows + lngNumberOfOtherRows + lngNumberOfTargetRows - 1;
                     for (i = lngNumberOfSourceRows + lngNumberOfOtherRows; i <= loopTo16; i++)
                     {
-                        if (string.Compare(QueryResults[i, 10], vTemp2) > 0)
+                        if (IsHigherRevision(QueryResults[i, 10], vTemp2))
                             vTemp2 = QueryResults[i, 10];
                     }
 
@@ -2836,7 +2845,7 @@ namespace TagCheckerTool
                         {
                             if (recordset.RecordCount() > 0)
                             {
-                                Program.main.Append("filename: " + recordset.Field(0, ref withPrevYearData, ref sqlerr).ToString());
+                                Program.main.Append("filename: " + Convert.ToString(recordset.Field(0, ref withPrevYearData, ref sqlerr)));
 
                                 // Check system for file existence
                                 if (recordset.Field(0, ref withPrevYearData, ref sqlerr) != null)
