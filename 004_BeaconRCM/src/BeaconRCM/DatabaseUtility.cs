@@ -247,6 +247,12 @@ namespace BeaconRCM
                             DatabaseUtilityConstant.LoopTableColumnNameRCM.Loop_Suff.ToString() + " = '" +
                             EscapeSqlLiteral(newLoop.LoopSuffix) + "' ";
                     }
+                    else
+                    {
+                        queryName +=
+                            " and " +
+                            DatabaseUtilityConstant.LoopTableColumnNameRCM.Loop_Suff.ToString() + " is null ";
+                    }
 
                     OracleDataReader sqlReader = ExecuteQuery(queryName, conn);
 
