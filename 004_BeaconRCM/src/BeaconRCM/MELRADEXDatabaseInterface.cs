@@ -288,7 +288,7 @@ namespace BeaconRCM
             ArrayList loopIDList = new ArrayList();
             OracleConnection connection = DatabaseUtility.ConnectToMELRADEX();
             OracleDataReader result = DatabaseUtility.ExecuteQuery(sqlQuery, connection);
-            // The reader and connection are never closed here; callers only receive the IDs.
+            // The reader and connection are closed once the IDs are collected; callers only receive the IDs.
             if (result.HasRows)
             {
                 while (result.Read())
@@ -297,6 +297,8 @@ namespace BeaconRCM
                     loopIDList.Add(loopID);
                 }
             }
+            result.Close();
+            DatabaseUtility.NormallyCloseMELRADEXConnection(ref connection);
 
             return loopIDList;
         }
@@ -370,7 +372,8 @@ namespace BeaconRCM
                 records.Read();
                 loop = ParseMELRADEXLoop(records);
                 // ParseMELRADEXLoop already sets IsWired, so this repeats the same query.
-                loop.IsWired = GetLoopWired(loop.MELRADEXLoopID);
+                if (loop != null)
+                    loop.IsWired = GetLoopWired(loop.MELRADEXLoopID);
             }
             else
             {
@@ -1033,6 +1036,7 @@ namespace BeaconRCM
         public static Loop GetLoopForRevision(int revisionID, int drawingID)
         {
             Loop lp = null;
+            OracleConnection conn = null;
             try
             {
                 // get the object from component id
@@ -1040,17 +1044,24 @@ namespace BeaconRCM
                 revisionID + " and dwg_id = " + drawingID + "))";
                 AuditUtility.DebugMessage = "GetLoopForRevision Query: " + query;
 
-                // This connection is created inline and is never closed.
-                OracleDataReader result = DatabaseUtility.ExecuteQuery(query, DatabaseUtility.ConnectToMELRADEX());
+                // The connection is released in the finally block below.
+                conn = DatabaseUtility.ConnectToMELRADEX();
+                OracleDataReader result = DatabaseUtility.ExecuteQuery(query, conn);
                 if (result.HasRows)
                 {
                     result.Read();
                     lp = ParseMELRADEXLoop(result);
                 }
+                result.Close();
             }
             catch
             {
                 return lp;
+            }
+            finally
+            {
+                if (conn != null)
+                    DatabaseUtility.NormallyCloseMELRADEXConnection(ref conn);
             }
 
             return lp;
@@ -1065,11 +1076,20 @@ namespace BeaconRCM
                                     revisionID + " and dwg_id = " + drawingID + "))";
             AuditUtility.DebugMessage = "GetTagForRevision Query: " + query;
 
-            OracleDataReader result = DatabaseUtility.ExecuteQuery(query, DatabaseUtility.ConnectToMELRADEX());
-            if (result.HasRows)
+            OracleConnection conn = DatabaseUtility.ConnectToMELRADEX();
+            try
             {
-                result.Read();
-                tag = ParseMELRADEXTag(result);
+                OracleDataReader result = DatabaseUtility.ExecuteQuery(query, conn);
+                if (result.HasRows)
+                {
+                    result.Read();
+                    tag = ParseMELRADEXTag(result);
+                }
+                result.Close();
+            }
+            finally
+            {
+                DatabaseUtility.NormallyCloseMELRADEXConnection(ref conn);
             }
 
             return tag;
@@ -1308,8 +1328,8 @@ namespace BeaconRCM
                     projectID = GetProjectIDFromName(project.Substring(prefix.Length)); // get the project name without the sequencial part
                 }
                 else
-                {   // try to put the prefix on
-                    projectID = GetProjectIDFromName(prefix + project);
+                {   // try the name as given, without adding the prefix
+                    projectID = GetProjectIDFromName(project, null, false);
                 }
             }
 
@@ -1946,12 +1966,18 @@ namespace BeaconRCM
 
                 }
 
+                result.Close();
                 return projectList;
 
             }
             catch
             {
                 return projectList;
+            }
+            finally
+            {
+                if (passedConnection == null)
+                    DatabaseUtility.NormallyCloseMELRADEXConnection(ref conn);
             }
 
         }
@@ -2332,9 +2358,8 @@ namespace BeaconRCM
                 // changed it to put a filler in there if the first (0) id returns nothing.
                 if (projNameID == 0)
                 {
-                    // When projNameID is 0 and no row was found, projectName is still null here
-                    // and Length throws.
-                    if (projectName.Length == 0)
+                    // When projNameID is 0 and no row was found, projectName is still null here.
+                    if (string.IsNullOrEmpty(projectName))
                     {
                         query2 = @"SELECT * FROM engineering_project where eng_proj_id = 1";//Hardcoded Value of "As-Built" in MELRADEX.
 
@@ -2415,14 +2440,16 @@ namespace BeaconRCM
 
             OracleConnection conn = DatabaseUtility.ConnectToMELRADEX();
             OracleDataReader result = DatabaseUtility.ExecuteQuery(query, conn);
-            // Only existence is tested. The connection opened here is not closed on either return
-            // path.
+            // Only existence is tested. The connection opened here is closed on both return
+            // paths.
             if (result.HasRows)
             {
                 result.Close();
+                DatabaseUtility.NormallyCloseMELRADEXConnection(ref conn);
                 return true;
             }
             result.Close();
+            DatabaseUtility.NormallyCloseMELRADEXConnection(ref conn);
 
             return false;
         }
@@ -2443,9 +2470,11 @@ namespace BeaconRCM
             if (result.HasRows)
             {
                 result.Close();
+                DatabaseUtility.NormallyCloseMELRADEXConnection(ref conn);
                 return true;
             }
             result.Close();
+            DatabaseUtility.NormallyCloseMELRADEXConnection(ref conn);
 
             return false;
         }
@@ -2750,6 +2779,7 @@ namespace BeaconRCM
                     result.Read();
                     path = DatabaseUtility.DbString(result, "rev_save_path");
                 }
+                result.Close();
 
                 if (directoryOnly)
                     value = path;
@@ -2767,6 +2797,7 @@ namespace BeaconRCM
                         // directory is expected to end in a separator.
                         value = path + DatabaseUtility.DbString(result, "spec_file_main");
                     }
+                    result.Close();
                 }
             }
             else if (o is Loop)
@@ -2782,6 +2813,7 @@ namespace BeaconRCM
                     // finds nothing.
                     dwgID = (int)((decimal)result["dwg_id"]);
                 }
+                result.Close();
 
                 query = @"SELECT path_file_name FROM save_revision_store where dwg_id = " + dwgID + @" and save_revision_store.rev_no = '" + EscapeSqlLiteral(revisionNumber) + @"'";
 
@@ -2796,6 +2828,7 @@ namespace BeaconRCM
                     if (directoryOnly && value.Length > 0)
                         value = Path.GetDirectoryName(value);
                 }
+                result.Close();
             }
             else if (o is Strip)
             {
@@ -2808,6 +2841,7 @@ namespace BeaconRCM
                     result.Read();
                     dwgID = (int)((decimal)result["dwg_id"]);
                 }
+                result.Close();
 
                 query = @"SELECT path_file_name FROM save_revision_store where dwg_id = " + dwgID + @" and save_revision_store.rev_no = '" + EscapeSqlLiteral(revisionNumber) + @"'";
 
@@ -2820,8 +2854,13 @@ namespace BeaconRCM
                     if (directoryOnly)
                         value = Path.GetDirectoryName(value);
                 }
+                result.Close();
             }
-            // The readers are never closed, and a connection created here is not released.
+            // A connection created here is released before returning.
+            if (passedConnection == null)
+            {
+                DatabaseUtility.NormallyCloseMELRADEXConnection(ref goodConnection);
+            }
             return value;
         }
 
