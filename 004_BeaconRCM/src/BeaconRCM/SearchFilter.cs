@@ -235,7 +235,7 @@ namespace BeaconRCM
             }
 
             // Get the beacon projIDs associated with this:
-            if (value == 0 || value == 1)
+            if (partOfSqlCondition)
             {
                 int beaconProjID = DatabaseUtility.GetProjectIDBySPIIDUnmodified(0);
                 int beaconProjID2 = DatabaseUtility.GetProjectIDBySPIIDUnmodified(1);
@@ -343,11 +343,11 @@ namespace BeaconRCM
 
             if (endDate >= new DateTime(1970, 1, 1))
             {
-                // Only the calendar date of the end bound is used. If it is today, the bound moves
-                // to tomorrow's midnight so that records from today are included.
+                // Only the calendar date of the end bound is used. If it is today or earlier, the bound moves
+                // to the next day's midnight so that records from the end date are included.
                 DateTime endDateTemp = endDate.Date;
                 DateTime Now = DateTime.Now.Date;
-                if (Now.ToString(DATETIMEFORMAT).CompareTo(endDateTemp.ToString(DATETIMEFORMAT)) == 0)
+                if (Now.ToString(DATETIMEFORMAT).CompareTo(endDateTemp.ToString(DATETIMEFORMAT)) >= 0)
                 {
                     // Add 1 day, because this comparison is actually doing "less seconds" or smaller date contained in this date.
                     // i.e. (end date: 2007//01/02) should be converted to (2007/01/02 23:59:59)
