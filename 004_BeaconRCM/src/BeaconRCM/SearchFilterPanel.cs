@@ -160,10 +160,9 @@ namespace BeaconRCM
             query = selectClauseSQLString + fromClauseSQLString + whereClauseSQLString;
             // The ORDER BY must stay inside the query that LimitMaxCountSqlString wraps, so the
             // row cap keeps the first rows in name order.
-            query = query + " ORDER BY " + DatabaseUtilityConstant.PanelTableRCM.Panel_Name + " DESC";
-
             if (!recordCountAll)
             {
+                query = query + " ORDER BY " + DatabaseUtilityConstant.PanelTableRCM.Panel_Name + " DESC";
                 query = LimitMaxCountSqlString(query);
             }
 
@@ -234,16 +233,18 @@ namespace BeaconRCM
 
             if (allCondition.Length != 0)
             {
-                allCondition = allCondition + " and ( ";
+                allCondition = allCondition + " and ";
             }
+            allCondition = allCondition + "( ";
             // Panels with sub-category 400 to 499 are always excluded from MELRADEX results.
             allCondition = allCondition + DatabaseUtilityConstant.PanelTableColumnNameMELRADEX.PANEL_SUB_CATEGORY.ToString() + " < 400  OR ";
             allCondition = allCondition + DatabaseUtilityConstant.PanelTableColumnNameMELRADEX.PANEL_SUB_CATEGORY.ToString() + " > 499 ) ";
 
-            query = query + allCondition + " ORDER BY PANEL_NAME DESC";
+            query = query + allCondition;
 
             if (!recordCountAll)
             {
+                query = query + " ORDER BY PANEL_NAME DESC";
                 query = LimitMaxCountSqlString(query);
             }
 
