@@ -96,9 +96,8 @@ namespace BeaconRCM
             criteria.Add(ignoreAuditS);
 
             string strip_name;
-            // NameFilter has no default value, so it must be set before a query is built or this
-            // line throws.
-            if (this.nameFilter.Length > 0)
+            // NameFilter has no default value; when it is unset it adds no condition.
+            if (!string.IsNullOrEmpty(this.nameFilter))
             {
                 strip_name = DatabaseUtilityConstant.StripTableRCM.Strip_Name.ToString() + UseOperator(this.nameFilter.ToString());
                 criteria.Add(strip_name);
@@ -140,10 +139,10 @@ namespace BeaconRCM
             rv = select + from + where;
 
             // The ordering is added before LimitMaxCountSqlString, so the row limit applies to the
-            // sorted result; the count query carries it too.
-            rv = rv + " ORDER BY " + DatabaseUtilityConstant.StripTableRCM.Strip_Name + " DESC";
+            // sorted result; the count query does not carry it.
             if (!recordCountAll)
             {
+                rv = rv + " ORDER BY " + DatabaseUtilityConstant.StripTableRCM.Strip_Name + " DESC";
                 rv = LimitMaxCountSqlString(rv);
             }
 
@@ -201,9 +200,10 @@ namespace BeaconRCM
             }
             if (where.Length == 0)
                 where = "1=1";
-            rv = rv + where + " ORDER BY " + DatabaseUtilityConstant.StripTableColumnNameMELRADEX.STRIP_NAME + " DESC";
+            rv = rv + where;
             if (!recordCountAll)
             {
+                rv = rv + " ORDER BY " + DatabaseUtilityConstant.StripTableColumnNameMELRADEX.STRIP_NAME + " DESC";
                 rv = LimitMaxCountSqlString(rv);
             }
             return rv;
