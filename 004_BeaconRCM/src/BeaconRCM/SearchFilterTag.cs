@@ -260,6 +260,7 @@ namespace BeaconRCM
                 && LoopMeasuredVar.Equals(tag.LoopMeasuredVar)
                 && LoopNumber.Equals(tag.LoopNumber)
                 && LoopParameterArea.Equals(tag.LoopParameterArea)
+                && LoopSuffix.Equals(tag.LoopSuffix)
                 && PID.Equals(tag.PID)
                 && TagNumber.Equals(tag.TagNumber)
                 && (PlantName.Equals(tag.PlantName) || PlantName.Length == 0 || tag.PlantName.Length == 0)
