@@ -405,14 +405,14 @@ namespace BeaconRCM
                     break;
                 }
 
-                if (tagExist == true && findTag.MELRADEXProject.Length == 0 && tv.tag.MELRADEXProject.Length == 0)
+                if (tagExist == true && findTag.MELRADEXProject != null && tv.tag.MELRADEXProject != null && findTag.MELRADEXProject.Length == 0 && tv.tag.MELRADEXProject.Length == 0)
                 {
                     // Duplicate tag found, get group and break;
                     rv = tv;
                     break;
                 }
 
-                if (tagExist == true && tv.tag.MELRADEXProject.CompareTo(findTag.MELRADEXProject) == 0)
+                if (tagExist == true && tv.tag.MELRADEXProject != null && tv.tag.MELRADEXProject.CompareTo(findTag.MELRADEXProject) == 0)
                 {
                     rv = tv;
                     break;
@@ -520,11 +520,11 @@ namespace BeaconRCM
                 // again.
                 if (theNumber >= highestNumber)
                 {
+                    // The letter is reset only when the number rises, so a revision with the same
+                    // number is compared against the previous highest letter.
+                    if (theNumber > highestNumber)
+                        highestLetter = string.Empty;
                     highestNumber = theNumber;
-                    // The letter is reset before the comparison below, so the comparison against
-                    // the previous highest letter always sees it empty and the current letter is
-                    // taken.
-                    highestLetter = string.Empty;
                     if (!string.IsNullOrEmpty(theLetter))
                     {
                         // Only ASCII letters A to Z and a to z count as a revision letter; a
