@@ -947,13 +947,13 @@ namespace BeaconRCM
       try
       {
         existingUser = DatabaseUtility.GetUser(user.Username);
-        // check to see the same user has the same user id
-        if (existingUser.ID != user.ID)
-          throw new Exception("DatabaseUtility::UpdateUser - the same user was found in the RCM database with a different user id.");
       }
         // not found exception
       catch
       {}
+      // check to see the same user has the same user id
+      if (existingUser != null && existingUser.ID != user.ID)
+        throw new Exception("DatabaseUtility::UpdateUser - the same user was found in the RCM database with a different user id.");
 
       // check to make sure the user id is valid
       User currentUser;
