@@ -165,6 +165,7 @@ namespace CoreData.Net2
 		{
 
 			_library.Clear ();
+			lock (_typeDictionary)
 			_typeDictionary.Clear ();
 		}
 	
@@ -178,6 +179,7 @@ namespace CoreData.Net2
 
 			// Libraries are searched in the order they were added; the first library that resolves
 			// the name wins.
+			lock (_typeDictionary)
 			if (!_typeDictionary.TryGetValue (name, out typeLibrary) )
 				{
 				type = null;
@@ -196,8 +198,7 @@ namespace CoreData.Net2
 					}
 					}
 				
-				// The dictionary is static and unlocked, so a concurrent call may have added the
-				// same name already; the duplicate-key error is ignored.
+				// The dictionary is static and shared; any duplicate-key error is ignored.
 				try
 					{
 					_typeDictionary.Add (name, typeLibrary);
