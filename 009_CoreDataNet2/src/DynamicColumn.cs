@@ -111,7 +111,7 @@ namespace CoreData.Net2
             ArrayList pkList = null;
 		
             // Key for cache
-            string key = _masterPk.ToString() + "-" + parentName + "-" + memberName;
+            string key = _masterPk.ToString() + "-" + _masterName + "-" + parentName + "-" + memberName;
 		
             pkList = (ArrayList) _cacheColumn[key];
 
@@ -136,7 +136,7 @@ namespace CoreData.Net2
         public static void InvalidateCache( string parentName, string memberName )
         {		
             // Key for cache
-            string key = _masterPk.ToString() + "-" + parentName + "-" + memberName;
+            string key = _masterPk.ToString() + "-" + _masterName + "-" + parentName + "-" + memberName;
 		
             // Setting null rather than removing keeps the key, but a null read is treated as a
             // miss, which has the same effect.
