@@ -47,6 +47,8 @@ namespace CoreData.Net2
 
 		private static double _cacheCutoffSecond = 300;
 
+		private static readonly object _cacheLock = new object ();
+
 		private ArrayList _list  = null;
 
 		private Hashtable _listTemp = new Hashtable ();
@@ -182,6 +184,7 @@ namespace CoreData.Net2
 		/// </summary>
 		public void restore ()
 		{
+			if (ObjectContext != null)
 				if (ObjectContext.IsContextServerSide)
 					{
 					if (!restored)
@@ -239,7 +242,9 @@ namespace CoreData.Net2
 			k.pk = obj.pk;
 			k.tempPk = key;		
 			k.state = obj.objectState; 
-			if (obj.pk == 0)
+			if ((obj.pk == 0) || !ObjectContext.IsContextServerSide ||
+				(objectState == ObjectState.StateTemporary) ||
+				(obj.objectState == ObjectState.StateTemporary))
 				listTemp [key] = obj;
 			}
 		static public void SetCacheCountClean (int count)
@@ -304,6 +309,8 @@ namespace CoreData.Net2
 
 			ObjectDatabase objReturn = null;
 
+			lock (_cacheLock)
+			{
 			Hashtable tableTypes = (Hashtable)_cache[objectType] ;
 			if (tableTypes != null)
 				{
@@ -325,6 +332,7 @@ namespace CoreData.Net2
 			}
 
 			_cacheCount ++;
+			}
 			if (_cacheCount > _cacheCountClean)
 				{
 				CleanCache ();
@@ -345,6 +353,8 @@ namespace CoreData.Net2
 				throw new Exception ("ObjectDatabase.AddToCache () object has no name: " + newObject.GetType().Name);				
 				}
 
+			lock (_cacheLock)
+				{
 			Hashtable tableTypes = (Hashtable)_cache[newObject.GetType().Name];
 			if (tableTypes == null)
 				{
@@ -357,6 +367,7 @@ namespace CoreData.Net2
 			tableTypes[newObject.pk] = newObject;
 			newObject._isInCache = true;
 			_cacheCount ++;
+				}
 			if (_cacheCount > _cacheCountClean)
 				{
 				CleanCache ();
@@ -369,6 +380,8 @@ namespace CoreData.Net2
 		/// DisposeOf calls RemoveFromCache, which edits the tables being walked.
 		/// </summary>
 		static public void ResetCache ()
+			{
+			lock (_cacheLock)
 			{
 			string[] typeKeys = new string [_cache.Count];
 			int i = 0;
@@ -393,7 +406,8 @@ namespace CoreData.Net2
 				foreach (int val3 in objectKeys)
 					{
 					ObjectDatabase ob = (ObjectDatabase) hash[val3];
-					ob.DisposeOf ();
+					if (ob != null)
+						ob.DisposeOf ();
 					}
 				hash.Clear ();
 				}
@@ -401,12 +415,15 @@ namespace CoreData.Net2
 			_cache = null;
 			_cache = new Hashtable (CACHE_COUNTCLEAN_DEFAULT);
 			}
+			}
 		/// <summary>
 		/// Drops entries idle longer than the cutoff. With the default 300, an entry last read 301
 		/// seconds ago is removed. Removed objects are not disposed.
 		/// </summary>
 		static public void CleanCache ()
 		{
+			lock (_cacheLock)
+			{
 			_cacheCount = 0;
 
 			try 
@@ -455,15 +472,19 @@ namespace CoreData.Net2
 				Utility.Post ("ObjectDatabase.CleanCache () ex: " + e.Message);
 				}
 			}
+			}
 		/// <summary>
 		/// Always resets pk to 0, even when the object was not cached, so the object looks unsaved
 		/// afterwards.
 		/// </summary>
 		static public void RemoveFromCache (ObjectDatabase oldObject)
 			{
+			lock (_cacheLock)
+			{
 			Hashtable hash = (Hashtable)_cache[oldObject.GetType().Name];
 			if (hash != null) {
 			  hash.Remove (oldObject.pk);
+			}
 			}
 			oldObject.pk = 0;
 			}
