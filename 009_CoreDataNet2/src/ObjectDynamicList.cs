@@ -132,8 +132,7 @@ namespace CoreData.Net2
 				//
 				DynamicData data = (DynamicData) this[item];
 				// The value and the remapped column pk are written into the entry from the
-				// indexer, while temp, which keeps the incoming pk, is what gets added to the
-				// list.
+				// indexer, and that entry is what the list holds at this position.
 				data.data.value = temp.data.value;
 				data.columnPk.value = DynamicColumn.FindNewColumnPk( 
 					ObjectContext,
@@ -170,9 +169,9 @@ namespace CoreData.Net2
 				}
 
 				//-------------------------------------------------------------
-				// add the object pk to the list 
+				// keep the remapped object in its slot of the list 
 				//
-				list.Add( temp );
+				list[ item ] = data;
 			}
 
 			//-----------------------------------------------------------------
