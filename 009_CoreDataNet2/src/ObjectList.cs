@@ -439,9 +439,9 @@ namespace CoreData.Net2
 			int count = list.Count;
 			for (int i = 0; i < count; i ++)
 				{
-				// Matches by pk alone, so when the object has pk 0 the first unsaved entry is
-				// removed, whichever object it is.
-				if (((CDObjectKey) this.list[i]).pk == obj.pk) 
+				// Matches by pk; an unsaved object (pk 0) is matched by its own entry in listTemp.
+				CDObjectKey key = (CDObjectKey) this.list[i];
+				if (key.pk == obj.pk && (obj.pk != 0 || object.ReferenceEquals (listTemp [key.tempPk], obj))) 
 					{
 					removeAt (i);
 					b = true;
