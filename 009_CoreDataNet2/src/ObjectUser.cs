@@ -409,7 +409,12 @@ namespace CoreData.Net2
 					else
 					{ copyObject = true;
 					}
-					if (copyObject)
+					if (copyObject && fromObject is ObjectUser)
+					{ toObject = fromObject.createCopy();
+						((ObjectUser) toObject).parent = user;
+						user.SetChild((ObjectUser) user.listTemp[((CDObjectKey)toList[i]).tempPk], (ObjectUser) toObject);
+					}
+					else if (copyObject)
 					{ fromObjectList = (ObjectList) fromObject;
 						toObjectList = (ObjectList) user.listTemp[((CDObjectKey)toList[i]).tempPk];
 						count2 = fromObjectList.count;
@@ -542,7 +547,10 @@ namespace CoreData.Net2
 					else
 					{ copyObject = true;
 					}
-					if (copyObject)
+					if (copyObject && toObject is ObjectUser)
+					{ ((ObjectUser) toObject).copy((ObjectUser) fromObject.listTemp[((CDObjectKey)fromList[i]).tempPk]);
+					}
+					else if (copyObject)
 					{ ObjectList toObjectList = (ObjectList) toObject;
 						// Existing children are deleted from the database before the list is
 						// cleared. Otherwise their rows would remain orphaned.
@@ -762,7 +770,10 @@ namespace CoreData.Net2
 							}
 						}
 					}
-					// This is appended for every public field, even those skipped above.
+					else
+					{ continue;
+					}
+					// This is appended for every field added above.
 					_transactionAttributeList.Add ((TransactionTypeAttribute) System.Attribute.GetCustomAttribute (myField, typeof (TransactionTypeAttribute)));
 				}
 			}
