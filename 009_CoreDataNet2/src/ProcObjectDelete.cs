@@ -101,10 +101,15 @@ namespace CoreData.Net2
 					create(obj);
 					this.execute(obj, state, isRecursive);
 				}
+				else
+				{
+					throw;
+				}
 			}
 			catch (Exception e)
 			{
 				CDObject.Post(this.GetType().FullName + " database error: " + e.Message + CommandData(command));
+				throw;
 			}
 			finally
 			{
