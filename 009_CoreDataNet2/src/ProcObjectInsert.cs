@@ -52,6 +52,8 @@ namespace CoreData.Net2
 				// Kept in step with embeddedMemberList; entry i of each belongs to the same
 				// member, and the second loop relies on that pairing.
 				ArrayList embeddedValueLists = new ArrayList();
+				// data members sent as parameters, marked clean once the insert has run
+				ArrayList insertedMemberList = new ArrayList();
 
 				//-------------------------------------------------------------
 				// pk parameter first as output
@@ -92,9 +94,9 @@ namespace CoreData.Net2
 
 						parameter.Value = method.Invoke( member, null );
 
-						// Marked clean before the insert runs, so a failed insert still leaves
-						// these members clean.
-						member.objectState = ObjectState.StateClean;
+						// Marked clean only after the insert runs, so a failed insert leaves
+						// these members as they were.
+						insertedMemberList.Add( member );
 					}
 				}
 
@@ -102,6 +104,11 @@ namespace CoreData.Net2
 				// fire off the insert and retreive the embedded pk object pk 
 				//
 				sqlCommand.ExecuteNonQuery();
+
+				foreach ( CDObject insertedMember in insertedMemberList )
+				{
+					insertedMember.objectState = ObjectState.StateClean;
+				}
 
 				// The procedure sets @pk from @@identity; the first key in the list is given the
 				// same pk so the list agrees with the object.
