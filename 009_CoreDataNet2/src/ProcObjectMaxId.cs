@@ -99,6 +99,12 @@ namespace CoreData.Net2
             + "].[" 
             + obj.GetType().Name + "]') \n";
 
+         // A table that has never held a row reports the seed itself, which is the next id.
+         strProc = strProc + "if exists (select * from sys.identity_columns where object_id = OBJECT_ID('[" 
+            + DatabaseOwner
+            + "].[" 
+            + obj.GetType().Name + "]') and last_value is null) set @pk = @pk - 1 \n";
+
          strProc = strProc + "end";
 
          createDatabaseObject (obj.ObjectContext, strProc);
@@ -116,8 +122,8 @@ namespace CoreData.Net2
       }
 
       /// <summary>
-      /// One past the current identity, e.g. current 41 gives 42. With an empty table,
-      /// IDENT_CURRENT already returns the seed, so a seed of 1 gives 2.
+      /// One past the current identity, e.g. current 41 gives 42. For a table that has never
+      /// held a row, the procedure returns one less than the seed, so a seed of 1 gives 1.
       /// </summary>
       public int MaxId
       {
