@@ -302,7 +302,7 @@ namespace CoreData.Net2 {
 
         /// <summary>
         /// Returns how many rows of table objectName have this pk, using procedure "w" plus the
-        /// name; 0 is also returned when the query fails twice.
+        /// name; -1 is returned when the query fails twice.
         /// </summary>
         int CountOneWeak (Context context, string objectName, int objectPk, DatabaseState state) {
             int count = 0;
@@ -334,6 +334,7 @@ namespace CoreData.Net2 {
 					count = CountOneWeak (context, objectName, objectPk, state);
 				} else {
                     CDObject.Post (this.GetType ().FullName + " database error: " + e.Message + StoredProc.CommandData (command));
+                    count = -1;
                 }
             } finally {
                 if (connection != null) {
