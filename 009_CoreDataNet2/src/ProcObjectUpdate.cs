@@ -82,17 +82,22 @@ namespace CoreData.Net2
                             changePerformed = false;
                         }
 				
-                        // Marked clean before the update runs, so a failed ExecuteNonQuery still
-                        // leaves the fields clean.
-                        child.objectState = ObjectState.StateClean;
+                        // Marked clean only after the update has run, below.
                     }
                 }
 		
-                // After a rebuild the update always runs, because the retry's pass saw the fields
-                // already marked clean.
+                // After a rebuild the update always runs.
                 if (!changePerformed || state.createdProcedure)
                 {
                     cmd.ExecuteNonQuery();
+                }
+                for (int i=0; i<listCount; i++)
+                {
+                    CDObject child = (CDObject) obj[(CDObjectKey)(list[i])];
+                    if (child.GetType().BaseType == typeof(ObjectData))
+                    {
+                        child.objectState = ObjectState.StateClean;
+                    }
                 }
 
                 obj.IsSuccessfulRead = true;
@@ -141,8 +146,9 @@ namespace CoreData.Net2
                 CDObject child = (CDObject) obj[(CDObjectKey)(list[i])];
                 Type childType = child.GetType();
 
-                // Unlike execute, this filter puts every non-relation child into the procedure,
-                // and casts it to ObjectData.
+                // As in execute, only children whose direct base type is ObjectData go into the
+                // procedure.
+                if (childType.BaseType != typeof(ObjectData)) continue;
                 if (childType != typeof(ObjectList) 
                     && childType != typeof(ObjectItem)
                     && childType != typeof(ObjectDynamicList)
@@ -174,6 +180,7 @@ namespace CoreData.Net2
             {
                 CDObject child = (CDObject) obj[(CDObjectKey)(list[i])];
                 Type childType = child.GetType();
+                if (childType.BaseType != typeof(ObjectData)) continue;
 				
                 // ObjectUser related			
                 if (childType != typeof(ObjectList) 
