@@ -25,6 +25,9 @@ namespace CoreData.Net2
         /// <summary>Field is used to store the property Results</summary>
         private ArrayList _result;
 
+        /// <summary>Column names of the last result set, in result set order</summary>
+        private ArrayList _columns = new ArrayList();
+
 
         /// <summary>
         /// Default Constructor.  Initializes Parameters and Results to empty collections.
@@ -113,6 +116,12 @@ namespace CoreData.Net2
             //we were only sending back the top 1.  By doing ExecuteReader, we can handle this problem
             //identified above.
             lcReader = lcCommand.ExecuteReader();
+
+            _columns = new ArrayList();
+            for (int i = 0; i < lcReader.FieldCount; i++)
+            {
+                _columns.Add(lcReader.GetName(i));
+            }
 
             // Each row becomes its own case-insensitive map of column name to value. If a column
             // name appears twice, the later column's value overwrites the earlier one.
@@ -265,6 +274,12 @@ namespace CoreData.Net2
                 //we were only sending back the top 1.  By doing ExecuteReader, we can handle this problem
                 //identified above.
                 lcReader = lcCommand.ExecuteReader();
+
+                _columns = new ArrayList();
+                for (int i = 0; i < lcReader.FieldCount; i++)
+                {
+                    _columns.Add(lcReader.GetName(i));
+                }
 
                 while (lcReader.Read())
                 {
@@ -472,19 +487,13 @@ namespace CoreData.Net2
         /// <returns>Result value</returns>
         public object GetResult(int row, int col)
         {
-            // Columns are counted in Hashtable enumeration order, which does not follow the column
-            // order of the result set. The index therefore does not reliably match a column
-            // position.
+            // Columns are counted in the column order of the result set, as recorded when the
+            // rows were read.
             Hashtable result = GetResult(row);
-            int cnt = 0;
 
-            foreach (DictionaryEntry colEntry in result)
+            if (col >= 0 && col < _columns.Count)
             {
-                if (cnt == col)
-                {
-                    return colEntry.Value;
-                }
-                cnt++;
+                return result[_columns[col]];
             }
 
             // Returns null when col is at or beyond the number of columns in the row.
