@@ -126,6 +126,8 @@ namespace CoreData.Net2
 
 				if (type != typeof(ObjectList) && type != typeof(ObjectItem) && type != typeof(ObjectDynamicList))
 				{
+					try
+					{
 					string step = str + "[" + obj1.objectName + "] " + ((ObjectData) obj1).getSqlType() 
 						+ " " + ((ObjectData) obj1).GetSqlNullableClause() + " "                                   ;
 						
@@ -137,6 +139,8 @@ namespace CoreData.Net2
 					step += "\n"                 ;
 
                     createDatabaseObject(obj.ObjectContext, step)    ;
+					}
+					catch {}
 				}
 			}
 		}
