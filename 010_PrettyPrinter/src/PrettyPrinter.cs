@@ -304,6 +304,9 @@ namespace PrettyPrinter {
 				
 						i = i + 1;
 					}
+					if(i >= query.Length) {
+						return null;
+					}
 					// newline after comment token
 					continueOnNewLineFlag = true;
 				}
@@ -425,7 +428,7 @@ namespace PrettyPrinter {
 			firstWord = firstWord.Substring(0, k);
 
 			// If the first word in the token is a newline keyword or a nested query exit with flag = true.
-			if(newLineKeyWords.Contains(firstWord.ToUpper()) || (firstWord[0] == _OPENROUNDBRACKET[0])) {
+			if(newLineKeyWords.Contains(firstWord.ToUpper()) || ((firstWord.Length > 0) && (firstWord[0] == _OPENROUNDBRACKET[0]))) {
 				return true;
 			}
 
