@@ -136,21 +136,20 @@ namespace CoreData.Net2
 			string	    line = null;
 			if (position < data.Length)
 			{
-				int       end       = data.IndexOf("\r\n", position);
-				if (end != -1)
+				int       end       = position;
+				bool      inQuotes  = false;
+				while (end < data.Length && (inQuotes || data[end] != '\n'))
 				{
-					line      = data.Substring(position, end - position);
-					position  = end +2;
+					// a quote opens a quoted value only where a value starts (or right after a
+					// closing quote, for an escaped ""); inside an unquoted value it is text
+					if (data[end] == '"' && (inQuotes || end == position || data[end - 1] == ',' || data[end - 1] == '"')) { inQuotes = !inQuotes; }
+					end++;
 				}
-				else
+				line = data.Substring(position, end - position);
+				position = (end < data.Length) ? end + 1 : data.Length;
+				if (line.EndsWith("\r"))
 				{
-					line = data.Substring(position);
-					position = data.Length;
-				}
-				end = line.IndexOf("\r\n");
-				if (end != -1)
-				{
-					line = line.Substring(0,end);
+					line = line.Substring(0, line.Length - 1);
 				}
 
 			}
