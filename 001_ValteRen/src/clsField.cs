@@ -340,8 +340,6 @@ namespace ValteRen
             switch (data_type)
             {
                 case oracletype_char:
-                    value = objData.ToString();
-                    break;
                 case oracletype_char2:
                 case oracletype_variablechar:
                 case oracletype_variablechar2:
