@@ -411,5 +411,25 @@ namespace ValteRen
             StringAssert.Contains("not yet implemented", refused.Message);
             Assert.AreEqual(refused.Message, builder.status);
         }
+
+        [Test]
+        public void DatabaseConstructor_CopiesAnAccessFileWithoutTableMappings()
+        {
+            string source = Path.Combine(folder, "source.mdb");
+            string copy = Path.Combine(folder, "copy.mdb");
+            clsAccess.CreateDatabase(source);
+            using (OleDbConnection access = new OleDbConnection(clsAuditQueries.sConnectionStringAccess + source))
+            {
+                access.Open();
+                new OleDbCommand("create table plant (plant_id integer, plant_name text(40))", access).ExecuteNonQuery();
+                new OleDbCommand("insert into plant values (1, 'North Plant')", access).ExecuteNonQuery();
+                new OleDbCommand("insert into plant values (2, 'South Plant')", access).ExecuteNonQuery();
+            }
+
+            new DatabaseConstructor().databaseInitializer(DatabaseConstructor.DatabaseType.MS_Access, DatabaseConstructor.DatabaseType.MS_Access,
+                new OleDbConnection(clsAuditQueries.sConnectionStringAccess + source), new OleDbConnection(clsAuditQueries.sConnectionStringAccess + copy));
+
+            CollectionAssert.AreEqual(new[] { "1|North Plant", "2|South Plant" }, AccessRows(copy, "select plant_id, plant_name from plant order by plant_id"));
+        }
     }
 }
