@@ -431,5 +431,32 @@ namespace ValteRen
 
             CollectionAssert.AreEqual(new[] { "1|North Plant", "2|South Plant" }, AccessRows(copy, "select plant_id, plant_name from plant order by plant_id"));
         }
+
+        [Test]
+        public void UpdateScript_AnEmptyDateStaysEmpty()
+        {
+            using (OracleConnection connection = ConnectMelradexWithUnits())
+            {
+                try
+                {
+                    // Plant 9001 as it was read, with no CHG_DATE.
+                    System.Data.DataTable plant = new System.Data.DataTable("PLANT");
+                    plant.Columns.Add("PLANT_ID", typeof(int));
+                    plant.Columns.Add("PLANT_NAME", typeof(string));
+                    plant.Columns.Add("CHG_DATE", typeof(DateTime));
+                    plant.Rows.Add(9001, "Test plant", DBNull.Value);
+
+                    clsMasterSequencer script = clsBQSDatabaseUtility.generateUpdateMasterSequencer(connection, new ArrayList { "PLANT" }, new Hashtable { { "PLANT", plant } });
+
+                    clsMasterElement insert = Array.Find(script.clsmastersequence.MasterElement, element => element.Query.Name == "PLANT_INSERT0");
+                    Assert.IsNotNull(insert);
+                    StringAssert.EndsWith("VALUES ('9001', 'Test plant', NULL)", insert.Query.Sql);
+                }
+                finally
+                {
+                    RemoveUnits(connection);
+                }
+            }
+        }
     }
 }
