@@ -458,5 +458,24 @@ namespace ValteRen
                 }
             }
         }
+
+        [Test]
+        public void QueryBuilderWhere_ACopyBuildsTheSameSql()
+        {
+            clsExpressionElement join = new clsExpressionElement
+            {
+                BooleanFunction = "=",
+                Field1 = new clsFieldElement { TableName = "PLANT", FieldName = "PLANT_ID" },
+                Field2 = new clsFieldElement { TableName = "UNIT", FieldName = "PLANT_ID" },
+                JoinType = "left",
+                OracleJoin = "1",
+            };
+            clsExpressionElement table = new clsExpressionElement { Table = new clsTableElement { TableName = "UNIT" } };
+            List<clsParameter> parameters = new List<clsParameter>();
+            List<clsField> aliases = new List<clsField>();
+
+            Assert.AreEqual("\"PLANT\".\"PLANT_ID\" = \"UNIT\".\"PLANT_ID\" (+)", join.Clone().Expression(parameters, aliases));
+            Assert.AreEqual("UNIT", table.Clone().Expression(parameters, aliases));
+        }
     }
 }
