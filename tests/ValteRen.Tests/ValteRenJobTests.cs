@@ -209,6 +209,51 @@ namespace ValteRen
         }
 
         [Test]
+        public void TranslateOracleQuery_LastOuterJoinLeadingCommentAndColumnEndingInOr()
+        {
+            string joinFirst = "SELECT PLANT.PLANT_NAME, UNIT.UNIT_NAME FROM PLANT, UNIT WHERE PLANT.PLANT_ID (+) = UNIT.PLANT_ID and UNIT.UNIT_ID > 0";
+            string joinLast = "SELECT PLANT.PLANT_NAME, UNIT.UNIT_NAME FROM PLANT, UNIT WHERE UNIT.UNIT_ID > 0 and PLANT.PLANT_ID (+) = UNIT.PLANT_ID";
+            Assert.AreEqual(clsQueryParser.parseQuery(joinFirst), clsQueryParser.parseQuery(joinLast));
+            StringAssert.Contains("OUTER JOIN UNIT ON plant.plant_id = unit.plant_id", clsQueryParser.parseQuery(joinLast));
+
+            Assert.AreEqual("SELECT PLANT.PLANT_NAME FROM PLANT WHERE PLANT.PLANT_ID = 1",
+                clsQueryParser.parseQuery("/* all plants */ SELECT PLANT.PLANT_NAME FROM PLANT WHERE PLANT.PLANT_ID = 1").Trim());
+            Assert.AreEqual("SELECT PANEL.COLOR FROM PANEL WHERE PANEL.COLOR = PANEL.DEF_COLOR  and PANEL.PANEL_ID > 0",
+                clsQueryParser.parseQuery("SELECT PANEL.COLOR FROM PANEL WHERE PANEL.COLOR = PANEL.DEF_COLOR and PANEL.PANEL_ID > 0"));
+        }
+
+        [Test]
+        public void TranslateToMSSQL_KeepsQuotesSubstitutionsOperatorsAndUnionParts()
+        {
+            Assert.AreEqual(string.Join(Environment.NewLine, "SELECT", "PLANT.PLANT_NAME", "FROM", "PLANT", "WHERE", "PLANT.PLANT_NAME = 'O''Brien Works'"),
+                clsQueryParserNew.ParseQuery("SELECT PLANT.PLANT_NAME FROM PLANT WHERE PLANT.PLANT_NAME = 'O''Brien Works'"));
+            Assert.AreEqual(string.Join(Environment.NewLine, "SELECT", "PLANT.PLANT_NAME", "FROM", "PLANT", "WHERE", "PLANT.PLANT_ID != 2"),
+                clsQueryParserNew.ParseQuery("SELECT PLANT.PLANT_NAME FROM PLANT WHERE PLANT.PLANT_ID != 2"));
+            StringAssert.Contains("UNIT.UNIT_NAME = #Unit Name# AND",
+                clsQueryParserNew.ParseQuery("SELECT UNIT.UNIT_NAME FROM UNIT WHERE UNIT.UNIT_NAME = #Unit Name# AND UNIT.PLANT_ID IN (SELECT PLANT.PLANT_ID FROM PLANT)"));
+            Assert.AreEqual(string.Join(Environment.NewLine, "SELECT", "PLANT.PLANT_NAME", "FROM", "PLANT UNION SELECT", "UNIT.UNIT_NAME", "FROM", "UNIT"),
+                clsQueryParserNew.ParseQuery("(SELECT PLANT.PLANT_NAME FROM PLANT) UNION (SELECT UNIT.UNIT_NAME FROM UNIT)"));
+        }
+
+        [Test]
+        public void AppendElement_KeepsImportUnitBlendDataTransferAndUpdateField()
+        {
+            clsMasterElement import = new clsMasterElement { Type = "import", Import = new clsImport { Name = "plant_totals" } };
+            clsMasterElement blend = new clsMasterElement { Type = "unit blend", UnitBlend = new clsUnitBlendElement { Run = "1" } };
+            clsMasterElement transfer = new clsMasterElement { Type = "datatransfer", DataTransfer = new DataTransfer { Name = "to access" } };
+            clsMasterElement update = new clsMasterElement { Type = "update field", UpdateField = new clsUpdateField { Field = "UNIT_NAME" } };
+            clsMasterElement[] elements = null;
+            foreach (clsMasterElement element in new[] { import, blend, transfer, update })
+                clsMasterElement.AppendElement(ref elements, element);
+
+            Assert.AreEqual("plant_totals", elements[0].Import.Name);
+            Assert.AreEqual("1", elements[1].UnitBlend.Run);
+            Assert.AreEqual("to access", elements[2].DataTransfer.Name);
+            Assert.AreEqual("UNIT_NAME", elements[3].UpdateField.Field);
+            Assert.AreEqual(import, elements[0]);
+        }
+
+        [Test]
         public void StartupValidation_ReportsOnlyWhatIsMissing()
         {
             using (DbConnection connection = ConnectExample())
