@@ -537,6 +537,7 @@ namespace ValteRen
                                             // the error, so no half-filled table is committed.
                                             transactionOLEDB.Rollback();
                                             conAccessWrite.Close();
+                                            conAccess2.Close();
                                             rowinsert = false;
                                             throw new Exception(sError);
                                         }
