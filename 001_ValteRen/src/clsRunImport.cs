@@ -598,6 +598,7 @@ namespace ValteRen
 				||  type.Equals(typeof(long))  ||  type.Equals(typeof(double)))
 			{
 				val =  string.Empty;
+				source = Convert.ToString(row[field], CultureInfo.InvariantCulture);
 			}
 
 			return val + source.Replace("'", "''") + val;
