@@ -181,7 +181,7 @@ namespace ValteRen
 				{
 					s = "SELECT cols.table_name,cols.column_name from all_constraints cons, all_cons_columns cols where cons.constraint_type = 'P' and cons.constraint_name = cols.constraint_name and cons.owner = cols.owner and cols.owner = :owner order by cols.table_name,cols.column_name";
 					System.Data.OracleClient.OracleCommand oraclecommand = new System.Data.OracleClient.OracleCommand(s, (System.Data.OracleClient.OracleConnection)con);
-					oraclecommand.Parameters.AddWithValue("owner", (object)clsUnitBlender.owner ?? DBNull.Value);
+					oraclecommand.Parameters.AddWithValue("owner", clsUnitBlender.owner == null ? (object)DBNull.Value : clsUnitBlender.owner.ToUpper());
 					dbcommand = oraclecommand;
 				}
 				else
@@ -266,8 +266,7 @@ namespace ValteRen
 				if (con is System.Data.OracleClient.OracleConnection)
 				{
 					System.Data.OracleClient.OracleCommand oraclecommand = new System.Data.OracleClient.OracleCommand(s, (System.Data.OracleClient.OracleConnection)con);
-					// This method and TableSchemas upper-case the owner. ListPrimaryKeys
-					// binds it as given.
+					// This method, TableSchemas and ListPrimaryKeys upper-case the owner.
 					oraclecommand.Parameters.AddWithValue("owner", owner_upper);
 					dbcommand = oraclecommand;
 				}
