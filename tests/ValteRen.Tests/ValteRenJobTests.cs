@@ -198,6 +198,61 @@ namespace ValteRen
         }
 
         [Test]
+        public void Import_EmptyDateIsNullAndNumbersKeepTheirPoint()
+        {
+            string access = Path.Combine(folder, "import.mdb");
+            clsAccess.CreateDatabase(access);
+            using (OleDbConnection connection = new OleDbConnection(clsAuditQueries.sConnectionStringAccess + access))
+            {
+                connection.Open();
+                new OleDbCommand("create table loops_in (loop_id integer, due text(20), weight double)", connection).ExecuteNonQuery();
+                new OleDbCommand("insert into loops_in values (1, '', 1.5)", connection).ExecuteNonQuery();
+                new OleDbCommand("create table loops_out (loop_id integer, due date, weight double)", connection).ExecuteNonQuery();
+            }
+            clsImport import = new clsImport();
+            import.SourceDatabase = access;
+            import.SourceTable = "loops_in";
+            import.DestinationTable = "loops_out";
+            import.FieldMap = new[] {
+                new clsFieldMap { Source = "loop_id" },
+                new clsFieldMap { Source = "due", DestinationType = "DATE" },
+                new clsFieldMap { Source = "weight", DestinationType = "NUMBER" } };
+            clsElementStatus status = new clsElementStatus();
+
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                new clsRunImport(import, status).ImportData();
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+
+            Assert.AreEqual("Ran", status.Status, status.Error);
+            CollectionAssert.AreEqual(new[] { "1|1.5" },
+                AccessRows(access, "select loop_id, weight from loops_out where due is null"));
+        }
+
+        [Test]
+        public void CloneReport_WithoutTriggersOrAggregatedFields()
+        {
+            clsReport report = (clsReport)new System.Xml.Serialization.XmlSerializer(typeof(clsReport)).Deserialize(new StringReader(
+                "<Report><Name>loops</Name><SortFields><clsSpecificationSortField><Field>PLANT_NAME</Field></clsSpecificationSortField></SortFields></Report>"));
+            clsTrigger trigger = (clsTrigger)new System.Xml.Serialization.XmlSerializer(typeof(clsTrigger)).Deserialize(new StringReader(
+                "<Trigger><TriggerField>PLANT_NAME</TriggerField></Trigger>"));
+
+            clsReport reportCopy = report.Clone();
+            Assert.AreEqual("loops", reportCopy.Name);
+            Assert.IsNull(reportCopy.Trigger);
+            Assert.AreEqual("PLANT_NAME", report.SortField[0].Clone().Field);
+            Assert.IsNull(report.SortField[0].Clone().AggregateField);
+            Assert.AreEqual("PLANT_NAME", trigger.Clone().TriggerField);
+            Assert.IsNull(trigger.Clone().Field);
+        }
+
+        [Test]
         public void TranslateOracleOuterJoins_BothParsersMakeLeftOuterJoins()
         {
             string oracle = "SELECT PLANT.PLANT_NAME, UNIT.UNIT_NAME FROM PLANT, UNIT WHERE PLANT.PLANT_ID = UNIT.PLANT_ID (+)";
