@@ -135,6 +135,23 @@ namespace BeaconRCM
         }
 
         [Test]
+        public void AWiredLoopBesideOneWithASuffixGetsTheRevisionZero()
+        {
+            Loop suffixed = NewLoop("0501");
+            suffixed.LoopSuffix = "A";
+            suffixed.CreatorUserID = 1;
+            suffixed.LastEditUserID = 1;
+            suffixed.JobNumber = string.Empty;
+            DatabaseUtility.AddLoop(suffixed);
+            Reserve("0501", true);
+
+            string revisionZero = "SELECT COUNT(*) FROM loop_revision r, \"LOOP\" l WHERE r.loop_id = l.loop_id AND r.rev_no = '0'"
+                + " AND l.plant_name = :p0 AND l.loop_num = '0501' AND ";
+            Assert.AreEqual(1, MadeUpRows.CountRcm(revisionZero + "l.loop_suff IS NULL", PlantName));
+            Assert.AreEqual(0, MadeUpRows.CountRcm(revisionZero + "l.loop_suff = 'A'", PlantName));
+        }
+
+        [Test]
         public void InvalidOrTakenNamesAreRefusedAndAFreedNameCanBeReservedAgain()
         {
             Loop letters = NewLoop("00A1");
