@@ -2372,6 +2372,8 @@ namespace BeaconRCM
                             DatabaseUtilityConstant.EngineeringProjectTableColumnNameMELRADEX.ENGINEER_NAME.ToString(),
                             7);
                         }
+                        result.Close();
+                        DatabaseUtility.NormallyCloseMELRADEXConnection(ref conn);
                     }
                     // When the As-Built lookup yields nothing, the literal "As-Built" is used. The
                     // dummy suffix is only reachable inside this projNameID == 0 branch.
