@@ -145,8 +145,7 @@ namespace BeaconRCM
 
             if (hardRevision1 != hardRevision2)
                 return -hardRevision1.CompareTo(hardRevision2);
-            // A null RevisionNumber on this instance throws here.
-            return -this.RevisionNumber.CompareTo(stripRevision.RevisionNumber);
+            return -string.Compare(this.RevisionNumber, stripRevision.RevisionNumber);
 		}
 
 
