@@ -209,9 +209,10 @@ namespace BeaconRCM
 		/// </summary>
 		public override bool Equals(object obj)
 		{
-			WiringPanel wp = (WiringPanel)obj;
-			
-			return this.PanelName.Equals(wp.PanelName);
+			WiringPanel wp = obj as WiringPanel;
+			if (wp == null)
+				return false;
+			return string.Equals(this.PanelName, wp.PanelName);
 		}
 
 		public void Copy(WiringPanel source)
