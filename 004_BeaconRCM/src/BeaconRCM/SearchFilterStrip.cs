@@ -174,8 +174,8 @@ namespace BeaconRCM
                 rv = "SELECT Count(*) RecordCount FROM PANEL_STRIP where ";
             }
             string where = "";
-            // NameFilter must be set before this call for the same reason as in the local query.
-            if (nameFilter.Length > 0)
+            // An unset NameFilter adds no condition, as in the local query.
+            if (!string.IsNullOrEmpty(nameFilter))
             {
                 where = DatabaseUtilityConstant.StripTableColumnNameMELRADEX.STRIP_NAME + UseOperator(this.nameFilter.ToString());
             }
