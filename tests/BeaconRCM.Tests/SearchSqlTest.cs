@@ -40,6 +40,16 @@ namespace BeaconRCM
         }
 
         [Test]
+        public void AnEndDateBeforeTodayStillTakesInThatWholeDay()
+        {
+            SearchFilterLoop filter = new SearchFilterLoop();
+            filter.Unit = SearchUnit();
+            filter.LastEditEndDate = new DateTime(2020, 1, 2);
+
+            StringAssert.Contains("Last_Edit <= TO_DATE (20200103, 'yyyymmdd')", filter.GenerateBeaconSQL());
+        }
+
+        [Test]
         public void TagSearchShowsReusableDeletedTagsOnlyWhenAsked()
         {
             SearchFilterTag filter = new SearchFilterTag();
