@@ -366,7 +366,7 @@ namespace BeaconRCM
             sql += DatabaseUtilityConstant.LoopTableColumnNameRCM.Deleted_State + " NOT IN ('" + Convert.ToInt32(statusType.changedDeleted).ToString() + "', '" + Convert.ToInt32(statusType.newDeleted).ToString() + "', '" + Convert.ToInt32(statusType.originalDeleted).ToString() + "')";
             sql += whereClause;
 
-            if (order.Count > 0)
+            if (order.Count > 0 && !recordCountAll)
             {
                 sql += " ORDER BY " + string.Join(", ", (string[])order.ToArray(typeof(string)));
             }
@@ -504,7 +504,10 @@ namespace BeaconRCM
 
            
             
-            tagName += " ORDER BY loop_name DESC";
+            if (!recordCountAll)
+            {
+                tagName += " ORDER BY loop_name DESC";
+            }
             TagCheckerTool.BeaconLogger.post("MELRADEX search query:" + tagName);
 
             #endregion
