@@ -470,7 +470,7 @@ namespace BeaconRCM
                     + "'";
 
             sql += ")" + conditionSQL;
-            if (sortBy.Count > 0)
+            if (sortBy.Count > 0 && !recordCountAll)
                 sql += " ORDER BY " + string.Join(", ", (string[])(sortBy.ToArray(typeof(string))));
             if (!recordCountAll && !IncludeAllRecords)
                 sql = LimitMaxCountSqlString(sql);
@@ -624,7 +624,8 @@ namespace BeaconRCM
             #endregion
             if (Unit != null)
                 SQLString += " AND unit_id = " + Unit.UnitID;
-            SQLString += " ORDER BY cmpnt_name DESC";
+            if (!recordCountAll)
+                SQLString += " ORDER BY cmpnt_name DESC";
             if (!recordCountAll && !IncludeAllRecords)
                 SQLString = LimitMaxCountSqlString(SQLString);
             return SQLString;
