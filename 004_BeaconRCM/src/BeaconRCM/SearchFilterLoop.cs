@@ -191,6 +191,7 @@ namespace BeaconRCM
                 this.LoopName = source.LoopName;
                 this.LoopNumber = source.LoopNumber;
                 this.LoopPrefix = source.LoopPrefix;
+                this.LoopSuffix = source.LoopSuffix;
                 this.PID = source.PID;
                 this.PlantName = source.PlantName;
                 this.UnitName = source.UnitName;
@@ -210,6 +211,7 @@ namespace BeaconRCM
                 LoopName.Equals(loop.LoopName) &&
                 LoopNumber.Equals(loop.LoopNumber) &&
                 LoopPrefix.Equals(loop.LoopPrefix) &&
+                LoopSuffix.Equals(loop.LoopSuffix) &&
                 PID.Equals(loop.PID) &&
                 (PlantName.Equals(loop.PlantName) || PlantName.Length == 0 || loop.PlantName.Length == 0) &&
                 (UnitName.Equals(loop.UnitName) || UnitName.Length == 0 || loop.UnitName.Length == 0) &&
