@@ -1221,7 +1221,7 @@ namespace TagCheckerTool
                             }
 
                             printFile.Write(tagRevison.LastEdit.ToString() + ", Tag Revision, ");
-                            printFile.Write(BeaconRCM.TagUtility.GetName(tag) + ", ");
+                            printFile.Write((tag != null ? BeaconRCM.TagUtility.GetName(tag) : "No unique tag found") + ", ");
                             printFile.Write(tagRevison.RevisionNumber + ", ");
                             printFile.Write(tagRevison.Project + ", ");
                             printFile.Write(rec.Problem + ", ");
