@@ -147,9 +147,19 @@ namespace TagCheckerTool
                 melradexLoop.ApprovedDate = System.DateTime.Now;
 
                 importUser(melradexLoop.MELRADEXUserName);
-                // Relies on importUser having added the MELRADEX user. GetMELRADEXUser is called here
-                // outside any try, so a failure throws into startImport and ends the whole import.
-                melradexLoop.MELRADEXUserID = DatabaseUtility.GetMELRADEXUser(melradexLoop.MELRADEXUserName).ID;
+                // Relies on importUser having added the MELRADEX user. If the user still can't be
+                // found, the loop is skipped.
+                BeaconRCM.User requestorUser = null;
+                try { requestorUser = DatabaseUtility.GetMELRADEXUser(melradexLoop.MELRADEXUserName); }
+                catch { }
+                if (requestorUser == null)
+                {
+                    outputStatus("Cannot add loop due to missing requestor\n");
+                    BeaconLogger.post("Cannot import loop:" + melradexLoop.MELRADEXLoopID + " due to missing requestor");
+                    nLoop++;
+                    continue;
+                }
+                melradexLoop.MELRADEXUserID = requestorUser.ID;
 
                 // Project dates are cached by project name, so each project is looked up once
                 // rather than once per record. The buffers are fields and are never cleared, so
@@ -252,9 +262,17 @@ namespace TagCheckerTool
                     melradexLoopRevision.ApprovedDate = System.DateTime.Now;
 
                     importUser(melradexLoopRevision.MELRADEXUserName);
-                    // Same reliance on importUser as for loops. An exception here ends the whole
-                    // import.
-                    melradexLoopRevision.MELRADEXUserID = DatabaseUtility.GetMELRADEXUser(melradexLoopRevision.MELRADEXUserName).ID;
+                    // Same reliance on importUser as for loops. A revision whose user still can't be
+                    // found is skipped.
+                    BeaconRCM.User requestorUser = null;
+                    try { requestorUser = DatabaseUtility.GetMELRADEXUser(melradexLoopRevision.MELRADEXUserName); }
+                    catch { }
+                    if (requestorUser == null)
+                    {
+                        outputStatus("Cannot add loop revision due to missing requestor\n");
+                        continue;
+                    }
+                    melradexLoopRevision.MELRADEXUserID = requestorUser.ID;
 
                     if (projectIFCDateBuffer.ContainsKey(melradexLoopRevision.Project))
                     {
@@ -368,7 +386,16 @@ namespace TagCheckerTool
                     melradexTag.JobNumber = string.Empty;
 
                     importUser(melradexTag.MELRADEXUserName);
-                    melradexTag.MELRADEXUserID = DatabaseUtility.GetMELRADEXUser(melradexTag.MELRADEXUserName).ID;
+                    BeaconRCM.User requestorUser = null;
+                    try { requestorUser = DatabaseUtility.GetMELRADEXUser(melradexTag.MELRADEXUserName); }
+                    catch { }
+                    if (requestorUser == null)
+                    {
+                        outputStatus("Cannot add tag due to missing requestor\n");
+                        nTag++;
+                        continue;
+                    }
+                    melradexTag.MELRADEXUserID = requestorUser.ID;
 
                     outputStatus("Adding Tag " + melradexTagName + "\n");
                     try
@@ -421,7 +448,15 @@ namespace TagCheckerTool
                     melradexTagRevision.UserID = LoginForm.CurrentUser.ID;
 
                     importUser(melradexTagRevision.MELRADEXUserName);
-                    melradexTagRevision.MELRADEXUserID = DatabaseUtility.GetMELRADEXUser(melradexTagRevision.MELRADEXUserName).ID;
+                    BeaconRCM.User requestorUser = null;
+                    try { requestorUser = DatabaseUtility.GetMELRADEXUser(melradexTagRevision.MELRADEXUserName); }
+                    catch { }
+                    if (requestorUser == null)
+                    {
+                        outputStatus("Cannot add tag revision due to missing requestor\n");
+                        continue;
+                    }
+                    melradexTagRevision.MELRADEXUserID = requestorUser.ID;
 
                     if (projectIFCDateBuffer.ContainsKey(melradexTagRevision.Project))
                     {
