@@ -288,7 +288,15 @@ namespace TagCheckerTool
 					lr.ApprovedDate = DateTime.Now;
 					
 					importUser(lr.MELRADEXUserName);
-					lr.MELRADEXUserID = DatabaseUtility.GetMELRADEXUser(lr.MELRADEXUserName).ID;
+					BeaconRCM.User requestorUser = null;
+					try { requestorUser = DatabaseUtility.GetMELRADEXUser(lr.MELRADEXUserName); }
+					catch { }
+					if (requestorUser == null)
+					{
+						this.outputStatus("Cannot add loop revision due to missing requestor\n");
+						continue;
+					}
+					lr.MELRADEXUserID = requestorUser.ID;
 
 					if (projectIFCDateBuffer.ContainsKey(lr.Project))
 					{
@@ -423,7 +431,16 @@ namespace TagCheckerTool
 					tag.Comment = "Imported from MELRADEX";
 					tag.JobNumber = string.Empty;
 					importUser(tag.MELRADEXUserName);
-					tag.MELRADEXUserID = DatabaseUtility.GetMELRADEXUser(tag.MELRADEXUserName).ID;
+					BeaconRCM.User requestorUser = null;
+					try { requestorUser = DatabaseUtility.GetMELRADEXUser(tag.MELRADEXUserName); }
+					catch { }
+					if (requestorUser == null)
+					{
+						this.outputStatus("Cannot add tag due to missing requestor\n");
+						++count;
+						continue;
+					}
+					tag.MELRADEXUserID = requestorUser.ID;
 
 					this.outputStatus("Adding Tag " + tagName + "\n");
 
@@ -487,7 +504,15 @@ namespace TagCheckerTool
 					tr.UserID = LoginForm.CurrentUser.ID;
 
 					importUser(tr.MELRADEXUserName);
-					tr.MELRADEXUserID = DatabaseUtility.GetMELRADEXUser(tr.MELRADEXUserName).ID;
+					BeaconRCM.User requestorUser = null;
+					try { requestorUser = DatabaseUtility.GetMELRADEXUser(tr.MELRADEXUserName); }
+					catch { }
+					if (requestorUser == null)
+					{
+						this.outputStatus("Cannot add tag revision due to missing requestor\n");
+						continue;
+					}
+					tr.MELRADEXUserID = requestorUser.ID;
 
 					if (projectIFCDateBuffer.ContainsKey(tr.Project))
 					{
