@@ -1583,7 +1583,8 @@ namespace TagCheckerTool
         private void ProjectColComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
             string projectName = (string)((ComboBox)sender).SelectedItem;
-            PopulateDates(LoopRevisionDataGridView.CurrentRow, projectName);
+            if (projectName != null)
+                PopulateDates(LoopRevisionDataGridView.CurrentRow, projectName);
         }
 
         private void StopSearchButton_Click(object sender, EventArgs e)
@@ -1683,6 +1684,8 @@ namespace TagCheckerTool
 
         private void LoopRevisionDataGridView_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
         {
+            if (e.Control is ComboBox)
+                ((ComboBox)e.Control).SelectedIndexChanged -= new EventHandler(ProjectColComboBox_SelectedIndexChanged);
             // If combobox is in Project column of grid then assign event handler for selection change.
             if (LoopRevisionDataGridView.Columns[LoopRevisionDataGridView.CurrentCell.ColumnIndex].Name.Equals(
                 LoopRevisionReservationTableColumns.ProjectCol.ToString()))
