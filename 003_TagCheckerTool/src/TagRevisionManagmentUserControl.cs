@@ -2141,13 +2141,17 @@ namespace TagCheckerTool
 
         private void TagRevisionDataGridView_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
         {
+            if (e.Control is ComboBox)
+            {
+                ((ComboBox)e.Control).SelectedIndexChanged -= new EventHandler(ProjectColComboBox_SelectedIndexChanged);
+            }
             if (TagRevisionDataGridView.Columns[TagRevisionDataGridView.CurrentCell.ColumnIndex].Name.Equals(TagRevisionReservationTableColumns.ProjectCol.ToString()))
             {
                 if (e.Control is ComboBox)
                 {
                     ComboBox comboBox = (ComboBox)e.Control;
-                    // A handler is attached each time the editor is shown. Because the grid reuses
-                    // its editing ComboBox, the same handler can be attached more than once.
+                    // A handler is attached each time the editor is shown. The grid reuses its
+                    // editing ComboBox, so the handler of an earlier edit is removed above first.
                     comboBox.SelectedIndexChanged += new EventHandler(ProjectColComboBox_SelectedIndexChanged);
                 }
             }
