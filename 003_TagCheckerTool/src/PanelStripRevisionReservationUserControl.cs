@@ -1673,7 +1673,10 @@ namespace TagCheckerTool
         private void ProjectColComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
             string newProj = (string)((ComboBox)sender).SelectedItem;
-            PopulateDates(PanelStripRevReqDataGridView.CurrentRow, newProj);
+            if (newProj != null)
+            {
+                PopulateDates(PanelStripRevReqDataGridView.CurrentRow, newProj);
+            }
         }
 
         private void copyToolStripMenuItem_Click(object sender, EventArgs e)
