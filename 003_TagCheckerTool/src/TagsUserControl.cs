@@ -526,7 +526,7 @@ namespace TagCheckerTool
                     switch (errCode)
                     {
                         case 1:
-                            if (Program.main != null) { Program.main.Append("Failed to retrieve project names.  Oracle reports " + Microsoft.VisualBasic.Information.Err().Description.Substring(0, Microsoft.VisualBasic.Information.Err().Description.Length - 1)); }
+                            if (Program.main != null) { Program.main.Append("Failed to retrieve project names.  Oracle reports " + (Microsoft.VisualBasic.Information.Err().Description.Length > 0 ? Microsoft.VisualBasic.Information.Err().Description.Substring(0, Microsoft.VisualBasic.Information.Err().Description.Length - 1) : ex2.Message)); }
                             return;
                         default:
                             if (Program.main != null) { Program.main.Append("Error while retrieving project names: " + ex.Message); }
