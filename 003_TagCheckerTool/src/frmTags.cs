@@ -324,7 +324,7 @@ namespace TagCheckerTool
                 {
                     case 1:
                     {
-                        Program.main.Append("Failed to retrieve project names.  Oracle reports " + Information.Err().Description.Substring(0, Information.Err().Description.Length - 1));
+                        Program.main.Append("Failed to retrieve project names.  Oracle reports " + Information.Err().Description.Substring(0, Math.Max(0, Information.Err().Description.Length - 1)));
                         break;
                     }
 
@@ -346,6 +346,7 @@ namespace TagCheckerTool
                 var withPrevYearData = default(bool);
                 string sqlerr = "";
 
+                strMergeClaim = "";
                 if (cboSourceProject.Text == "As Built")
                     strMergeClaim = sCompareClaim;
                 if (cboTargetProject.Text == "As Built")
@@ -2161,6 +2162,7 @@ namespace TagCheckerTool
                             var loopTo17 = Convert.ToInt16(vTemp) - 1;
                             for (j = Convert.ToInt16(vTemp2) + 1; j <= loopTo17; j++)
                             {
+                                bolMissingRevExists = false;
                                 var loopTo18 = lngNumberOfSourceRows;
                                 for (i = 0; i <= loopTo18; i++)
                                 {
@@ -2189,6 +2191,7 @@ namespace TagCheckerTool
                                     var loopTo19 = Convert.ToInt16(vTemp) - 1;
                                     for (j = Convert.ToInt16(vTemp2) + 1; j <= loopTo19; j++)
                                     {
+                                        bolMissingRevExists = false;
                                         var loopTo20 = lngNumberOfSourceRows + lngNumberOfOtherRows - 1;
                                         for (i = lngNumberOfSourceRows; i <= loopTo20; i++)
                                         {
