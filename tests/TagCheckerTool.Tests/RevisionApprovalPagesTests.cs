@@ -226,6 +226,33 @@ namespace TagCheckerTool.Tests
 
         [Test]
         [Timeout(120000)]
+        public void LoopRevManagement_ARowAfterAWarningRowIsStillValidatedAndSubmitted()
+        {
+            // A non-wired loop (a warning) is booked first, a wired one second; only the second is submitted.
+            Loop unwired = Reserve("0902", false);
+            Loop wired = Reserve("0903", true);
+            LoopRevisionManagmentUserControl page = Show(host, new LoopRevisionManagmentUserControl());
+            Field<SearchFilterUserControl>(page, "searchControl").UpdateFilterUnit(TestUnit());
+            page.AddRevision(unwired, 0, ProjectName);
+            page.AddRevision(wired, 0, ProjectName);
+            DataGridView requests = Field<DataGridView>(page, "LoopRevisionDataGridView");
+            foreach (DataGridViewRow row in requests.Rows)
+                row.Cells["MELRADEXUser"].Value = Requestor;
+
+            DataGridViewRow warned = FindRow(requests, "LoopNameCol", LoopUtility.GetName(unwired));
+            DataGridViewRow valid = FindRow(requests, "LoopNameCol", LoopUtility.GetName(wired));
+            string warnedRev = (string)warned.Cells["RevNum"].Value, validRev = (string)valid.Cells["RevNum"].Value;
+
+            Click(page, "CheckLoopRevisionsButton_Click");
+            Assert.AreEqual((int)GUIConstant.ValidationFlag.Warning, warned.Cells["imageFlag"].Value);
+            Assert.AreEqual((int)GUIConstant.ValidationFlag.Valid, valid.Cells["imageFlag"].Value);
+            Click(page, "SubmitButton_Click");
+            Assert.AreEqual(1, CountRcm("SELECT COUNT(*) FROM loop_revision WHERE loop_id = :p0 AND rev_no = :p1", wired.LoopID, validRev));
+            Assert.AreEqual(0, CountRcm("SELECT COUNT(*) FROM loop_revision WHERE loop_id = :p0 AND rev_no = :p1", unwired.LoopID, warnedRev));
+        }
+
+        [Test]
+        [Timeout(120000)]
         public void TagRevManagement_BookHardRevisionOfAMelradexTagSubmitAndOpenItsDetails()
         {
             string name = UnitNumber + "-0501";
@@ -276,6 +303,27 @@ namespace TagCheckerTool.Tests
 
         [Test]
         [Timeout(120000)]
+        public void TagRevManagement_ARowEditedAfterValidationIsNotSubmitted()
+        {
+            string name = UnitNumber + "-0911";
+            TagRevisionManagmentUserControl page = Show(host, new TagRevisionManagmentUserControl());
+            Field<SearchFilterUserControl>(page, "searchControl").UpdateFilterUnit(TestUnit());
+            page.AddRevision(TagUtility.ParseName(name, TestUnit()), 0, ProjectName);
+            DataGridViewRow request = FindRow(Field<DataGridView>(page, "TagRevisionDataGridView"), "TagNameCol", name);
+            request.Cells["RequestorCol"].Value = Requestor;
+
+            Click(page, "CheckTagRevisionsButton_Click");
+            Assert.AreEqual((int)GUIConstant.ValidationFlag.Valid, request.Cells["imageFlag"].Value);
+            // An invalid revision typed after the check must be checked again before it can go in.
+            request.Cells["RevNum"].Value = "A1";
+            Assert.AreEqual((int)GUIConstant.ValidationFlag.Default, request.Cells["imageFlag"].Value);
+            Assert.IsFalse(Field<Button>(page, "SubmitButton").Enabled);
+            Click(page, "SubmitButton_Click");
+            Assert.AreEqual(0, CountRcm("SELECT COUNT(*) FROM tag WHERE cmpnt_num = '0911' AND melradex_project_id = :p0", ProjectName));
+        }
+
+        [Test]
+        [Timeout(120000)]
         public void PanelRevManagement_BookSoftStripRevisionAddsPanelStripAndRevision()
         {
             string panelName = UnitNumber + "-" + PanelCode + "101";
@@ -317,6 +365,26 @@ namespace TagCheckerTool.Tests
             details.Comments = "checked " + Key;
             Click(details, "OkButton_Click");
             Assert.AreEqual("checked " + Key, DatabaseUtility.GetStripByMELRADEXStripID(Key).Comment);
+        }
+
+        [Test]
+        public void PanelRevManagement_CellsCopiedFromTwoRowsOfAColumnArePasted()
+        {
+            PanelStripRevisionReservationUserControl page = Show(host, new PanelStripRevisionReservationUserControl());
+            DataGridView requests = Field<DataGridView>(page, "PanelStripRevReqDataGridView");
+            for (int i = 0; i < 3; i++)
+                requests.Rows.Add();
+            requests.Rows[0].Cells["Comment"].Value = "first";
+            requests.Rows[1].Cells["Comment"].Value = "second";
+
+            requests.ClearSelection();
+            requests.Rows[0].Cells["Comment"].Selected = true;
+            requests.Rows[1].Cells["Comment"].Selected = true;
+            Click(page, "copyToolStripMenuItem_Click");
+            requests.ClearSelection();
+            requests.Rows[2].Cells["Comment"].Selected = true;
+            Click(page, "pasteToolStripMenuItem_Click");
+            CollectionAssert.Contains(new[] { "first", "second" }, requests.Rows[2].Cells["Comment"].Value);
         }
 
         [Test]
