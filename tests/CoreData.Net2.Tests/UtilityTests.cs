@@ -74,6 +74,19 @@ namespace CoreData.Net2.Tests
         }
 
         [Test]
+        public void CsvFileReadsLineFeedRowsAndQuotedLineBreaks()
+        {
+            string data = "tag,size\n" + "PT-101,1/2\" NPT\n" + "\"FT-7\",\"two\nlines\"\n";
+            CsvFile csv = new CsvFile(new MemoryStream(System.Text.Encoding.UTF8.GetBytes(data)));
+
+            Assert.AreEqual(3, csv.RowCount);
+            Assert.AreEqual("size", csv.Cell(0, 1));
+            Assert.AreEqual("1/2\" NPT", csv.Cell(1, 1));
+            Assert.AreEqual("FT-7", csv.Cell(2, 0));
+            Assert.AreEqual("two\nlines", csv.Cell(2, 1));
+        }
+
+        [Test]
         public void CDXmlLookUpsFindValuesAndReportMissingNodes()
         {
             XmlDocument doc = new XmlDocument();
