@@ -55,5 +55,39 @@ namespace CoreData.Net2.Tests
             Assert.AreEqual(7, ((Order)copy.orders[0]).quantity.value);
             Assert.AreNotSame(back.orders[0], copy.orders[0]);
         }
+
+        [Test]
+        public void ObjectWithAChildObjectCopies()
+        {
+            Shipment shipment = new Shipment();
+            shipment.carrier.value = "rail";
+            shipment.order.item.value = "nut";
+            shipment.order.quantity.value = 3;
+
+            Shipment copy = (Shipment)shipment.createCopy();
+            Assert.AreEqual("rail", copy.carrier.value);
+            Assert.AreEqual("nut", copy.order.item.value);
+            Assert.AreNotSame(shipment.order, copy.order);
+
+            Shipment other = new Shipment();
+            other.copy(shipment);
+            Assert.AreEqual("nut", other.order.item.value);
+            Assert.AreEqual(3, other.order.quantity.value);
+        }
+
+        [Test]
+        public void ListEntryReplacedByAStoredObjectIsKept()
+        {
+            Customer customer = new Customer();
+            customer.orders.addObject(new Order());
+            Order stored = new Order();
+            stored.pk = 5;
+            stored.item.value = "washer";
+
+            customer.orders[0] = stored;
+
+            Assert.AreEqual(1, customer.orders.count);
+            Assert.AreSame(stored, customer.orders[0]);
+        }
     }
 }

@@ -41,6 +41,15 @@ namespace CoreData.Net2.Tests
         public Order() { }
         public Order(Context context) : base(context) { }
     }
+
+    public class Shipment : ObjectUser
+    {
+        public ObjectString carrier;
+        public Order order;
+
+        public Shipment() { }
+        public Shipment(Context context) : base(context) { }
+    }
 }
 
 namespace CoreData.Net2.Tests.Stored
