@@ -44,6 +44,14 @@ namespace PrettyPrinter.Tests {
 			StringAssert.EndsWith("\nfrom \n\tt ", pretty);
 		}
 
+		[Test]
+		public void Tokenize_UnclosedCommentAndEmptyBracketDoNotThrow() {
+			// A block comment that never closes cannot be tokenized, like an unclosed quote.
+			Assert.IsNull(tokenize("select a from t /* no end"));
+			// Brackets holding only a space stay one token.
+			Assert.AreEqual("select \n\tnow ( ) \nfrom \n\tdual ", prettify("select now ( ) from dual"));
+		}
+
 		[Test, Timeout(60000)]
 		public void Prettify_TextItCannotTokenize_GivesEmpty() {
 			// Unclosed quote, unbalanced bracket, and a nested query ending in a comma.
