@@ -181,6 +181,7 @@ namespace CoreData.Net2
 				Type type = member.GetType();
 				// This filter must match the one in execute, or the procedure's parameters would
 				// not match the ones the command sends.
+				if ( type.BaseType != typeof( ObjectData ) ) continue;
 				if ( type != typeof( ObjectList )             &&
 					 type != typeof( ObjectItem )             &&
 					 type != typeof( ObjectDynamicList ) )
@@ -204,6 +205,7 @@ namespace CoreData.Net2
 			{
 				CDObject member = obj[ (CDObjectKey) list[item] ];
 				Type type = member.GetType();
+				if ( type.BaseType != typeof( ObjectData ) ) continue;
 				if ( type != typeof( ObjectList )             &&
 					 type != typeof( ObjectItem )             &&
 					 type != typeof( ObjectDynamicList ) )
@@ -226,6 +228,7 @@ namespace CoreData.Net2
 			{
 				CDObject member = obj[ (CDObjectKey) list[item] ];
 				Type type = member.GetType();
+				if ( type.BaseType != typeof( ObjectData ) ) continue;
 				if ( type != typeof( ObjectList )             &&
 					 type != typeof( ObjectItem )             &&
 					 type != typeof( ObjectDynamicList ) )
