@@ -155,6 +155,7 @@ namespace CoreData.Net2 {
 			    CDObject subObj = obj [(CDObjectKey) subObjList [i]];
 
 			    Type objType = subObj.GetType ();
+			    if (objType.BaseType != typeof (ObjectData)) continue;
 			    // Lists and items live in relation tables, not as columns of the object's own
 			    // table, so they are left out of the select.
 			    if (objType != typeof (ObjectList) && 
