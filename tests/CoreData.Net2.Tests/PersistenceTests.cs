@@ -75,5 +75,27 @@ namespace CoreData.Net2.Tests
             Part gone = (Part)ObjectUser.RestoreFromCache(context, typeof(Part), pk);
             Assert.IsFalse(gone.IsSuccessfulRead, "destroyed");
         }
+
+        [Test]
+        public void ObjectWithAChildObjectPersistsUpdatesAndReadsBack()
+        {
+            Crate crate = new Crate();
+            crate.name.value = "box";
+            crate.size.value = 4;
+            crate.persist();
+            Assert.IsTrue(crate.IsSuccessfulRead, "insert");
+
+            crate.size.value = 9;
+            crate.persist();
+            Assert.IsTrue(crate.IsSuccessfulRead, "update");
+
+            ObjectDatabase.ResetCache();
+            Context context = new Context();
+            context.ContextTypeLibrary = _library;
+            Crate read = (Crate)ObjectUser.RestoreFromCache(context, typeof(Crate), crate.pk);
+            Assert.IsTrue(read.IsSuccessfulRead, "read");
+            Assert.AreEqual("box", read.name.value);
+            Assert.AreEqual(9, read.size.value);
+        }
     }
 }

@@ -74,4 +74,14 @@ namespace CoreData.Net2.Tests.Stored
         public Piece() { }
         public Piece(Context context) : base(context) { }
     }
+
+    public class Crate : ObjectUser
+    {
+        public ObjectString name;
+        public Piece lid;
+        public ObjectInt size;
+
+        public Crate() { }
+        public Crate(Context context) : base(context) { }
+    }
 }
