@@ -6,7 +6,7 @@ namespace CoreData.Net2.Tests
     public class ErrorLibraryTests
     {
         /// <summary>
-        /// 005's own self-test on 012's harness.
+        /// The error library's own self-test (TestErrorLibrary) on its test harness (TestSupport).
         /// </summary>
         [Test]
         public void ErrorLibrarySelfTestPasses()

@@ -1,7 +1,7 @@
 namespace CoreData.Net2.Properties {
     internal sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase {
         
-        // The one Default instance is declared in 013's part of this class.
+        // The one Default instance is declared in Settings.Designer.cs.
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.WebServiceUrl)]
