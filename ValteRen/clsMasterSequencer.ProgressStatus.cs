@@ -31,23 +31,23 @@ namespace ValteRen
 
         public delegate void OnQueryDataHandler(DbDataReader datareader);
 
-        private ProgressAllPercentageHandler af;
-        private ProgressCurrentPercentageHandler ag;
+        private ProgressAllPercentageHandler progressAllPercentage;
+        private ProgressCurrentPercentageHandler progressCurrentPercentage;
 
         //add december 16
         public event ProgressAllPercentageHandler ProgressAllPercentage
         {
             // Synchronized locks on this instance, so handlers added or removed from different
-            // threads cannot overwrite each other's change to af.
+            // threads cannot overwrite each other's change to progressAllPercentage.
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                af += value;
+                progressAllPercentage += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                af -= value;
+                progressAllPercentage -= value;
             }
         }
 
@@ -59,9 +59,9 @@ namespace ValteRen
         {
             if (bGUI == false)
                 return;
-            if (af != null)
+            if (progressAllPercentage != null)
             {
-                af(i, j);
+                progressAllPercentage(i, j);
             }
         }
 
@@ -73,12 +73,12 @@ namespace ValteRen
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                ag += value;
+                progressCurrentPercentage += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                ag -= value;
+                progressCurrentPercentage -= value;
             }
         }
 
@@ -90,9 +90,9 @@ namespace ValteRen
         {
             if (bGUI == false)
                 return;
-            if (ag != null)
+            if (progressCurrentPercentage != null)
             {
-                ag(group, i, j);
+                progressCurrentPercentage(group, i, j);
             }
         }
 
