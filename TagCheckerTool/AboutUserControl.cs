@@ -11,7 +11,7 @@ namespace TagCheckerTool
     /// <summary>
     /// The About page: program name, version and the company named in CompanyProfile.xml.
     /// </summary>
-    public class AboutUserControl : TalleVex
+    public class AboutUserControl : BaseUserControl
     {
         private const string COMPANY_PROFILE = "CompanyProfile.xml";
 

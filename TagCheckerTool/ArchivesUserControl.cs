@@ -15,7 +15,7 @@ using DorlaRia = TagCheckerTool;
 
 namespace TagCheckerTool
 {
-    public class ArchivesUserControl : TalleVex
+    public class ArchivesUserControl : BaseUserControl
     {
         #region " Enumerations "
 

@@ -11,7 +11,7 @@ using BeaconRCM;
 
 namespace TagCheckerTool
 {
-    public class AuditReportsUserControl : TalleVex
+    public class AuditReportsUserControl : BaseUserControl
     {
         private const string NOT_APPLICABLE = "n/a";
         private const string MELRADEX_USER_IDENTIFICATION = " (MELRADEX)";

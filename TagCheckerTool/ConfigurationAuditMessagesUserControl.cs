@@ -12,7 +12,7 @@ namespace TagCheckerTool
     /// each problem. The texts are kept in the RCM CONFIGURATION table under the Audit_Message
     /// attribute, keyed by the problem's name, which is where AuditUtility reads them.
     /// </summary>
-    public class ConfigurationAuditMessagesUserControl : TalleVex
+    public class ConfigurationAuditMessagesUserControl : BaseUserControl
     {
         private enum AuditMessageColumns { Audit, Key, Problem, Message }
 

@@ -13,7 +13,7 @@ namespace TagCheckerTool
 	/// ConfigurationUtility, and the Save button writes both sets back and then tests both
 	/// connections.
 	/// </summary>
-	public class ConfigurationDatabaseSettingsUserControl : TalleVex 
+	public class ConfigurationDatabaseSettingsUserControl : BaseUserControl 
 	{ 
 		#region Component Designer generated code 
 		//Required by the Windows Form Designer 

@@ -2,7 +2,7 @@ using System.Windows.Forms;
 
 namespace TagCheckerTool
 {
-    public partial class ConfigurationUserControl : TalleVex
+    public partial class ConfigurationUserControl : BaseUserControl
     {                   
         private System.ComponentModel.IContainer components = null;
 

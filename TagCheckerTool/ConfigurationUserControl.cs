@@ -6,7 +6,7 @@ namespace TagCheckerTool
     /// <summary>
     /// Form for presenting the configuration settings
     /// </summary>
-    public partial class ConfigurationUserControl : TalleVex
+    public partial class ConfigurationUserControl : BaseUserControl
     {
         /// <summary>
         /// Holds each tab's control so that restore and save reach every tab, in the order the tabs
@@ -23,7 +23,7 @@ namespace TagCheckerTool
 
             this.Dock = DockStyle.Fill;
 
-            TalleVex temp = null;
+            BaseUserControl temp = null;
 
             ConfigurationTabControl.Dock = DockStyle.Fill;
 
@@ -48,9 +48,9 @@ namespace TagCheckerTool
         /// </summary>
         public override void restoreSettings()
         {
-            // Each item is cast to TalleVex, so adding any other type to allTabs
+            // Each item is cast to BaseUserControl, so adding any other type to allTabs
             // throws InvalidCastException here.
-            foreach (TalleVex temp in allTabs)
+            foreach (BaseUserControl temp in allTabs)
             {
                 temp.restoreSettings();
             }
@@ -62,7 +62,7 @@ namespace TagCheckerTool
         public override void saveSettings()
         {
             // Tabs save in turn, so an exception from one tab leaves the tabs after it unsaved.
-            foreach (TalleVex temp in allTabs)
+            foreach (BaseUserControl temp in allTabs)
             {
                 temp.saveSettings();
 

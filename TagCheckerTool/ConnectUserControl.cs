@@ -4,7 +4,7 @@ using System.Data.OracleClient;
 
 namespace TagCheckerTool
 {
-  public class ConnectUserControl : TalleVex
+  public class ConnectUserControl : BaseUserControl
   {
 
     #region Windows Form Designer generated code

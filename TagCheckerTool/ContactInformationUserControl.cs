@@ -5,7 +5,7 @@ using BeaconRCM;
 
 namespace TagCheckerTool
 {
-    public partial class ContactInformationUserControl : TalleVex
+    public partial class ContactInformationUserControl : BaseUserControl
     {
 
         /// <summary>

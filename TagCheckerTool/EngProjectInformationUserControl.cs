@@ -9,7 +9,7 @@ using BeaconRCM;
 
 namespace TagCheckerTool
 {
-	public class EngProjectInformationUserControl : TalleVex
+	public class EngProjectInformationUserControl : BaseUserControl
 	{
 		private const int MAX_DAYS = 36500;
 		private const int DAYS_IN_YEAR = 365;

@@ -17,7 +17,7 @@ namespace TagCheckerTool
     /// the list on the right shows the guidance for the heading last clicked. Nothing is shown
     /// until a heading is clicked.
     /// </summary>
-    public class HelpUserControl : TalleVex
+    public class HelpUserControl : BaseUserControl
     {
         /// <summary>
         /// This is the title caption. It is not a topic and is never given a border by the

@@ -10,7 +10,7 @@ using BeaconRCM;
 
 namespace TagCheckerTool
 { 
-    public partial class LoopApprovalUserControl : TalleVex
+    public partial class LoopApprovalUserControl : BaseUserControl
     {
         #region Class variables
     

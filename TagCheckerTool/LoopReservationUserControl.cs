@@ -13,7 +13,7 @@ namespace TagCheckerTool
     /// bulk, from a free number range or imported from .xls), checked for a valid and free name,
     /// and written to RCM with Reserve.
     /// </summary>
-    public class LoopReservationUserControl : TalleVex
+    public class LoopReservationUserControl : BaseUserControl
     {
         private enum LoopReservationColumns { LoopID, LoopName, Status, Project, JobNumber, Comment, LastEdit }
 

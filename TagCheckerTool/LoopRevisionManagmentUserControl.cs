@@ -10,7 +10,7 @@ using BeaconRCM;
 
 namespace TagCheckerTool
 {
-    public class LoopRevisionManagmentUserControl : TalleVex
+    public class LoopRevisionManagmentUserControl : BaseUserControl
     {
         /// <summary>
         /// Each member's name must equal a column Name in LoopRevisionDataGridView, because cells

@@ -4,7 +4,7 @@ using System.Data.OleDb;
 
 namespace TagCheckerTool
 {
-    public partial class PanelEquipmentsCodesUserControl : TalleVex
+    public partial class PanelEquipmentsCodesUserControl : BaseUserControl
     {
         /// <summary>
         /// Loads the code list as soon as the control is built, so the store must be reachable by

@@ -10,7 +10,7 @@ using BeaconRCM;
 
 namespace TagCheckerTool
 {
-    public partial class PanelStripRevisionReservationUserControl : TalleVex
+    public partial class PanelStripRevisionReservationUserControl : BaseUserControl
     {
         /// <summary>
         /// Member order must match the column order in the designer's AddRange for the revision

@@ -7,7 +7,7 @@ namespace TagCheckerTool
     using System.Windows.Forms;
     using BeaconRCM;
 
-    public partial class PanelTagTypesUserControl : TalleVex
+    public partial class PanelTagTypesUserControl : BaseUserControl
     {
         #region Constructor
         public PanelTagTypesUserControl()

@@ -18,7 +18,7 @@ using System.Collections;
 
 namespace TagCheckerTool
 {
-   public class ReLinkUserControl : TalleVex
+   public class ReLinkUserControl : BaseUserControl
     {
 
         #region VariableList

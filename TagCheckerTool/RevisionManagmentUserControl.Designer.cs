@@ -3,7 +3,7 @@ namespace TagCheckerTool
     using System.Drawing;
     using System.Windows.Forms;
 
-    public partial class RevisionManagmentUserControl : TalleVex
+    public partial class RevisionManagmentUserControl : BaseUserControl
     {
         private System.ComponentModel.IContainer components = null;
         private TabControl RevisionManagmentTabControl;

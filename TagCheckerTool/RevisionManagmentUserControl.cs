@@ -5,7 +5,7 @@ namespace TagCheckerTool
     using System.Drawing;
     using System.Windows.Forms;
 
-    public partial class RevisionManagmentUserControl : TalleVex
+    public partial class RevisionManagmentUserControl : BaseUserControl
     {
         /// <summary>
         /// Every sub-screen added here, in tab order, takes part in saving and restoring settings.
@@ -17,7 +17,7 @@ namespace TagCheckerTool
         {
             InitializeComponent();
 
-            TalleVex userControl = null;
+            BaseUserControl userControl = null;
 
             this.Dock = DockStyle.Fill;
             this.RevisionManagmentTabControl.Dock = DockStyle.Fill;
@@ -110,8 +110,8 @@ namespace TagCheckerTool
         public override void restoreSettings()
         {
             // The foreach casts each entry, so anything in allTabs that is not a
-            // TalleVex throws InvalidCastException here.
-            foreach (TalleVex userControl in this.allTabs)
+            // BaseUserControl throws InvalidCastException here.
+            foreach (BaseUserControl userControl in this.allTabs)
             {
                 userControl.restoreSettings();
             }
@@ -119,7 +119,7 @@ namespace TagCheckerTool
 
         public override void saveSettings()
         {
-            foreach (TalleVex userControl in this.allTabs)
+            foreach (BaseUserControl userControl in this.allTabs)
             {
                 userControl.saveSettings();
             }

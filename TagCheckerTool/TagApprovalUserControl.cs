@@ -12,7 +12,7 @@ using BeaconRCM;
 
 namespace TagCheckerTool
 {
-    public class TagApprovalUserControl : TalleVex
+    public class TagApprovalUserControl : BaseUserControl
     {
         #region Param
 

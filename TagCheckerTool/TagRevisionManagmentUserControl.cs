@@ -9,7 +9,7 @@ using BeaconRCM;
 
 namespace TagCheckerTool
 {
-    public class TagRevisionManagmentUserControl : TalleVex
+    public class TagRevisionManagmentUserControl : BaseUserControl
     {
         private System.Windows.Forms.GroupBox TagsGroupBox;
         private GroupBox TagRevisionInfoGroupBox;

@@ -22,7 +22,7 @@ using System.Data.Common;
 
 namespace TagCheckerTool
 {
-    public partial class TagsUserControl : TalleVex
+    public partial class TagsUserControl : BaseUserControl
     {
         private enum TagSourceDataGridViewColumns
         {

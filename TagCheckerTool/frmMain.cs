@@ -941,7 +941,7 @@ namespace TagCheckerTool
             
         }
         /// <summary>
-        /// Only controls whose direct base class is TalleVex are saved. A control
+        /// Only controls whose direct base class is BaseUserControl are saved. A control
         /// that inherits from it through another class is skipped, because BaseType checks just one
         /// level.
         /// </summary>
@@ -953,9 +953,9 @@ namespace TagCheckerTool
                 {
                     foreach (Control childControl in page.Controls)
                     {
-                        if (childControl.GetType().BaseType.Equals(typeof(TalleVex)))
+                        if (childControl.GetType().BaseType.Equals(typeof(BaseUserControl)))
                         { 
-                            ((TalleVex)childControl).saveSettings();
+                            ((BaseUserControl)childControl).saveSettings();
                         }
                     }
                 }
@@ -973,9 +973,9 @@ namespace TagCheckerTool
                 {
                     foreach (Control childControl in page.Controls)
                     {
-                        if (childControl.GetType().BaseType.Equals(typeof(TalleVex)))
+                        if (childControl.GetType().BaseType.Equals(typeof(BaseUserControl)))
                         { 
-                            ((TalleVex)childControl).restoreSettings();
+                            ((BaseUserControl)childControl).restoreSettings();
                         }
                     }
                 }

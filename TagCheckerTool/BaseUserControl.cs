@@ -6,13 +6,13 @@ namespace TagCheckerTool
     using System.Drawing;
     using System.Windows.Forms;
 
-    public class TalleVex : UserControl
+    public class BaseUserControl : UserControl
     {
         private IContainer components = null;
         private string screenName = null;
         private Hashtable settingsControls = new Hashtable();
 
-        public TalleVex()
+        public BaseUserControl()
         {
             // GetType runs on the derived instance, so each screen subclass keys its settings
             // under its own full type name, not this base class.
