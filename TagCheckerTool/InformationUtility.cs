@@ -357,7 +357,7 @@ namespace TagCheckerTool
           public static int GetTopLoopRangeValue(int loopNumber)
           {
               int exponent = System.Convert.ToString(loopNumber+1).Length;
-              int TopRange = (int)Math.Pow((double)10, (double)exponent) - 1;
+              int TopRange = (int)Math.Pow(10, exponent) - 1;
               return TopRange;
           }
 

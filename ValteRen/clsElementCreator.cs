@@ -34,7 +34,7 @@ namespace ValteRen
             switch (type)
             {   //inner ifs are to stop when reference is found.
 
-                case "disabled query":    //item 11 (BENEFIT PHASE 2)
+                case "disabled query":
                     // A query named "compact" is matched on its Title and not its Name; every
                     // other name matches on Name.
                     if (!name.Equals("compact"))
@@ -126,7 +126,7 @@ namespace ValteRen
                     }
                     break;
                 // Accepted but never matched, so it always yields null.
-                case "unit blend"://BENEFIT PHASE 3.
+                case "unit blend":
                     break;
             }
 

@@ -171,7 +171,7 @@ namespace ValteRen
                 }
             }
 
-            //BENEFIT ISSUE 191:oracle broadcast
+            //oracle broadcast
             string sDefaultOracle = clsParameter.GetValue(parameters, "oracle");
             if (!string.IsNullOrEmpty(sDefaultOracle))
             {
@@ -272,11 +272,10 @@ namespace ValteRen
                     //sJoin
                     string sLeftJoin = "";
                     string sRightJoin = "";
-                    //BENEFIT ISSUE 191: OracleJoin
+                    //OracleJoin
                     if (OracleJoin == "1" && string.IsNullOrEmpty(JoinType) == false && JoinType != "inner")
                     {
                         //switching from left & inner joins to oracle TNS syntax
-                        //oracle join code primarily based on BENEFIT ISSUE 191
                         if (JoinType.ToUpper() == "left".ToUpper())
                         {
                             sRightJoin = " (+)";
