@@ -421,7 +421,7 @@ namespace TagCheckerTool.Tests
                 Click(page, "loopUnapproveSeletedButton_Click");
             WaitFor(() => !Field<Thread>(page, "displayLoopSearchResultWorker").IsAlive, "the search again");
             Assert.IsFalse(DatabaseUtility.GetLoopApprovalStatus(approved.LoopID));
-            Assert.AreEqual(1, CountRcm("SELECT deleted_state FROM \"LOOP\" WHERE loop_id = :p0", approved.LoopID));
+            Assert.AreEqual((int)TagUtility.ApprovalState.ToBeApproved, CountRcm("SELECT deleted_state FROM \"LOOP\" WHERE loop_id = :p0", approved.LoopID));
         }
 
         [Test]
@@ -467,14 +467,14 @@ namespace TagCheckerTool.Tests
             WaitFor(() => FindRow(tags, "TagName", name) != null && "Yes".Equals(FindRow(tags, "TagName", name).Cells["TagApproved"].Value), "the search again");
             Tag approved = DatabaseUtility.GetTagByMELRADEXTagID(Key + 1);
             Assert.IsNotNull(approved, "the MELRADEX tag is added to RCM");
-            Assert.AreEqual(0, approved.DeletedState);
+            Assert.AreEqual((int)TagUtility.ApprovalState.Approved, approved.DeletedState);
 
             found = FindRow(tags, "TagName", name);
             found.Cells["SelectTag"].Value = true;
             using (new Dialogs())
                 Click(page, "tagUnapproveSelectedButton_Click");
             WaitFor(() => !Field<Thread>(page, "displayTagSearchResultWorker").IsAlive, "the search again");
-            Assert.AreEqual(1, DatabaseUtility.GetTagByMELRADEXTagID(Key + 1).DeletedState);
+            Assert.AreEqual((int)TagUtility.ApprovalState.ToBeApproved, DatabaseUtility.GetTagByMELRADEXTagID(Key + 1).DeletedState);
         }
 
         [Test]
@@ -653,7 +653,7 @@ namespace TagCheckerTool.Tests
             Tag waiting = TagUtility.ParseName(tagName, TestUnit());
             waiting.MELRADEXProject = ProjectName;
             waiting.MELRADEXUserID = DatabaseUtility.GetMELRADEXUser(Requestor).ID;
-            waiting.DeletedState = 1;
+            waiting.DeletedState = (short)TagUtility.ApprovalState.ToBeApproved;
             waiting.LastEdit = waiting.ApprovedDate = DateTime.Now;
             DatabaseUtility.AddTag(waiting);
 
@@ -661,7 +661,7 @@ namespace TagCheckerTool.Tests
             LoopDetailsForm details = new LoopDetailsForm(BeaconSystemVaribales.getBeaconSystemVaribales().AllApprovedTagsList);
             details.Populate(loop.LoopID);
             Click(details, "ApproveAllButton_Click");
-            Assert.AreEqual(0, ((Tag)DatabaseUtility.GetTags(waiting)[0]).DeletedState, "the tag is approved in RCM");
+            Assert.AreEqual((int)TagUtility.ApprovalState.Approved, ((Tag)DatabaseUtility.GetTags(waiting)[0]).DeletedState, "the tag is approved in RCM");
 
             string file = Path.Combine(Path.GetTempPath(), "rap" + Key + ".csv");
             // Export -> Approved Tags is frmMain's handler; it reads only the export dialog and the
