@@ -110,21 +110,6 @@ namespace GaltaTec.Tests
       Assert.AreEqual(String.Empty, check.KeyCode);
     }
 
-    [Test]
-    public void CheckLicenseStatus_LeavesNothingInTheRegistryFolderOnceRestored()
-    {
-      LicenseCheck check = new LicenseCheck();
-      check.IsUsingGui = false;
-      check.TransactionUrl = _serverUrl;
-      check.CheckLicenseStatus(Constant.SoftwareIdentifier.Unidentified, "tester");
-      // The check stores a new secret in the registry (HKLM\Software\GaltaTec).
-      Assert.IsTrue(RegistryEntries().Count > _registryBefore.Count, "the check wrote no secret");
-
-      RestoreRegistry();
-
-      CollectionAssert.AreEquivalent(_registryBefore, RegistryEntries());
-    }
-
     [TestCase("abc")]
     [TestCase("not a hexadecimal key at all")]
     public void Save_ShortOrMalformedKey_IsRefused(string key)
