@@ -45,15 +45,15 @@ namespace TagCheckerTool
         public event ReportCreationHandler ReportCreation
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-            add { p += value; }
+            add { reportCreationHandler += value; }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-            remove { p -= value; }
+            remove { reportCreationHandler -= value; }
         }
         protected void OnReportCreation()
         {
-            if (p != null)
+            if (reportCreationHandler != null)
             {
-                p();
+                reportCreationHandler();
             }
         }
 
@@ -83,7 +83,7 @@ namespace TagCheckerTool
             private const string FILE_ADD_TO_EXISTING_FILE_OPTION_YES = "yes";
 
             private DbConnection dbConnection;
-            private ReportCreationHandler p;
+            private ReportCreationHandler reportCreationHandler;
             private string strConnString;
             private DateTime dateStartTime;
             private DateTime dateEndTime;
