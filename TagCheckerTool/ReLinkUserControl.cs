@@ -2175,7 +2175,7 @@ namespace TagCheckerTool
 
 
                         if (recordset.Field(7, ref BOF, ref status) != null)
-                            QueryResults[lngQueryResultsPointer, 10] = recordset.Field(7, ref BOF, ref status); // Rev Description
+                            QueryResults[lngQueryResultsPointer, 10] = recordset.Field(7, ref BOF, ref status).ToString().Replace(",", "-"); // Rev Description
                         else
                             QueryResults[lngQueryResultsPointer, 10] = "";
 

@@ -378,6 +378,36 @@ namespace TagCheckerTool.Tests
                 File.Delete(report);
             }
         }
+        [Test]
+        [Timeout(120000)]
+        public void ReLink_RevisionDescriptionWithACommaKeepsItsRowsColumns()
+        {
+            // Rev 3 is reached through the tag built from the name of its unlinked file.
+            Run("UPDATE revision SET rev_desc = 'issue 3, for review' WHERE rev_id = :p0", Key + 13);
+            ReLinkUserControl page = Show(host, new ReLinkUserControl());
+            Call(page, "ConfigurationAuditMessagesPanel_Enter", null, EventArgs.Empty);
+            Field<RadioButton>(page, "optTags").Checked = true;
+            Field<RadioButton>(page, "OptionAll").Checked = true;
+            Field<CheckBox>(page, "chkReportFixableLinks").Checked = true;
+
+            Click(page, "cmdReport_Click");
+
+            string report = Path.Combine(Environment.CurrentDirectory, "ReLinkTags001.csv");
+            try
+            {
+                string[] rev3 = Lines(report, ",Q004,");
+                rev3 = Array.FindAll(rev3, line => line.Contains("," + ArchivedTag + ",") && line.Contains(",3,"));
+                Assert.AreEqual(1, rev3.Length);
+                Assert.AreEqual(20, rev3[0].Split(',').Length);
+                StringAssert.Contains(",issue 3- for review,", rev3[0]);
+            }
+            finally
+            {
+                Run("UPDATE revision SET rev_desc = 'issue 3' WHERE rev_id = :p0", Key + 13);
+                File.Delete(report);
+            }
+        }
+
             [Test]
         [Timeout(120000)]
         public void Archives_LoopsAndStripsReportEachRevisionsOwnLinkUpToTheLastEntity()
@@ -439,5 +469,6 @@ namespace TagCheckerTool.Tests
                 File.Delete(strips);
             }
         }
+
     }
 }
