@@ -1176,6 +1176,7 @@ namespace TagCheckerTool
                                     lngNumberOfRecordsWritten++;
                                     bolPrintedSomeResults = true;
                                 }
+                                break;
                             }
                         }
                         // Writes the lone sort number that separates one group from the next.
@@ -1311,6 +1312,7 @@ namespace TagCheckerTool
                                     lngNumberOfRecordsWritten++;
                                     bolPrintedSomeResults = true;
                                 }
+                                break;
                             }
                         }
                         if (bolPrintedSomeResults)

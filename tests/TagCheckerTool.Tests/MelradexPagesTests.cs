@@ -470,5 +470,30 @@ namespace TagCheckerTool.Tests
             }
         }
 
+        [Test]
+        [Timeout(120000)]
+        public void ReLink_LoopFileSavedByTwoRevisionsIsReportedOnce()
+        {
+            // Rev 2 saved over rev 1's file: two good rows for one file.
+            Run("UPDATE save_revision_store SET path_file_name = :p0 WHERE rev_id = :p1", archiveFolder + LoopName + "-1.pdf", Key + 42);
+            ReLinkUserControl page = Show(host, new ReLinkUserControl());
+            Call(page, "ConfigurationAuditMessagesPanel_Enter", null, EventArgs.Empty);
+            Field<RadioButton>(page, "OptionAll").Checked = true;
+            Field<CheckBox>(page, "chkReportGoodLinks").Checked = true;
+            Field<RadioButton>(page, "optLoops").Checked = true;
+
+            Click(page, "cmdReport_Click");
+
+            string loops = Path.Combine(Environment.CurrentDirectory, "ReLinkLoops001.csv");
+            try
+            {
+                Assert.AreEqual(2, Lines(loops, "," + LoopName + ",").Length);
+            }
+            finally
+            {
+                Run("UPDATE save_revision_store SET path_file_name = :p0 WHERE rev_id = :p1", archiveFolder + LoopName + "-2.pdf", Key + 42);
+                File.Delete(loops);
+            }
+        }
     }
 }
