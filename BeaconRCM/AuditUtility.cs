@@ -677,14 +677,23 @@ namespace BeaconRCM
             ArrayList expiredLoops = new ArrayList();
 
             // create the query
-            string sql = "select * from loop where ";
+            string sql = "select * from loop";
             string startDateFilter = "";
             string endDateFilter = "";
             SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "forecasted_impl", ref startDateFilter, ref endDateFilter);
 
-            // Both filters are joined with AND and no guard. The query is well formed only when
-            // both filter strings are non-empty.
-            sql += startDateFilter + " and " + endDateFilter;
+            if (startDateFilter.Length > 0)
+            {
+                sql += " WHERE " + startDateFilter;
+                if (endDateFilter.Length > 0)
+                {
+                    sql += " AND " + endDateFilter;
+                }
+            }
+            else if (endDateFilter.Length > 0)
+            {
+                sql += " WHERE " + endDateFilter;
+            }
 
             OracleDataReader reader = DatabaseUtility.ExecuteQuery(sql, DatabaseUtility.ConnectToRCM());
 
@@ -715,12 +724,23 @@ namespace BeaconRCM
         public static void ExpiredTagsAudit(DateTime startDate, DateTime endDate)
         {
             // create the query
-            string sql = "select * from tag where ";
+            string sql = "select * from tag";
             string startDateFilter = "";
             string endDateFilter = "";
             SearchFilter.GenerateDateTimeSQLString(startDate, endDate, "forecasted_impl", ref startDateFilter, ref endDateFilter);
 
-            sql += startDateFilter + " and " + endDateFilter;
+            if (startDateFilter.Length > 0)
+            {
+                sql += " WHERE " + startDateFilter;
+                if (endDateFilter.Length > 0)
+                {
+                    sql += " AND " + endDateFilter;
+                }
+            }
+            else if (endDateFilter.Length > 0)
+            {
+                sql += " WHERE " + endDateFilter;
+            }
 
             OracleDataReader reader = DatabaseUtility.ExecuteQuery(sql, DatabaseUtility.ConnectToRCM());
 

@@ -142,6 +142,17 @@ namespace BeaconRCM
         }
 
         [Test]
+        public void LoopAuditOverTheWholeRangeReportsAMelradexLoopMissingFromRcm()
+        {
+            // No dates given: QZ-9103 is only in MELRADEX.
+            MelradexLoop(Base + 3, "QZ-9103");
+
+            AuditUtility.AuditLoops();
+
+            CollectionAssert.Contains(LoopFindings(), "QZ-9103 Loop_created_in_MELRADEX_without_a_reservation");
+        }
+
+        [Test]
         public void TagAuditReportsTagWithoutLoopAndTagWithoutRevisionsButNotAnIgnoredOne()
         {
             // MELRADEX: QZT-9111 belongs to no loop. RCM: QZT-9113 and QZT-9114 have no revisions; for QZT-9114
