@@ -3990,7 +3990,7 @@ namespace BeaconRCM
             System.Data.OracleClient.OracleDataReader reader;
 
             // Get the table id
-            sql = "select table_id from table_list where table_name = 'PANEL_STRIP'";
+            sql = "select table_id from table_list where table_name = 'PANEL'";
 
             int panelTableID = (int)(decimal)DatabaseUtility.ExecuteScalar(sql, DatabaseUtility.ConnectToMELRADEX());
 

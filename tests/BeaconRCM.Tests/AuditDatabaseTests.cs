@@ -231,6 +231,19 @@ namespace BeaconRCM
         }
 
         [Test]
+        public void PanelRenamedInItsProjectCopyGivesTheNewName()
+        {
+            // As-built AUDPNL71 is claimed into the project, where its copy is named AUDPNL72.
+            MelradexPanel(Base + 71, "AUDPNL71");
+            MelradexPanel(Base + 72, "AUDPNL72");
+            Melradex("insert into scope_item_relation (table_id, eng_proj_id, proj_item_id1, asbuilt_item_id1, chg_date) values (:tab, :proj, :p, :a, SYSDATE)",
+                TableID("PANEL"), Base, Base + 72, Base + 71);
+            WiringPanel panel = DatabaseUtility.GetPanel(RcmPanel("AUDPNL71", Base + 71, 0));
+
+            Assert.AreEqual("AUDPNL72", AuditUtility.PanelNameVarianceInMELRADEX(panel));
+        }
+
+        [Test]
         public void StripAuditReportsNewAndDeletedStripsButNotAnIgnoredOne()
         {
             // Panel AUDPNL51 in both; its strip AUDSTR54 in both, AUDSTR51 only in MELRADEX; AUDSTR52 and
