@@ -407,9 +407,9 @@ namespace BeaconRCM
                 }
             }
             #region add project id
-            if (engProjectID >= 0)
+            if (melradexProjectID >= 0)
             {
-                condition.Add(GenerateSQLCondition(TagTableColumnNameRCM.MELRADEX_Project_ID.ToString(), engProjectID.ToString()));
+                condition.Add(GenerateSQLCondition(TagTableColumnNameRCM.MELRADEX_Project_ID.ToString(), melradexProjectID.ToString()));
             }
             #endregion
             #region date range processing

@@ -70,5 +70,17 @@ namespace BeaconRCM
                 + " ORDER BY Component_Prefix, Tag_Number",
                 filter.GenerateBeaconSQL());
         }
+
+        [Test]
+        public void TagSearchFiltersByTheMelradexProjectTheTagsBelongTo()
+        {
+            // Tag.MELRADEX_Project_ID holds the MELRADEX project, not the RCM project's id.
+            SearchFilterTag filter = new SearchFilterTag();
+            filter.Unit = SearchUnit();
+            filter.EngProjectID = 7;
+            filter.MelradexProjectID = 912;
+
+            StringAssert.Contains(" AND UPPER(MELRADEX_Project_ID) LIKE  '912'", filter.GenerateBeaconSQL());
+        }
     }
 }
