@@ -172,6 +172,11 @@ namespace BeaconRCM
                 criteria.Add(theRevisionNumber);
             }
 
+            if (engProjectID >= 0)
+            {
+                criteria.Add(GenerateSQLCondition(DatabaseUtilityConstant.LoopRevisonTableColumnNameRCM.ENG_PROJ_ID.ToString(), engProjectID.ToString()));
+            }
+
             string rDateSt, rDateEd;
             rDateSt = string.Empty;
             rDateEd = string.Empty;

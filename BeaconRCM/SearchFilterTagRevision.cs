@@ -142,6 +142,12 @@ namespace BeaconRCM
                 clauses.Add(clause);
             }
 
+            // Engineering project
+            if (engProjectID >= 0)
+            {
+                clauses.Add(GenerateSQLCondition(DatabaseUtilityConstant.TagRevisionTableColumnNameRCM.ENG_PROJ_ID.ToString(), engProjectID.ToString()));
+            }
+
             string revisionDateStartStr = string.Empty;
             string revisionDateEndStr = string.Empty;
             // Revision Date Filter

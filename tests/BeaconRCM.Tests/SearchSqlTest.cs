@@ -5,7 +5,7 @@ using NUnit.Framework;
 namespace BeaconRCM
 {
     /// <summary>
-    /// The RCM queries SearchFilterLoop and SearchFilterTag build from a unit's name components and the filter.
+    /// The RCM queries SearchFilterLoop, SearchFilterTag and SearchFilterTagRevision build from a unit's name components and the filter.
     /// </summary>
     [TestFixture]
     public class SearchSqlTest
@@ -81,6 +81,16 @@ namespace BeaconRCM
             filter.MelradexProjectID = 912;
 
             StringAssert.Contains(" AND UPPER(MELRADEX_Project_ID) LIKE  '912'", filter.GenerateBeaconSQL());
+        }
+
+        [Test]
+        public void TagRevisionSearchFiltersByTheEngineeringProject()
+        {
+            SearchFilterTagRevision filter = new SearchFilterTagRevision();
+            filter.TagID = 5;
+            filter.EngProjectID = 7;
+
+            StringAssert.Contains("UPPER(ENG_PROJ_ID) LIKE  '7'", filter.GenerateBeaconSQL());
         }
     }
 }
