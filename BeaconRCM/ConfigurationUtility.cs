@@ -702,11 +702,21 @@ namespace BeaconRCM
 						@"," + DatabaseUtility.DateValue(info.ClosureDate, DatabaseUtility.RCM_Make) +
 						@"," + DatabaseUtility.DbBlob(info.LongName, DatabaseUtility.RCM_Make) + @",:PROJECTNAME," +
 						info.MELRADEXProjectID +
-						@")";
+						@") RETURNING " + DatabaseUtilityConstant.ProjectInformationTableRCM.Project_Information_ID + @" INTO :PROJECTNEWID";
 				}
 				OracleCommand newRecord = new OracleCommand(sql, myConnection);
 				newRecord.Parameters.Add(CreateStringParameter(":PROJECTNAME", info.ProjectName));
+				OracleParameter newID = new OracleParameter(":PROJECTNEWID", OracleType.Int32, 0);
+				newID.Direction = ParameterDirection.Output;
+				if (!projectInfo.HasRows)
+				{
+					newRecord.Parameters.Add(newID);
+				}
 				newRecord.ExecuteNonQuery();
+				if (!projectInfo.HasRows)
+				{
+					info.ID = (int)newID.Value;
+				}
 
 				UpdateContactList(info);
 				projectInfo.Close();

@@ -59,6 +59,9 @@ namespace BeaconRCM
             MadeUpRows.Run(rcm, "DELETE FROM strip WHERE strip_name LIKE :p0", "RRT" + Key + "%");
             MadeUpRows.Run(rcm, "DELETE FROM panel WHERE melradex_panel_id = :p0", Key);
             MadeUpRows.Run(rcm, "DELETE FROM melradex_user WHERE in_user_name = :p0", UserName);
+            MadeUpRows.Run(rcm, "DELETE FROM project_info_contact_relation WHERE contact_id IN (SELECT contact_id FROM contact WHERE name = :p0)", UserName);
+            MadeUpRows.Run(rcm, "DELETE FROM contact WHERE name = :p0", UserName);
+            MadeUpRows.Run(rcm, "DELETE FROM project_information WHERE melradex_project_id = :p0", Key);
             if (insertedPanelCode)
                 MadeUpRows.Run(rcm, "DELETE FROM equipment_code WHERE equipment_code = :p0 AND code_type = :p1", PanelCode, (int)CodeType.PanelEquipment);
             if (insertedMeasuredVar)
@@ -222,6 +225,24 @@ namespace BeaconRCM
                 loop.LoopID, requestor.ID));
             Assert.IsFalse(DatabaseUtility.LoopRevisionIsAvailable("1", loop.LoopID));
             StringAssert.Contains("unavailable loop revision", Assert.Throws<Exception>(() => DatabaseUtility.AddLoopRevision(revision)).Message);
+        }
+
+        [Test]
+        public void ANewProjectIsSavedWithItsContacts()
+        {
+            Contact contact = new Contact();
+            contact.Name = UserName;
+            ConfigurationUtility.SetContactInformation(contact);
+            ProjectInformation project = new ProjectInformation();
+            project.ProjectName = PlantName;
+            project.MELRADEXProjectID = Key;
+            project.ContactList.Add(ConfigurationUtility.GetContactInformation(UserName));
+
+            ConfigurationUtility.SetProjectInformation(project);
+
+            ArrayList contacts = ConfigurationUtility.GetProjectInformation(Key).ContactList;
+            Assert.AreEqual(1, contacts.Count);
+            Assert.AreEqual(UserName, ((Contact)contacts[0]).Name);
         }
 
         [Test]
