@@ -3242,7 +3242,7 @@ namespace BeaconRCM
             // get the claimed strips whose project item no longer exists
             sql = "select DISTINCT panel_strip.*,scope_item_relation.asbuilt_item_id1,scope_item_relation.asbuilt_item_id2,scope_item_relation.eng_proj_id AS sir_eng_proj_id from panel_strip " +
                 "INNER JOIN scope_item_relation ON panel_strip.strip_id = scope_item_relation.asbuilt_item_id2 " +
-                "AND panel_strip.panel_id = scope_item_relation.asbuilt_item_id1 where proj_item_id1 not in (select strip_id from panel_strip) and scope_item_relation.table_id = " + panelTableID;
+                "AND panel_strip.panel_id = scope_item_relation.asbuilt_item_id1 where proj_item_id2 not in (select strip_id from panel_strip) and scope_item_relation.table_id = " + panelTableID;
             OracleDataReader reader = DatabaseUtility.ExecuteQuery(sql, DatabaseUtility.ConnectToMELRADEX());
 
             int numRows = DatabaseUtility.GetQueryCount(sql, DatabaseUtility.ConnectToMELRADEX());

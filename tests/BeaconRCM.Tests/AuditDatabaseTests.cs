@@ -265,6 +265,27 @@ namespace BeaconRCM
         }
 
         [Test]
+        public void StripAuditReportsAClaimedStripOnlyWhenItsProjectCopyIsGone()
+        {
+            // As-built panel AUDPNL85 with strips AUDSTR85 and AUDSTR88, claimed into project panel AUDPNL86:
+            // AUDSTR85's copy AUDSTR87 is there, AUDSTR88's copy (id Base+89) is gone.
+            MelradexPanel(Base + 85, "AUDPNL85");
+            MelradexPanel(Base + 86, "AUDPNL86");
+            MelradexStrip(Base + 85, Base + 85, "AUDSTR85");
+            MelradexStrip(Base + 88, Base + 85, "AUDSTR88");
+            MelradexStrip(Base + 87, Base + 86, "AUDSTR87");
+            string claim = "insert into scope_item_relation (table_id, eng_proj_id, proj_item_id1, proj_item_id2, asbuilt_item_id1, asbuilt_item_id2, chg_date) values (:tab, :proj, :p1, :p2, :a1, :a2, SYSDATE)";
+            Melradex(claim, TableID("PANEL_STRIP"), Base, Base + 86, Base + 87, Base + 85, Base + 85);
+            Melradex(claim, TableID("PANEL_STRIP"), Base, Base + 86, Base + 89, Base + 85, Base + 88);
+
+            AuditUtility.AuditStrip(Start, End, true);
+
+            ArrayList found = Findings(((StripAudit)AuditUtility.AuditResult).InvalidStrips, "AUDSTR8");
+            CollectionAssert.Contains(found, "AUDSTR88 Claimed_strip_deleted_from_MELRADEX");
+            CollectionAssert.DoesNotContain(found, "AUDSTR85 Claimed_strip_deleted_from_MELRADEX");
+        }
+
+        [Test]
         public void PanelStripRevisionAuditReportsRevisionsThatOnlyOneSideHas()
         {
             // Strip AUDSTR61 in both: revision 0 in both, revision 1 only in MELRADEX. Strip AUDSTR62 in both:
