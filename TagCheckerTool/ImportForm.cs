@@ -317,12 +317,12 @@ namespace TagCheckerTool
                 }
             }
 
-            // With no header matching, nothing is selected. The import loops read
-            // Items[SelectedIndex] for every selector, so each one needs a selection before
-            // import.
+            // With no header matching, the ignore entry (item 0) is selected, so the import skips
+            // this selector. The import loops read Items[SelectedIndex] for every selector, so
+            // each one needs a selection before import.
             if (bestScore == -1)
             {
-                box.SelectedIndex = -1;
+                box.SelectedIndex = 0;
             }
             else
             {
@@ -377,9 +377,9 @@ namespace TagCheckerTool
                     {
                         System.Windows.Forms.ComboBox combo = (System.Windows.Forms.ComboBox)potentialCombo;
 
-                        // This throws when the selector has no selection, for example when
-                        // SelectBestMatch found no matching header. The catch in the click handler
-                        // then reports the whole import as failed.
+                        // This throws when the selector has no selection, for example when text
+                        // that is no entry was typed into it. The catch in the click handler then
+                        // reports the whole import as failed.
                         string mappedColumnName = (string)combo.Items[combo.SelectedIndex];
 
                         // The literal must match the ignore entry in the selector exactly, case

@@ -258,16 +258,15 @@ namespace TagCheckerTool.Tests
             importForm.Show();
             try
             {
-                // Selectors matching a sheet header are set; the others are set to be ignored.
+                // Selectors matching a sheet header are set; the others start on the ignore entry.
                 int ignored = 0;
                 foreach (Control control in Field<TableLayoutPanel>(importForm, "columnConfigPanel").Controls)
                 {
                     ComboBox selector = control as ComboBox;
                     if (selector == null)
                         continue;
-                    if (selector.SelectedIndex < 0)
+                    if ("Ignore This Column".Equals(selector.SelectedItem))
                     {
-                        selector.SelectedItem = "Ignore This Column";
                         ignored++;
                     }
                     else if (selector.Name == "Loop Measured Variable")
