@@ -89,8 +89,8 @@ namespace TagCheckerTool
                 // shows an empty grid and no selectors.
                 try
                 {
-                    //Get the filename of the underlying excel file
-                    OleDbConnection excelFile = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + fileName + ";Extended Properties=Excel 8.0");
+                    //Get the filename of the underlying excel file; the connection is closed when the try block is left, read or not
+                    using OleDbConnection excelFile = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + fileName + ";Extended Properties=Excel 8.0");
 
                     //This is hard coded to open the first worksheet in the excel file, which is the only one that exists because we dont support any other abstractions
                     excelFile.Open();
