@@ -620,11 +620,11 @@ namespace TagCheckerTool
 				CreationDateTimePicker.Value = adjustYearIfNeeded(prjInfo.CreationDate);
 
 				IFCDateTimePicker.Value = adjustYearIfNeeded(prjInfo.EngineeringEndDate);
-				// The stored as-built date is set before the completion date. Setting completion
-				// then fires ValueChanged, which can replace the shown as-built value with
-				// completion plus the offset.
-				AsBuiltDateTimePicker.Value = adjustYearIfNeeded(prjInfo.AsBuiltDate);
+				// The completion date is set before the stored as-built date: setting completion
+				// fires ValueChanged, which sets as-built to completion plus the offset, and the
+				// stored as-built value then replaces that.
 				ConstructionCompletionDateTimePicker.Value = adjustYearIfNeeded(prjInfo.ConstructionDate);
+				AsBuiltDateTimePicker.Value = adjustYearIfNeeded(prjInfo.AsBuiltDate);
 				ClosureDateTimePicker.Value = adjustYearIfNeeded(prjInfo.ClosureDate);
 
 				PopulateContactsList(prjInfo);
@@ -782,8 +782,8 @@ namespace TagCheckerTool
 		}
 
 		/// <summary>
-		/// Changing the completion date, including when a project is loaded or the fields are
-		/// cleared, overwrites the as-built picker with the derived default.
+		/// Changing the completion date, including when the fields are cleared, overwrites the
+		/// as-built picker with the derived default; loading a project then sets its stored one.
 		/// </summary>
 		private void ConstructionCompletionDateTimePicker_ValueChanged(object sender, System.EventArgs e)
 		{

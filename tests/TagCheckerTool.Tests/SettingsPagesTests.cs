@@ -346,6 +346,19 @@ namespace TagCheckerTool.Tests
 
         [Test]
         [Timeout(120000)]
+        public void EngineeringProjectInformation_LoadsTheStoredAsBuiltDateNotCompletionPlusTheOffset()
+        {
+            EngProjectInformationUserControl page = Show(host, new EngProjectInformationUserControl());
+            Field<DateTimePicker>(page, "ConstructionCompletionDateTimePicker").Value = new DateTime(2027, 5, 6);
+            Field<DateTimePicker>(page, "AsBuiltDateTimePicker").Value = new DateTime(2031, 7, 8);
+
+            // Saving loads the project again, as selecting it does.
+            Click(page, "SaveChangesButton_Click");
+            Assert.AreEqual(new DateTime(2031, 7, 8), Field<DateTimePicker>(page, "AsBuiltDateTimePicker").Value.Date);
+        }
+
+        [Test]
+        [Timeout(120000)]
         public void ContactInformation_AddsEditsAndRefusesASecondContactOfTheSameName()
         {
             string name = ContactName + " C";
