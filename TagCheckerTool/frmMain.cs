@@ -123,11 +123,11 @@ namespace TagCheckerTool
                 BeaconLogger.post("InitializeComponent()");
                 InitializeComponent();
                 // This runs before the module pages are built so that missing files or database
-                // objects are reported first. Close disposes this form (it has no handle yet) but does
-                // not stop construction; the lines after it still run, and StartMain then ends the program.
+                // objects are reported first. Close disposes this form (it has no handle yet); its pages
+                // are then not built, the splash is still closed below, and StartMain ends the program.
                 VerifyKeyProgramComponents();
                 BeaconLogger.post("SetUpModulePages()");
-                SetUpModulePages();
+                if (!IsDisposed) SetUpModulePages();
                 BeaconLogger.post("Killing splash screen");
                 // Thread.Abort stops the splash thread by raising ThreadAbortException in its
                 // modal loop. If an exception is thrown earlier in this block, this line is
@@ -547,9 +547,9 @@ namespace TagCheckerTool
             {
                 // config file does not exist
                 MessageBox.Show("Configuration file Beacon.exe.config missing from directory, closing program");
-                // Close does not return from this method. The check for the company profile and
-                // the database connection below still run after the message.
+                // Close disposes this form; the checks below are not run.
                 this.Close();
+                return;
             }
             // Check company profile
             if (!File.Exists(COMPANY_PROFILE))
@@ -557,10 +557,10 @@ namespace TagCheckerTool
                 // company profile does not exist
                 MessageBox.Show("Company profile file CompanyProfile.xml missing from directory, closing program");
                 this.Close();
+                return;
             }
 
-            // The connection is opened even when a file check above has failed. The three
-            // validators below share this connection.
+            // The three validators below share this connection.
             DbConnection connection = DatabaseUtility.ConnectToRCM();
 
             ArrayList tables = new ArrayList();

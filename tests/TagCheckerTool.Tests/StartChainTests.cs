@@ -94,6 +94,7 @@ namespace TagCheckerTool.Tests
                     CollectionAssert.AreEqual(new[] { "Company profile file CompanyProfile.xml missing from directory, closing program" }, dialogs.Shown);
                 }
                 Assert.IsTrue(Program.main.IsDisposed, "frmMain is closed, not shown");
+                Assert.AreEqual(0, Program.main.BeaconModuleTabControl.TabPages.Count, "no pages are built on the closed form");
             }
             finally
             {
