@@ -936,7 +936,9 @@ namespace TagCheckerTool
             {
                 BeaconLogger.post("SetUpModulePages::Error " + exc.Message);
                 MessageBox.Show("Beacon has encountered an error.\nPlease contact Administrator.");
-                Application.Exit();
+                // The message loop has not started yet: Close disposes this form (no handle yet),
+                // and StartMain then ends the program instead of showing it without its pages.
+                this.Close();
             }
             
         }

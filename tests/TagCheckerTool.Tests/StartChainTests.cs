@@ -105,6 +105,38 @@ namespace TagCheckerTool.Tests
         }
 
         [Test]
+        [Timeout(120000)]
+        public void Start_WithAPageThatFailsToLoad_EndsAfterItsMessage()
+        {
+            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")))
+            {
+                Assert.Ignore("needs a display: run under xvfb-run");
+            }
+
+            // MELRADEX does not answer (nothing listens on port 1): the checks pass, the Revision page fails to load.
+            ConfigurationUtility.GetMELRADEXDatabaseConnectionInfo().Port = 1;
+            DatabaseUtility.CloseMELRADEXConnection();
+            Program.loginForm = new LoginForm();
+            try
+            {
+                using (Pages.Dialogs dialogs = new Pages.Dialogs())
+                {
+                    Application.DoEvents();
+                    Program.loginForm.Show();
+                    CollectionAssert.AreEqual(new[] { "Beacon has encountered an error.\nPlease contact Administrator." }, dialogs.Shown);
+                }
+                Assert.IsTrue(Program.main.IsDisposed, "frmMain is closed, not shown without its pages");
+            }
+            finally
+            {
+                ConfigurationUtility.GetMELRADEXDatabaseConnectionInfo(true);
+                DatabaseUtility.CloseMELRADEXConnection();
+                Program.main = null;
+                Program.loginForm.Dispose();
+            }
+        }
+
+        [Test]
         public void StartupValidation_FindsEveryProgramObjectAndReportsAMissingOne()
         {
             ArrayList tables = new ArrayList(Enum.GetNames(typeof(Program.TableNames)));
