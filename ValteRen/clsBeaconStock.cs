@@ -94,10 +94,11 @@ namespace ValteRen
 		/// <summary>
 		/// Builds batched WHERE fragments for tableName from parallel key lists and stores them in
 		/// whereClauseConditionsByTable as an ArrayList of strings, replacing any earlier entry for
-		/// that table. Each string starts with " and " so it can be appended to an existing WHERE
-		/// clause. For key panel_id with values 1 and 2 the result is " and (panel_id = '1') or
-		/// (panel_id = '2')". PrimaryKeyDataList[0] must be non-null, because its value count
-		/// drives the loop.
+		/// that table. Each string starts with " and " and holds its OR-ed clauses in one pair of
+		/// parentheses, so it can be appended to an existing WHERE clause and every key stays under
+		/// the conditions before it. For key panel_id with values 1 and 2 the result is
+		/// " and ((panel_id = '1') or (panel_id = '2'))". PrimaryKeyDataList[0] must be non-null,
+		/// because its value count drives the loop.
 		/// </summary>
 		public static System.Collections.Hashtable generateWhereClauseConditions(string tableName, clsDatabasePrimaryKeyData[] PrimaryKeyDataList, System.Collections.Hashtable whereClauseConditionsByTable, DatabaseConstructor.DatabaseType databaseType,string alternateColumnName)
 		{
@@ -105,7 +106,7 @@ namespace ValteRen
 			System.Collections.ArrayList whereClauseConditionGroup = new System.Collections.ArrayList();
 
 			string whereClauseCondition = " and ";
-			System.Text.StringBuilder whereClauseConditionSB = new System.Text.StringBuilder(" and ");
+			System.Text.StringBuilder whereClauseConditionSB = new System.Text.StringBuilder(" and (");
 
 			System.Text.StringBuilder primaryKeyClause = new System.Text.StringBuilder();
 
@@ -180,25 +181,25 @@ namespace ValteRen
 					whereClauseConditionSB.Append(primaryKeyClause.ToString());
 					whereClauseConditionSB.Append(")");
 
-					// Closing a group starts a fresh builder with " and ", so no trailing " or "
-					// is left on the finished group.
+					// Closing a group closes its parentheses and starts a fresh builder with
+					// " and (", so no trailing " or " is left on the finished group.
 					if(databaseType.Equals(DatabaseConstructor.DatabaseType.MS_Access) && i % ACCESS_MAX_ROWS_PER_QUERY == ACCESS_MAX_ROWS_PER_QUERY - 1)
 					{
-						whereClauseCondition = whereClauseConditionSB.ToString();
+						whereClauseCondition = whereClauseConditionSB.Append(")").ToString();
 						whereClauseConditionGroup.Add(whereClauseCondition);
-						whereClauseConditionSB = new System.Text.StringBuilder(" and ");
+						whereClauseConditionSB = new System.Text.StringBuilder(" and (");
 					}
 					else if(databaseType.Equals(DatabaseConstructor.DatabaseType.Oracle) && i % ORACLE_MAX_ROWS_PER_QUERY == ORACLE_MAX_ROWS_PER_QUERY - 1)
 					{
-						whereClauseCondition = whereClauseConditionSB.ToString();
+						whereClauseCondition = whereClauseConditionSB.Append(")").ToString();
 						whereClauseConditionGroup.Add(whereClauseCondition);
-						whereClauseConditionSB = new System.Text.StringBuilder(" and ");
+						whereClauseConditionSB = new System.Text.StringBuilder(" and (");
 					}
 					else if(databaseType.Equals(DatabaseConstructor.DatabaseType.MS_SQL) && i % MSSQL_MAX_ROWS_PER_QUERY == MSSQL_MAX_ROWS_PER_QUERY - 1)
 					{
-						whereClauseCondition = whereClauseConditionSB.ToString();
+						whereClauseCondition = whereClauseConditionSB.Append(")").ToString();
 						whereClauseConditionGroup.Add(whereClauseCondition);
-						whereClauseConditionSB = new System.Text.StringBuilder(" and ");
+						whereClauseConditionSB = new System.Text.StringBuilder(" and (");
 					}
 					else if(i + 1 != PrimaryKeyDataList[0].primaryKeyValues.Length && i + 1 != PrimaryKeyDataList[0].primaryKeyValuesStrings.Length)
 					{
@@ -217,16 +218,15 @@ namespace ValteRen
 				}
 			}
 
-			whereClauseCondition = whereClauseConditionSB.ToString();
+			whereClauseCondition = whereClauseConditionSB.Append(")").ToString();
 
 			// Any earlier conditions for this table are replaced, not merged.
 			if(whereClauseConditionsByTable.ContainsKey(tableName))
 				whereClauseConditionsByTable.Remove(tableName);
 
-			// The unfinished last group is added only when it holds text. A builder reset right
-			// after a group boundary still holds " and ", which is non-empty and is therefore
-			// added as well.
-			if(whereClauseCondition.Length != 0 && !whereClauseCondition.Equals(" or "))
+			// The unfinished last group is added only when it holds a clause; a builder reset
+			// right after a group boundary gives " and ()", which is left out.
+			if(whereClauseCondition.Length != 0 && !whereClauseCondition.Equals(" and ()"))
 				whereClauseConditionGroup.Add(whereClauseCondition);
 
 			whereClauseConditionsByTable.Add(tableName,whereClauseConditionGroup);

@@ -8,8 +8,8 @@ namespace ValteRen
     {
          /// <summary>
          /// Builds two key columns of three values each and expects one condition per row index,
-         /// pairing the i-th values: 11 with 22, 33 with 44, 55 with 66, joined by "or" after a
-         /// leading " and".
+         /// pairing the i-th values: 11 with 22, 33 with 44, 55 with 66, joined by "or" inside one
+         /// pair of parentheses after a leading " and".
          /// </summary>
          [NUnit.Framework.TestAttribute]           // Note the square brackets
         public void Test1()
@@ -53,10 +53,29 @@ namespace ValteRen
                     result = ((ArrayList)hashTableWhereArgs[key])[0].ToString();
                     System.Console.WriteLine("RESULT:"+result);
 
-                    NUnit.Framework.Assert.AreEqual(result, " and (panel_id = '11' and panel_id2 = '22') or (panel_id = '33' and panel_id2 = '44') or (panel_id = '55' and panel_id2 = '66')");
+                    NUnit.Framework.Assert.AreEqual(result, " and ((panel_id = '11' and panel_id2 = '22') or (panel_id = '33' and panel_id2 = '44') or (panel_id = '55' and panel_id2 = '66'))");
                 }
 
         }
-        
+
+         /// <summary>
+         /// Fifty keys on Access fill exactly one group of fifty, so no empty group follows it.
+         /// </summary>
+         [NUnit.Framework.TestAttribute]
+        public void FullAccessGroupHasNoEmptyGroupAfterIt()
+        {
+            clsDatabasePrimaryKeyData key = new clsDatabasePrimaryKeyData();
+            key.primaryKeyName = "panel_id";
+            key.primaryKeyValues = new int[50];
+            key.primaryKeyValuesStrings = new string[0];
+            for (int i = 0; i < 50; i++)
+                key.primaryKeyValues[i] = i;
+
+            ArrayList groups = (ArrayList)clsBeaconStock.generateWhereClauseConditions(
+                "panel", new clsDatabasePrimaryKeyData[] { key }, new Hashtable(), DatabaseConstructor.DatabaseType.MS_Access)["panel"];
+
+            NUnit.Framework.Assert.AreEqual(1, groups.Count);
+            NUnit.Framework.StringAssert.EndsWith("(panel_id = '49'))", (string)groups[0]);
+        }
     }
 }
