@@ -1357,7 +1357,11 @@ namespace ValteRen
 						proj_ID = BeaconRCM.DatabaseUtility.DbString_SqlServer(SqlServerDataReader,"proj_id");
 						site_ID = BeaconRCM.DatabaseUtility.DbString_SqlServer(SqlServerDataReader,"site_id");					
 					}
-										
+
+					// SQL Server allows one open reader per connection, so the first one is closed
+					// before the second query runs.
+					SqlServerDataReader.Close();
+
 					queryString = "SELECT strip_config_id "
 						+ "FROM strip_config WHERE strip_config.proj_id = "+proj_ID+" and strip_config.site_id = "+site_ID;
 
