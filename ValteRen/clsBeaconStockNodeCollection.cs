@@ -68,15 +68,14 @@ namespace ValteRen
 
         #region Nodes
         /// <summary>
-        /// Each Node* property returns the node from cloneFilter when a filtered clone exists, and
-        /// its own node otherwise. NodePanel does not check disableFilterClone, so it still reads
-        /// from the clone when that flag is set.
+        /// Each Node* property returns the node from cloneFilter when a filtered clone exists and
+        /// disableFilterClone is not set, and its own node otherwise.
         /// </summary>
         public TreeNode NodePanel
         {
             get
             {
-                if (cloneFilter != null)
+                if (cloneFilter != null && !disableFilterClone)
                 {
                     return cloneFilter.NodePanel;
                 }
@@ -372,7 +371,7 @@ namespace ValteRen
         }
 
         /// <summary>
-        /// Once set, every Node* getter reads from this snapshot.
+        /// Once set, every Node* getter reads from this snapshot while disableFilterClone is false.
         /// </summary>
         public void setClone()
         {

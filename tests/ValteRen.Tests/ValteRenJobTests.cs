@@ -343,6 +343,17 @@ namespace ValteRen
         }
 
         [Test]
+        public void BeaconStockNodes_DisableFilterCloneReadsOwnNodes()
+        {
+            clsBeaconStockNodeCollection nodes = new clsBeaconStockNodeCollection(clsBeaconStockNodeCollection.LibraryTreeType.Source);
+            nodes.setClone();
+            nodes.disableFilterClone = true;
+
+            Assert.AreSame(nodes.nodePanel, nodes.NodePanel);
+            Assert.AreSame(nodes.nodeJunctionBox, nodes.NodeJunctionBox);
+        }
+
+        [Test]
         public void DatabaseCompare_PrimaryKeyValuesOfATable()
         {
             using (DbConnection connection = ConnectExample())
