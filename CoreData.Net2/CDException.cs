@@ -53,9 +53,9 @@ namespace CoreData.Net2
 			{
 				get
 				{
-					// Returns the raw text of the first shared error, with placeholders unfilled;
-					// throws if the shared list is empty.
-					return(error.errorText);
+					// Returns the text of the first shared error with its parameters filled in, or
+					// the base message when the shared list is empty.
+					return(_arrError.Count == 0 ? base.Message : error.errorTextFormat);
 				}
 			}
 
