@@ -14,7 +14,7 @@ namespace ValteRen
 		const string ORACLE_OUTER_JOIN = "+";
 		const string SQL_AND = "and";
 		const string LEFT_OUTER_JOIN = "left outer join";
-		const string RIGHT_OUTER_JOIN = "left outer join";
+		const string RIGHT_OUTER_JOIN = "right outer join";
 		const string SQL_IN = "in";
 		const string SQL_NOT = "not";
 		const string SQL_NOT_IN = "not in";
@@ -1111,7 +1111,7 @@ namespace ValteRen
 						corrected_incomingTypeToResolve1 = "";
 						leftJoinCount++;
 					}
-					myOutput = myOutput + corrected_incomingTypeToResolve1 + LEFT_OUTER_JOIN.ToUpper() + " " + corrected_incomingTypeToResolve3 + SQL_ON.ToUpper() + " " + updateOnClauseToOutgoingString;
+					myOutput = myOutput + corrected_incomingTypeToResolve1 + RIGHT_OUTER_JOIN.ToUpper() + " " + corrected_incomingTypeToResolve3 + SQL_ON.ToUpper() + " " + updateOnClauseToOutgoingString;
 				}
 			}
 

@@ -269,7 +269,7 @@ namespace ValteRen
             string joinFirst = "SELECT PLANT.PLANT_NAME, UNIT.UNIT_NAME FROM PLANT, UNIT WHERE PLANT.PLANT_ID (+) = UNIT.PLANT_ID and UNIT.UNIT_ID > 0";
             string joinLast = "SELECT PLANT.PLANT_NAME, UNIT.UNIT_NAME FROM PLANT, UNIT WHERE UNIT.UNIT_ID > 0 and PLANT.PLANT_ID (+) = UNIT.PLANT_ID";
             Assert.AreEqual(clsQueryParser.parseQuery(joinFirst), clsQueryParser.parseQuery(joinLast));
-            StringAssert.Contains("OUTER JOIN UNIT ON plant.plant_id = unit.plant_id", clsQueryParser.parseQuery(joinLast));
+            StringAssert.Contains("PLANT RIGHT OUTER JOIN UNIT ON plant.plant_id = unit.plant_id", clsQueryParser.parseQuery(joinLast));
 
             Assert.AreEqual("SELECT PLANT.PLANT_NAME FROM PLANT WHERE PLANT.PLANT_ID = 1",
                 clsQueryParser.parseQuery("/* all plants */ SELECT PLANT.PLANT_NAME FROM PLANT WHERE PLANT.PLANT_ID = 1").Trim());
