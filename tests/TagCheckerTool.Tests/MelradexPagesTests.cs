@@ -378,6 +378,7 @@ namespace TagCheckerTool.Tests
                 File.Delete(report);
             }
         }
+
         [Test]
         [Timeout(120000)]
         public void ReLink_RevisionDescriptionWithACommaKeepsItsRowsColumns()
