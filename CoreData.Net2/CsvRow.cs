@@ -46,6 +46,11 @@ namespace CoreData.Net2
 						//
 						//  Note start quote is i+1 and represents the actuall start of column value
 						int endQuote = line.IndexOf("\"",i+1);
+                        if (endQuote == -1)
+                        {
+                            // does not have end quote to close the value out.
+                            return;
+                        }
                         while (line[endQuote + 1] == '"')
                         {
                             // find next possible end quote.

@@ -76,14 +76,17 @@ namespace CoreData.Net2.Tests
         [Test]
         public void CsvFileReadsLineFeedRowsAndQuotedLineBreaks()
         {
-            string data = "tag,size\n" + "PT-101,1/2\" NPT\n" + "\"FT-7\",\"two\nlines\"\n";
+            string data = "tag,size\n" + "PT-101,1/2\" NPT\n" + "\"FT-7\",\"two\nlines\"\n" + "TT-9,\"open";
             CsvFile csv = new CsvFile(new MemoryStream(System.Text.Encoding.UTF8.GetBytes(data)));
 
-            Assert.AreEqual(3, csv.RowCount);
+            Assert.AreEqual(4, csv.RowCount);
             Assert.AreEqual("size", csv.Cell(0, 1));
             Assert.AreEqual("1/2\" NPT", csv.Cell(1, 1));
             Assert.AreEqual("FT-7", csv.Cell(2, 0));
             Assert.AreEqual("two\nlines", csv.Cell(2, 1));
+            // a last value whose quote is never closed is left out; the rows before it stay
+            Assert.AreEqual(1, csv.Row(3).ColumnCount);
+            Assert.AreEqual("TT-9", csv.Cell(3, 0));
         }
 
         [Test]
