@@ -32,7 +32,7 @@ namespace BeaconRCM
             byte[] passBytes = System.Text.Encoding.ASCII.GetBytes(pass);
             passBytes = md5Hasher.ComputeHash(passBytes);
 
-            return (System.Text.Encoding.ASCII.GetString(passBytes));
+            return BitConverter.ToString(passBytes).Replace("-", "");
         }
 
         #region Properties
