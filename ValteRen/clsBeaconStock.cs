@@ -1656,7 +1656,11 @@ namespace ValteRen
 						proj_ID = BeaconRCM.DatabaseUtility.DbString_SqlServer(SqlServerDataReader,"proj_id");
 						site_ID = BeaconRCM.DatabaseUtility.DbString_SqlServer(SqlServerDataReader,"site_id");					
 					}
-										
+
+					// SQL Server allows one open reader per connection, so the first one is closed
+					// before the second query runs.
+					SqlServerDataReader.Close();
+
 					queryString = "SELECT strip_id "
 						+ "FROM panel_strip WHERE panel_strip.proj_id = "+proj_ID+" and panel_strip.site_id = "+site_ID+" and panel_strip.strip_id = "+strip_id;
 
