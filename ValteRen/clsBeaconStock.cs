@@ -1892,7 +1892,11 @@ namespace ValteRen
 						proj_ID = BeaconRCM.DatabaseUtility.DbString_SqlServer(SqlServerDataReader,"proj_id");
 						site_ID = BeaconRCM.DatabaseUtility.DbString_SqlServer(SqlServerDataReader,"site_id");					
 					}
-										
+
+					// SQL Server allows one open reader per connection, so the first one is closed
+					// before the second query runs.
+					SqlServerDataReader.Close();
+
 					queryString = "SELECT cable_id "
 						+ "FROM cable WHERE cable.proj_id = "+proj_ID+" and cable.site_id = "+site_ID+" and cable_id = "+cable_id;
 
