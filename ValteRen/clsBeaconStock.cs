@@ -2128,7 +2128,11 @@ namespace ValteRen
 						proj_ID = BeaconRCM.DatabaseUtility.DbString_SqlServer(SqlServerDataReader,"proj_id");
 						site_ID = BeaconRCM.DatabaseUtility.DbString_SqlServer(SqlServerDataReader,"site_id");					
 					}
-										
+
+					// SQL Server allows one open reader per connection, so the first one is closed
+					// before the second query runs.
+					SqlServerDataReader.Close();
+
 					queryString = "SELECT appar_id "
 						+ "FROM apparatus WHERE apparatus.proj_id = "+proj_ID+" and apparatus.site_id = "+site_ID+" and apparatus.appar_id = "+appar_id;
 
