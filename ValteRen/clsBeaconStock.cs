@@ -1302,11 +1302,12 @@ namespace ValteRen
 		}
 
 		/// <summary>
-		/// Returns "Y" when the first project row for userName has any strip_config rows with the
-		/// same proj_id and site_id, otherwise "N". Errors also give "N".
+		/// Returns "Y" when the strip configuration belongs to the project and site of the first
+		/// project row for userName, otherwise "N". Errors also give "N".
 		/// </summary>
 		public static string getInDomainForStripConfig(System.Data.Common.DbConnection connection,string userName,string strip_config_id)
 		{
+			strip_config_id = sqlValue(strip_config_id);
 			bool inDomain = false;
 			string proj_ID = string.Empty;
 			string site_ID = string.Empty;
@@ -1336,7 +1337,7 @@ namespace ValteRen
 					}
 
 					queryString = "SELECT strip_config_id "
-						+ "FROM strip_config WHERE strip_config.proj_id = "+proj_ID+" and strip_config.site_id = "+site_ID;
+						+ "FROM strip_config WHERE strip_config.proj_id = "+proj_ID+" and strip_config.site_id = "+site_ID+" and strip_config.strip_config_id = "+strip_config_id;
 
 					OracleDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery(queryString, (System.Data.OracleClient.OracleConnection)connection);
 
@@ -1363,7 +1364,7 @@ namespace ValteRen
 					SqlServerDataReader.Close();
 
 					queryString = "SELECT strip_config_id "
-						+ "FROM strip_config WHERE strip_config.proj_id = "+proj_ID+" and strip_config.site_id = "+site_ID;
+						+ "FROM strip_config WHERE strip_config.proj_id = "+proj_ID+" and strip_config.site_id = "+site_ID+" and strip_config.strip_config_id = "+strip_config_id;
 
 					SqlServerDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_SqlServer(queryString, (System.Data.SqlClient.SqlConnection)connection);
 
@@ -1386,7 +1387,7 @@ namespace ValteRen
 					}
 
 					queryString = "SELECT strip_config_id "
-						+ "FROM strip_config WHERE strip_config.proj_id = "+proj_ID+" and strip_config.site_id = "+site_ID;
+						+ "FROM strip_config WHERE strip_config.proj_id = "+proj_ID+" and strip_config.site_id = "+site_ID+" and strip_config.strip_config_id = "+strip_config_id;
 
 					OleDbDataReader = BeaconRCM.DatabaseUtility.ExecuteQuery_Access(queryString,(OleDbConnection)connection);
 

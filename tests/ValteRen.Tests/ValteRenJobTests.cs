@@ -343,6 +343,30 @@ namespace ValteRen
         }
 
         [Test]
+        public void BeaconStockInDomain_OnlyTheProjectsOwnStripConfig()
+        {
+            using (DbConnection connection = ConnectExample())
+            {
+                try
+                {
+                    new OracleCommand("create table project (proj_id NUMBER(10), site_id NUMBER(10), proj_name VARCHAR2(40), proj_log_name VARCHAR2(40))", (OracleConnection)connection).ExecuteNonQuery();
+                    new OracleCommand("create table strip_config (strip_config_id NUMBER(10), proj_id NUMBER(10), site_id NUMBER(10))", (OracleConnection)connection).ExecuteNonQuery();
+                    new OracleCommand("insert into project values (71, 5, 'Stock A', 'stocker')", (OracleConnection)connection).ExecuteNonQuery();
+                    new OracleCommand("insert into strip_config values (701, 71, 5)", (OracleConnection)connection).ExecuteNonQuery();
+                    new OracleCommand("insert into strip_config values (702, 72, 5)", (OracleConnection)connection).ExecuteNonQuery();
+
+                    Assert.AreEqual("Y", clsBeaconStock.getInDomainForStripConfig(connection, "stocker", "701"));
+                    Assert.AreEqual("N", clsBeaconStock.getInDomainForStripConfig(connection, "stocker", "702"));
+                }
+                finally
+                {
+                    new OracleCommand("drop table if exists project", (OracleConnection)connection).ExecuteNonQuery();
+                    new OracleCommand("drop table if exists strip_config", (OracleConnection)connection).ExecuteNonQuery();
+                }
+            }
+        }
+
+        [Test]
         public void BeaconStockNodes_DisableFilterCloneReadsOwnNodes()
         {
             clsBeaconStockNodeCollection nodes = new clsBeaconStockNodeCollection(clsBeaconStockNodeCollection.LibraryTreeType.Source);
