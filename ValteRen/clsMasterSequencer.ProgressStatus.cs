@@ -802,6 +802,8 @@ namespace ValteRen
         /// </summary>
         public void reduceElementStatuses(int reduceTo)
         {
+            if (reduceTo == 0)
+                reduceTo = 1;
             try
             {
                 // Trims each element's own status history in the same way as reduceQueryStatuses,

@@ -75,5 +75,23 @@ namespace ValteRen
             // Keeping 3 of 4 must leave exactly three entries in the array.
             Assert.AreEqual(3, newElement.QueryStatus.arrayofQueryStatusList[0].QueryStatus.Length);
         }
+
+        [Test]
+        public void ReduceElementStatusesToZeroKeepsTheNewest()
+        {
+            clsMasterSequencer sequencer = new clsMasterSequencer(null);
+            clsMasterElement element = new clsMasterElement();
+            element.ElementStatusList = new clsElementStatusList();
+            element.ElementStatusList.ElementStatus = new clsElementStatus[2];
+            element.ElementStatusList.ElementStatus[0] = new clsElementStatus { Filter = "example", StartTime = "12/3/2010 2:03:20 PM" };
+            element.ElementStatusList.ElementStatus[1] = new clsElementStatus { Filter = "example", StartTime = "12/3/2010 2:03:24 PM" };
+            sequencer.clsmastersequence.MasterElement = new clsMasterElement[] { element };
+
+            // As in reduceQueryStatuses, 0 keeps only the most current status.
+            sequencer.reduceElementStatuses(0);
+
+            Assert.AreEqual(1, element.ElementStatusList.ElementStatus.Length);
+            Assert.AreEqual("12/3/2010 2:03:24 PM", element.ElementStatusList.ElementStatus[0].StartTime);
+        }
     }
 }
