@@ -725,9 +725,10 @@ namespace ValteRen
                     }
                     catch (Exception _ex)
                     {
-                        // A read failure on SQL Server only closes the reader. The schemas
-                        // collected before the failure stay in the list and are returned.
+                        // A read failure on SQL Server closes the reader and is passed on to the
+                        // catch below.
                         cursor.Close();
+                        throw;
                     }
                 }
                 else
@@ -739,9 +740,9 @@ namespace ValteRen
             catch (Exception ex)
             {
                 string message = "Error - clsGlobal::GetTableSchemas could not get schemas list - " + ex.Message;
-                // Every failure here ends in a new empty list rather than an exception. The ref
+                // Every failure is rethrown with this message, as the other readers do. The ref
                 // argument can still hold a partly filled list.
-                return new List<clsTableSchema>();
+                throw new Exception(message);
             }
             return tableschemas;
         }

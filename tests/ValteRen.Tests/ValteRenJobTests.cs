@@ -390,6 +390,18 @@ namespace ValteRen
             }
         }
 
+        [Test]
+        public void TableSchemas_AnUnsupportedDatabaseIsAnError()
+        {
+            string file = Path.Combine(folder, "schemas.mdb");
+            clsAccess.CreateDatabase(file);
+            using (OleDbConnection access = new OleDbConnection(clsAuditQueries.sConnectionStringAccess + file))
+            {
+                Exception error = Assert.Throws<Exception>(() => clsTableSchema.GetTableSchemas(access, "RCM"));
+                StringAssert.Contains("not yet supported", error.Message);
+            }
+        }
+
         /// <summary>
         /// MELRADEX (the engineering database): plant 9001 with area 9001 and units 9001 and 9002,
         /// and loops 9101 (unit 9001) and 9102, 9103 (unit 9002; 9103 belongs to engineering project 7).
