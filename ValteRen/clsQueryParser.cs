@@ -969,11 +969,13 @@ namespace ValteRen
 				parseObject.From_ArrayList.Remove(_mykl); 
 			}
 
-			// The rownum table's FROM entry becomes its numbered subquery.
+			// The rownum table's FROM entry, found by its name or by its alias as in "panel p",
+			// becomes its numbered subquery, which then reads from that entry.
 			foreach(RowNumObject _rowNum in rowNumFollowup) {
-				int _at = parseObject.From_ArrayList.IndexOf(_rowNum.tableName);
+				string _fromEntry = (string) leftLikeUtility[_rowNum.tableName.Replace("\"","").ToLower()];
+				int _at = parseObject.From_ArrayList.IndexOf(_fromEntry);
 				if(_at >= 0)
-					parseObject.From_ArrayList[_at] = _rowNum.selectString;
+					parseObject.From_ArrayList[_at] = _rowNum.selectString.Replace("from " + _rowNum.tableName + ")", "from " + _fromEntry + ")");
 			}
 			
 			rowNumFollowup = new ArrayList();

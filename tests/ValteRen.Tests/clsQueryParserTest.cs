@@ -381,6 +381,10 @@ namespace ValteRen
             String output = clsQueryParser.parseQuery(queryInput);
             Assert.AreEqual(expectedResult, output);
 
+            // An aliased table is found by its alias and numbered under it.
+            Assert.AreEqual("SELECT p.panel_id FROM (SELECT *, Row_Number() Over (Order By p.panel_id) as rownumCount from panel p) as p  WHERE rownumCount < 1000",
+                clsQueryParser.parseQuery("SELECT p.panel_id from panel p where rownum < 1000"));
+
         }
 
         [Test]
