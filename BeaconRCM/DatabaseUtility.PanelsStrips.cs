@@ -643,6 +643,7 @@ namespace BeaconRCM
 				}
 				catch {}
 			}
+			rslts.Close();
 			return revs;
 		}
 
