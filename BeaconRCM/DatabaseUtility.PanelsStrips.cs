@@ -120,6 +120,7 @@ namespace BeaconRCM
 				newConnection.Close();
 				throw new Exception("DatabaseUtility::AddPanel - panel with MELRADEX Panel ID = " +newPanel.MELRADEXPanelID + " already exists in RCM database.");
 			}
+			rslts.Close();
 	
 			// now it does not exist, so add it
 			// first check its validity
