@@ -776,6 +776,7 @@ namespace BeaconRCM
 			{
 				returnval = true;
 			}
+			rslts.Close();
 			return returnval;
 		}
 
@@ -814,6 +815,7 @@ namespace BeaconRCM
 			{
 				returnval = true;
 			}
+			rslts.Close();
 			return returnval;
 		}
 
