@@ -1932,7 +1932,7 @@ namespace BeaconRCM
             {
                 // get the melradex revisions and compare to the rcm tagRevision data
                 bool found = true;
-                ArrayList melradexTagRevisionList = MELRADEXDatabaseInterface.GetTagRevisions(tagRevision.TagID);
+                ArrayList melradexTagRevisionList = MELRADEXDatabaseInterface.GetTagRevisions(DatabaseUtility.GetTag(tagRevision.TagID).MELRADEXTagID);
                 TagRevision latestMELRADEXHardRevision = GetLatestHardRevision(melradexTagRevisionList);
                 TagRevision latestMELRADEXSoftRevision = GetLatestSoftRevision(melradexTagRevisionList);
 

@@ -213,6 +213,29 @@ namespace BeaconRCM
         }
 
         [Test]
+        public void SoftTagRevisionAuditChecksTheLinkedMelradexRevision()
+        {
+            // RCM revision 1A of each tag is linked to a MELRADEX revision of the tag's spec sheet: QZT-9132's
+            // is gone (MELRADEX has 1 and 1B).
+            string[][] melradexRevisions = { new[] { "1", "1B" } };
+            int[] linked = { (Base + 32) * 10 + 5 };
+            for (int i = 0; i < linked.Length; i++)
+            {
+                MelradexTag(Base + 32 + i, "QZT-913" + (2 + i), 0);
+                MelradexRevisions(Base + 32 + i, false, melradexRevisions[i]);
+                int tagID = RcmTag("913" + (2 + i), Base + 32 + i, 0);
+                RcmRevision("tag_revision", "tag_id", tagID, "1A", 0);
+                Rcm("update tag_revision set melradex_rev_id = :mid where tag_id = :id", linked[i], tagID);
+            }
+
+            AuditUtility.AuditTagRevisions(Start, End, true);
+
+            CollectionAssert.AreEquivalent(new[] {
+                    "QZT-9132 rev 1A Tag_Revision_has_been_deleted_from_MELRADEX" },
+                Findings(((TagRevisionAudit)AuditUtility.AuditResult).InvalidTagRevisions, "QZT-913"));
+        }
+
+        [Test]
         public void PanelAuditReportsNewAndDeletedPanelsButNotAnIgnoredOne()
         {
             // AUDPNL44 in both; AUDPNL41 only in MELRADEX; AUDPNL42 and AUDPNL43 only in RCM, 43's finding ignored.
