@@ -1984,6 +1984,13 @@ namespace BeaconRCM
                 {
                     // now verify the tag still exists in melradex
                     TagRevision melradexTagRevisionWithID = null;
+                    foreach (TagRevision melradexTagRev in melradexTagRevisionList)
+                    {
+                        if (melradexTagRev.MELRADEXRevisionID == tagRevision.MELRADEXRevisionID)
+                        {
+                            melradexTagRevisionWithID = melradexTagRev;
+                        }
+                    }
                     if (melradexTagRevisionWithID == null)
                     {
                         // the tag has been deleted from MELRADEX but its revision is in RCM - this should be a flag

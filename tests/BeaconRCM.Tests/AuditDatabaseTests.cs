@@ -216,9 +216,9 @@ namespace BeaconRCM
         public void SoftTagRevisionAuditChecksTheLinkedMelradexRevision()
         {
             // RCM revision 1A of each tag is linked to a MELRADEX revision of the tag's spec sheet: QZT-9132's
-            // is gone (MELRADEX has 1 and 1B).
-            string[][] melradexRevisions = { new[] { "1", "1B" } };
-            int[] linked = { (Base + 32) * 10 + 5 };
+            // is gone (MELRADEX has 1 and 1B), QZT-9133's was renamed 1B, QZT-9134's is still 1A (beside 1).
+            string[][] melradexRevisions = { new[] { "1", "1B" }, new[] { "1B" }, new[] { "1", "1A" } };
+            int[] linked = { (Base + 32) * 10 + 5, (Base + 33) * 10, (Base + 34) * 10 + 1 };
             for (int i = 0; i < linked.Length; i++)
             {
                 MelradexTag(Base + 32 + i, "QZT-913" + (2 + i), 0);
@@ -231,7 +231,8 @@ namespace BeaconRCM
             AuditUtility.AuditTagRevisions(Start, End, true);
 
             CollectionAssert.AreEquivalent(new[] {
-                    "QZT-9132 rev 1A Tag_Revision_has_been_deleted_from_MELRADEX" },
+                    "QZT-9132 rev 1A Tag_Revision_has_been_deleted_from_MELRADEX",
+                    "QZT-9133 rev 1A Tag_revision_name_changed_in_MELRADEX" },
                 Findings(((TagRevisionAudit)AuditUtility.AuditResult).InvalidTagRevisions, "QZT-913"));
         }
 
