@@ -177,10 +177,10 @@ namespace TagCheckerTool
 
                     // The date filter overrides both tests above: when it is on, only the approved
                     // date decides, so a loop in range is shown even if the approval filter would
-                    // hide it. Both bounds are inclusive and are midnight dates, so an approval on
-                    // the end date after midnight falls outside.
+                    // hide it. Both bounds are inclusive and are midnight dates, so the range runs
+                    // to the midnight after the end date and takes in the whole of that day.
                     if (applyDateFilterCheckBox.Checked) {
-                        if (tempLoop.ApprovedDate >= startDate && tempLoop.ApprovedDate <= endDate) {
+                        if (tempLoop.ApprovedDate >= startDate && tempLoop.ApprovedDate < endDate.AddDays(1)) {
                             markRow = true;
                         } else {
                             markRow = false;

@@ -234,11 +234,11 @@ namespace TagCheckerTool
 
                     // When the date filter is on, it replaces every earlier decision: a row inside
                     // the inclusive start..end range is kept even if the approval filter rejected
-                    // it. Both bounds were cut to .Date, so a tag approved at 14:00 on the end
-                    // date falls outside the range.
+                    // it. Both bounds were cut to .Date, so the range runs to the midnight after
+                    // the end date and takes in the whole of that day.
                     if (applyDateFilterCheckBox.Checked)
                     {
-                        if (foo.tag.ApprovedDate >= startDate && foo.tag.ApprovedDate <= endDate)
+                        if (foo.tag.ApprovedDate >= startDate && foo.tag.ApprovedDate < endDate.AddDays(1))
                         {
                             validRow = true;
                         }

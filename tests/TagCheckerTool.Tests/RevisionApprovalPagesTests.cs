@@ -479,6 +479,35 @@ namespace TagCheckerTool.Tests
 
         [Test]
         [Timeout(120000)]
+        public void ApprovalDateFilter_ADayRangeShowsWhatWasApprovedDuringThatDay()
+        {
+            // A loop and a tag of the unit, in RCM only, approved at noon today; the pickers start
+            // on today, so the date filter's range is today .. today.
+            Loop loop = Reserve("0612", true);
+            Run(DatabaseUtility.ConnectToRCM(), "UPDATE \"LOOP\" SET approved_date = :p0 WHERE loop_id = :p1", DateTime.Today.AddHours(12), loop.LoopID);
+            string tagName = UnitNumber + "-0702";
+            Run(DatabaseUtility.ConnectToRCM(), "INSERT INTO tag (melradex_cmpnt_id, loop_id, unit, cmpnt_num, deleted, plant_name, approved_date) VALUES (0, 0, :p0, '0702', :p1, :p2, :p3)",
+                UnitNumber, (int)TagUtility.ApprovalState.Approved, PlantName, DateTime.Today.AddHours(12));
+
+            LoopApprovalUserControl loopPage = Show(host, new LoopApprovalUserControl());
+            Field<SearchFilterUserControl>(loopPage, "loopSearchControl").UpdateFilterUnit(TestUnit());
+            Field<CheckBox>(loopPage, "includeBeaconOnlyRowsNotInMELRADEX").Checked = true;
+            Field<CheckBox>(loopPage, "applyDateFilterCheckBox").Checked = true;
+            Click(loopPage, "loopRunSearchButton_Click");
+            WaitFor(() => !Field<System.Windows.Forms.Timer>(loopPage, "loopSearchCompleteTimer").Enabled, "the loop search");
+            Assert.IsNotNull(FindRow(Field<DataGridView>(loopPage, "loopDataGridView"), "LoopName", LoopUtility.GetName(loop)));
+
+            TagApprovalUserControl tagPage = Show(host, new TagApprovalUserControl());
+            Field<SearchFilterUserControl>(tagPage, "tagSearchControl").UpdateFilterUnit(TestUnit());
+            Field<CheckBox>(tagPage, "includeBeaconOnlyRowsNotInMELRADEX").Checked = true;
+            Field<CheckBox>(tagPage, "applyDateFilterCheckBox").Checked = true;
+            Click(tagPage, "tagRunSearchButton_Click");
+            WaitFor(() => !Field<System.Windows.Forms.Timer>(tagPage, "tagSearchCompleteTimer").Enabled, "the tag search");
+            Assert.IsNotNull(FindRow(Field<DataGridView>(tagPage, "tagDataGridView"), "TagName", tagName));
+        }
+
+        [Test]
+        [Timeout(120000)]
         public void LoopApproval_UnapprovingAnRcmLoopKeepsTheDateEnteredInItsRow()
         {
             // An RCM-only loop of the project: its row shows the project's dates as text, and a
