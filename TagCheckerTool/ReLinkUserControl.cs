@@ -720,12 +720,25 @@ namespace TagCheckerTool
             if (Option8.Checked) strFileFilter = "8";
             if (Option9.Checked) strFileFilter = "9";
             if (OptionAll.Checked) strFileFilter = "";
-            if (optTags.Checked) CheckTags();
-            if (optStrips.Checked) CheckStrips();
-            if (optLoops.Checked) CheckLoops();
+            try
+            {
+                if (optTags.Checked) CheckTags();
+                if (optStrips.Checked) CheckStrips();
+                if (optLoops.Checked) CheckLoops();
+            }
+            catch (Exception ex)
+            {
+                // A check that fails (its output file can't be opened, a database error) may leave
+                // channel 1 open; it is closed so the next report can open it.
+                FileSystem.FileClose(1);
+                if (Program.main != null)
+                {
+                    Program.main.Status("Report - error: " + ex.Message);
+                }
+            }
 
             // Re-enables the inputs whichever check ran and however it ended, whether it finished,
-            // was stopped or hit an empty folder list.
+            // was stopped, failed or hit an empty folder list.
             bolStopTheReport = false;
             cmdStop.Enabled = false;
             cmdReport.Enabled = true;

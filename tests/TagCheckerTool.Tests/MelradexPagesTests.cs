@@ -409,6 +409,41 @@ namespace TagCheckerTool.Tests
             }
         }
 
+        [Test]
+        [Timeout(120000)]
+        public void ReLink_AReportWhoseFileCantBeOpenedLeavesThePageReadyForTheNext()
+        {
+            // A folder in the report file's place, so the file can't be opened.
+            string report = Path.Combine(Environment.CurrentDirectory, "ReLinkTags001.csv");
+            Directory.CreateDirectory(report);
+            ReLinkUserControl page = Show(host, new ReLinkUserControl());
+            Call(page, "ConfigurationAuditMessagesPanel_Enter", null, EventArgs.Empty);
+            Field<RadioButton>(page, "optTags").Checked = true;
+            Field<RadioButton>(page, "OptionAll").Checked = true;
+            Field<CheckBox>(page, "chkReportGoodLinks").Checked = true;
+            try
+            {
+                Click(page, "cmdReport_Click");
+            }
+            finally
+            {
+                Directory.Delete(report);
+            }
+            Assert.IsTrue(Field<Button>(page, "cmdReport").Enabled);
+            Assert.IsTrue(Field<GroupBox>(page, "fraEntity").Enabled);
+            Assert.IsFalse(page.getIsProcessRunning());
+
+            try
+            {
+                Click(page, "cmdReport_Click");
+                CollectionAssert.IsNotEmpty(Lines(report, ArchivedTag + "-1.zip,Good archive link."));
+            }
+            finally
+            {
+                File.Delete(report);
+            }
+        }
+
             [Test]
         [Timeout(120000)]
         public void Archives_LoopsAndStripsReportEachRevisionsOwnLinkUpToTheLastEntity()
