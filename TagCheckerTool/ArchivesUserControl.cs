@@ -1565,6 +1565,7 @@ namespace TagCheckerTool
                     {
                         DorlaRia.Program.main.Status("Check tags - error: " + ex.Message);
                     }
+                    FileSystem.FileClose(new int[] { 1 });
                 }
             }
 
@@ -2371,6 +2372,7 @@ namespace TagCheckerTool
                     {
                         DorlaRia.Program.main.Status("Check strips - error: " + ex.Message);
                     }
+                    FileSystem.FileClose(new int[] { 1 });
                 }
             }
         }
@@ -2803,6 +2805,7 @@ namespace TagCheckerTool
                     {
                         DorlaRia.Program.main.Status("Check loops - error: " + ex.Message);
                     }
+                    FileSystem.FileClose(new int[] { 1 });
                 }
             }
         }

@@ -347,6 +347,41 @@ namespace TagCheckerTool.Tests
 
         [Test]
         [Timeout(120000)]
+        public void Archives_AReportThatFailsPartWayLeavesTheOutputFileFreeForTheNext()
+        {
+            // The archived tag with 49 revisions more, 52 in all: more than the report holds for
+            // one tag, so its report fails.
+            for (int i = 0; i < 49; i++)
+            {
+                Run("INSERT INTO revision (rev_id, dwg_id, rev_no) VALUES (:p0, :p1, :p2)", Key * 100 + i, Key + 10, (i + 4).ToString());
+            }
+            ArchivesUserControl page = Show(host, new ArchivesUserControl());
+            Call(page, "ConfigurationAuditMessagesPanel_Enter", null, EventArgs.Empty);
+            Field<ComboBox>(page, "cboUnit").SelectedItem = "MP Unit " + Key;
+            Field<RadioButton>(page, "optTags").Checked = true;
+            Field<TextBox>(page, "txtFilter").Text = ArchivedTag;
+            Field<CheckBox>(page, "chkReportGoodLinks").Checked = true;
+            try
+            {
+                Click(page, "cmdGetEntities_Click");
+                Click(page, "cmdReport_Click");
+            }
+            finally
+            {
+                Run("DELETE FROM revision WHERE rev_id BETWEEN :p0 AND :p1", Key * 100, Key * 100 + 48);
+            }
+
+            Click(page, "cmdGetEntities_Click");
+            using (Dialogs dialogs = new Dialogs())
+            {
+                Click(page, "cmdReport_Click");
+                CollectionAssert.IsEmpty(dialogs.Shown);
+            }
+            Assert.AreEqual(1, Lines(Path.Combine(workFolder, "TagArchives.csv"), "Good archive link.").Length);
+        }
+
+        [Test]
+        [Timeout(120000)]
         public void ReLink_ClassifiesArchiveFilesAsGoodBadOrFixable()
         {
             ReLinkUserControl page = Show(host, new ReLinkUserControl());
