@@ -621,6 +621,7 @@ namespace BeaconRCM
 						retVal.Add(info);
 					}
 				}
+				contactList.Close();
 			}
 			catch (Exception e)
 			{
