@@ -664,9 +664,10 @@ namespace BeaconRCM
 			DatabaseUtility.CheckProjectDateColumns();
 			OracleConnection myConnection = DatabaseUtility.ConnectToRCM();
 			string sql = "SELECT * FROM project_information WHERE MELRADEX_PROJECT_ID = " + info.MELRADEXProjectID;
+			OracleDataReader projectInfo = null;
 			try
 			{
-				OracleDataReader projectInfo = DatabaseUtility.ExecuteQuery(sql, myConnection);
+				projectInfo = DatabaseUtility.ExecuteQuery(sql, myConnection);
 
 				if (projectInfo.HasRows)
 				{
@@ -724,6 +725,10 @@ namespace BeaconRCM
 			}
 			catch (Exception e)
 			{
+				if (projectInfo != null)
+				{
+					projectInfo.Close();
+				}
 				throw new Exception("ConfigurationUtility::SetProjectInformation(ProjectInformation info) - could not set project information. " + e.Message);
 			}
 		}
