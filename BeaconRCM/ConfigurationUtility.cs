@@ -1295,6 +1295,7 @@ namespace BeaconRCM
 					OracleCommand newRecord = new OracleCommand(sql, myConnection);
 					newRecord.ExecuteNonQuery();
 				}
+				loopListRow.Close();
 			}
 			catch(Exception e)
 			{
