@@ -3025,7 +3025,7 @@ namespace BeaconRCM
 
         public static void DuplicatePanelAudit(DateTime startDate, DateTime endDate, bool skipIgnore)
         {
-            string sql = "select panel_name, panel_id, count(panel_name) as NumOccur from panel";
+            string sql = "select panel_name, eng_proj_id, min(panel_id) as panel_id, count(panel_name) as NumOccur from panel";
 
             string startDateFilter = "";
             string endDateFilter = "";
@@ -3044,7 +3044,7 @@ namespace BeaconRCM
                 sql += " WHERE " + endDateFilter;
             }
 
-            sql += " group by panel_name, panel_id having ( count(panel_name) > 1 )";
+            sql += " group by panel_name, eng_proj_id having ( count(panel_name) > 1 )";
 
             OracleDataReader reader = DatabaseUtility.ExecuteQuery(sql, DatabaseUtility.ConnectToMELRADEX());
 

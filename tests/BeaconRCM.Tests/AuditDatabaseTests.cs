@@ -255,6 +255,21 @@ namespace BeaconRCM
         }
 
         [Test]
+        public void DuplicatePanelAuditReportsAPanelWhoseNameIsTwiceInItsProject()
+        {
+            // MELRADEX has AUDPNL45 twice in the project (ids Base+45 and Base+46); RCM has the first.
+            MelradexPanel(Base + 45, "AUDPNL45");
+            MelradexPanel(Base + 46, "AUDPNL45");
+            RcmPanel("AUDPNL45", Base + 45, 0);
+            AuditUtility.AuditResult = new WiringPanelAudit();
+
+            AuditUtility.DuplicatePanelAudit(Start, End, true);
+
+            CollectionAssert.AreEquivalent(new[] { "AUDPNL45 Duplicate_panel_name_in_MELRADEX" },
+                Findings(((WiringPanelAudit)AuditUtility.AuditResult).InvalidPanels, "AUDPNL"));
+        }
+
+        [Test]
         public void PanelRenamedInItsProjectCopyGivesTheNewName()
         {
             // As-built AUDPNL71 is claimed into the project, where its copy is named AUDPNL72.
