@@ -3108,7 +3108,7 @@ namespace BeaconRCM
 
                 // Duplicates are looked for per panel, so the same strip name on two panels is not
                 // reported.
-                sql = "select strip_name, strip_id, count(strip_name) as NumOccur from panel_strip where panel_id = " + panelId.ToString();
+                sql = "select strip_name, min(strip_id) as strip_id, count(strip_name) as NumOccur from panel_strip where panel_id = " + panelId.ToString();
                 if (startDateFilter.Length > 0)
                 {
                     sql += " AND " + startDateFilter;
@@ -3122,7 +3122,7 @@ namespace BeaconRCM
                     sql += " AND " + endDateFilter;
                 }
 
-                sql += " group by strip_name, strip_id having ( count(strip_name) > 1 )";
+                sql += " group by strip_name having ( count(strip_name) > 1 )";
 
                 OracleDataReader dupeCount = DatabaseUtility.ExecuteQuery(sql, DatabaseUtility.ConnectToMELRADEX());
                 while (dupeCount.Read())

@@ -304,6 +304,22 @@ namespace BeaconRCM
         }
 
         [Test]
+        public void DuplicateStripAuditReportsAStripWhoseNameIsTwiceOnItsPanel()
+        {
+            // MELRADEX panel AUDPNL55 has strip AUDSTR55 twice (ids Base+55 and Base+56); RCM has the first.
+            MelradexPanel(Base + 55, "AUDPNL55");
+            MelradexStrip(Base + 55, Base + 55, "AUDSTR55");
+            MelradexStrip(Base + 56, Base + 55, "AUDSTR55");
+            RcmStrip("AUDSTR55", Base + 55, RcmPanel("AUDPNL55", Base + 55, 0), 0);
+            AuditUtility.AuditResult = new StripAudit();
+
+            AuditUtility.DuplicateStripAudit(Start, End, true);
+
+            CollectionAssert.AreEquivalent(new[] { "AUDSTR55 Duplicate_strip_name_in_MELRADEX" },
+                Findings(((StripAudit)AuditUtility.AuditResult).InvalidStrips, "AUDSTR"));
+        }
+
+        [Test]
         public void StripAuditReportsAClaimedStripOnlyWhenItsProjectCopyIsGone()
         {
             // As-built panel AUDPNL85 with strips AUDSTR85 and AUDSTR88, claimed into project panel AUDPNL86:
