@@ -118,11 +118,12 @@ namespace ValteRen
 
 				for(int j=0;j<PrimaryKeyDataList.Length;j++)
 				{
-					// A null entry in the key list is skipped for this row.
+					// A null entry in the key list is skipped for this row; when it is the last
+					// entry, the " and " the key before it left is taken off the clause.
 					if(PrimaryKeyDataList[j] == null)
 					{
-						whereClauseCondition = whereClauseCondition.Substring(0,whereClauseCondition.Length-5);
-						whereClauseConditionSB = new System.Text.StringBuilder(whereClauseCondition);
+						if(j + 1 == PrimaryKeyDataList.Length)
+							primaryKeyClause.Remove(primaryKeyClause.Length-5,5);
 						continue;
 					}
 

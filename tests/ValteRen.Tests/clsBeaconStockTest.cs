@@ -77,5 +77,27 @@ namespace ValteRen
             NUnit.Framework.Assert.AreEqual(1, groups.Count);
             NUnit.Framework.StringAssert.EndsWith("(panel_id = '49'))", (string)groups[0]);
         }
+
+         /// <summary>
+         /// A null entry in the key list is passed over, in the middle or at the end, and every row
+         /// keeps its clause.
+         /// </summary>
+         [NUnit.Framework.TestAttribute]
+        public void NullKeyEntryIsSkipped()
+        {
+            clsDatabasePrimaryKeyData one = new clsDatabasePrimaryKeyData();
+            one.primaryKeyName = "panel_id";
+            one.primaryKeyValues = new int[] { 11, 33 };
+            one.primaryKeyValuesStrings = new string[0];
+            clsDatabasePrimaryKeyData two = new clsDatabasePrimaryKeyData();
+            two.primaryKeyName = "panel_id2";
+            two.primaryKeyValues = new int[] { 22, 44 };
+            two.primaryKeyValuesStrings = new string[0];
+
+            ArrayList groups = (ArrayList)clsBeaconStock.generateWhereClauseConditions(
+                "panel", new clsDatabasePrimaryKeyData[] { one, null, two, null }, new Hashtable(), DatabaseConstructor.DatabaseType.Oracle)["panel"];
+
+            NUnit.Framework.Assert.AreEqual(new[] { " and ((panel_id = '11' and panel_id2 = '22') or (panel_id = '33' and panel_id2 = '44'))" }, groups.ToArray());
+        }
     }
 }
