@@ -205,10 +205,14 @@ namespace ValteRen
 
                 count++;
 
-                // Don't run loop if the stop button has been clicked or a specific category is required
-                if (bStop || (!String.IsNullOrEmpty(category) && category != me.Category))
+                // Don't run loop if the stop button has been clicked; skip an element of another category if a specific category is required
+                if (bStop)
                 {
                     break;
+                }
+                if (!String.IsNullOrEmpty(category) && category != me.Category)
+                {
+                    continue;
                 }
                 timestampStart = DateTime.Now;
 

@@ -198,6 +198,27 @@ namespace ValteRen
         }
 
         [Test]
+        public void RunMasterSequence_ACategoryRunsItsElementsAfterOthers()
+        {
+            string access = Path.Combine(folder, "category.mdb");
+            clsAccess.CreateDatabase(access);
+            clsMasterElement other = new clsMasterElement { Type = clsMasterSequencer.sElementTypeDisabledQuery, Checked = "True", Category = "other", Query = new clsQuery { Name = "other" } };
+            clsMasterElement loops = new clsMasterElement { Type = clsMasterSequencer.sElementTypeDisabledQuery, Checked = "True", Category = "loops", Query = new clsQuery { Name = "loops" } };
+            OleDbConnection connection = new OleDbConnection(clsAuditQueries.sConnectionStringAccess + access);
+            clsMasterSequencer sequencer = new clsMasterSequencer(connection);
+            sequencer.quickRun = true;
+            sequencer.validateOutputPathOnRun = false;
+            sequencer.validateTemplatePathOnRun = false;
+            sequencer.clsmastersequence = new clsMasterSequence { MasterElement = new[] { other, loops } };
+
+            sequencer.MasterSequencer(false, "loops", true);
+            connection.Close();
+
+            Assert.IsNull(other.ElementStatusList);
+            Assert.AreEqual("Ran", loops.ElementStatusList.ElementStatus[0].Status);
+        }
+
+        [Test]
         public void Import_EmptyDateIsNullAndNumbersKeepTheirPoint()
         {
             string access = Path.Combine(folder, "import.mdb");
