@@ -1017,6 +1017,8 @@ namespace TagCheckerTool
                     // tag's rows come together.
                     strPreviousTagName = recordset.Field("cmpnt_name", ref fieldsIsBad, ref fieldsErrorMessage).ToString();
                     lngNumberOfRecords = recordset.RecordCount();
+                    // A tag's rows and its unlinked files (strFilesFound) all fit.
+                    QueryResults = new string[lngNumberOfRecords + strFilesFound.Length, 26];
                     lngRowPointer = 0;
                     lngRecordsProcessed = 0;
                     dateStartTime = DateAndTime.Now;
@@ -1352,8 +1354,8 @@ namespace TagCheckerTool
                             }
                             else
                             {
-                                // QueryResults has 51 rows (0–50). lngRowPointer has no upper
-                                // check against that size.
+                                // QueryResults has a row for each record, so lngRowPointer stays
+                                // within it.
                                 lngRowPointer += 1;
                             }
 
@@ -1996,6 +1998,7 @@ namespace TagCheckerTool
                     strPreviousPanelName = recordset.Field("panel_name", ref fieldsIsBad, ref fieldsErrorMessage).ToString();
                     strPreviousStripName = recordset.Field("strip_name", ref fieldsIsBad, ref fieldsErrorMessage).ToString();
                     lngNumberOfRecords = recordset.RecordCount();
+                    QueryResults = new string[lngNumberOfRecords, 26];
                     lngRowPointer = 0;
                     lngRecordsProcessed = 0;
                     this.lblProgress.Text = "0% of " + recordset.RecordCount().ToString() + " revisions.";
@@ -2462,6 +2465,7 @@ namespace TagCheckerTool
                     // rows come together.
                     strPreviousLoopName = recordset.Field("loop_name", ref fieldsIsBad, ref fieldsErrorMessage).ToString();
                     lngNumberOfRecords = recordset.RecordCount();
+                    QueryResults = new string[lngNumberOfRecords, 26];
                     lngRowPointer = 0;
                     lngRecordsProcessed = 0;
                     this.lblProgress.Text = "0% of " + recordset.RecordCount().ToString() + " revisions.";

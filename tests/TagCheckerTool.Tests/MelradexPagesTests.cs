@@ -349,11 +349,11 @@ namespace TagCheckerTool.Tests
         [Timeout(120000)]
         public void Archives_AReportThatFailsPartWayLeavesTheOutputFileFreeForTheNext()
         {
-            // The archived tag with 49 revisions more, 52 in all: more than the report holds for
-            // one tag, so its report fails.
-            for (int i = 0; i < 49; i++)
+            // The archived tag with 100 archive files more, 102 in all: more than the search for
+            // its unlinked files holds, so its report fails.
+            for (int i = 0; i < 100; i++)
             {
-                Run("INSERT INTO revision (rev_id, dwg_id, rev_no) VALUES (:p0, :p1, :p2)", Key * 100 + i, Key + 10, (i + 4).ToString());
+                File.WriteAllText(archiveFolder + ArchivedTag + "-x" + i + ".zip", "");
             }
             ArchivesUserControl page = Show(host, new ArchivesUserControl());
             Call(page, "ConfigurationAuditMessagesPanel_Enter", null, EventArgs.Empty);
@@ -368,7 +368,10 @@ namespace TagCheckerTool.Tests
             }
             finally
             {
-                Run("DELETE FROM revision WHERE rev_id BETWEEN :p0 AND :p1", Key * 100, Key * 100 + 48);
+                for (int i = 0; i < 100; i++)
+                {
+                    File.Delete(archiveFolder + ArchivedTag + "-x" + i + ".zip");
+                }
             }
 
             Click(page, "cmdGetEntities_Click");
@@ -378,6 +381,43 @@ namespace TagCheckerTool.Tests
                 CollectionAssert.IsEmpty(dialogs.Shown);
             }
             Assert.AreEqual(1, Lines(Path.Combine(workFolder, "TagArchives.csv"), "Good archive link.").Length);
+        }
+
+        [Test]
+        [Timeout(120000)]
+        public void Archives_ATagOrLoopWithMoreThanFiftyOneRevisionsIsReportedWhole()
+        {
+            // The archived tag and the loop with 50 revisions more (not archived), 53 and 52 in all.
+            for (int i = 0; i < 50; i++)
+            {
+                Run("INSERT INTO revision (rev_id, dwg_id, rev_no) VALUES (:p0, :p1, :p2)", Key * 100 + i, Key + 10, (i + 4).ToString());
+                Run("INSERT INTO revision (rev_id, dwg_id, rev_no) VALUES (:p0, :p1, :p2)", Key * 100 + 50 + i, Key + 40, (i + 3).ToString());
+            }
+            ArchivesUserControl page = Show(host, new ArchivesUserControl());
+            Call(page, "ConfigurationAuditMessagesPanel_Enter", null, EventArgs.Empty);
+            Field<ComboBox>(page, "cboUnit").SelectedItem = "MP Unit " + Key;
+            Field<CheckBox>(page, "chkReportGoodLinks").Checked = true;
+            try
+            {
+                Field<RadioButton>(page, "optLoops").Checked = true;
+                Field<TextBox>(page, "txtFilter").Text = LoopName;
+                Click(page, "cmdGetEntities_Click");
+                Click(page, "cmdReport_Click");
+                Field<RadioButton>(page, "optTags").Checked = true;
+                Field<TextBox>(page, "txtFilter").Text = ArchivedTag;
+                Click(page, "cmdGetEntities_Click");
+                Click(page, "cmdReport_Click");
+            }
+            finally
+            {
+                Run("DELETE FROM revision WHERE rev_id BETWEEN :p0 AND :p1", Key * 100, Key * 100 + 99);
+            }
+
+            Assert.AreEqual(2, Lines(Path.Combine(workFolder, "LoopArchives.csv"), "," + LoopName + ",").Length);
+            string tags = Path.Combine(workFolder, "TagArchives.csv");
+            Assert.AreEqual(1, Lines(tags, "," + ArchivedTag + "-1.zip,").Length);
+            Assert.AreEqual(1, Lines(tags, "," + ArchivedTag + "-2,MISSING,").Length);
+            Assert.AreEqual(1, Lines(tags, "," + ArchivedTag + "-3.zip,").Length);
         }
 
         [Test]
