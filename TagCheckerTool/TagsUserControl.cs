@@ -2006,8 +2006,12 @@ namespace TagCheckerTool
                     }
                     Microsoft.VisualBasic.FileSystem.FileClose(1);
                 }
-                catch
+                catch (Exception e)
                 {
+                    // The tag's rows are missing from Detailed.csv or Summary.csv: say so, and free
+                    // channel 1 for the next tag.
+                    Microsoft.VisualBasic.FileSystem.FileClose(1);
+                    if (Program.main != null) { Program.main.Status("RSLT:  Failed to write the findings for tag " + strTagNo + ": " + e.Message); }
                     switch (errCode)
                     {
                         case 0:

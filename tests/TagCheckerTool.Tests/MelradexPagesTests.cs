@@ -257,6 +257,38 @@ namespace TagCheckerTool.Tests
 
         [Test]
         [Timeout(120000)]
+        public void MergeClaimAnalysis_ATagWhoseFindingsFailIsNamedInTheStatus()
+        {
+            // Source rev 40000 against AsBuilt rev 1: the revision gap check can't count it.
+            Run("UPDATE revision SET rev_no = '40000' WHERE rev_id = :p0", Key + 22);
+            Run("INSERT INTO revision (rev_id, dwg_id, rev_no) VALUES (:p0, :p1, '1')", Key + 29, Key + 21);
+            Program.main = new frmMain();
+            try
+            {
+                TagsUserControl page = Show(host, new TagsUserControl());
+                page.Populate();
+                Field<ComboBox>(page, "cboSourceProject").SelectedItem = ProjectName;
+                Field<ComboBox>(page, "cboTargetProject").SelectedItem = AsBuiltName;
+                Field<TextBox>(page, "txtFilter").Text = MergedTag;
+                Click(page, "cmdGetTags_Click");
+                Field<DataGridView>(page, "tagSourceDataGridView").Rows[0].Selected = true;
+                Click(page, "cmdAdd_Click");
+
+                Click(page, "cmdReport_Click");
+
+                StringAssert.Contains("RSLT:  Failed to write the findings for tag " + MergedTag + ": ", Field<Label>(Program.main, "lblStatus").Text);
+            }
+            finally
+            {
+                Program.main.Dispose();
+                Program.main = null;
+                Run("UPDATE revision SET rev_no = '1' WHERE rev_id = :p0", Key + 22);
+                Run("DELETE FROM revision WHERE rev_id = :p0", Key + 29);
+            }
+        }
+
+        [Test]
+        [Timeout(120000)]
         public void MergeClaimAnalysis_ExcelOutputTypeWritesTheCsvRowsIntoTheWorkbook()
         {
             TagsUserControl page = Show(host, new TagsUserControl());
