@@ -582,6 +582,7 @@ namespace TagCheckerTool
                                       row.Cells[LoopTableColumns.melradexLoopID.ToString()].Value + 
                                       ") as approved has failed.  " +
                                       "Exception: " + ex.Message);
+                    MessageBox.Show("The MELRADEX loop " + row.Cells[LoopTableColumns.LoopName.ToString()].Value + " could not be added to RCM.\n" + ex.Message, "Loop Approval", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
             }
         }

@@ -862,6 +862,7 @@ namespace TagCheckerTool
                     BeaconLogger.post("TagApprovalUserControl::SetTagDeleteState () Attempt to mark tag (MELRADEXTagID = " +
                         row.Cells[TagTableColumns.melradexTagID.ToString()].Value +
                         ") as approved has failed.  Exception: " + ex.Message);
+                    MessageBox.Show("The MELRADEX tag " + row.Cells[TagTableColumns.TagName.ToString()].Value + " could not be added to RCM.\n" + ex.Message, "Tag Approval", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }
             }
         }

@@ -479,6 +479,50 @@ namespace TagCheckerTool.Tests
 
         [Test]
         [Timeout(120000)]
+        public void Approval_AMelradexOnlyRowThatCantBeAddedToRcmIsReported()
+        {
+            // A MELRADEX loop and its tag, numbered with a letter where the unit's rules ask for
+            // digits, so approving them can't add them to RCM.
+            string loopName = AreaName + "-" + UnitNumber + "-" + MeasuredVar + "-06A3";
+            string tagName = UnitNumber + "-07A3";
+            OracleConnection melradex = DatabaseUtility.ConnectToMELRADEX();
+            Run(melradex, "INSERT INTO loop (loop_id, unit_id, loop_name, loop_num, eng_proj_id, user_name) VALUES (:p0, :p1, :p2, '06A3', :p1, :p3)",
+                Key + 4, Key, loopName, Requestor);
+            Run(melradex, "INSERT INTO component (cmpnt_id, unit_id, cmpnt_name, cmpnt_num, eng_proj_id, loop_id, user_name) VALUES (:p0, :p1, :p2, '07A3', :p1, :p0, :p3)",
+                Key + 4, Key, tagName, Requestor);
+
+            LoopApprovalUserControl loopPage = Show(host, new LoopApprovalUserControl());
+            Field<SearchFilterUserControl>(loopPage, "loopSearchControl").UpdateFilterUnit(TestUnit());
+            DataGridView loops = Field<DataGridView>(loopPage, "loopDataGridView");
+            Click(loopPage, "loopRunSearchButton_Click");
+            WaitFor(() => FindRow(loops, "LoopName", loopName) != null, "the loop search");
+            FindRow(loops, "LoopName", loopName).Cells["SelectLoop"].Value = true;
+            using (Dialogs dialogs = new Dialogs())
+            {
+                Click(loopPage, "loopApproveSelectedButton_Click");
+                Assert.AreEqual(2, dialogs.Shown.Count, "the question, then the failure");
+                StringAssert.Contains(loopName, dialogs.Shown[1]);
+            }
+            WaitFor(() => !Field<Thread>(loopPage, "displayLoopSearchResultWorker").IsAlive, "the loop search again");
+
+            TagApprovalUserControl tagPage = Show(host, new TagApprovalUserControl());
+            Field<SearchFilterUserControl>(tagPage, "tagSearchControl").UpdateFilterUnit(TestUnit());
+            DataGridView tags = Field<DataGridView>(tagPage, "tagDataGridView");
+            Click(tagPage, "tagRunSearchButton_Click");
+            WaitFor(() => FindRow(tags, "TagName", tagName) != null, "the tag search");
+            FindRow(tags, "TagName", tagName).Cells["SelectTag"].Value = true;
+            using (Dialogs dialogs = new Dialogs())
+            {
+                Click(tagPage, "tagApproveSelectedButton_Click");
+                Assert.AreEqual(2, dialogs.Shown.Count, "the question, then the failure");
+                StringAssert.Contains(tagName, dialogs.Shown[1]);
+            }
+            WaitFor(() => !Field<Thread>(tagPage, "displayTagSearchResultWorker").IsAlive, "the tag search again");
+            Assert.IsNull(DatabaseUtility.GetTagByMELRADEXTagID(Key + 4));
+        }
+
+        [Test]
+        [Timeout(120000)]
         public void ApprovalDateFilter_ADayRangeShowsWhatWasApprovedDuringThatDay()
         {
             // A loop and a tag of the unit, in RCM only, approved at noon today; the pickers start
